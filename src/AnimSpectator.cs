@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class AnimSpectator : Spectator
+{
+	public float    animRandom;
+	public float[] randomPoint;
+
+	private exSpriteAnimation exAnim;
+
+	private void Awake()
+	{
+		exAnim = GetComponent<exSpriteAnimation>();
+	}
+
+	/// <summary>
+	/// Picks a clip by the randomPoint weights when more than one is given, otherwise uniformly.
+	/// Playback starts at a random offset up to animRandom.
+	/// </summary>
+	public override void Refresh()
+	{
+		exSpriteAnimClip[] clips     = exAnim.animations.ToArray();
+		float            frameCount = clips.Length;
+
+		float w = (float)random.NextDouble();
+		float t = (float)random.NextDouble();
+
+		int i;
+		if (randomPoint.Length > 1)
+		{
+			float d = 0;
+			for (i = 0; i < randomPoint.Length; ++i)
+			{
+				// e.g. weights {0.3, 0.7} with w 0.5 pick clip 1.
+				if (d < w && w < d + randomPoint[i])
+					break;
+				
+				d += randomPoint[i];
+			}
+		}
+		else
+		{
+			i = (int)(w * frameCount);
+		}
+
+		float start = t * animRandom;
+		exAnim.Play(clips[i].name, start);
+	}
+
+	public override void Disable()
+	{
+	}
+}

@@ -1,0 +1,133 @@
+using UnityEngine;
+
+public class BigBarrier : PlayObject
+{
+    [SerializeField]
+    GameObject[] additionalColliders;
+    [SerializeField]
+    Rigidbody[] additionalBodies;
+    FixedJoint[] additionalJoints;
+
+    [SerializeField]
+    Rigidbody bodyConnectToJoints;
+
+    int liveLayer;
+    int deadLayer;
+    int deadBarrier;
+    bool handsDropped;
+
+    public override string GetKeyName()
+    {
+        return "_obstacles/Barrier_big";
+    }
+
+    /// <summary>
+    /// Joints from a previous use are destroyed and the main body frozen in place; fresh joints are
+    /// made in InitializeComplete.
+    /// </summary>
+    public override void Initialize(bool firstInit)
+    {
+        if (firstInit)
+        {
+            liveLayer = LayerMask.NameToLayer("BigBarrier");
+            deadLayer = LayerMask.NameToLayer("TransparentFX");
+            deadBarrier = LayerMask.NameToLayer("DeadBarrier");
+            go = gameObject;
+        }
+
+        SetLayer(liveLayer);
+        SetLayerAdd(liveLayer);
+        handsDropped = false;
+
+
+        if (additionalJoints != null)
+        {
+            foreach (FixedJoint joint in additionalJoints)
+            {
+                if (joint != null)
+                {
+                    Destroy(joint);
+                }
+            }
+        }
+
+        bodyConnectToJoints.constraints = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
+    }
+    GameObject go;
+    
+    /// <summary>
+    /// Each extra body is welded to the main body and all are put to sleep so the barrier stays
+    /// still until Die.
+    /// </summary>
+    public override void InitializeComplete()
+    {
+        base.InitializeComplete();
+        if (additionalBodies != null)
+        {
+            additionalJoints = new FixedJoint[additionalBodies.Length];
+
+            for (int i = 0; i < additionalJoints.Length; i++)
+            {
+                additionalJoints[i] = additionalBodies[i].gameObject.AddComponent<FixedJoint>();
+                additionalJoints[i].connectedBody = bodyConnectToJoints;
+                additionalBodies[i].Sleep();
+            }
+        }
+        bodyConnectToJoints.Sleep();
+    }
+
+    void SetLayerAdd(int layerMask)
+    {
+        if (additionalColliders != null)
+        {
+            foreach (GameObject go in this.additionalColliders)
+            {
+                go.layer = layerMask;
+                foreach (Transform child in go.transform)
+                {
+                    child.gameObject.layer = layerMask;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The main body may now turn about z and is spun at -5; extra parts fly outward along their
+    /// local offset at 2 to 3 times that length with a small random spin. Masses are raised 100
+    /// times; repeat calls return early, so this happens once per use.
+    /// </summary>
+    public void Die()
+    {
+        if (handsDropped)
+        {
+            return;
+        }
+        handsDropped = true;
+        SetLayer(deadLayer);
+        SetLayerAdd(deadBarrier);
+        if (additionalJoints != null)
+        {
+            foreach (FixedJoint joint in additionalJoints)
+            {
+                Destroy(joint);
+            }
+        }
+
+        bodyConnectToJoints.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX;
+        bodyConnectToJoints.angularVelocity = new Vector3(0.0f, 0.0f, -5f);
+        bodyConnectToJoints.mass *= 100f;
+
+
+        if (additionalBodies != null)
+        {
+            foreach (Rigidbody bd in additionalBodies)
+            {
+                bd.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX;
+                bd.WakeUp();
+                bd.velocity = bd.transform.localPosition * (2f + Random.value);
+                bd.angularVelocity = new Vector3(0.0f, 0.0f, (Random.value - 0.5f) * (2f + Random.value));
+                bd.mass *= 100f;
+            }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class BullManSounds : ComponentBase, IBullMan
+{
+    /// <summary>
+    /// Missing nested folders fall through to the -2 checks only once per session.
+    /// </summary>
+    const string SOUNDS_BULMAN = "Objects/Bull/Bullman";
+    const string SOUNDS_BULMAN_FALL = "Objects/Bull/Bullman/Fall";
+
+    SoundsPlayer player;
+    BullMan bullMan;
+    AudioSource source;
+
+    static int soundBullman = -2;
+    static int soundsBullmanFall = -2;
+
+    public override void Initialize(bool firstInit)
+    {
+        if (firstInit)
+        {
+            player = SoundsPlayer.Instance;
+            bullMan = playObject as BullMan;
+            // Both indices are fetched together; the -2 check on one covers both.
+            if (soundBullman == -2)
+            {
+                soundBullman = player.GetFoldexIndex(SOUNDS_BULMAN);
+                soundsBullmanFall = player.GetFoldexIndex(SOUNDS_BULMAN_FALL);
+            }
+            source = ObjectsSourcesStorage.Instance.AudioSourceBullMan;
+        }
+
+        // Registers again on every reuse because BullMan clears its listeners.
+        bullMan.AddListener(this);
+    }
+
+    public void Die()
+    {
+        player.PlayFolder(source, soundsBullmanFall, QueueType.NotEnqueueForce);
+    }
+
+    public void MakeAngry()
+    {
+        player.PlayFolder(source, soundBullman, QueueType.NotEnqueueForce);
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Cmp_CoinMagnit : ComponentBase
+{
+    private const float m_radius = 7f;
+    /// <summary>
+    /// Wider radius than the power-up: at 3.5 units the pull is 0.5 per frame.
+    /// </summary>
+    private const float m_inv_radius = 1 / m_radius;
+	
+	private readonly int m_layerMask = 1 << LayerMask.NameToLayer("_obstacles/Coin");
+	
+    public override void Initialize(bool firstInit) {}
+
+    void Update()
+    {
+		if(Time.deltaTime <= 0f)
+			return;
+			
+		Vector3 playerPos = transform.position;
+		RaycastHit[] raycastHits = Physics.SphereCastAll(playerPos, m_radius, Vector3.forward, 1f, m_layerMask);
+        foreach (var hit in raycastHits)
+        {
+			Vector3 vec = playerPos - hit.transform.position;
+			float distance = vec.magnitude;
+			if(distance <= m_radius)
+			{
+				hit.transform.Translate(vec.normalized * (1f - distance * m_inv_radius));
+			}
+		}
+	}
+}

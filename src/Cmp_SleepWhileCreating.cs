@@ -1,0 +1,5 @@
+public class Cmp_SleepWhileCreating : ComponentBase
+{
+    public override void Initialize(bool firstInit)
+	{}
+}

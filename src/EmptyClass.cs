@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no state.
+/// </summary>
+public class EmptyClass
+{
+	public EmptyClass ()
+	{
+	
+	}
+}

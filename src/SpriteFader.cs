@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+
+
+	[RequireComponent(typeof(exSprite))]
+	public class SpriteFader: MonoBehaviour{
+
+	[SerializeField]
+	private Vector2 lifeTime;
+
+	private float life;
+	
+	[SerializeField]
+	private AnimationCurve fade;
+
+	[SerializeField]
+	private Vector4 scale;
+
+	[SerializeField]
+	private AnimationCurve size;
+
+	[SerializeField]
+	private Color clr;
+
+	private exSprite sp;
+	
+	private float elapsedTime;
+
+	private void Start(){
+		sp = GetComponent<exSprite>();
+
+		elapsedTime = 0f;
+
+		Vector2 sca = sp.scale;
+
+		// scale keeps the start size in x,y and the end size in z,w; both are multiplied by the
+		// sprite's current scale.
+		for(int i = 0; i < 2; i++){
+			scale[i] *= sca[i];
+			scale[i+2] *= sca[i];
+		}
+
+		for(int i = 0; i < 4; i++)
+			scale[i] *= Mathf.Lerp(1f, 3f, UnityEngine.Random.value);
+
+		// Only lifeTime.x is used, multiplied by a random factor from 0.5 to 2.
+		life = lifeTime.x * Mathf.Lerp(.5f, 2f, UnityEngine.Random.value);
+	}
+
+	
+	private void Update(){
+		// elapsedTime grows by deltaTime / life while it is compared with life itself, so the real
+		// lifespan is life squared seconds, e.g. 4 s when life is 2.
+		elapsedTime += Time.deltaTime / life;
+		if(elapsedTime > life){
+			Destroy(gameObject);
+		}
+	}
+	
+	private void UpdateColor(){
+		float alpha = fade.Evaluate(elapsedTime);
+		sp.color = new Color(clr.r, clr.g, clr.b, alpha);
+	}
+	
+	private void UpdateSize(){
+		float t = size.Evaluate(elapsedTime);
+		sp.scale = Vector2.Lerp(new Vector2(scale.x, scale.y), new Vector2(scale.z, scale.w), t);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so attaching it has no effect.
+/// </summary>
+public class TimeScaleManager : MonoBehaviour {
+}

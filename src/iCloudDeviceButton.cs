@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Cloud-save button with no behaviour beyond iCloudButton.
+/// </summary>
+public class iCloudDeviceButton : iCloudButton {}
