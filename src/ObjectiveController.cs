@@ -188,7 +188,7 @@ public class ObjectiveController : MonoBehaviour, IMainThread {
 		}
 		if (force) Save();
 	}
-	public void ChangeProgressByGroup(string objectiveGroup, float deltaProgress, bool force = false) {
+	public void ChangeProgressByGroup(string objectiveGroup, float deltaProgress = 1f, bool force = false) {
 		if (!force) {
 			if (!GameInfo.GetInstance().IsSurvival || !MainThread.GetInstance().IsLevelPlaying) return;
 		}

@@ -394,10 +394,10 @@ public class Player : PlayerExtenser
                 m_dead = true;
 
                 //создать труп игрока
-                PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/PlayerFall", transform.position);
+                PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/PlayerFall", transform.position, Quaternion.identity);
                 
                 Helmet helmet = (Helmet)PlayObjectStorage.GetInstance()
-                    .CreatePlayObjectByName("_other/Helmet", transform.position + new Vector3(0.6f, 1, 0));
+                    .CreatePlayObjectByName("_other/Helmet", transform.position + new Vector3(0.6f, 1, 0), Quaternion.identity);
                 // Helmet launch speed is 25 plus 12 times the curve value. With the curve in 0..1
                 // it spans 25..37, the range of MIN/MAX_HELMET_VELOCITY. It is fired 40 degrees
                 // above the +X axis.
@@ -499,7 +499,7 @@ public class Player : PlayerExtenser
             pos.y = 0.5f * (pos.y + sheepPos.y);
 
             PlayObject playerSheepRider = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/PlayerSheepRider",
-                                              pos);
+                                              pos, Quaternion.identity);
 
             PlayerSheepRider playerSheepRiderLogic = (PlayerSheepRider)playerSheepRider;
             playerSheepRiderLogic.DockColliderToBottom(sheepBottom);
@@ -533,7 +533,7 @@ public class Player : PlayerExtenser
         pos.y = Ground.GetInstance().GetHeighGround() + 5;
 
         PlayObject playerBullRider = PlayObjectStorage.GetInstance()
-            .CreatePlayObjectByName("_persey/PlayerBullRider", pos);
+            .CreatePlayObjectByName("_persey/PlayerBullRider", pos, Quaternion.identity);
 
         playerBullRider.transform.parent = selfTransform.parent;
         Hide();

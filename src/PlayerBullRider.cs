@@ -97,11 +97,11 @@ public class PlayerBullRider : PlayObject
         // frame.
         if (!gameObject.active) return;
 
-        PlayObject pl = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/Player", transform.position);
+        PlayObject pl = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/Player", transform.position, Quaternion.identity);
         pl.transform.parent = transform.parent;
         PlayObjectStorage.GetInstance().DeactivatePlayObject(this);
         // The falling bull appears 0.415 behind the hero and keeps the run speed.
-        PlayObject bf = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/BullFalled", transform.position - new Vector3(0.415f,0,0) );
+        PlayObject bf = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/BullFalled", transform.position - new Vector3(0.415f,0,0), Quaternion.identity);
         bf.GetComponent<BullFalled>().SetSpeed(PlayerVelocityInfo.Instance.GetVelocity());
 
         // UPDATE(ObjectiveController): Персей упал с быка

@@ -50,7 +50,7 @@ public class PlayerCloakController : MonoBehaviour, IMainThread
                     bonusCloak = null;
                 }
             }
-            else if (Cmp_BattleGermesGame.Instance != null && Cmp_BattleGermesGame.Instance.curState == Cmp_BattleGermesGame.GameState.Play)
+            else if (Cmp_BattleGermesGame.Instance != null && Cmp_BattleGermesGame.Instance.curState > Cmp_BattleGermesGame.BattleEvent.SheepsOut)
             {
                 time -= Time.deltaTime;
 

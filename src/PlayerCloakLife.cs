@@ -74,7 +74,7 @@ public static class PlayerCloakLife
                 // Drops a cape object at the player in the LOSS state, only when a current player
                 // exists.
                 Cmp_BonusCloak bonusCloak = (Cmp_BonusCloak)PlayObjectStorage.GetInstance()
-                    .CreatePlayObjectByName("_obstacles/bonusCloak", player.PlayTransform.position);
+                    .CreatePlayObjectByName("_obstacles/bonusCloak", player.PlayTransform.position, Quaternion.identity);
                 bonusCloak.SetState(Cmp_BonusCloak.CloakState.LOSS);
             }
         }

@@ -10,8 +10,13 @@ public class PushNotifications : MonoBehaviour, WebRequest.IWebRequestListener {
 	/// </summary>
 	private const string LOCAL_NOTIFY_MESSAGE = "Sheepocalypse is here again! Help Perseus!";
 	private const string LOCAL_NOTIFY_SOUND_NAME = "record.wav";
-	private const string SERVER_URL = "http://203.0.113.10:2534/?";
-	private const string SERVER_URL2 = "http://203.0.113.10:2535/?";
+	/// <summary>
+	/// Host of the push server, a setting: the environment variable PUSH_SERVER_HOST, else the address
+	/// the game shipped with. Runs and tests point it at this machine.
+	/// </summary>
+	public static string ServerHost = Environment.GetEnvironmentVariable("PUSH_SERVER_HOST") ?? "203.0.113.10";
+	private static string SERVER_URL { get { return "http://" + ServerHost + ":2534/?"; } }
+	private static string SERVER_URL2 { get { return "http://" + ServerHost + ":2535/?"; } }
 	private bool tokenSent;
 	private string token;
 	private static string playerID;

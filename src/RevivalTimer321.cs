@@ -47,7 +47,7 @@ public class RevivalTimer321 : MonoBehaviour
 		if (GameInfo.GetInstance().Player is PlayerFall
 			&& !MarketVisualModel.Instance.Showed)
 		{
-			if(RSManager.curState != RSManager.RunState.eInGamePlay) return;
+			if(RSManager.curState != ResultScreenState.Hide) return;
 			
 			if(InGamePauseMenu.GetInstance() != null) {
 				((exSprite)InGamePauseMenu.GetInstance().transform.GetComponent<exSprite>()).enabled = false;

@@ -1,0 +1,5 @@
+// ObjectiveController.cs opens the ExtensionsModule namespace with a using directive but uses
+// nothing from it; the namespace is declared here so that directive resolves.
+namespace ExtensionsModule
+{
+}

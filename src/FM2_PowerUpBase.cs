@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A power-up sold in the market as a row of upgrades bought with coins, one level after the
+/// other. The level bought is kept in prefs ("FM2_&lt;class&gt;_level", -1 for none). Each power-up
+/// of the loaded scene registers itself, so GetPowerUp&lt;T&gt;() finds it (null when the scene has
+/// none).
+/// </summary>
+public abstract class FM2_PowerUpBase : FM_Item
+{
+	private static readonly Dictionary<Type, FM2_PowerUpBase> powerUps = new Dictionary<Type, FM2_PowerUpBase>();
+
+	/// <summary>
+	/// The item waiting on a purchase through the web portal; the portal clears it when the
+	/// purchase fails.
+	/// </summary>
+	public static FM2_PowerUpBase _purchasedItem;
+
+	/// <summary>
+	/// The coin price of each upgrade level, from the first to the last.
+	/// </summary>
+	[SerializeField]
+	private int[] upgradePrices = new int[0];
+
+	public static T GetPowerUp<T>() where T : FM2_PowerUpBase
+	{
+		FM2_PowerUpBase powerUp;
+		if (powerUps.TryGetValue(typeof(T), out powerUp) && powerUp != null)
+		{
+			return (T)powerUp;
+		}
+		return null;
+	}
+
+	internal static string LevelKey(Type powerUpType)
+	{
+		return "FM2_" + powerUpType.Name + "_level";
+	}
+
+	public int UpgradesCount
+	{
+		get { return upgradePrices == null ? 0 : upgradePrices.Length; }
+	}
+
+	/// <summary>
+	/// The last upgrade level bought, from 0; -1 while none is.
+	/// </summary>
+	public int CurrentUpgradeIndex
+	{
+		get { return PlayerPrefsWrapper.GetInt(LevelKey(GetType()), -1); }
+		protected set { PlayerPrefsWrapper.SetInt(LevelKey(GetType()), value); }
+	}
+
+	/// <summary>
+	/// Buys the next upgrade level for its coin price. False, with nothing changed, when every
+	/// level is bought or the coins are not enough.
+	/// </summary>
+	public bool BuyUpgrade()
+	{
+		int next = CurrentUpgradeIndex + 1;
+		if (next >= UpgradesCount)
+		{
+			return false;
+		}
+		int price = upgradePrices[next];
+		if (!GameInfo.PurchaseForCoin(price))
+		{
+			return false;
+		}
+		GameInfo.CoinsSpent += price;
+		CurrentUpgradeIndex = next;
+		return true;
+	}
+
+	/// <summary>
+	/// The power-up is given to the player (a Hermes battle trophy, a picked-up icon): one more
+	/// upgrade level for free, if any is left. Power-ups with an effect in the run override this.
+	/// </summary>
+	public virtual void Execute()
+	{
+		if (CurrentUpgradeIndex + 1 < UpgradesCount)
+		{
+			CurrentUpgradeIndex = CurrentUpgradeIndex + 1;
+		}
+	}
+
+	/// <summary>
+	/// The portal reports that the purchase of this item failed: nothing is given.
+	/// </summary>
+	public void PurchaseFailed()
+	{
+		Debug.Log("[FM2] purchase of " + DisplayName + " failed");
+	}
+
+	protected override void Awake()
+	{
+		base.Awake();
+		// The first live one stays registered, so an icon that carries a copy of the power-up does
+		// not take the market's place.
+		FM2_PowerUpBase registered;
+		if (!powerUps.TryGetValue(GetType(), out registered) || registered == null)
+		{
+			powerUps[GetType()] = this;
+		}
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		FM2_PowerUpBase registered;
+		if (powerUps.TryGetValue(GetType(), out registered) && registered == this)
+		{
+			powerUps.Remove(GetType());
+		}
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Told when an Interpolator reaches the end of its run.
+/// </summary>
+public interface IInterpolationListener
+{
+	void InterpolationEnd(InterpolationState state, Interpolator interpolator);
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// State of the main menu background.
+/// </summary>
+public enum MenuBackState
+{
+}

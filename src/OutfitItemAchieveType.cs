@@ -1,0 +1,7 @@
+/// <summary>
+/// How an outfit is earned.
+/// </summary>
+public enum OutfitItemAchieveType
+{
+	WIN_BATTLE
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's facade over PlayerPrefs: every saved setting and score goes through here.
+/// </summary>
+public static class PlayerPrefsWrapper
+{
+	public static int GetInt(string key, int defaultValue)
+	{
+		return PlayerPrefs.GetInt(key, defaultValue);
+	}
+
+	public static void SetInt(string key, int value)
+	{
+		PlayerPrefs.SetInt(key, value);
+	}
+
+	public static float GetFloat(string key, float defaultValue)
+	{
+		return PlayerPrefs.GetFloat(key, defaultValue);
+	}
+
+	public static void SetFloat(string key, float value)
+	{
+		PlayerPrefs.SetFloat(key, value);
+	}
+
+	public static string GetString(string key, string defaultValue)
+	{
+		return PlayerPrefs.GetString(key, defaultValue);
+	}
+
+	public static void SetString(string key, string value)
+	{
+		PlayerPrefs.SetString(key, value);
+	}
+
+	public static bool HasKey(string key)
+	{
+		return PlayerPrefs.HasKey(key);
+	}
+
+	public static void DeleteKey(string key)
+	{
+		PlayerPrefs.DeleteKey(key);
+	}
+
+	public static void DeleteAll()
+	{
+		PlayerPrefs.DeleteAll();
+	}
+
+	public static void Save()
+	{
+		PlayerPrefs.Save();
+	}
+}

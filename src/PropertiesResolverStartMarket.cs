@@ -1,0 +1,8 @@
+/// <summary>
+/// Values of the in-run market that helmets change.
+/// </summary>
+public static class PropertiesResolverStartMarket
+{
+	/// <summary>Coins taken off the price of a revival.</summary>
+	public static int ValueDiscountPercent { get; set; }
+}
