@@ -11,8 +11,13 @@ public static class Host
 	{
 		Engine.Reset();
 		PlayerPrefs.Reset(prefsPath);
+		// A start is a new process: the menu's static state is as a process begins with it.
+		MainMenuStats.FirstStart = false;
+		MainMenuStats.MainComics = false;
+		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
 		PushNotifications.ServerHost = "127.0.0.1";
 		MenuScenes.Register();
+		GameScenes.Register();
 		Engine.Start(Loader.LoadManager.LOADING_SCENE);
 	}
 
@@ -47,5 +52,33 @@ public static class Host
 			Engine.Frame();
 		}
 		return condition();
+	}
+
+	/// <summary>
+	/// Plays the survival run: for the first jumpSeconds the jump key is tapped whenever the player
+	/// runs up to a barrier or a runner still standing; then the player runs into what comes. Runs
+	/// until the level ends or the seconds pass; true if it ended.
+	/// </summary>
+	public static bool Run(float jumpSeconds, float seconds)
+	{
+		float start = Time.time;
+		bool ended = RunUntil(delegate
+		{
+			Player player = GameInfo.GetInstance().Player as Player;
+			Input.SetKey(KeyCode.Space, Time.time - start < jumpSeconds && player != null && !player.IsFly() && ObstacleAhead(player, 3.5f));
+			return !MainThread.GetInstance().IsLevelPlaying;
+		}, seconds);
+		Input.SetKey(KeyCode.Space, false);
+		return ended;
+	}
+
+	static bool ObstacleAhead(Player player, float distance)
+	{
+		foreach (PlayObject o in Object.FindObjectsOfType(typeof(PlayObject)))
+		{
+			float dx = o.transform.position.x - player.transform.position.x;
+			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead())) return true;
+		}
+		return false;
 	}
 }

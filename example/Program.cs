@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: boots the game from its loading scene into the main menu, reads the record banner,
-/// presses Play, closes the first comic and follows the game into its level.
+/// opens the settings tray and flips the music (kept for the next start), presses Play, closes the
+/// first comic, plays a survival run to its end and prints the run and the saved record and totals.
 /// </summary>
 public static class Program
 {
@@ -17,6 +18,12 @@ public static class Program
 		System.Console.WriteLine("== main menu up: " + (MenuScreenManager.GetInstance() != null) + ", record: "
 			+ LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M");
 
+		System.Console.WriteLine("== tap the settings gear, then the music toggle (music on: " + MusicPlayer.Instance.MusicOn + ")");
+		Host.Tap((Component)UnityEngine.Object.FindObjectOfType(typeof(MainMenuConfigButton)));
+		Engine.RunSeconds(1f);
+		Host.Tap((Component)UnityEngine.Object.FindObjectOfType(typeof(MainMenuMusicButton)));
+		System.Console.WriteLine("== music on: " + MusicPlayer.Instance.MusicOn + " (kept for the next start)");
+
 		MainMenuPlayButton play = UnityEngine.Object.FindObjectOfType(typeof(MainMenuPlayButton)) as MainMenuPlayButton;
 		System.Console.WriteLine("== tap Play");
 		Host.Tap(play);
@@ -26,6 +33,14 @@ public static class Program
 		Host.RunUntil(() => Application.loadedLevelName != Loader.LoadManager.MAIN_MENU_SCENE, 3f);
 		Engine.Run(3);
 		System.Console.WriteLine("== scene now: " + Application.loadedLevelName + ", mode survival: " + LevelController.IsSurvival);
+
+		System.Console.WriteLine("== survival run: jump what comes close for 20 s, then run into it");
+		bool ended = Host.Run(20f, 60f);
+		GameInfo info = GameInfo.GetInstance();
+		System.Console.WriteLine("== run " + (ended ? "ended" : "stopped at the time limit") + ": " + (int)info.GetRun() + "M, coins " + info.GetCoin()
+			+ ", best combo " + info.ComboMax + " (" + info.ComboCoinCount + " coins)");
+		System.Console.WriteLine("== saved: record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M, total "
+			+ (int)PlayerPrefsWrapper.GetFloat("MetersCompleted", 0f) + "M and " + GameInfo.GetTotalCoin() + " coins");
 		PlayerPrefs.Save();
 		return 0;
 	}

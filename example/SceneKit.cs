@@ -56,6 +56,28 @@ public static class SceneKit
 		return s;
 	}
 
+	/// <summary>An ex2D text with its mesh and renderer.</summary>
+	public static exSpriteFont Font(string name, Transform parent, float x = 0f, float y = 0f, float z = 0f)
+	{
+		return Add<exSpriteFont>(Drawn(name, parent, new Mesh(), x, y, z));
+	}
+
+	/// <summary>An atlas of named elements, each a unit square.</summary>
+	public static exAtlas Atlas(params string[] names)
+	{
+		exAtlas atlas = new exAtlas();
+		atlas.elements = Array.ConvertAll(names, n => { exAtlas.Element e = new exAtlas.Element(); e.name = n; return e; });
+		return atlas;
+	}
+
+	/// <summary>A sprite showing the named element of an atlas, at that element's size.</summary>
+	public static exSprite Sprite(string name, Transform parent, exAtlas atlas, string element, float x = 0f, float y = 0f, float z = 0f)
+	{
+		exSprite s = Sprite(name, parent, 1f, 1f, x, y, z);
+		s.SetSprite(atlas, atlas.GetIndexByName(element), false);
+		return s;
+	}
+
 	/// <summary>An animation clip of a ModelSheme: name, length, loop and events (name, time pairs).</summary>
 	public static ModelSheme.AnimClip Clip(string name, float length, bool loop, params object[] events)
 	{

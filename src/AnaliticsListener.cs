@@ -84,7 +84,8 @@ public class AnaliticsListener : IMainThread
 
         dict.Add("run_id", run_id);
         dict.Add("distance_traveled", (int)GameInfo.GetInstance().GetRun());
-        dict.Add("helmet_equipped", OutfitManager.GetOutfitInTypeSlot(OutfitType.HELMET, null).outfitName);
+        OutfitItem helmet = OutfitManager.GetOutfitInTypeSlot(OutfitType.HELMET, null);
+        dict.Add("helmet_equipped", helmet != null ? helmet.outfitName : null);
 
         // Wall-clock time since LevelStart; whatever TimeCounter did not count as elapsed is
         // reported as pause. Example: 100 s wall-clock and 80 s elapsed give 20000 ms paused.

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Feeds the pointer to the registered box buttons. Each frame the pointer is turned into world units
 /// through the UI camera and tested against the boxes; of the buttons under it, the one of the highest
-/// level takes the press, so a higher level blocks the lower ones.
+/// level takes the press, so a higher level blocks the lower ones (of equal levels, the one added first:
+/// the info panel's links are added before the scroll area that lies under them).
 /// </summary>
 public class BoxButtonListener : MonoBehaviour
 {
@@ -14,9 +15,6 @@ public class BoxButtonListener : MonoBehaviour
 	{
 		return instance;
 	}
-
-	[SerializeField]
-	private Camera uiCamera;
 
 	private readonly List<KeyValuePair<BoxButton, int>> buttons = new List<KeyValuePair<BoxButton, int>>();
 
@@ -53,10 +51,6 @@ public class BoxButtonListener : MonoBehaviour
 
 	private Camera GetCamera()
 	{
-		if (uiCamera != null)
-		{
-			return uiCamera;
-		}
 		UIComponentCamera ui = UIComponentCamera.GetInstance();
 		return ui != null ? ui.Camera : Camera.mainCamera;
 	}
@@ -67,7 +61,7 @@ public class BoxButtonListener : MonoBehaviour
 		int hitLevel = int.MinValue;
 		foreach (KeyValuePair<BoxButton, int> b in buttons)
 		{
-			if (b.Key != null && b.Key.gameObject.active && b.Value >= hitLevel && b.Key.Contains(worldPoint))
+			if (b.Key != null && b.Key.gameObject.active && b.Value > hitLevel && b.Key.Contains(worldPoint))
 			{
 				hit = b.Key;
 				hitLevel = b.Value;

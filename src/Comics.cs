@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Shows a comic over the menu; a tap closes it and calls the delegate it was shown with.
+/// Shows a comic over the menu; the press of a later tap closes it and calls the delegate it was
+/// shown with (the release of the click that showed it does not).
 /// </summary>
 public class Comics : MonoBehaviour
 {
@@ -36,7 +37,7 @@ public class Comics : MonoBehaviour
 
 	private void Update()
 	{
-		if (Showed && Input.GetMouseButtonUp(0))
+		if (Showed && Input.GetMouseButtonDown(0))
 		{
 			renderer.enabled = false;
 			Action closed = onClose;

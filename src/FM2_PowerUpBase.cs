@@ -54,27 +54,6 @@ public abstract class FM2_PowerUpBase : FM_Item
 	}
 
 	/// <summary>
-	/// Buys the next upgrade level for its coin price. False, with nothing changed, when every
-	/// level is bought or the coins are not enough.
-	/// </summary>
-	public bool BuyUpgrade()
-	{
-		int next = CurrentUpgradeIndex + 1;
-		if (next >= UpgradesCount)
-		{
-			return false;
-		}
-		int price = upgradePrices[next];
-		if (!GameInfo.PurchaseForCoin(price))
-		{
-			return false;
-		}
-		GameInfo.CoinsSpent += price;
-		CurrentUpgradeIndex = next;
-		return true;
-	}
-
-	/// <summary>
 	/// The power-up is given to the player (a Hermes battle trophy, a picked-up icon): one more
 	/// upgrade level for free, if any is left. Power-ups with an effect in the run override this.
 	/// </summary>

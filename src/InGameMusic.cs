@@ -1,79 +1,11 @@
-using UnityEngine;
-
 /// <summary>
-/// The music toggle of the pause menu and the result screen; the normal sprite means music on, the
-/// pushed sprite music off.
+/// The music toggle of the pause menu and the result screen: the main menu's music button, found in
+/// the game scene.
 /// </summary>
-public class InGameMusic : BoxButton
+public class InGameMusic : MainMenuMusicButton
 {
-	private const string PUSHED = "music_pushed";
-	private const string NORMAL = "music";
-
-	private static InGameMusic instance;
-
-	private exSprite sprite;
-
 	public static InGameMusic GetInstance()
 	{
-		return instance;
-	}
-
-	void Awake()
-	{
-		instance = this;
-		sprite = GetComponent<exSprite>();
-		Hide();
-	}
-
-	public void Show()
-	{
-		BoxButtonListener.GetInstance().AddButton(this, 2);
-		foreach (exSprite child in GetComponentsInChildren<exSprite>())
-		{
-			child.enabled = true;
-		}
-		UpdateSprite();
-	}
-
-	public void Hide()
-	{
-		BoxButtonListener listener = BoxButtonListener.GetInstance();
-		if (listener != null)
-		{
-			listener.RemoveButton(this);
-		}
-		foreach (exSprite child in GetComponentsInChildren<exSprite>())
-		{
-			child.enabled = false;
-		}
-	}
-
-	public override void Down()
-	{
-		transform.localScale = Vector3.one * 1.1f;
-	}
-
-	public override void Click()
-	{
-		Out();
-		MusicPlayer.Instance.MusicOn = !MusicPlayer.Instance.MusicOn;
-		UpdateSprite();
-	}
-
-	public override void Out()
-	{
-		transform.localScale = Vector3.one;
-	}
-
-	/// <summary>
-	/// Picks the sprite from the saved state.
-	/// </summary>
-	private void UpdateSprite()
-	{
-		if (sprite == null || sprite.atlas == null)
-		{
-			return;
-		}
-		sprite.SetSprite(sprite.atlas, sprite.atlas.GetIndexByName(MusicPlayer.Instance.MusicOn ? NORMAL : PUSHED), false);
+		return (InGameMusic)FindObjectOfType(typeof(InGameMusic));
 	}
 }

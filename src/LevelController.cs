@@ -5,7 +5,7 @@ using UnityEngine;
 /// Скрипт, запускающий и останавливающий уровни
 /// </summary>
 public sealed class LevelController : MonoBehaviour, IMainThread {
-    private const string LEVEL_MODE_KEY = "MissionName";
+    private const string LEVEL_MODE_KEY = "Mission_Name";
     private const string LEVELS_OFF = "Mission_Off";
     private const string SURVIVAL_MODE = "Survival";
 

@@ -1,9 +1,11 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The game scene's hub: passes the start and end of a level and the player's death and finish on to
-/// every registered IMainThread. It registers the listeners that live outside the scene itself.
+/// The game scene's hub: starts the scene's level and passes the start and end of a level and the
+/// player's death and finish on to every registered IMainThread. It registers the listeners that live
+/// outside the scene itself.
 /// </summary>
 public class MainThread : MonoBehaviour
 {
@@ -25,6 +27,15 @@ public class MainThread : MonoBehaviour
 		AddListener(AchievementsListener.Instance);
 		AddListener(AnaliticsListener.Instance);
 		AddListener(RateMe.Instance);
+	}
+
+	/// <summary>
+	/// The scene's level starts once every object of the scene has started (and registered).
+	/// </summary>
+	private IEnumerator Start()
+	{
+		yield return null;
+		StartNewLevel();
 	}
 
 	private void OnDestroy()
@@ -51,42 +62,38 @@ public class MainThread : MonoBehaviour
 	public void StartNewLevel()
 	{
 		IsLevelPlaying = true;
-		foreach (IMainThread listener in listeners.ToArray())
-		{
-			listener.LevelStart();
-		}
+		Tell(delegate(IMainThread listener) { listener.LevelStart(); });
 	}
 
 	public void EndLevel()
 	{
 		IsLevelPlaying = false;
-		foreach (IMainThread listener in listeners.ToArray())
-		{
-			listener.LevelEnd();
-		}
+		Tell(delegate(IMainThread listener) { listener.LevelEnd(); });
 	}
 
 	public void PlayerDeathStart()
 	{
-		foreach (IMainThread listener in listeners.ToArray())
-		{
-			listener.PlayerDeathStart();
-		}
+		Tell(delegate(IMainThread listener) { listener.PlayerDeathStart(); });
 	}
 
 	public void PlayerDeath()
 	{
-		foreach (IMainThread listener in listeners.ToArray())
-		{
-			listener.PlayerDeath();
-		}
+		Tell(delegate(IMainThread listener) { listener.PlayerDeath(); });
 	}
 
 	public void PlayerFinish()
 	{
+		Tell(delegate(IMainThread listener) { listener.PlayerFinish(); });
+	}
+
+	/// <summary>
+	/// Tells every listener, in the order they were added.
+	/// </summary>
+	private void Tell(System.Action<IMainThread> message)
+	{
 		foreach (IMainThread listener in listeners.ToArray())
 		{
-			listener.PlayerFinish();
+			message(listener);
 		}
 	}
 }

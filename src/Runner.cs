@@ -16,12 +16,6 @@ public class Runner : PlayObject
 	[SerializeField]
 	private bool m_anotherPlayer;
 
-	/// <summary>
-	/// Set on prefabs whose runners always drop a bonus when killed.
-	/// </summary>
-	[SerializeField]
-	private bool m_dropBonus;
-
 	private bool m_dead;
 	private bool m_fly;
 
@@ -133,7 +127,7 @@ public class Runner : PlayObject
 	/// <summary>
 	/// Knocks the runner down: he stops, is tossed up at jumpSpeed (0 for none) and starts his
 	/// tumble; while it lasts he is on the Casper layer so nothing else hits him. A runner killed
-	/// with dropBonus, or while dropFromAllRanners is set, or one made to drop, leaves a bonus.
+	/// with dropBonus, or while dropFromAllRanners is set, leaves a bonus.
 	/// Runs once.
 	/// </summary>
 	public void Die(float jumpSpeed = 0f, bool dropBonus = false)
@@ -149,7 +143,7 @@ public class Runner : PlayObject
 		SetLayer(layerCasper);
 		body.velocity = new Vector3(0f, jumpSpeed, 0f);
 
-		if ((dropBonus || m_dropBonus || dropFromAllRanners) && DropBonus.Instance != null)
+		if ((dropBonus || dropFromAllRanners) && DropBonus.Instance != null)
 		{
 			DropBonus.Instance.CreateBonus(selfTransform.position);
 		}
@@ -177,12 +171,6 @@ public class Runner : PlayObject
 		{
 			listener.FallOnGround();
 		}
-	}
-
-	public override void KillPlayObject()
-	{
-		base.KillPlayObject();
-		Die();
 	}
 
 	public override void Deactivate()

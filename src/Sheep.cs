@@ -78,12 +78,6 @@ public class Sheep : PlayObject
 		return corpse;
 	}
 
-	public override void KillPlayObject()
-	{
-		base.KillPlayObject();
-		ChangeToCorpseSheep();
-	}
-
 	public override void Deactivate()
 	{
 		body.velocity = Vector3.zero;

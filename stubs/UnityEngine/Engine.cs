@@ -96,11 +96,11 @@ namespace UnityEngine
 			Application.DoLoadLevel(scene);
 		}
 
-		/// <summary>Sets the pointer: screen position (origin bottom left) and whether the left button is held.</summary>
-		public static void Pointer(float x, float y, bool pressed)
+		/// <summary>Sets the pointer: screen position (origin bottom left) and whether a button (0 left, 1 right, 2 middle) is held.</summary>
+		public static void Pointer(float x, float y, bool pressed, int button = 0)
 		{
 			Input.s_MousePosition = new Vector3(x, y, 0f);
-			Input.s_Mouse[0] = pressed;
+			Input.s_Mouse[button] = pressed;
 		}
 
 		/// <summary>A scripted click at a GUI position (origin top left) for the next frame's OnGUI: GUI.Button there returns true.</summary>

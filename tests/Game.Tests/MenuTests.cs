@@ -51,7 +51,6 @@ public class MenuTests
 		Host.Tap(new Vector3(10, 10, 0));
 		Engine.Run(3);
 		Assert.True(LevelController.IsSurvival);
-		Assert.Equal(LoadingScene.Game, MainMenuStats.SceneToLoad);
-		Assert.Contains(Engine.Log, l => l.Contains("'DefaultScene'"));
+		Assert.Equal(Loader.LoadManager.GAME_SCENE, Application.loadedLevelName);
 	}
 }

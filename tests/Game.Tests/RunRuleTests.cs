@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules the survival run rests on: the hit's grace time, the jump's climb, the generator's gates.</summary>
+public class RunRuleTests
+{
+	[Fact]
+	public void AfterTheCapeIsLostTheHitsOfHalfASecondPass()
+	{
+		Play.IntoRun(1);
+		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 10f, false));
+		float lost = Time.time;
+		Assert.True(Play.Until(() => GameInfo.GetInstance().Player is PlayerFall, 5f, false));
+		// Runners stand 1.2 apart: those run into within the grace time fall, the runner lives on.
+		Assert.True(Time.time - lost >= Player.INVULNERABLE_TIME);
+		Assert.True(GameInfo.GetInstance().GetDeadRunner() >= 3);
+	}
+
+	[Fact]
+	public void AHeldJumpClimbsHigherThanATap()
+	{
+		float[] apex = new float[2];
+		for (int held = 0; held < 2; held++)
+		{
+			Play.IntoRun(4);
+			Play.Until(() => !Play.Runner.IsFly(), 2f, false);
+			Player player = Play.Runner;
+			Input.SetKey(KeyCode.Space, true);
+			Engine.Frame();
+			Input.SetKey(KeyCode.Space, held == 1);
+			apex[held] = player.transform.position.y;
+			for (int i = 0; i < 60 && player.IsFly(); i++)
+			{
+				Engine.Frame();
+				apex[held] = Mathf.Max(apex[held], player.transform.position.y);
+			}
+			Input.SetKey(KeyCode.Space, false);
+		}
+		// A tap flies free: 20 up against a gravity of 50 rises about 20 * 20 / 2 / 50 = 4; a hold keeps
+		// the climb going for a while.
+		Assert.InRange(apex[0] - 2.655f, 3.7f, 4f);
+		Assert.True(apex[1] > apex[0] + 2f);
+	}
+
+	[Fact]
+	public void GatedScenesComeOnlyPastTheirSpeedAndDistanceAndTheSheepLineOnlyWithoutTheCape()
+	{
+		Play.IntoRun(10);
+		List<string> entered = new List<string>();
+		float hurdlesAt = -1f;
+		Assert.True(Play.Until(delegate
+		{
+			string name = LevelGeneratorStats.CurrentSceneName;
+			if (entered.Count > 0 && entered[entered.Count - 1] == name) return false;
+			entered.Add(name);
+			if (name == "Survival/Hurdles" && hurdlesAt < 0f) hurdlesAt = GameInfo.GetInstance().GetRun();
+			Assert.True(PlayerCloakLife.CloakLost || !name.StartsWith("SurvivalSheepLine"));
+			return name.StartsWith("SurvivalSheepLine");
+		}, 60f));
+		// Hurdles may be laid from 200 m (and a speed of 0.3) on; the runner enters one 35 m after it is laid.
+		Assert.True(hurdlesAt >= 200f + 35f);
+		Assert.Contains("Survival/Runners", entered);
+	}
+}

@@ -1,0 +1,307 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>B1-B12: the survival run, played the way the example plays it.</summary>
+public class RunTests
+{
+	/// <summary>Where the runner's centre rests: the ground's top, half the landing margin, the capsule's bottom offset.</summary>
+	const float STAND_Y = 1.5f + 0.005f + 1.15f;
+
+	[Fact]
+	public void B1_LevelStartsInSurvivalAndTheDeathEndsIt()
+	{
+		Play.IntoRun(4);
+		LevelController lc = LevelController.Instance;
+		Assert.True(MainThread.GetInstance().IsLevelPlaying);
+		Assert.Same(lc.SurvivalGenerator, lc.CurrentGenerator);
+		Assert.True(GameInfo.GetInstance().IsSurvival);
+		Play.Listener heard = new Play.Listener();
+		MainThread.GetInstance().AddListener(heard);
+
+		Assert.True(Host.Run(0f, 30f));
+		Assert.Equal(new[] { "PlayerDeathStart", "PlayerDeath", "LevelEnd" }, heard.Heard);
+		Assert.Null(lc.CurrentGenerator);
+		float session = lc.GameSessionTime;
+		Engine.Run(30);
+		Assert.Equal(session, lc.GameSessionTime);
+	}
+
+	[Fact]
+	public void B1_PauseStopsTimeAndTheRunUntilResume()
+	{
+		Play.IntoRun(4);
+		Host.Tap((Component)Object.FindObjectOfType(typeof(InGamePauseButton)));
+		Assert.Equal(0f, Time.timeScale);
+		Vector3 at = Play.Runner.transform.position;
+		Engine.Run(30);
+		Assert.Equal(at, Play.Runner.transform.position);
+		Assert.Equal(1, GameInfo.GetInstance().PauseCount);
+
+		Host.Tap(InGameResume.GetInstance());
+		Assert.Equal(1f, Time.timeScale);
+		Engine.Run(30);
+		Assert.True(Play.Runner.transform.position.x > at.x + 3f);
+	}
+
+	[Fact]
+	public void B2_ScenesComeAheadOfTheRunnerAndTheStatueStandsAtTheRecord()
+	{
+		Play.Boot(1);
+		LevelLoader.Instance.SetLevelProgress(Constants.LevelPack.SURVIVAL, 0, 150);
+		Play.ToRun();
+		// The first scene starts 35 in; the level is filled 35 ahead of the runner.
+		Play.Until(() => Play.Runner.transform.position.x > 20f, 5f);
+		float x = Play.Runner.transform.position.x;
+		List<PlayObject> placed = Play.All<PlayObject>().FindAll(o => o is Coin || o is Barrier || o is global::Runner);
+		Assert.NotEmpty(placed);
+		placed.ForEach(o => Assert.InRange(o.transform.position.x, 35f, x + 35f + 30f));
+
+		Statue statue = null;
+		Assert.True(Play.Until(() => (statue = (Statue)Object.FindObjectOfType(typeof(Statue))) != null, 30f));
+		float run = GameInfo.GetInstance().GetRun();
+		Assert.InRange(run + 25f + 10f * PlayerVelocityInfo.Instance.VelocityCoef, 150f, 152f);
+		Assert.Equal(150f, statue.transform.position.x - (Play.Runner.transform.position.x - run), 1);
+		Assert.True(Play.Until(() => GameInfo.GetInstance().GetRun() >= 151f, 10f));
+		Assert.True(ObjectsSourcesStorage.Instance.AudioSourceApplause.isPlaying);
+	}
+
+	[Fact]
+	public void B3_ThePoolIsFilledBeforeTheRunAndReusesWhatIsLeftBehind()
+	{
+		Play.IntoRun(4);
+		PlayObjectStorage pool = PlayObjectStorage.GetInstance();
+		Assert.True(pool.ObjectIsActive("_obstacles/Coin"));
+		// The ten coins preloaded are in the pool or already laid out in the first scene.
+		Assert.Equal(10, pool.GetComponentsInChildren<Coin>(true).Length + Play.All<Coin>().FindAll(c => c.transform.parent == null).Count);
+		// The editor's stray coin is cleaned away; the pawn puts a pooled coin in its place.
+		Engine.Run(5);
+		Assert.Null(Object.FindObjectOfType(typeof(PlayObjectPawn)));
+		Assert.Contains(Play.All<Coin>(), c => c.transform.position == new Vector3(20f, 2.6f, 0f) && c.transform.parent == null);
+
+		Dictionary<Coin, List<float>> seen = new Dictionary<Coin, List<float>>();
+		Play.Until(delegate
+		{
+			foreach (Coin c in Play.All<Coin>())
+			{
+				if (!seen.ContainsKey(c)) seen[c] = new List<float>();
+				float x = c.transform.position.x;
+				if (!seen[c].Contains(x)) seen[c].Add(x);
+			}
+			return false;
+		}, 20f);
+		int placed = 0;
+		foreach (List<float> xs in seen.Values) placed += xs.Count;
+		Assert.True(placed > seen.Count + 10);
+		Assert.Contains(seen.Values, xs => xs.Count > 1 && xs[xs.Count - 1] - xs[0] > 25f);
+	}
+
+	[Fact]
+	public void B4_ThePooledRunnerSpawnsAtTheStartAndLands()
+	{
+		Play.IntoRun(4);
+		Player player = Play.Runner;
+		Assert.InRange(player.transform.position.x, 2.9f, 3.5f);
+		Assert.Same(player.GetComponent<Cmp_CameraSticker>(), Cmp_CameraStickerBase.currentCameraSticker);
+		Assert.True(Play.Until(() => !Play.Runner.IsFly(), 2f, false));
+		Assert.Equal(STAND_Y, player.transform.position.y, 3);
+		Assert.Equal(RigidbodyConstraints.FreezePositionY, player.rigidbody.constraints & RigidbodyConstraints.FreezePositionY);
+	}
+
+	[Fact]
+	public void B5_TheSpeedFollowsItsCurveAndATapJumpsAHoldGlides()
+	{
+		Play.IntoRun(4);
+		Play.Until(() => false, 2f, false);
+		Player player = Play.Runner;
+		float coef = PlayerVelocityInfo.Instance.VelocityCoef;
+		Assert.Equal(0.02f * Time.timeSinceLevelLoad, coef, 2);
+		Assert.Equal(8f + 8.5f * Mathf.Log(1f + coef) / Mathf.Log(2f), player.GetVelocityX(), 2);
+
+		Input.SetKey(KeyCode.Space, true);
+		Engine.Frame();
+		Assert.True(player.IsFly());
+		Assert.Equal(1, GameInfo.GetInstance().JumpCount);
+		Assert.True(Play.Until(() => player.GetVelocityY() < -3f, 2f, false));
+		Input.SetKey(KeyCode.Space, true);
+		Engine.Run(5);
+		Assert.True(player.IsLevitation);
+		Assert.Equal(-2.5f, player.GetVelocityY(), 2);
+		Input.SetKey(KeyCode.Space, false);
+		Assert.True(Play.Until(() => !player.IsFly(), 3f, false));
+		Assert.Equal(STAND_Y, player.transform.position.y, 3);
+	}
+
+	[Fact]
+	public void B6_TheFirstHitCostsTheCapeTheNextKills()
+	{
+		Play.IntoRun(4);
+		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 10f, false));
+		Barrier first = (Barrier)GameInfo.GetInstance().Killer;
+		Assert.Equal(1, GameInfo.GetInstance().BarrierCollision);
+		Assert.Same(Play.Runner, GameInfo.GetInstance().Player);
+		Assert.True(Play.Runner.IsInvulnerable());
+		Assert.True(first.IsDead());
+		Assert.True(first.GetComponent<EffectOnCollision>().enabled);
+		Assert.Contains(Play.All<exSpriteFont>(), t => t.text == "CAPE LOST" && t.enabled);
+
+		Assert.True(Play.Until(() => GameInfo.GetInstance().Player is PlayerFall, 10f, false));
+		PlayObject killer = GameInfo.GetInstance().Killer;
+		Assert.NotSame(first, killer);
+		Assert.True(killer is Barrier || killer is global::Runner);
+		Assert.False(first.GetComponent<EffectOnCollision>().enabled);
+	}
+
+	[Fact]
+	public void B7_TheSlingshotAimsInSlowMotionAndAShortPullCancels()
+	{
+		Play.IntoRun(4);
+		GameInfo.GetInstance().SheepBulletCount = 1;
+		Camera cam = Camera.mainCamera;
+		Engine.Pointer(400f, 300f, true, 1);
+		Engine.Frame();
+		Assert.Equal(0.2f, Time.timeScale);
+		Engine.Pointer(300f, 250f, true, 1);
+		Engine.Frame();
+		Vector3 pull = cam.ScreenToWorldPoint(new Vector3(300f, 250f, 0f)) - cam.ScreenToWorldPoint(new Vector3(400f, 300f, 0f));
+		pull.z = 0f;
+		float power = Mathf.Clamp(pull.magnitude * 4f, 20f, 35f);
+		PlayerArrow arrow = Play.Runner.GetComponentInChildren<PlayerArrow>();
+		Assert.True(arrow.GetComponent<exSprite>().enabled);
+		// The arrow stands off the runner by 0.3 + power / 20 along the pull, and points against it.
+		Vector3 local = pull.normalized * (0.3f + power / 20f);
+		Assert.Equal(1.3f, arrow.transform.localPosition.magnitude, 3);
+		Assert.Equal(local.x, arrow.transform.localPosition.x, 2);
+		Assert.Equal(local.y, arrow.transform.localPosition.y, 2);
+		Assert.Equal(Mathf.Atan2(local.y, local.x) * Mathf.Rad2Deg + 180f, arrow.transform.localRotation.eulerAngles.z, 0);
+
+		// Let go where the pull began: too short a pull, no shot.
+		Engine.Pointer(401f, 300f, false, 1);
+		Engine.Frame();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(arrow.GetComponent<exSprite>().enabled);
+		Assert.Equal(1, GameInfo.GetInstance().SheepBulletCount);
+	}
+
+	[Fact]
+	public void B8_TheRunnerLooksAndSoundsAsHeRunsJumpsAndSpeedsUp()
+	{
+		Play.IntoRun(4);
+		Player player = Play.Runner;
+		ModelSheme body = player.transform.FindChild("visual").FindChild("body").GetComponent<ModelSheme>();
+		ModelSheme eyes = player.GetComponentInChildren<Cmp_PlayerVHead>().transform.FindChild("eyes").GetComponent<ModelSheme>();
+		Play.Until(() => false, 1f, false);
+		Assert.Equal("run1", body.GetCurAnimStateName());
+		Assert.True(PlayerSourcesStorage.Instance.AudioSourceStepLeft.isPlaying);
+		Assert.True(PlayerSourcesStorage.Instance.AudioSourceLand.isPlaying);
+
+		Input.SetKey(KeyCode.Space, true);
+		Engine.Frame();
+		Input.SetKey(KeyCode.Space, false);
+		Assert.Equal("jump", body.GetCurAnimStateName());
+		Assert.Equal("surprise", eyes.GetCurAnimStateName());
+
+		// At a quarter of the top speed the hero gets suspicious: another run, and his lines follow.
+		Assert.True(Play.Until(() => PlayerVelocityInfo.Instance.VelocityCoef >= 0.26f && !Play.Runner.IsFly(), 20f));
+		Engine.Frame();
+		Assert.Equal(PlayerEmotions.SUSPICIOUS, PlayerEmotionManager.GetCurrentEmotion());
+		Assert.Equal(PlayerEmotions.SUSPICIOUS, PlayerSounds.LastEmotion);
+		Assert.Equal("run2", body.GetCurAnimStateName());
+		Assert.Equal("suspicious", eyes.GetCurAnimStateName());
+	}
+
+	[Fact]
+	public void B9_MetersAndCoinsOfEachRunAddUpToTheSavedTotals()
+	{
+		string prefs = System.IO.Path.GetTempFileName();
+		try
+		{
+			float meters = 0f, best = 0f;
+			int coins = 0;
+			for (int i = 0; i < 2; i++)
+			{
+				Play.IntoRun(4 + i, prefs);
+				Assert.Equal(coins, GameInfo.GetInstance().GetTotalCoinInStart());
+				Assert.True(Host.Run(8f, 40f));
+				GameInfo info = GameInfo.GetInstance();
+				Assert.Equal(info.CoinCount + info.ComboCoinCount, info.GetCoin());
+				Assert.Equal(Mathf.FloorToInt(Time.timeSinceLevelLoad) + " sec", ((exSpriteFont)Engine.Get(Object.FindObjectOfType(typeof(Timer)), "font")).text);
+				meters += info.GetRun();
+				coins += info.GetCoin();
+				best = Mathf.Max(best, (int)info.GetRun());
+				Assert.Equal((int)best, LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0));
+				Assert.Equal(meters, PlayerPrefs.GetFloat("MetersCompleted", 0f), 2);
+				Assert.Equal(coins, GameInfo.GetTotalCoin());
+				Assert.True(TimeCounter.Instance.AirTime > 0.5 && TimeCounter.Instance.AirTime < TimeCounter.Instance.ElapsedTime);
+				PlayerPrefs.Save();
+			}
+			Assert.True(meters > 100f && coins > 10);
+		}
+		finally
+		{
+			System.IO.File.Delete(prefs);
+		}
+	}
+
+	[Fact]
+	public void B10_StompsInARowMakeACombo_TheLandingPaysIt()
+	{
+		Play.IntoRun(1);
+		Combo popup = null;
+		Assert.True(Play.Until(() => (popup = (Combo)Object.FindObjectOfType(typeof(Combo))) != null, 15f));
+		Assert.Same(UIComponentCamera.GetInstance().transform, popup.transform.parent);
+		int point = ComboManager.GetInstance().GetPoint();
+		Assert.True(point >= 1 && GameInfo.GetInstance().ComboCoinCount == 0);
+
+		Assert.True(Play.Until(() => GameInfo.GetInstance().ComboCount == 1, 5f));
+		GameInfo info = GameInfo.GetInstance();
+		point = info.ComboMax;
+		Assert.Equal(point * point - point * point % 5 + 5 * point, info.ComboCoinCount);
+		Assert.Equal(info.CoinCount + info.ComboCoinCount, info.GetCoin());
+		Assert.True(Play.Until(() => !popup.gameObject.active, 3f));
+		Assert.Same(PlayObjectStorage.GetInstance().transform, popup.transform.parent);
+	}
+
+	[Fact]
+	public void B11_TheCameraLeadsTheRunnerThenFollowsHisFall()
+	{
+		Play.IntoRun(4);
+		Play.Until(() => false, 3f, false);
+		Transform cam = Camera.mainCamera.transform;
+		Player player = Play.Runner;
+		Assert.InRange(cam.position.x - player.transform.position.x, 6f, 7f);
+		float k = (player.GetVelocityX() - 8f) / 8.5f;
+		Assert.Equal(7f * Mathf.Lerp(0.93f, 1.07f, k), Camera.mainCamera.orthographicSize, 1);
+
+		Assert.True(Play.Until(() => GameInfo.GetInstance().Player is PlayerFall, 10f, false));
+		PlayObject fall = GameInfo.GetInstance().Player;
+		Assert.Same(fall.GetComponent<Cmp_PlayerFallCameraSticker>(), Cmp_CameraStickerBase.currentCameraSticker);
+		Play.Until(() => false, 3f, false);
+		Assert.InRange(cam.position.x - fall.transform.position.x, -1f, 1f);
+	}
+
+	[Fact]
+	public void B12_TheLostHelmetFliesWithItsOwnGravityAndRaisesDustWhereItLands()
+	{
+		Play.IntoRun(4);
+		Assert.True(Play.Until(() => Object.FindObjectOfType(typeof(Helmet)) != null, 15f, false));
+		Helmet helmet = (Helmet)Object.FindObjectOfType(typeof(Helmet));
+		Rigidbody body = helmet.rigidbody;
+		Assert.True(body.freezeRotation);
+		Vector3 v = body.velocity;
+		float fixedTime = Time.fixedTime, time = Time.time;
+		Engine.Run(6);
+		// The engine's gravity each fixed step, and 20 more each frame.
+		Assert.Equal(v.y - 50f * (Time.fixedTime - fixedTime) - 20f * (Time.time - time), body.velocity.y, 2);
+
+		Assert.True(Play.Until(() => Object.FindObjectOfType(typeof(DustCloud)) != null, 3f, false));
+		exSprite dust = ((DustCloud)Object.FindObjectOfType(typeof(DustCloud))).GetComponent<exSprite>();
+		Engine.Run(30);
+		Assert.InRange(dust.color.a, 0.3f, 0.7f);
+		Assert.False(body.IsSleeping());
+		Assert.Equal(RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY, body.constraints);
+		Assert.False(helmet.transform.FindChild("freeze").gameObject.active);
+		Engine.Run(40);
+		Assert.True(dust == null);
+	}
+}
