@@ -210,6 +210,31 @@ public class MenuButtonTests
 	}
 
 	[Fact]
+	public void ModelAnimationTracksDriveTheFrameModules()
+	{
+		Boot();
+		ModelSheme model = null;
+		GameObject[] frames = null;
+		Engine.Build(delegate
+		{
+			Transform root = SceneKit.Node("Model", null).transform;
+			GameObject holder = SceneKit.Node("Frames", root);
+			frames = new GameObject[] { SceneKit.Node("Frame0", holder.transform), SceneKit.Node("Frame1", holder.transform) };
+			FrameManager manager = SceneKit.Add<FrameManager>(holder, "objs", frames, "frames", new int[] { 0, 1 });
+			ModelSheme.AnimClip clip = SceneKit.Clip("run", 1f, false);
+			ModelSheme.ModuleTrack track = new ModelSheme.ModuleTrack();
+			track.module = manager;
+			track.z = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+			clip.tracks = new ModelSheme.ModuleTrack[] { track };
+			model = SceneKit.Add<ModelSheme>(root.gameObject, "clips", new ModelSheme.AnimClip[] { clip });
+		});
+		model.Play("run");
+		Assert.True(frames[0].active && !frames[1].active);
+		Engine.RunSeconds(0.7f);
+		Assert.True(!frames[0].active && frames[1].active);
+	}
+
+	[Fact]
 	public void HelpersLayDotsAlongASplineAnimateAButtonAndExpireAMarker()
 	{
 		Boot();

@@ -8,7 +8,7 @@ public class RunRuleTests
 	[Fact]
 	public void AfterTheCapeIsLostTheHitsOfHalfASecondPass()
 	{
-		Play.IntoRun(1);
+		Play.IntoRun(4);
 		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 10f, false));
 		float lost = Time.time;
 		Assert.True(Play.Until(() => GameInfo.GetInstance().Player is PlayerFall, 5f, false));
@@ -46,7 +46,7 @@ public class RunRuleTests
 	[Fact]
 	public void GatedScenesComeOnlyPastTheirSpeedAndDistanceAndTheSheepLineOnlyWithoutTheCape()
 	{
-		Play.IntoRun(10);
+		Play.IntoRun(54);
 		List<string> entered = new List<string>();
 		float hurdlesAt = -1f;
 		Assert.True(Play.Until(delegate

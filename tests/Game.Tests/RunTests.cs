@@ -25,6 +25,7 @@ public class RunTests
 		float session = lc.GameSessionTime;
 		Engine.Run(30);
 		Assert.Equal(session, lc.GameSessionTime);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -69,7 +70,7 @@ public class RunTests
 	[Fact]
 	public void B3_ThePoolIsFilledBeforeTheRunAndReusesWhatIsLeftBehind()
 	{
-		Play.IntoRun(4);
+		Play.IntoRun(1);
 		PlayObjectStorage pool = PlayObjectStorage.GetInstance();
 		Assert.True(pool.ObjectIsActive("_obstacles/Coin"));
 		// The ten coins preloaded are in the pool or already laid out in the first scene.
@@ -135,7 +136,7 @@ public class RunTests
 	[Fact]
 	public void B6_TheFirstHitCostsTheCapeTheNextKills()
 	{
-		Play.IntoRun(4);
+		Play.IntoRun(1);
 		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 10f, false));
 		Barrier first = (Barrier)GameInfo.GetInstance().Killer;
 		Assert.Equal(1, GameInfo.GetInstance().BarrierCollision);
