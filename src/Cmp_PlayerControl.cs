@@ -98,8 +98,7 @@ public class Cmp_PlayerControl : ComponentBase, IPlayer
         }
 
         m_player.SetSpeed(velInfo.GetVelocity());
-        // Speed coefficient grows by 0.02 per second (the increase is doubled), e.g. 0.5 after 25
-        // seconds of play.
+        // Speed coefficient grows by 0.01 per second, e.g. 0.5 after 50 seconds of play.
         velInfo.AlgebraicallyIncreaseCoef(0.01f * Time.deltaTime);
 
         bool isInput = false;
