@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -12,8 +13,13 @@ public static class GameScenes
 	static readonly string[] Pool = { "_persey/Player", "_persey/PlayerFall", "_other/Helmet", "_effects/Combo", "_obstacles/Coin",
 		"_obstacles/Barrier", "_obstacles/Runner", "_obstacles/bonusCloak", "_obstacles/HighScoreStatue", "_obstacles/HighScoreStatueFall" };
 
+	/// <summary>The aliases the pool preloads: the ones above, then those each area adds with AddToPool.</summary>
+	static readonly List<string> Bind = new List<string>();
+
 	public static void Register()
 	{
+		Bind.Clear();
+		Bind.AddRange(Pool);
 		// The project's physics settings: gravity, and the layers the player passes through.
 		Physics.gravity = new Vector3(0f, -50f, 0f);
 		int player = LayerMask.NameToLayer("_persey/Player"), casper = LayerMask.NameToLayer("Casper");
@@ -41,6 +47,13 @@ public static class GameScenes
 		Scene("SurvivalSheepLine/Barriers", 24f, 0, 0f, typeof(Barrier), 6f, 2.5f, typeof(Coin), 12f, 2.6f, typeof(Barrier), 18f, 2.5f);
 		foreach (string clip in new string[] { "Hero/Jump/jump", "Hero/Landing/landing", "Hero/Steps/Left/step", "Hero/Steps/Right/step", "Objects/Coin/Take/coin", "Applause/applause" })
 			Engine.RegisterResource("Sounds/" + clip, new AudioClip());
+		ObstacleScenes.Register();
+		RiderScenes.Register();
+		HermesScenes.Register();
+		DeathScenes.Register();
+		MissionScenes.Register();
+		SceneryScenes.Register();
+		MarketScenes.Register();
 		Engine.RegisterScene(Loader.LoadManager.GAME_SCENE, BuildGame);
 	}
 
@@ -81,7 +94,7 @@ public static class GameScenes
 		SceneKit.Add<EffectManager>(game, "dustSplash", new Transform[] { dust }, "dustCloud", dust);
 		SceneKit.Add<PlayerSpawner>(SceneKit.Node("PlayerSpawner", null, 2.9f, 3.4f));
 		SceneKit.Add<StadionStart>(SceneKit.Node("StadionStart", null, -5f, 0f));
-		SceneKit.Add<PlayObjectStorage>(SceneKit.Node("PlayObjectStorage", null), "m_bindArray", Pool);
+		SceneKit.Add<PlayObjectStorage>(SceneKit.Node("PlayObjectStorage", null), "m_bindArray", Bind.ToArray());
 		// A coin left in the scene by its editor is cleaned away; a pawn puts a pooled coin in its place.
 		SceneKit.Add<SceneCleaner>(game, "m_showWarnings", false);
 		SceneKit.Add<Coin>(SceneKit.Node("Coin", null, 20f, 2.6f));
@@ -99,6 +112,13 @@ public static class GameScenes
 		// Day and night of the background (the generator asks it), over the scenery it resets each level.
 		BuildScenery();
 		SceneKit.Add<LusterManager>(SceneKit.Node("LusterManager", null), "matToChange", new Material((Shader)null));
+		ObstacleScenes.BuildGame(game);
+		RiderScenes.BuildGame(game);
+		HermesScenes.BuildGame(game);
+		DeathScenes.BuildGame(game);
+		MissionScenes.BuildGame(game);
+		SceneryScenes.BuildGame(game);
+		MarketScenes.BuildGame(game);
 	}
 
 	/// <summary>The elements of the stadium atlas the scenery shows or switches to.</summary>
@@ -295,9 +315,16 @@ public static class GameScenes
 
 	// ---- helpers ----
 
-	static void Prefab(string alias, Func<GameObject> build)
+	internal static void Prefab(string alias, Func<GameObject> build)
 	{
 		Engine.RegisterResource(alias, Engine.Prefab(build));
+	}
+
+	/// <summary>A prefab the pool preloads.</summary>
+	internal static void AddToPool(string alias, Func<GameObject> build)
+	{
+		Prefab(alias, build);
+		Bind.Add(alias);
 	}
 
 	/// <summary>
@@ -305,7 +332,7 @@ public static class GameScenes
 	/// gravity), a box collider of the given size (none when zero) and a tag. Lying in the level, it
 	/// goes back to the pool once the camera has left it behind (the player and the helmet excepted).
 	/// </summary>
-	static GameObject Pooled<T>(string name, string tag, int buffer, Vector3 box, bool gravity) where T : PlayObject
+	internal static GameObject Pooled<T>(string name, string tag, int buffer, Vector3 box, bool gravity) where T : PlayObject
 	{
 		GameObject go = SceneKit.Node(name, null, 0f, 0f, 0f, tag);
 		SceneKit.Add<Rigidbody>(go, "useGravity", gravity);
@@ -319,7 +346,7 @@ public static class GameScenes
 	/// A level scene: its length, the speed (hundredths of the speed coefficient) and distance from
 	/// which it may come, and the objects laid out from its left edge (type, x, y triples).
 	/// </summary>
-	static void Scene(string path, float length, int fromSpeed, float fromDistance, params object[] items)
+	internal static void Scene(string path, float length, int fromSpeed, float fromDistance, params object[] items)
 	{
 		Engine.RegisterResource("Scenes/" + path, Engine.Prefab(() =>
 		{
@@ -332,13 +359,13 @@ public static class GameScenes
 	}
 
 	/// <summary>A run clip: two steps a cycle.</summary>
-	static ModelSheme.AnimClip Run(int i)
+	internal static ModelSheme.AnimClip Run(int i)
 	{
 		return SceneKit.Clip("run" + i, 0.6f, true, "stepL", 0.15f, "stepR", 0.45f);
 	}
 
 	/// <summary>A model with named child objects and clips (a name alone: a looped clip of one second).</summary>
-	static ModelSheme Model(string name, GameObject parent, int namedObjects, params object[] clips)
+	internal static ModelSheme Model(string name, GameObject parent, int namedObjects, params object[] clips)
 	{
 		GameObject go = SceneKit.Node(name, parent.transform);
 		Transform[] named = new Transform[namedObjects];
@@ -349,7 +376,7 @@ public static class GameScenes
 	}
 
 	/// <summary>A tagged piece of a background layer, showing an element of the stadium atlas.</summary>
-	static exSprite Piece(string name, string tag, Transform parent, exAtlas atlas, string element, float x, float y)
+	internal static exSprite Piece(string name, string tag, Transform parent, exAtlas atlas, string element, float x, float y)
 	{
 		exSprite s = SceneKit.Sprite(name, parent, atlas, element, x, y);
 		s.gameObject.tag = tag;
@@ -357,26 +384,26 @@ public static class GameScenes
 	}
 
 	/// <summary>A unit sprite under a prop.</summary>
-	static exSprite Part(GameObject parent, string name)
+	internal static exSprite Part(GameObject parent, string name)
 	{
 		return SceneKit.Sprite(name, parent.transform, 1f, 1f);
 	}
 
 	/// <summary>An empty object marking a place under a prop.</summary>
-	static Transform Mark(GameObject parent, string name, float x, float y)
+	internal static Transform Mark(GameObject parent, string name, float x, float y)
 	{
 		return SceneKit.Node(name, parent.transform, x, y).transform;
 	}
 
 	/// <summary>A source texture of an atlas element, known by its name.</summary>
-	static Texture Named(string name)
+	internal static Texture Named(string name)
 	{
 		Texture2D t = new Texture2D(1, 1);
 		t.name = name;
 		return t;
 	}
 
-	static AudioSource Source(GameObject parent)
+	internal static AudioSource Source(GameObject parent)
 	{
 		return SceneKit.Node("Source", parent.transform).AddComponent<AudioSource>();
 	}
