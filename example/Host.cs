@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The host's part of a run: points the prefs file and the push server at this machine, registers
+/// The host's part of a run: points the prefs file and the push server at this machine, opens the page, registers
 /// the scenes, starts the loading scene, and turns scripted taps on objects into pointer input.
 /// </summary>
 public static class Host
@@ -16,6 +16,7 @@ public static class Host
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
 		PushNotifications.ServerHost = "127.0.0.1";
+		PortalPage.Open();
 		MenuScenes.Register();
 		GameScenes.Register();
 		Engine.Start(Loader.LoadManager.LOADING_SCENE);

@@ -150,10 +150,10 @@ namespace UnityEngine
 		}
 
 		public static void OpenURL(string url) { Engine.OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
-		public static void ExternalEval(string script) { Engine.ExternalCalls.Add(script); }
+		public static void ExternalEval(string script) { Engine.ExternalCalls.Add(script); if (Engine.Page != null) Engine.Page(script); }
 		public static void ExternalCall(string functionName, params object[] args)
 		{
-			Engine.ExternalCalls.Add(functionName + "(" + string.Join(", ", Array.ConvertAll(args, a => Convert.ToString(a))) + ")");
+			ExternalEval(functionName + "(" + string.Join(", ", Array.ConvertAll(args, a => Convert.ToString(a))) + ")");
 		}
 		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
 		public static void Quit() { Debug.Log("Application.Quit"); }

@@ -30,6 +30,8 @@ namespace UnityEngine
 		public static readonly List<string> Log = new List<string>();
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static readonly List<string> ExternalCalls = new List<string>();
+		/// <summary>The web page the game runs in (the host sets it): it gets each page call, after it is recorded.</summary>
+		public static Action<string> Page;
 		/// <summary>Exceptions thrown by the game's messages; like Unity, the loop logs them and goes on.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
 		public static bool Echo = true;
