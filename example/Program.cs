@@ -39,6 +39,7 @@ public static class Program
 		GameInfo info = GameInfo.GetInstance();
 		System.Console.WriteLine("== run " + (ended ? "ended" : "stopped at the time limit") + ": " + (int)info.GetRun() + "M, coins " + info.GetCoin()
 			+ ", best combo " + info.ComboMax + " (" + info.ComboCoinCount + " coins)");
+		MissionScenes.Report();
 		System.Console.WriteLine("== saved: record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M, total "
 			+ (int)PlayerPrefsWrapper.GetFloat("MetersCompleted", 0f) + "M and " + GameInfo.GetTotalCoin() + " coins");
 		PlayerPrefs.Save();

@@ -1,0 +1,96 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>G2-G6: the missions in the run, their HUD and popup, buying one, the achievements.</summary>
+public class MissionTests
+{
+	/// <summary>Starts the program with a mission saved in the first slot, and plays into the run.</summary>
+	static Objective IntoRunWith(string mission, int seed, string prefs = null)
+	{
+		Play.Boot(seed, prefs);
+		PlayerPrefsWrapper.SetString("Slot_0", mission);
+		Play.ToRun();
+		Assert.Equal(mission, ObjectiveController.Instance.Slots[0].ID);
+		return ObjectiveController.Instance.Slots[0];
+	}
+
+	[Fact]
+	public void G2_ACompletedMissionPaysItsAwardAndShowsItsPopup()
+	{
+		Objective runners = IntoRunWith("1_1", 3);
+		Assert.True(Play.Until(() => runners.Comleated, 60f));
+		Assert.Equal(50, GameInfo.GetInstance().GetTotalCoinObjectives());
+		Assert.Equal(50, GameInfo.GetTotalCoin());
+		Interpolator popup = ObjectiveNotificator.Instance.GetComponent<Interpolator>();
+		Assert.True(Play.Until(() => popup.GetState() == InterpolationState.ShowUp, 3f));
+		IconController icon = ObjectiveNotificator.Instance.GetComponentInChildren<IconController>();
+		Assert.Equal(IconType.Runners, icon.GetCurrentIcon());
+		Assert.Equal(new[] { true, false, false, false }, System.Array.ConvertAll(icon.GetComponentsInChildren<exSprite>(), s => s.enabled)[1..]);
+		Engine.RunSeconds(1f);
+		Assert.Equal(new Vector3(0f, 3f, 4f), popup.transform.localPosition);
+		Engine.RunSeconds(2f);
+		Assert.Equal(InterpolationState.Hide, popup.GetState());
+	}
+
+	[Fact]
+	public void G3_DyingBetween300And400MetresMovesTheDistanceMission()
+	{
+		Objective distance = IntoRunWith("d_1", 1);
+		Assert.True(Host.Run(1000f, 120f));
+		Assert.InRange(GameInfo.GetInstance().GetRun(), 300f, 400f);
+		Assert.True(distance.Comleated);
+		Assert.Equal(50, GameInfo.GetInstance().GetTotalCoinObjectives());
+	}
+
+	[Fact]
+	public void G4_BuyingAMissionChargesItsRansomAndRefusesWhenShort()
+	{
+		string prefs = System.IO.Path.GetTempFileName();
+		try
+		{
+			Objective runners = IntoRunWith("1_1", 2, prefs);
+			ObjectiveController missions = ObjectiveController.Instance;
+			GameInfo.SetTotalCoin(99);
+			Assert.False(missions.BuyObjectiveSlot(0));
+			Assert.Equal(99, GameInfo.GetTotalCoin());
+			Assert.False(runners.Comleated);
+
+			GameInfo.SetTotalCoin(130);
+			Assert.True(missions.BuyObjectiveSlot(0));
+			Assert.Equal(30, GameInfo.GetTotalCoin());
+			Assert.True(runners.Comleated);
+			Assert.Equal(0, GameInfo.GetInstance().GetTotalCoinObjectives());
+			// The next run refills the slot, as for a completed mission.
+			Assert.True(Host.Run(0f, 60f));
+			PlayerPrefs.Save();
+			Play.IntoRun(2, prefs);
+			Assert.NotEqual("1_1", ObjectiveController.Instance.Slots[0].ID);
+			Assert.False(ObjectiveController.Instance.Slots[0].Comleated);
+		}
+		finally
+		{
+			System.IO.File.Delete(prefs);
+		}
+	}
+
+	[Fact]
+	public void G5_TheHudShowsTheThreeSlotsAndMarksACompletedOne()
+	{
+		Objective runners = IntoRunWith("1_1", 2);
+		ObjectiveSlotUI[] slots = (ObjectiveSlotUI[])Engine.Get(ObjectivesUI.Instance, "objectivesSlot");
+		Engine.RunSeconds(1f);
+		Assert.Equal(new Vector3(-6f, 4f, 5f), ObjectivesUI.Instance.transform.localPosition);
+		for (int i = 0; i < slots.Length; i++)
+		{
+			Assert.Equal(ObjectiveController.Instance.Slots[i].Icon, slots[i].GetComponentInChildren<IconController>().GetCurrentIcon());
+			Assert.True(slots[i].GetComponent<exSprite>().enabled);
+			Assert.False(((exSprite)Engine.Get(slots[i], "completSprite")).enabled);
+		}
+		Assert.True(Play.Until(() => runners.Comleated, 60f));
+		Engine.Run(1);
+		Assert.True(((exSprite)Engine.Get(slots[0], "completSprite")).enabled);
+		Assert.True(Host.Run(0f, 60f));
+		Engine.RunSeconds(1f);
+		Assert.False(slots[0].GetComponent<exSprite>().enabled);
+	}
+}
