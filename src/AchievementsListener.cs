@@ -93,11 +93,17 @@ public class AchievementsListener : IMainThread
 	}
 
 	/// <summary>
-	/// Always returns false and records nothing.
+	/// Adds to the achievement's progress, in percent: kept across starts, never lowered, at most
+	/// 100, and handed to the portal. True when this call completes the achievement.
 	/// </summary>
 	public static bool AddProgress(string id, double value)
 	{
-		return false;
+		float before = PlayerPrefsWrapper.GetFloat(id, 0f);
+		float after = Mathf.Min(100f, before + Mathf.Max(0f, (float)value));
+		if (after <= before) return false;
+		PlayerPrefsWrapper.SetFloat(id, after);
+		Kongregate.SubmitStat(id, (int)after);
+		return after >= 100f;
 	}
 
 	public void LevelStart()

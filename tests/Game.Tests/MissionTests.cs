@@ -93,4 +93,42 @@ public class MissionTests
 		Engine.RunSeconds(1f);
 		Assert.False(slots[0].GetComponent<exSprite>().enabled);
 	}
+
+	[Fact]
+	public void G6_AchievementsAtRunEndAreKeptAcrossStartsAndHandedToThePortal()
+	{
+		string prefs = System.IO.Path.GetTempFileName();
+		try
+		{
+			Objective runners = IntoRunWith("1_1", 3, prefs);
+			Assert.True(Host.Run(1000f, 120f));
+			Assert.True(runners.Comleated);
+			float run = GameInfo.GetInstance().GetRun();
+			Assert.Equal(100f / 30f, PlayerPrefsWrapper.GetFloat(AchNames.MEGA_COMBO, 0f), 4);
+			Assert.Equal(3, PortalPage.Stats[AchNames.MEGA_COMBO]);
+			PlayerPrefs.Save();
+
+			Play.IntoRun(4, prefs);
+			Assert.True(Host.Run(0f, 60f));
+			run += GameInfo.GetInstance().GetRun();
+			Assert.Equal(run * 100f / 100000f, PlayerPrefsWrapper.GetFloat(AchNames.WELLTRAINED, 0f), 3);
+			Assert.Equal(0, PortalPage.Stats[AchNames.WELLTRAINED]);
+		}
+		finally
+		{
+			System.IO.File.Delete(prefs);
+		}
+	}
+
+	[Fact]
+	public void G6_ProgressReaches100OnceAndIsNeverLowered()
+	{
+		Play.Boot(1);
+		for (int i = 1; i < 30; i++) Assert.False(AchievementsListener.AddProgress(AchNames.MEGA_COMBO, 100.0 / 30.0));
+		Assert.True(AchievementsListener.AddProgress(AchNames.MEGA_COMBO, 100.0 / 30.0));
+		Assert.False(AchievementsListener.AddProgress(AchNames.MEGA_COMBO, 10.0));
+		Assert.False(AchievementsListener.AddProgress(AchNames.MEGA_COMBO, -50.0));
+		Assert.Equal(100f, PlayerPrefsWrapper.GetFloat(AchNames.MEGA_COMBO, 0f));
+		Assert.Equal(100, PortalPage.Stats[AchNames.MEGA_COMBO]);
+	}
 }
