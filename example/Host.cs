@@ -15,7 +15,9 @@ public static class Host
 		MainMenuStats.FirstStart = false;
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
-		PushNotifications.ServerHost = "127.0.0.1";
+		typeof(PushNotifications).GetField("playerID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		PushServer.Start();
+		PushNotifications.ServerHost = PushServer.Host;
 		PortalPage.Open();
 		MenuScenes.Register();
 		GameScenes.Register();

@@ -43,11 +43,14 @@ public static class MissionScenes
 		return SceneKit.Add<IconController>(icon.gameObject);
 	}
 
-	/// <summary>The example's report of this area after the run: the missions in their slots and what they paid.</summary>
+	/// <summary>The example's report of this area after the run: the missions and what they paid, two achievements, the portal and the player id.</summary>
 	public static void Report()
 	{
 		foreach (Objective o in ObjectiveController.Instance.Slots)
 			System.Console.WriteLine("== mission " + o.ID + " \"" + o.Description + "\": " + o.Progress + "/" + o.NeedProgress + (o.Comleated ? ", done (" + o.Award + " coins)" : ""));
-		System.Console.WriteLine("== missions paid " + GameInfo.GetInstance().GetTotalCoinObjectives() + " coins this run");
+		System.Console.WriteLine("== missions paid " + GameInfo.GetInstance().GetTotalCoinObjectives() + " coins this run; achievements: well trained "
+			+ PlayerPrefsWrapper.GetFloat(AchNames.WELLTRAINED, 0f).ToString("0.###") + "%, mega combo " + PlayerPrefsWrapper.GetFloat(AchNames.MEGA_COMBO, 0f).ToString("0.##") + "%");
+		System.Console.WriteLine("== portal: " + (Kongregate.IsGuest ? "a guest" : Kongregate.UserName) + ", " + PortalPage.Stats.Count + " stats submitted; player id "
+			+ PushNotifications.PlayerID + ", the push server has " + PushServer.Registrations.Count + " registration(s) this start");
 	}
 }

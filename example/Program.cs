@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The start: boots the game from its loading scene into the main menu, reads the record banner,
 /// opens the settings tray and flips the music (kept for the next start), presses Play, closes the
-/// first comic, plays a survival run to its end and prints the run and the saved record and totals.
+/// first comic, plays a survival run to its end and prints the run, its missions and the saved record and totals.
 /// </summary>
 public static class Program
 {

@@ -37,6 +37,8 @@ public class PushNotifications : MonoBehaviour, WebRequest.IWebRequestListener {
 	static long getIdRequestId2 = -1;
 	public static string PlayerID {
 		get {
+			// The id the setter stored is read back, so a new start keeps it.
+			if (string.IsNullOrEmpty(playerID)) playerID = PlayerPrefsWrapper.GetString("playerid", string.Empty);
 			return playerID;
 		}
 		set {
@@ -218,8 +220,14 @@ public class PushNotifications : MonoBehaviour, WebRequest.IWebRequestListener {
 		WebRequest.Instance.GET (SERVER_URL + "id=" + Uri.EscapeDataString(playerid)+ "&platform="+ Uri.EscapeDataString(platform)+"&name="+Uri.EscapeDataString(deviceName),null);
 	}
 	
+	/// <summary>
+	/// Asks the server for a new id on the first port; the answer, or a retry on the second port and
+	/// then a local id, comes to SuccessResponse and ErrorResponse.
+	/// </summary>
 	public void LoadPlayerID()
 	{	
+		WebRequest.Instance.GET(SERVER_URL+"getid=1",this);
+		getIdRequestId = WebRequest.Instance.RequestID;
 	}
 	
 }

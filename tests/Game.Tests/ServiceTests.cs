@@ -25,4 +25,57 @@ public class ServiceTests
 		Assert.Contains("purchase failed (coinpack05)", Kongregate.LogText);
 		Assert.Empty(Kongregate.Items);
 	}
+
+	/// <summary>Runs frames while the answers of the servers on this machine come, up to five seconds of real time.</summary>
+	static bool Wait(System.Func<bool> condition)
+	{
+		for (int i = 0; i < 500 && !condition(); i++)
+		{
+			Engine.Frame();
+			System.Threading.Thread.Sleep(10);
+		}
+		return condition();
+	}
+
+	[Fact]
+	public void K2_AnIdFromThePushServerIsKeptAndReusedByTheNextStart()
+	{
+		string prefs = System.IO.Path.GetTempFileName();
+		try
+		{
+			// The iCloud reset asks the next menu for a new id.
+			MenuScreenManager.ReceiveNewPlayerId = true;
+			int registered = PushServer.Registrations.Count;
+			Play.Boot(1, prefs);
+			Assert.True(Wait(() => PushServer.Registrations.Count > registered));
+			string id = PushNotifications.PlayerID;
+			Assert.Equal(PushServer.IdsGiven.ToString(), id);
+			Assert.Equal(new[] { id, "2", SystemInfo.deviceName }, PushServer.Registrations[registered]);
+			Assert.Contains(Engine.ExternalCalls, c => c.StartsWith("Keen.addEvent(\"user_created\""));
+			PlayerPrefs.Save();
+
+			Play.IntoRun(2, prefs);
+			Assert.Equal(id, PushNotifications.PlayerID);
+			System.Threading.Thread.Sleep(300);
+			Assert.Equal(registered + 1, PushServer.Registrations.Count);
+			Assert.DoesNotContain(Engine.ExternalCalls, c => c.StartsWith("Keen.addEvent(\"user_created\""));
+		}
+		finally
+		{
+			System.IO.File.Delete(prefs);
+		}
+	}
+
+	[Fact]
+	public void K2_WithThePushServerDownTheGameMakesItsOwnId()
+	{
+		MenuScreenManager.ReceiveNewPlayerId = true;
+		Engine.Echo = false;
+		Host.Start(null);
+		PushServer.Stop();
+		Assert.True(Wait(() => !string.IsNullOrEmpty(PushNotifications.PlayerID)));
+		Assert.StartsWith(SystemInfo.deviceUniqueIdentifier + "-", PushNotifications.PlayerID);
+		Assert.Contains(Engine.Log, l => l.Contains("Try another again"));
+		Assert.Contains(Engine.ExternalCalls, c => c.StartsWith("Keen.addEvent(\"user_created\""));
+	}
 }
