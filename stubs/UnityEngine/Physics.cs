@@ -16,7 +16,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		[System.NonSerialized] internal Vector3 m_Velocity;
-		[System.NonSerialized] private Vector3 m_AngularVelocity;
+		[System.NonSerialized] internal Vector3 m_AngularVelocity;
 		[System.NonSerialized] internal bool m_Sleeping;
 		private bool m_Kinematic;
 		public float mass = 1f;
@@ -205,6 +205,10 @@ namespace UnityEngine
 				if (r.drag > 0f) v *= Mathf.Max(0f, 1f - r.drag * dt);
 				r.m_Velocity = v = r.Free(v);
 				r.transform.position += v * dt;
+				// turned by the angular velocity (radians a second) on the axes its rotation constraints leave free
+				Vector3 w = r.m_AngularVelocity;
+				for (int i = 0; i < 3; i++) if (((int)r.constraints & (16 << i)) != 0) w[i] = 0f;
+				if (w.sqrMagnitude > 0f) r.transform.rotation = Quaternion.AngleAxis(w.magnitude * Mathf.Rad2Deg * dt, w.normalized) * r.transform.rotation;
 			}
 
 			List<Collider> cs = Colliders();
