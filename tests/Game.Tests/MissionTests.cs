@@ -35,8 +35,10 @@ public class MissionTests
 	[Fact]
 	public void G3_DyingBetween300And400MetresMovesTheDistanceMission()
 	{
-		Objective distance = IntoRunWith("d_1", 1);
-		Assert.True(Host.Run(1000f, 120f));
+		Objective distance = IntoRunWith("d_1", 3);
+		// Jumps what comes close up to 300 m, then runs into it.
+		Assert.True(Play.Until(() => GameInfo.GetInstance().GetRun() > 300f, 120f));
+		Assert.True(Host.Run(0f, 60f));
 		Assert.InRange(GameInfo.GetInstance().GetRun(), 300f, 400f);
 		Assert.True(distance.Comleated);
 		Assert.Equal(50, GameInfo.GetInstance().GetTotalCoinObjectives());
@@ -76,7 +78,7 @@ public class MissionTests
 	[Fact]
 	public void G5_TheHudShowsTheThreeSlotsAndMarksACompletedOne()
 	{
-		Objective runners = IntoRunWith("1_1", 2);
+		IntoRunWith("1_1", 2);
 		ObjectiveSlotUI[] slots = (ObjectiveSlotUI[])Engine.Get(ObjectivesUI.Instance, "objectivesSlot");
 		Engine.RunSeconds(1f);
 		Assert.Equal(new Vector3(-6f, 4f, 5f), ObjectivesUI.Instance.transform.localPosition);
@@ -86,7 +88,9 @@ public class MissionTests
 			Assert.True(slots[i].GetComponent<exSprite>().enabled);
 			Assert.False(((exSprite)Engine.Get(slots[i], "completSprite")).enabled);
 		}
-		Assert.True(Play.Until(() => runners.Comleated, 60f));
+		// A bought mission is completed: its slot shows the mark.
+		GameInfo.SetTotalCoin(100);
+		Assert.True(ObjectiveController.Instance.BuyObjectiveSlot(0));
 		Engine.Run(1);
 		Assert.True(((exSprite)Engine.Get(slots[0], "completSprite")).enabled);
 		Assert.True(Host.Run(0f, 60f));

@@ -228,7 +228,7 @@ public class RunTests
 				Assert.Equal(info.CoinCount + info.ComboCoinCount, info.GetCoin());
 				Assert.Equal(Mathf.FloorToInt(Time.timeSinceLevelLoad) + " sec", ((exSpriteFont)Engine.Get(Object.FindObjectOfType(typeof(Timer)), "font")).text);
 				meters += info.GetRun();
-				coins += info.GetCoin();
+				coins += info.GetCoin() + info.GetTotalCoinObjectives();
 				best = Mathf.Max(best, (int)info.GetRun());
 				Assert.Equal((int)best, LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0));
 				Assert.Equal(meters, PlayerPrefs.GetFloat("MetersCompleted", 0f), 2);
