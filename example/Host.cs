@@ -11,7 +11,7 @@ public static class Host
 	{
 		Engine.Reset();
 		PlayerPrefs.Reset(prefsPath);
-		// A start is a new process: the menu's static state is as a process begins with it.
+		// A start is a new process: the menu's static state and the player id are as a process begins with them.
 		MainMenuStats.FirstStart = false;
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
