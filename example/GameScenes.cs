@@ -31,7 +31,7 @@ public static class GameScenes
 		Prefab(Pool[1], PlayerFall);
 		Prefab(Pool[2], Helmet);
 		Prefab(Pool[3], Combo);
-		Prefab(Pool[4], () => SceneKit.Add<Cmp_CoinCollision>(Pooled<Coin>("Coin", "Coin", 10, new Vector3(0.8f, 0.8f, 1f), false)).gameObject);
+		Prefab(Pool[4], ObstacleScenes.Coin);
 		Prefab(Pool[5], Barrier);
 		Prefab(Pool[6], () => Pooled<Runner>("Runner", "Runner", 8, new Vector3(0.6f, 2f, 1f), true));
 		Prefab(Pool[7], Cloak);
@@ -223,6 +223,7 @@ public static class GameScenes
 		SceneKit.Add<Cmp_PlayerVisual>(visual, "cmp_PlayerHead", head.GetComponent<Cmp_PlayerVHead>(), "cmp_HeadRotator", Model("headRotator", visual, 1));
 		SceneKit.Add<Cmp_PlayerEffect>(visual, "pSysDust", SceneKit.Add<ParticleSystem>(SceneKit.Node("dust", visual.transform)), "m_modelBody", body);
 		exSprite arrow = SceneKit.Sprite("arrow", root.transform, 1f, 0.3f);
+		ObstacleScenes.PlayerParts(root);
 		SceneKit.Add<Player>(root, "m_curveHelmet", AnimationCurve.Linear(0f, 0f, 1f, 1f), "playerArrow", SceneKit.Add<PlayerArrow>(arrow.gameObject, "sprite", arrow));
 		return root;
 	}

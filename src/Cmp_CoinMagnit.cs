@@ -14,7 +14,8 @@ public class Cmp_CoinMagnit : ComponentBase
 
     void Update()
     {
-		if(Time.deltaTime <= 0f)
+		// Pulls only while a magnet bonus or a magnet helmet is at work.
+		if(Time.deltaTime <= 0f || !(PropertiesResolverMagnet.ValueUseBonus || PropertiesResolverMagnet.ValueUseHelmet))
 			return;
 			
 		Vector3 playerPos = transform.position;
