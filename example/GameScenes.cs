@@ -270,6 +270,7 @@ public static class GameScenes
 		SceneKit.Add<Cmp_SplashEffect>(root, "scale", 0.02f, "defaultOnGround", false);
 		SceneKit.Add<WakeUp>(root);
 		SceneKit.Add<Cmp_FreezWhileCreating>(SceneKit.Node("freeze", root.transform));
+		ObstacleScenes.HelmetParts(root);
 		return root;
 	}
 

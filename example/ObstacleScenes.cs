@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>The obstacles and pickups of the run: their pool prefabs and the level scenes that hold them.</summary>
@@ -21,7 +22,8 @@ public static class ObstacleScenes
 			SceneKit.Add<FM2_BonusLife>(icon.gameObject, "upgradePrices", new int[] { 100, 250, 500 });
 			return SceneKit.Add<BonusHeart>(heart, "heart", SceneKit.Add<FM2_Icon>(icon.gameObject)).gameObject;
 		});
-		foreach (string clip in new string[] { "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
+		Outfit<HelmetMagnet>("HelmetMagnet", 0, 1, 2);
+		foreach (string clip in new string[] { "Helmet/helmet", "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
 			Engine.RegisterResource("Sounds/" + clip, new AudioClip());
 
 		Level("Survival/Bonuses", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(BonusMagnet), 6f, 3f, typeof(Coin), 10f, 2.6f, typeof(Coin), 11.5f, 2.6f,
@@ -39,11 +41,39 @@ public static class ObstacleScenes
 		SceneKit.Add<FM2_AdditionalLifesController>(SceneKit.Node("Hearts", GameObject.FindWithTag("UI_Camera").transform, -6f, 3f, 5f));
 	}
 
-	/// <summary>The player's parts of this area: the magnets of the magnet bonus (or helmet) and of the bought power-up.</summary>
+	/// <summary>
+	/// The player's parts of this area: the magnets of the magnet bonus (or helmet) and of the bought
+	/// power-up, and the place on his head that wears the saved helmet.
+	/// </summary>
 	internal static void PlayerParts(GameObject root)
 	{
+		SceneKit.Add<OutfitLinker>(SceneKit.Node("helmet", root.transform.FindChild("visual").FindChild("head"), 0f, 0.5f));
 		SceneKit.Add<Cmp_CoinMagnit>(root);
 		SceneKit.Add<Cmp_CoinMagnetPowerUp>(root);
+	}
+
+	/// <summary>The thrown helmet's parts: what it hits, the dust of its look where it lands, its sound.</summary>
+	internal static void HelmetParts(GameObject root)
+	{
+		SceneKit.Add<HelmetCollision>(root);
+		SceneKit.Add<Cmp_HelmetSounds>(root);
+		SceneKit.Add<HelmetVisual>(SceneKit.Sprite("visual", root.transform, 0.6f, 0.6f).gameObject);
+	}
+
+	/// <summary>
+	/// A helmet of the outfit catalogue (Resources "_outfit"): its picture, and what wearing it does,
+	/// a HelmetBase working in the modes given (0 player, 1 bull rider, 2 sheep rider, 3 Hermes fight).
+	/// </summary>
+	internal static void Outfit<T>(string name, params int[] modes) where T : HelmetBase
+	{
+		Engine.RegisterResource("_outfit/" + name, Engine.Prefab(() =>
+		{
+			Array m = Array.CreateInstance(typeof(HelmetBase).GetNestedType("PlayerMode", BindingFlags.NonPublic), modes.Length);
+			for (int i = 0; i < modes.Length; i++) m.SetValue(Enum.ToObject(m.GetType().GetElementType(), modes[i]), i);
+			GameObject bonus = SceneKit.Node(name + "Bonus", null);
+			SceneKit.Add<T>(bonus, "playerModes", m);
+			return SceneKit.Add<OutfitItem>(SceneKit.Sprite(name, null, 1f, 0.6f).gameObject, "outfitName", name, "bonus", bonus.transform).gameObject;
+		}).GetComponent<OutfitItem>());
 	}
 
 	/// <summary>A coin, on the layer the magnets pull.</summary>

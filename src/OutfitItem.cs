@@ -18,6 +18,17 @@ public class OutfitItem : MonoBehaviour
 	[SerializeField]
 	private OutfitItemAchieveType achieveType = OutfitItemAchieveType.WIN_BATTLE;
 
+	/// <summary>
+	/// What wearing it does: a prefab holding the helmet's HelmetBase, joined to the wearer.
+	/// </summary>
+	[SerializeField]
+	private Transform bonus;
+
+	public Transform Bonus
+	{
+		get { return bonus; }
+	}
+
 	public OutfitType Type
 	{
 		get { return type; }

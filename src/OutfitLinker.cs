@@ -1,12 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// A place on a model (the manikin's head) that wears one outfit: SetOutfitInstance replaces the
-/// outfit hanging there with a copy of the given one.
+/// A place on a model (the manikin's head, the player's head) that wears one outfit:
+/// SetOutfitInstance replaces the outfit hanging there with a copy of the given one. On a pooled
+/// wearer each initialization hangs the helmet worn in the saved outfit, and what it does joins
+/// the wearer.
 /// </summary>
-public class OutfitLinker : MonoBehaviour
+public class OutfitLinker : ComponentBase
 {
 	private OutfitItem instance;
+
+	public override void Initialize(bool firstInit)
+	{
+		SetOutfitInstance(OutfitManager.GetOutfitInTypeSlot(OutfitType.HELMET, null));
+	}
 
 	/// <summary>
 	/// Removes the current outfit and hangs a copy of item here at the linker's origin; null only
@@ -29,6 +36,10 @@ public class OutfitLinker : MonoBehaviour
 		t.localPosition = Vector3.zero;
 		t.localRotation = Quaternion.identity;
 		instance.gameObject.layer = gameObject.layer;
-		instance.Initialize(false);
+		instance.Initialize(playObject != null);
+		if (playObject != null && instance.Bonus != null)
+		{
+			playObject.AddComponentBase(instance.Bonus);
+		}
 	}
 }

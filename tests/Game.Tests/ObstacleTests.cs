@@ -13,4 +13,22 @@ public class ObstacleTests
 		Assert.True(Play.Runner.IsInvulnerable());
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void D4_TheWornMagnetHelmetPullsTheCoinsAhead()
+	{
+		Play.Boot(4);
+		OutfitManager.EarnOutfit((OutfitItem)Resources.Load("_outfit/HelmetMagnet", typeof(OutfitItem)), OutfitItemAchieveType.WIN_BATTLE);
+		Play.ToRun();
+		HelmetMagnet worn = (HelmetMagnet)Object.FindObjectOfType(typeof(HelmetMagnet));
+		Assert.True(worn.enabled);
+		Assert.Equal("HelmetMagnet", OutfitManager.GetOutfitInTypeSlot(OutfitType.HELMET, null).outfitName);
+		Coin coin = null;
+		Assert.True(Play.Until(() => (coin = Play.All<Coin>().Find(c => c.transform.position.x - Play.Runner.transform.position.x < 6f
+			&& c.transform.position.x > Play.Runner.transform.position.x)) != null, 20f));
+		float y = coin.transform.position.y, x = coin.transform.position.x;
+		Engine.Frame();
+		Assert.True(PropertiesResolverMagnet.ValueUseHelmet);
+		Assert.NotEqual(x, coin.transform.position.x);
+	}
 }
