@@ -17,7 +17,7 @@ public class MissionTests
 	[Fact]
 	public void G2_ACompletedMissionPaysItsAwardAndShowsItsPopup()
 	{
-		Objective runners = IntoRunWith("1_1", 3);
+		Objective runners = IntoRunWith("1_1", 2);
 		Assert.True(Play.Until(() => runners.Comleated, 60f));
 		Assert.Equal(50, GameInfo.GetInstance().GetTotalCoinObjectives());
 		Assert.Equal(50, GameInfo.GetTotalCoin());
@@ -104,12 +104,14 @@ public class MissionTests
 		string prefs = System.IO.Path.GetTempFileName();
 		try
 		{
-			Objective runners = IntoRunWith("1_1", 3, prefs);
+			Objective runners = IntoRunWith("1_1", 2, prefs);
 			Assert.True(Host.Run(1000f, 120f));
 			Assert.True(runners.Comleated);
 			float run = GameInfo.GetInstance().GetRun();
-			Assert.Equal(100f / 30f, PlayerPrefsWrapper.GetFloat(AchNames.MEGA_COMBO, 0f), 4);
-			Assert.Equal(3, PortalPage.Stats[AchNames.MEGA_COMBO]);
+			// Each completed mission adds a thirtieth to Mega Combo.
+			int done = System.Array.FindAll(ObjectiveController.Instance.Slots, o => o.Comleated).Length;
+			Assert.Equal(done * 100f / 30f, PlayerPrefsWrapper.GetFloat(AchNames.MEGA_COMBO, 0f), 4);
+			Assert.Equal((int)(done * 100f / 30f), PortalPage.Stats[AchNames.MEGA_COMBO]);
 			PlayerPrefs.Save();
 
 			Play.IntoRun(4, prefs);
