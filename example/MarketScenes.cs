@@ -1,14 +1,63 @@
+using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>The market and the store.</summary>
+/// <summary>
+/// The market and the store: the shop's pages (the power-ups; the costume page, where the helmets of
+/// the outfit catalogue are tried on a manikin) and its close button, and the developers' store
+/// scene (TestGameStorage).
+/// </summary>
 public static class MarketScenes
 {
+	/// <summary>The developers' store scene (the game names none).</summary>
+	public const string DEV_STORE = "DevStore";
+
 	public static void Register()
 	{
+		Engine.RegisterScene(DEV_STORE, () => SceneKit.Add<TestGameStorage>(SceneKit.Node("TestGameStorage", null)));
+		foreach (string helmet in new string[] { "Viking", "Pirate" })
+			Engine.RegisterResource("_outfit/" + helmet, Engine.Prefab(() => SceneKit.Add<OutfitItem>(
+				SceneKit.Sprite(helmet, null, 1f, 0.6f).gameObject, "outfitName", helmet).gameObject).GetComponent<OutfitItem>());
 	}
 
 	/// <summary>What the game scene holds of this area.</summary>
 	public static void BuildGame(GameObject game)
 	{
+	}
+
+	/// <summary>
+	/// The shop's pages under its panel, a row each item (a tap takes it): the power-ups (the quick
+	/// start sold for money through the portal, the others for coins), the costume page (a row for
+	/// each helmet of the catalogue and the manikin that tries it on), and the close button.
+	/// </summary>
+	public static void BuildPages(Transform market)
+	{
+		Transform powerUps = MenuScenes.BuildPowerUps(market);
+		powerUps.localPosition = new Vector3(-4f, 0f, 0f);
+		List<FM_Item> rows = new List<FM_Item>();
+		foreach (Transform row in powerUps) rows.Add(Row<FM_Item>(row.gameObject, rows.Count, 5f));
+		SceneKit.Add<AppStoreItem>(powerUps.FindChild("FM2_QuickStart").gameObject, "productIdentifier", "com.elsarex.sh.quickstart_pack");
+		SceneKit.Add<FM_Category>(powerUps.gameObject, "items", rows.ToArray(), "categoryName", "Power-ups");
+
+		GameObject costumes = SceneKit.Node("Costumes", market, 3.5f, 0f);
+		ModelSheme model = GameScenes.Model("Manikin", costumes, 2, PerseyManikin.ANIM_NAME_RUN, SceneKit.Clip(PerseyManikin.ANIM_NAME_JUMP, 0.5f, false));
+		model.transform.localPosition = new Vector3(0f, -3f, 0f);
+		SceneKit.Add<PerseyExCloakSetter>(model.gameObject, "m_exCloak", SceneKit.Add<exSpriteAnimation>(SceneKit.Sprite("Cloak", model.transform, 1f, 1f).gameObject));
+		PerseyManikin manikin = SceneKit.Add<PerseyManikin>(costumes, "manikinModel", model,
+			"outfitHelmetLinker", SceneKit.Add<OutfitLinker>(SceneKit.Node("Head", model.transform, 0f, 1f)));
+		List<FM_Item> helmets = new List<FM_Item>();
+		foreach (OutfitItem outfit in Resources.LoadAll("_outfit", typeof(OutfitItem)))
+			helmets.Add(Row<FM_OutfitItem>(SceneKit.Node(outfit.outfitName, costumes.transform), helmets.Count, 3f,
+				"displayName", outfit.outfitName, "outfit", outfit, "manikin", manikin));
+		SceneKit.Add<FM_Category>(costumes, "items", helmets.ToArray(), "categoryName", "Costumes");
+
+		SceneKit.Add<MarketCloseButton>(SceneKit.Sprite("Close", market, 1f, 1f, 6.5f, 4f).gameObject);
+	}
+
+	/// <summary>A row of a page, the i-th from the top, its box the given width.</summary>
+	static T Row<T>(GameObject go, int i, float width, params object[] fields) where T : FM_Item
+	{
+		go.transform.localPosition = new Vector3(0f, 3.2f - 0.8f * i, 0f);
+		SceneKit.Add<T>(go, fields);
+		return SceneKit.Add<T>(go, "width", width, "height", 0.7f, "offset_x", -width / 2f, "offset_y", -0.35f);
 	}
 }

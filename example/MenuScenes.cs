@@ -31,13 +31,14 @@ public static class MenuScenes
 		SceneKit.Add<Kongregate>(SceneKit.Node("Kongregate", null));
 	}
 
-	/// <summary>The power-ups the market sells, each on its own object.</summary>
-	public static void BuildPowerUps()
+	/// <summary>The power-ups the market sells, each on its own object (under a parent, or at the root); returns their root.</summary>
+	public static Transform BuildPowerUps(Transform parent = null)
 	{
-		Transform root = SceneKit.Node("PowerUps", null).transform;
+		Transform root = SceneKit.Node("PowerUps", parent).transform;
 		foreach (System.Type t in new System.Type[] { typeof(FM2_Shield), typeof(FM2_FastBull), typeof(FM2_Magnet), typeof(FM2_Hermes),
 			typeof(FM2_HeroDefense), typeof(FM2_Cloak), typeof(FM2_Gliding), typeof(FM2_QuickStart), typeof(FM2_BonusLife) })
-			Engine.Set(SceneKit.Node(t.Name, root).AddComponent(t), "upgradePrices", new int[] { 100, 250, 500 });
+			Engine.Set(SceneKit.Node(t.Name, root).AddComponent(t), "upgradePrices", new int[] { 30, 250, 500 });
+		return root;
 	}
 
 	static void BuildMainMenu()
@@ -46,7 +47,7 @@ public static class MenuScenes
 		SceneKit.Add<Camera>(camera, "orthographicSize", 5f);
 		SceneKit.Add<UIComponentCamera>(camera);
 		SceneKit.Add<BoxButtonListener>(SceneKit.Node("BoxButtonListener", null));
-		BuildPowerUps();
+		BuildMarket();
 		SceneKit.Add<MenuScreenManager>(SceneKit.Node("MenuScreenManager", null));
 		SceneKit.Add<MainMenuToner>(SceneKit.Sprite("Toner", null, 4f, 4f, 0f, 0f, 1f).gameObject);
 
@@ -55,7 +56,6 @@ public static class MenuScenes
 
 		BuildCloudMenu();
 		BuildInfo();
-		BuildMarket();
 
 		exSprite background = SceneKit.Sprite("MainMenuBackground", null, 16f, 10f, 0f, 0f, 5f);
 		Transform bg = background.transform;
@@ -151,14 +151,22 @@ public static class MenuScenes
 			"tooltipPlate", SceneKit.Add<InfoTooltipPlate>(SceneKit.Node("TooltipPlate", t, 0f, 5f)));
 	}
 
-	/// <summary>The market's looks (the badge and its font) and the shop panel with its coin counter.</summary>
-	static void BuildMarket()
+	/// <summary>
+	/// The market's looks (the badge and its font), its "not enough coins" dialog, and the shop panel:
+	/// its coin counter, its pages and close button (MarketScenes.BuildPages). The main menu holds it,
+	/// and the game scene for the save-me offer.
+	/// </summary>
+	public static void BuildMarket()
 	{
 		SceneKit.Add<MarketVisualModel>(SceneKit.Node("MarketVisualModel", null),
 			"badgeModel", Engine.Prefab(() => SceneKit.Sprite("Badge", null, 0.5f, 0.5f).gameObject),
 			"categoryTextFont", Engine.Prefab(() => SceneKit.Font("Text", null).gameObject).GetComponent<exSpriteFont>());
+		exSprite dialog = SceneKit.Sprite("MarketDialog", null, 6f, 2f, 0f, 0f, -3f);
+		SceneKit.Add<MarketDialog>(dialog.gameObject, "text", SceneKit.Font("Text", dialog.transform, 0f, 0f, -0.1f));
 		GameObject market = SceneKit.Node("MarketPlace", null, 0f, 0f, -2f);
-		SceneKit.Add<MarketPlace>(market, "coinText", SceneKit.Font("Coins", market.transform, 0f, 4f));
+		exSpriteFont coins = SceneKit.Font("Coins", market.transform, 0f, 4f);
+		MarketScenes.BuildPages(market.transform);
+		SceneKit.Add<MarketPlace>(market, "coinText", coins);
 	}
 
 	/// <summary>The developers' start: the scene chooser, the console log's text and the FPS label.</summary>

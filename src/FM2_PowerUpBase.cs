@@ -66,6 +66,39 @@ public abstract class FM2_PowerUpBase : FM_Item
 	}
 
 	/// <summary>
+	/// A tap on the market row buys the next upgrade level: for coins at its price (too few coins
+	/// tell the market dialog how many are missing), or, for a power-up sold for money (an
+	/// AppStoreItem beside it), through the portal, which gives the level once it is paid.
+	/// </summary>
+	public override void Click()
+	{
+		int next = CurrentUpgradeIndex + 1;
+		if (next >= UpgradesCount)
+		{
+			return;
+		}
+		AppStoreItem product = GetComponent<AppStoreItem>();
+		if (product != null)
+		{
+			InAppPurchase.Buy(this, product.ID, Upgrade, false);
+		}
+		else if (GameInfo.PurchaseForCoin(upgradePrices[next]))
+		{
+			Upgrade();
+			MarketPlace.Instance.SetCoin(GameInfo.GetTotalCoin(), false, false);
+		}
+		else
+		{
+			MarketDialog.Instance.Show(upgradePrices[next] - GameInfo.GetTotalCoin());
+		}
+	}
+
+	private void Upgrade()
+	{
+		CurrentUpgradeIndex = CurrentUpgradeIndex + 1;
+	}
+
+	/// <summary>
 	/// The portal reports that the purchase of this item failed: nothing is given.
 	/// </summary>
 	public void PurchaseFailed()

@@ -4,9 +4,9 @@ using UnityEngine;
 /// <summary>
 /// An item the market sells; FM_Category lists them. An item is new until the player has seen it
 /// in the opened shop: prefs remember the items seen, and the market button's badge counts the new
-/// ones.
+/// ones. A row of the opened shop is a button: a tap (Click) takes the item.
 /// </summary>
-public class FM_Item : MonoBehaviour
+public class FM_Item : BoxButton
 {
 	private const string SEEN_PREFIX = "FM_seen_";
 
@@ -56,6 +56,21 @@ public class FM_Item : MonoBehaviour
 				PlayerPrefsWrapper.SetInt(item.SeenKey, 1);
 			}
 		}
+	}
+
+	public override void Down()
+	{
+	}
+
+	/// <summary>
+	/// The row is tapped; the items sold override it.
+	/// </summary>
+	public override void Click()
+	{
+	}
+
+	public override void Out()
+	{
 	}
 
 	protected virtual void Awake()

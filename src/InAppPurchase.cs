@@ -173,6 +173,7 @@ public static class InAppPurchase
 	public static void Buy(FM2_PowerUpBase fm2_item, string id, PurchaseEvent completeEvent, bool nonConsumable)
 	{
 		RegisterItemAsEventListener(id, completeEvent);
+		FM2_PowerUpBase._purchasedItem = fm2_item;
 		Kongregate.PurchaseItem(GetWebID(id));
 	}
 

@@ -3,10 +3,12 @@ using UnityEngine;
 /// <summary>
 /// The shop panel with the player's coin counter. Show opens it (activating its object) and shows
 /// a coin sum; Hide closes it. Opening the shop counts its items as seen, so the new-items badges go
-/// down.
+/// down. While it is open, its rows and its close button take taps above the menu's buttons.
 /// </summary>
 public class MarketPlace : MonoBehaviour
 {
+	private const int BUTTONS_LEVEL = 3;
+
 	public static MarketPlace Instance { get; private set; }
 
 	[SerializeField]
@@ -30,12 +32,23 @@ public class MarketPlace : MonoBehaviour
 		SetCoin(coins < 0 ? GameInfo.GetTotalCoin() : coins, false, false);
 		FM_Item.MarkAllSeen();
 		MarketVisualModel.Instance.UpdateBadges();
+		foreach (BoxButton button in GetComponentsInChildren<BoxButton>())
+		{
+			BoxButtonListener.GetInstance().AddButton(button, BUTTONS_LEVEL);
+		}
 	}
 
 	public void Hide()
 	{
 		IsShowed = false;
 		MarketVisualModel.Instance.Showed = false;
+		foreach (BoxButton button in GetComponentsInChildren<BoxButton>())
+		{
+			if (BoxButtonListener.GetInstance() != null)
+			{
+				BoxButtonListener.GetInstance().RemoveButton(button);
+			}
+		}
 		gameObject.SetActiveRecursively(false);
 	}
 

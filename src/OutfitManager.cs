@@ -74,6 +74,18 @@ public static class OutfitManager
 	}
 
 	/// <summary>
+	/// Puts an outfit the player owns on in its slot (the market's costume page); one not owned is
+	/// left off.
+	/// </summary>
+	public static void Wear(OutfitItem item)
+	{
+		if (item != null && IsOwned(item.outfitName))
+		{
+			PlayerPrefsWrapper.SetString(SLOT_KEY + item.Type, item.outfitName);
+		}
+	}
+
+	/// <summary>
 	/// The outfit worn in the slot: the instance on Perseus' model if one is up, else the
 	/// catalogue outfit of that name; defaultItem when nothing is worn or it is unknown.
 	/// </summary>
