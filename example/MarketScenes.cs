@@ -53,6 +53,52 @@ public static class MarketScenes
 		SceneKit.Add<MarketCloseButton>(SceneKit.Sprite("Close", market, 1f, 1f, 6.5f, 4f).gameObject);
 	}
 
+	/// <summary>
+	/// The example's market visit: a new start (the run's coins kept in the prefs file) opens the
+	/// market from the menu, buys the first upgrade the coins pay for, tries one they don't, and
+	/// closes the market.
+	/// </summary>
+	public static void Visit(string prefs)
+	{
+		PlayerPrefs.Save();
+		Host.Start(prefs);
+		Engine.Run(12);
+		System.Console.WriteLine("== a new start: open the market from the menu with " + GameInfo.GetTotalCoin() + " coins");
+		Host.Tap((Component)Object.FindObjectOfType(typeof(MainMenuShowMoreButton)));
+		Engine.RunSeconds(1f);
+		Host.Tap((Component)Object.FindObjectOfType(typeof(MainMenuMarketButton)));
+		System.Console.WriteLine("== market open: " + MarketPlace.Instance.IsShowed + ", coins shown: " + MarketPlace.Instance.GetComponentInChildren<exSpriteFont>().text);
+		FM2_PowerUpBase row = Upgrade(true);
+		if (row != null)
+		{
+			Host.Tap(row);
+			System.Console.WriteLine("== bought " + row.DisplayName + " level " + (row.CurrentUpgradeIndex + 1) + "; coins left " + GameInfo.GetTotalCoin());
+		}
+		row = Upgrade(false);
+		if (row != null)
+		{
+			Host.Tap(row);
+			System.Console.WriteLine("== tried " + row.DisplayName + " for " + NextPrice(row) + ": level still " + (row.CurrentUpgradeIndex + 1)
+				+ ", the dialog says \"" + MarketDialog.Instance.GetComponentInChildren<exSpriteFont>().text + "\"");
+		}
+		Host.Tap((Component)Object.FindObjectOfType(typeof(MarketCloseButton)));
+		System.Console.WriteLine("== market closed: " + !MarketPlace.Instance.IsShowed);
+	}
+
+	/// <summary>The first power-up row sold for coins whose next level the coins pay for (or, affordable false, don't).</summary>
+	static FM2_PowerUpBase Upgrade(bool affordable)
+	{
+		foreach (FM2_PowerUpBase p in Object.FindObjectsOfType(typeof(FM2_PowerUpBase)))
+			if (p.GetComponent<AppStoreItem>() == null && NextPrice(p) >= 0 && (NextPrice(p) <= GameInfo.GetTotalCoin()) == affordable) return p;
+		return null;
+	}
+
+	static int NextPrice(FM2_PowerUpBase p)
+	{
+		int[] prices = (int[])Engine.Get(p, "upgradePrices");
+		return p.CurrentUpgradeIndex + 1 < prices.Length ? prices[p.CurrentUpgradeIndex + 1] : -1;
+	}
+
 	/// <summary>A row of a page, the i-th from the top, its box the given width.</summary>
 	static T Row<T>(GameObject go, int i, float width, params object[] fields) where T : FM_Item
 	{

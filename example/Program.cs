@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The start: boots the game from its loading scene into the main menu, reads the record banner,
 /// opens the settings tray and flips the music (kept for the next start), presses Play, closes the
-/// first comic, plays a survival run to its end and prints the run and the saved record and totals.
+/// first comic, plays a survival run to its end and prints the run and the saved record and totals;
+/// then starts again and spends the coins in the market.
 /// </summary>
 public static class Program
 {
@@ -41,6 +42,7 @@ public static class Program
 			+ ", best combo " + info.ComboMax + " (" + info.ComboCoinCount + " coins)");
 		System.Console.WriteLine("== saved: record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M, total "
 			+ (int)PlayerPrefsWrapper.GetFloat("MetersCompleted", 0f) + "M and " + GameInfo.GetTotalCoin() + " coins");
+		MarketScenes.Visit(prefs);
 		PlayerPrefs.Save();
 		return 0;
 	}
