@@ -57,6 +57,22 @@ public class MarketTests
 	}
 
 	[Fact]
+	public void PortalPurchaseAnsweredUnpaidGivesNothingAndPaidGivesTheLevel()
+	{
+		OpenMarket(1000);
+		FM2_QuickStart pack = FM2_PowerUpBase.GetPowerUp<FM2_QuickStart>();
+		Host.Tap(pack);
+		Assert.Equal(new[] { "quickstart_pack" }, PortalPage.Purchases);
+		Assert.Contains("[FM2] purchase of FM2_QuickStart failed", Engine.Log);
+		Assert.Null(FM2_PowerUpBase._purchasedItem);
+		Assert.Equal(-1, pack.CurrentUpgradeIndex);
+		PortalPage.SetPaid(true);
+		Host.Tap(pack);
+		Assert.Equal(0, pack.CurrentUpgradeIndex);
+		Assert.Equal(1000, GameInfo.GetTotalCoin());
+	}
+
+	[Fact]
 	public void StoreSellsForCoinsRefusesWhenShortAndSellsNoPortalItemForCoins()
 	{
 		OpenStore();
