@@ -42,9 +42,10 @@ public class MarketPlace : MonoBehaviour
 	{
 		IsShowed = false;
 		MarketVisualModel.Instance.Showed = false;
-		foreach (BoxButton button in GetComponentsInChildren<BoxButton>())
+		// Awake hides the shop before a scene's button listener may be up.
+		if (BoxButtonListener.GetInstance() != null)
 		{
-			if (BoxButtonListener.GetInstance() != null)
+			foreach (BoxButton button in GetComponentsInChildren<BoxButton>())
 			{
 				BoxButtonListener.GetInstance().RemoveButton(button);
 			}
