@@ -14,9 +14,8 @@ public static class MarketScenes
 	public static void Register()
 	{
 		Engine.RegisterScene(DEV_STORE, () => SceneKit.Add<TestGameStorage>(SceneKit.Node("TestGameStorage", null)));
-		foreach (string helmet in new string[] { "Viking", "Pirate" })
-			Engine.RegisterResource("_outfit/" + helmet, Engine.Prefab(() => SceneKit.Add<OutfitItem>(
-				SceneKit.Sprite(helmet, null, 1f, 0.6f).gameObject, "outfitName", helmet).gameObject).GetComponent<OutfitItem>());
+		// A second helmet of the catalogue for the costume page, beside the magnet one: it doubles the combo's coins.
+		ObstacleScenes.Outfit<HelmetCoin>("HelmetCoin", 0);
 	}
 
 	/// <summary>What the game scene holds of this area.</summary>
@@ -81,6 +80,7 @@ public static class MarketScenes
 			System.Console.WriteLine("== tried " + row.DisplayName + " for " + NextPrice(row) + ": level still " + (row.CurrentUpgradeIndex + 1)
 				+ ", the dialog says \"" + MarketDialog.Instance.GetComponentInChildren<exSpriteFont>().text + "\"");
 		}
+		else System.Console.WriteLine("== every next level left costs no more than the " + GameInfo.GetTotalCoin() + " coins");
 		Host.Tap((Component)Object.FindObjectOfType(typeof(MarketCloseButton)));
 		System.Console.WriteLine("== market closed: " + !MarketPlace.Instance.IsShowed);
 	}

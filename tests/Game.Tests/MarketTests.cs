@@ -107,20 +107,22 @@ public class MarketTests
 	}
 
 	[Fact]
-	public void ChosenHelmetIsWornByTheManikinAndPutOnIfOwned()
+	public void ChosenHelmetIsWornByTheManikinAndInTheNextRun()
 	{
 		OpenMarket(0);
 		foreach (Object o in Resources.LoadAll("_outfit", typeof(OutfitItem)))
 			OutfitManager.EarnOutfit((OutfitItem)o, OutfitItemAchieveType.WIN_BATTLE);
-		Assert.Equal("Viking", OutfitManager.GetOutfitInTypeSlot(OutfitType.HELMET, null).outfitName);
-		FM_OutfitItem pirate = Play.All<FM_OutfitItem>().Find(r => r.DisplayName == "Pirate");
-		Host.Tap(pirate);
-		OutfitLinker head = Find<OutfitLinker>();
-		Assert.Equal("Pirate", head.GetComponentInChildren<OutfitItem>().outfitName);
+		Assert.Equal("HelmetMagnet", OutfitManager.GetOutfitInTypeSlot(OutfitType.HELMET, null).outfitName);
+		Host.Tap(Play.All<FM_OutfitItem>().Find(r => r.DisplayName == "HelmetCoin"));
+		Assert.Equal("HelmetCoin", Find<PerseyManikin>().GetComponentInChildren<OutfitLinker>().GetComponentInChildren<OutfitItem>().outfitName);
 		ModelSheme model = Find<PerseyManikin>().GetComponentInChildren<ModelSheme>();
 		Assert.True(model.IsPlaying(PerseyManikin.ANIM_NAME_JUMP));
 		Engine.RunSeconds(0.6f);
 		Assert.True(model.IsPlaying(PerseyManikin.ANIM_NAME_RUN));
-		Assert.Equal("Pirate", OutfitManager.GetOutfitInTypeSlot(OutfitType.HELMET, null).outfitName);
+		Host.Tap(Find<MarketCloseButton>());
+		Play.ToRun();
+		Assert.Equal("HelmetCoin", Play.Runner.GetComponentInChildren<OutfitLinker>().GetComponentInChildren<OutfitItem>().outfitName);
+		Assert.True(Find<HelmetCoin>().enabled);
+		Assert.Null(Find<HelmetMagnet>());
 	}
 }
