@@ -20,13 +20,14 @@ public class MarketTests
 		Host.Tap(Find<MainMenuMarketButton>());
 	}
 
-	/// <summary>Opens the developers' store scene and clicks the overlay's GUI at a point.</summary>
+	/// <summary>Clicks the store overlay's GUI at a point (origin top left) and runs a frame.</summary>
 	static void ClickGUI(float x, float y)
 	{
 		Engine.ClickGUI(x, y);
 		Engine.Frame();
 	}
 
+	/// <summary>Starts the program, then opens the developers' store scene as a dev build would.</summary>
 	static void OpenStore()
 	{
 		MenuButtonTests.Boot();
@@ -124,5 +125,14 @@ public class MarketTests
 		Assert.Equal("HelmetCoin", Play.Runner.GetComponentInChildren<OutfitLinker>().GetComponentInChildren<OutfitItem>().outfitName);
 		Assert.True(Find<HelmetCoin>().enabled);
 		Assert.Null(Find<HelmetMagnet>());
+	}
+
+	[Fact]
+	public void AHelmetNotOwnedIsOnlyTriedOn()
+	{
+		OpenMarket(0);
+		Host.Tap(Play.All<FM_OutfitItem>().Find(r => r.DisplayName == "HelmetCoin"));
+		Assert.Equal("HelmetCoin", Find<PerseyManikin>().GetComponentInChildren<OutfitLinker>().GetComponentInChildren<OutfitItem>().outfitName);
+		Assert.Null(OutfitManager.GetOutfitInTypeSlot(OutfitType.HELMET, null));
 	}
 }
