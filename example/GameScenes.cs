@@ -109,9 +109,6 @@ public static class GameScenes
 			"audioSourceStadium", Source(sounds), "audioSourceBullMan", Source(sounds), "audioSourceTimer", Source(sounds),
 			"audioSourceSheepHermes", Source(sounds));
 
-		// Day and night of the background (the generator asks it), over the scenery it resets each level.
-		BuildScenery();
-		SceneKit.Add<LusterManager>(SceneKit.Node("LusterManager", null), "matToChange", new Material((Shader)null));
 		ObstacleScenes.BuildGame(game);
 		RiderScenes.BuildGame(game);
 		HermesScenes.BuildGame(game);
@@ -119,84 +116,6 @@ public static class GameScenes
 		MissionScenes.BuildGame(game);
 		SceneryScenes.BuildGame(game);
 		MarketScenes.BuildGame(game);
-	}
-
-	/// <summary>The elements of the stadium atlas the scenery shows or switches to.</summary>
-	static readonly string[] STADION = { "seat", "arch_1", "arch_2", "arch_3", "arch_4", "arch_5", "column", "flag", "sand", "pit", "road",
-		"haron_alone", "haron_dead", "Ikar_1", "Ikar_2", "Ikar_3", "wecome", "wecome_burn", "sun_0000_0", "dragon", "zeus_fist", "zeus_lighthand" };
-
-	/// <summary>
-	/// The background the level start puts back as it was (LusterManager): the sky with its heights
-	/// of the day, the stadium (a seating piece with its spectator scene, arches, columns, flags, the
-	/// sand in front and the road behind), Icarus, the sun and the meteors; Zeus shows up over long
-	/// runs; Haron, the Terminator, the volcanoes, the mountains and the buildings come after Hermes
-	/// battles.
-	/// </summary>
-	static void BuildScenery()
-	{
-		exAtlas atlas = SceneKit.Atlas(STADION);
-		GameObject stadion = SceneKit.Node("Stadion", null, 0f, 0f, 30f);
-		Transform bg = stadion.transform;
-		exSprite sky = SceneKit.Sprite("Sky", bg, 60f, 30f, 7f, 10f, 20f);
-		SceneKit.Add<Interpolator>(sky.gameObject);
-		SceneKit.Add<Sky>(sky.gameObject, "dayY", Mark(stadion, "day", 0f, 10f), "eveningY", Mark(stadion, "evening", 0f, 6f),
-			"nightY", Mark(stadion, "night", 0f, 2f));
-
-		// The layers find their pieces by tag; the spacing of the named pairs is the recycle margin.
-		Piece("seat_00", "StadionSeating", bg, atlas, "seat", 0f, 4f);
-		for (int i = 0; i < 2; i++)
-		{
-			Piece("arch_0" + i, "StadionArch", bg, atlas, "arch_1", 6f * i, 3f);
-			Piece("column_0" + i, "StadionColumn", bg, atlas, "column", 6f * i + 3f, 3f);
-			Piece("flag_0" + i, "StadionFlag", bg, atlas, "flag", 6f * i + 3f, 5f);
-			Piece("road_0" + i, "StadionBackRoad", bg, atlas, "road", 8f * i, 2f);
-		}
-		SceneKit.Add<StadionSeatingPlace>(SceneKit.Node("StadionSeatingPlace", bg));
-		GameObject spectators = SceneKit.Node("SpectatorManager", null, -100f, 0f, 0f, "SpectatorManager");
-		SceneKit.Add<SpectatorManager>(spectators);
-		SceneKit.Add<SpectatorScene>(SceneKit.Node("SpectatorScene", spectators.transform));
-		GameObject forward = SceneKit.Node("StadionForwardRoad", bg, 0f, 0f, -29f);
-		for (int i = 0; i < 2; i++) Piece("sand_0" + i, "StadionSand", forward.transform, atlas, "sand", 8f * i, 0f);
-		SceneKit.Add<StadionForwardRoad>(forward, "pitTexture", Named("pit"), "txSand", new Texture[] { Named("sand") }, "txStone", new Texture[0]);
-		SceneKit.Add<StadionBackRoad>(SceneKit.Node("StadionBackRoad", bg), "pitTexture", Named("pit"), "txRoad", new Texture[] { Named("road") });
-
-		GameObject ikar = SceneKit.Node("Ikar", bg);
-		SceneKit.Add<Ikar>(ikar, "ikar", SceneKit.Sprite("ikar", ikar.transform, atlas, "Ikar_1"), "flag", SceneKit.Sprite("flag", ikar.transform, atlas, "wecome"),
-			"flagBurn", SceneKit.Sprite("flagBurn", ikar.transform, atlas, "wecome_burn"), "startPos", Mark(ikar, "start", -5f, 6f),
-			"sunPos", Mark(ikar, "sun", 15f, 14f), "downPos", Mark(ikar, "down", 20f, 0f), "mat", new Material((Shader)null));
-		exSprite sun = SceneKit.Sprite("Sun", bg, atlas, "sun_0000_0", 15f, 14f, 10f);
-		SceneKit.Add<exSpriteAnimation>(sun.gameObject);
-		SceneKit.Add<SunLogic>(sun.gameObject, "shineSprite", Part(sun.gameObject, "shine"),
-			"leftWings", new exSprite[] { Part(sun.gameObject, "leftWing") }, "rightWings", new exSprite[] { Part(sun.gameObject, "rightWing") });
-		exSprite meteor = SceneKit.Sprite("Meteor", bg, 1f, 1f, 20f, 15f, 15f);
-		SceneKit.Add<Meteor>(meteor.gameObject, "endPos", Mark(stadion, "meteorEnd", 0f, 5f));
-		SceneKit.Add<Meteorits>(SceneKit.Node("Meteorits", bg), "meteors", new Meteor[] { meteor.GetComponent<Meteor>() });
-
-		GameObject zeus = SceneKit.Node("Zeus", null, 7f, 12f, 20f);
-		SceneKit.Add<Interpolator>(zeus);
-		SceneKit.Add<Zeus>(zeus, "zeus", SceneKit.Sprite("zeus", zeus.transform, 4f, 4f), "browns", Part(zeus, "browns"),
-			"hand", Part(zeus, "hand"), "fist", SceneKit.Sprite("fist", zeus.transform, atlas, "zeus_fist"),
-			"light1", SceneKit.Sprite("light1", zeus.transform, 1f, 4f), "light2", SceneKit.Sprite("light2", zeus.transform, 1f, 4f));
-
-		GameObject haron = SceneKit.Node("Haron", bg, 20f, 1f);
-		GameObject zombies = SceneKit.Node("zombies", haron.transform);
-		Part(zombies, "zombie");
-		SceneKit.Add<Haron>(haron, "boat", Part(haron, "boat"), "haron", SceneKit.Sprite("haron", haron.transform, atlas, "haron_alone"),
-			"zombies", zombies.transform, "haronAlive", Mark(haron, "alive", 0f, 1f), "haronDead", Mark(haron, "dead", 0f, 0.5f));
-		GameObject terminator = SceneKit.Node("Terminator", bg, 30f, 2f);
-		SceneKit.Add<Terminator>(terminator, "termSprite", Part(terminator, "terminator"), "laser", Part(terminator, "laser"));
-		GameObject small = SceneKit.Node("SmallVolcanos", bg, 40f, 2f);
-		SceneKit.Add<SmallVolcanoManager>(small, "volcanos", new Interpolator[] { SceneKit.Add<Interpolator>(Part(small, "volcano").gameObject) });
-		GameObject big = SceneKit.Node("VolcanoBig", bg, 50f, 3f);
-		exSprite crater = Part(big, "crater");
-		SceneKit.Add<Interpolator>(crater.gameObject);
-		SceneKit.Add<VolcanoBigMover>(crater.gameObject);
-		SceneKit.Add<VolcanoBig>(big, "downInter", SceneKit.Add<Interpolator>(big));
-		GameObject right = SceneKit.Node("RightMountain", bg, 60f, 3f);
-		SceneKit.Add<RightMountain>(right, "firstPhase", new exSprite[] { Part(right, "body") }, "secondPhase", new exSprite[] { Part(right, "headHand") });
-		GameObject left = SceneKit.Node("LeftMountain", bg, -20f, 3f);
-		SceneKit.Add<LeftMountain>(left, "fire", Part(left, "fire"), "sprite", Part(left, "mountain"));
-		SceneKit.Add<BuildingManagers>(SceneKit.Node("Buildings", bg));
 	}
 
 	// ---- prefabs ----
