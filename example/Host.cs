@@ -56,7 +56,7 @@ public static class Host
 
 	/// <summary>
 	/// Plays the survival run: for the first jumpSeconds the jump key is tapped whenever the player
-	/// runs up to a barrier or a runner still standing; then the player runs into what comes. Runs
+	/// runs up to a barrier or a runner still standing, or a bull man; then the player runs into what comes. Runs
 	/// until the level ends or the seconds pass; true if it ended.
 	/// </summary>
 	public static bool Run(float jumpSeconds, float seconds)
@@ -72,12 +72,12 @@ public static class Host
 		return ended;
 	}
 
-	static bool ObstacleAhead(Player player, float distance)
+	internal static bool ObstacleAhead(Player player, float distance)
 	{
 		foreach (PlayObject o in Object.FindObjectsOfType(typeof(PlayObject)))
 		{
 			float dx = o.transform.position.x - player.transform.position.x;
-			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead())) return true;
+			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead() || o is BullMan)) return true;
 		}
 		return false;
 	}

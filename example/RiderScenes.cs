@@ -1,14 +1,239 @@
+using System;
+using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
-/// <summary>The rider modes: the sheep rider, the bull man and the bull rider, the sheep bullet.</summary>
+/// <summary>
+/// The rider modes, as their prefab files would hold them: the sheep, the sheep bag, the sheep
+/// corpse and the sheep rider; the bull man, his timer, the flying bull, the bull rider and the
+/// fallen bull; the slingshot's sheep bullet; and the level scenes with a sheep, a sheep bag and a
+/// bull man. RideBoth is the example's ride of both mounts.
+/// </summary>
 public static class RiderScenes
 {
+	static readonly Vector3 SHEEP = new Vector3(1.4f, 1f, 1f);
+
 	public static void Register()
+	{
+		// A start is a new process: the times the bull men and the bags keep across levels are as a
+		// process begins with them.
+		typeof(BullMan).GetField("lastBullTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -4f);
+		typeof(SheepBag).GetField("lockEndTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1f);
+		// The project's layers: the flying bull passes through what lies on the track (Default).
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("_other/Bull"), 0);
+		GameScenes.AddToPool("_obstacles/Sheep", () => GameScenes.Pooled<Sheep>("Sheep", "Sheep", 2, SHEEP, true));
+		GameScenes.AddToPool("_other/SheepBag", () => GameScenes.Pooled<SheepBag>("SheepBag", "SheepBag", 1, SHEEP, true));
+		// The corpse and the bullet pass through the runner and each other; they land on the ground.
+		GameScenes.AddToPool("_other/SheepCorpse", () => Casper(GameScenes.Pooled<SheepCorpse>("SheepCorpse", "Untagged", 3, SHEEP, true)));
+		GameScenes.AddToPool("_other/SheepBullet", () => Casper(GameScenes.Pooled<SheepBullet>("SheepBullet", "Untagged", 2, SHEEP, true)));
+		GameScenes.AddToPool("_persey/PlayerSheepRider", SheepRider);
+		GameScenes.AddToPool("_obstacles/BullMan", BullMan);
+		GameScenes.AddToPool("_other/BullTimer", BullTimer);
+		GameScenes.AddToPool("_other/Bull", Bull);
+		GameScenes.AddToPool("_persey/PlayerBullRider", BullRider);
+		GameScenes.AddToPool("_other/BullFalled", BullFalled);
+
+		// The rider scenes come from 200 m on, twice as often as a plain one; on the sheep line, a bag.
+		GameScenes.Scene("Survival/Sheep", 30f, 0, 200f, typeof(Coin), 4f, 2.6f, typeof(Coin), 5.5f, 2.6f, typeof(Sheep), 14f, 2f, typeof(Coin), 24f, 2.6f);
+		GameScenes.Scene("Survival/BullMan", 30f, 0, 200f, typeof(BullMan), 12f, 2.75f, typeof(Coin), 22f, 2.6f, typeof(Coin), 23.5f, 2.6f);
+		GameScenes.Scene("SurvivalSheepLine/SheepBag", 30f, 0, 200f, typeof(SheepBag), 6f, 2f, typeof(BullMan), 20f, 2.75f);
+		foreach (string scene in new string[] { "Survival/Sheep", "Survival/BullMan", "SurvivalSheepLine/SheepBag" })
+			Engine.Set(((GameObject)Resources.Load("Scenes/" + scene)).GetComponent<SceneInfo>(), "priority", 2);
+	}
+
+	/// <summary>What the game scene holds of this area: nothing beyond the pool's prefabs.</summary>
+	public static void BuildGame(GameObject game)
 	{
 	}
 
-	/// <summary>What the game scene holds of this area.</summary>
-	public static void BuildGame(GameObject game)
+	// ---- prefabs ----
+
+	/// <summary>
+	/// The hero on the sheep: body, capsule (its size on the ground) and logic on the root; the look
+	/// (body model, cape, head on a rotator) below; the slingshot's arrow.
+	/// </summary>
+	static GameObject SheepRider()
 	{
+		GameObject root = GameScenes.Pooled<PlayerSheepRider>("PlayerSheepRider", "PlayerSheepRider", 1, Vector3.zero, true);
+		SceneKit.Add<CapsuleCollider>(root, "center", new Vector3(-0.04f, 0.09f, 0f), "height", 2.34f);
+		GameObject visual = SceneKit.Node("visual", root.transform);
+		GameScenes.Model("body", visual, 2, "Run1", "Run2", "Jump1", SceneKit.Clip("Jump2", 0.8f, false, "inJump2", 0.3f), "JumpPick", "inSerf", "Serf", "Yahoo");
+		SceneKit.Add<exSpriteAnimation>(SceneKit.Node("exCloak", visual.transform));
+		GameObject head = SceneKit.Node("head", visual.transform);
+		Cmp_PlayerSheepRiderHead riderHead = SceneKit.Add<Cmp_PlayerSheepRiderHead>(head,
+			"m_eyes", GameScenes.Model("eyes", head, 0, "onBull", "onSheepJump"), "m_face", GameScenes.Model("face", head, 0, "onBull", "onSheepJump", "happy"));
+		SceneKit.Add<Cmp_PlayerSheepRiderVisual>(visual, "m_modelHead", riderHead, "cmp_HeadRotator", GameScenes.Model("headRotator", visual, 1));
+		SceneKit.Add<PlayerSheepRiderCollision>(root);
+		SceneKit.Add<Cmp_PlayerSheepRiderControl>(root);
+		SceneKit.Add<PlayerSheepRiderSounds>(root);
+		SceneKit.Add<Cmp_RunMetersCounter>(root);
+		SceneKit.Add<Cmp_SheepRiderMetersCounter>(root);
+		SceneKit.Add<Cmp_CameraSticker>(root, "interpolation", AnimationCurve.Linear(0f, 0f, 1f, 1f), "followSpeed", 1f);
+		exSprite arrow = SceneKit.Sprite("arrow", root.transform, 1f, 0.3f);
+		SceneKit.Add<PlayerSheepRider>(root, "playerArrow", SceneKit.Add<PlayerArrow>(arrow.gameObject, "sprite", arrow));
+		return root;
+	}
+
+	/// <summary>The bull man: a capsule standing on the ground; his look (model: fall, hit, idle; swinging tail) below.</summary>
+	static GameObject BullMan()
+	{
+		GameObject root = GameScenes.Pooled<BullMan>("BullMan", "BullMan", 1, Vector3.zero, true);
+		SceneKit.Add<CapsuleCollider>(root, "height", 2.5f);
+		GameObject visual = SceneKit.Node("visual", root.transform);
+		GameScenes.Model("mdlBullMan", visual, 0, SceneKit.Clip("fall", 1f, false, "landground", 0.5f), SceneKit.Clip("hit", 0.5f, false), "idle");
+		SceneKit.Add<BullManTail>(SceneKit.Node("tail", visual.transform, -0.6f, 0.3f));
+		SceneKit.Add<BullManCollision>(root);
+		SceneKit.Add<BullManVisual>(visual);
+		SceneKit.Add<BullManSounds>(root);
+		return root;
+	}
+
+	/// <summary>The bull's countdown: a text the UI camera carries.</summary>
+	static GameObject BullTimer()
+	{
+		GameObject root = SceneKit.Font("BullTimer", null).gameObject;
+		SceneKit.Add<BullTimer>(root, "m_bufferSize", 1);
+		SceneKit.Add<Cmp_BullTimerVisual>(root);
+		SceneKit.Add<Cmp_BullTimerSounds>(root);
+		return root;
+	}
+
+	/// <summary>The bull flies at its height, without gravity, on its own layer; its body reaches down to a runner's head.</summary>
+	static GameObject Bull()
+	{
+		GameObject root = GameScenes.Pooled<Bull>("Bull", "Bull", 1, new Vector3(2.5f, 4f, 1f), false);
+		root.GetComponent<BoxCollider>().center = new Vector3(0f, -1.4f, 0f);
+		root.layer = LayerMask.NameToLayer("_other/Bull");
+		return root;
+	}
+
+	/// <summary>
+	/// The hero flying on the bull: a body without gravity and its logic on the root; the bull's and
+	/// the rider's models, the cape and the head below.
+	/// </summary>
+	static GameObject BullRider()
+	{
+		GameObject root = GameScenes.Pooled<PlayerBullRider>("PlayerBullRider", "PlayerBullRider", 1, new Vector3(1.5f, 2.3f, 1f), false);
+		GameObject visual = SceneKit.Node("visual", root.transform);
+		GameScenes.Model("mdlBull", visual, 0, "fly");
+		SceneKit.Add<exSpriteAnimation>(SceneKit.Node("exCloak", visual.transform));
+		GameObject head = SceneKit.Node("head", visual.transform);
+		Cmp_PlayerBullRiderHead riderHead = SceneKit.Add<Cmp_PlayerBullRiderHead>(head, "bullRider", root.GetComponent<PlayerBullRider>(),
+			"m_eyes", GameScenes.Model("eyes", head, 0, "onBull"), "m_face", GameScenes.Model("face", head, 0, "onBull"));
+		SceneKit.Add<Cmp_PlayerBullRiderVisual>(visual, "m_modelBullRider", GameScenes.Model("rider", visual, 2, "fly"), "m_modelHead", riderHead);
+		SceneKit.Add<PlayerBullRiderCollision>(root);
+		SceneKit.Add<Cmp_PlayerBullRiderMoveLogic>(root, "yCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+		SceneKit.Add<PlayerBullRiderSounds>(root);
+		SceneKit.Add<Cmp_RunMetersCounter>(root);
+		SceneKit.Add<Cmp_CameraStickerSlow>(root);
+		return root;
+	}
+
+	/// <summary>The bull left behind by a landing rider: it slides on, its model playing.</summary>
+	static GameObject BullFalled()
+	{
+		GameObject root = GameScenes.Pooled<BullFalled>("BullFalled", "Untagged", 1, Vector3.zero, false);
+		GameObject visual = SceneKit.Node("visual", root.transform);
+		GameScenes.Model("mdlBull", visual, 0, "fly");
+		SceneKit.Add<Cmp_BullFalledVisual>(visual);
+		return root;
+	}
+
+	static GameObject Casper(GameObject root)
+	{
+		root.layer = LayerMask.NameToLayer("Casper");
+		return root;
+	}
+
+	// ---- the example's ride ----
+
+	/// <summary>
+	/// Plays the run as Host.Run does, and besides jumps so as to come down on a sheep, a sheep bag or
+	/// a bull man standing ahead (the sheep rider only on a bull man), until the condition holds, the level ends or the seconds pass; true
+	/// if the condition held.
+	/// </summary>
+	public static bool RideUntil(Func<bool> condition, float seconds)
+	{
+		Host.RunUntil(delegate
+		{
+			PlayObject p = GameInfo.GetInstance().Player;
+			Player player = p as Player;
+			PlayerSheepRider rider = p as PlayerSheepRider;
+			bool jump = player != null && !player.IsFly() && (Host.ObstacleAhead(player, 3.5f) || JumpOnto(p, player.GetColliderBottom(), player.GetVelocityX(), true));
+			Input.SetKey(KeyCode.Space, jump || rider != null && !rider.IsFly() && JumpOnto(p, rider.GetColliderBottom(), rider.GetVelocity().x, false));
+			return condition() || !MainThread.GetInstance().IsLevelPlaying;
+		}, seconds);
+		Input.SetKey(KeyCode.Space, false);
+		return condition();
+	}
+
+	/// <summary>
+	/// True when a jump now (20 up, the project's gravity) brings the runner down on top of a standing
+	/// bull man, or of a sheep or a bag when he may mount; or when a fallen bull man, who still blocks
+	/// the way in this world's layers, is close ahead.
+	/// </summary>
+	static bool JumpOnto(PlayObject runner, float bottom, float speed, bool mount)
+	{
+		float g = -Physics.gravity.y;
+		foreach (PlayObject o in Object.FindObjectsOfType(typeof(PlayObject)))
+		{
+			BullMan man = o as BullMan;
+			float dx = o.transform.position.x - runner.transform.position.x;
+			if (man != null && man.IsDead() && dx > -1f && dx < 3.5f) return true;
+			if (!(mount && (o is Sheep || o is SheepBag) || man != null && !man.IsDead())) continue;
+			float top = o.collider.bounds.max.y - bottom;
+			float t = (20f + Mathf.Sqrt(Mathf.Max(0f, 400f - 2f * g * top))) / g;
+			dx -= speed * t;
+			if (dx > -0.3f && dx < 0.3f) return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The example's rides: plays the run (see RideUntil) till the runner has ridden a sheep and a
+	/// bull, or the seconds pass, and prints each ride: where it began, the meters ridden and how it
+	/// ended.
+	/// </summary>
+	public static void RideBoth(float seconds)
+	{
+		System.Console.WriteLine("== survival run: jump onto a sheep and a bull man, ride both mounts");
+		GameInfo info = GameInfo.GetInstance();
+		PlayObject riding = null;
+		float from = 0f;
+		bool sheep = false, bull = false, timer = false;
+		RideUntil(delegate
+		{
+			bool counting = Object.FindObjectOfType(typeof(BullTimer)) != null;
+			if (counting && !timer) System.Console.WriteLine("== stomped the bull man at " + (int)info.GetRun() + "M: the bull timer counts down");
+			timer = counting;
+			PlayObject player = info.Player;
+			if (player == riding) return false;
+			if (riding != null)
+				System.Console.WriteLine("== rode the " + (riding is PlayerSheepRider ? "sheep " + (int)(info.SheepMeters - from) : "bull " + (int)(info.BullMeters - from))
+					+ "M, then " + Ending(riding, player));
+			riding = player is PlayerSheepRider || player is PlayerBullRider ? player : null;
+			if (riding is PlayerSheepRider)
+			{
+				sheep = true;
+				from = info.SheepMeters;
+				System.Console.WriteLine("== mounted a sheep at " + (int)info.GetRun() + "M (sheep ridden: " + info.GetRideSheep() + ")");
+			}
+			else if (riding is PlayerBullRider)
+			{
+				bull = true;
+				from = info.BullMeters;
+				System.Console.WriteLine("== the bull caught up at " + (int)info.GetRun() + "M: riding it through the air");
+			}
+			return sheep && bull && riding == null;
+		}, seconds);
+	}
+
+	static string Ending(PlayObject ridden, PlayObject now)
+	{
+		if (now is PlayerBullRider) return "the bull caught up";
+		if (!(now is Player)) return "the rider fell";
+		if (ridden is PlayerBullRider)
+			return "landed on foot beside the fallen bull: " + (Object.FindObjectOfType(typeof(BullFalled)) != null);
+		return "thrown off, on foot again beside the sheep corpse: " + (Object.FindObjectOfType(typeof(SheepCorpse)) != null);
 	}
 }

@@ -157,6 +157,28 @@ public class PlayerSheepRider : PlayerExtenser
 
     public void Die()
     {
+        // As the hero's death (Player.Die): a spare life absorbs the hit; else the sheep is left
+        // dead where it ran and the rider falls.
+        if (!gameObject.active) return;
+
+        ComboManager.GetInstance().EndCombo();
+        GetComponent<PlayerSheepRiderSounds>().StopReplic();
+
+        if (GameInfo.GetInstance().AdditionalLifes > 0)
+        {
+            GameInfo.GetInstance().AdditionalLifes--;
+            SetInvulnerableTime(INVULNERABLE_TIME);
+            return;
+        }
+
+        foreach (IPlayerSheepRider listener in m_listeners)
+            listener.Die();
+
+        BonusX.SheepLevel = 0;
+        PlayObject corpse = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/SheepCorpse", selfTransform.position, Quaternion.identity, null, false);
+        corpse.rigidbody.velocity = 0.9f * body.velocity;
+        Hide();
+        PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/PlayerFall", selfTransform.position, Quaternion.identity);
     }
 
     public void LandGround()

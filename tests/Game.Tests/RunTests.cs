@@ -70,7 +70,7 @@ public class RunTests
 	[Fact]
 	public void B3_ThePoolIsFilledBeforeTheRunAndReusesWhatIsLeftBehind()
 	{
-		Play.IntoRun(1);
+		Play.IntoRun(3);
 		PlayObjectStorage pool = PlayObjectStorage.GetInstance();
 		Assert.True(pool.ObjectIsActive("_obstacles/Coin"));
 		// The ten coins preloaded are in the pool or already laid out in the first scene.
@@ -154,7 +154,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B7_TheSlingshotAimsInSlowMotionAndAShortPullCancels()
+	public void B7_TheSlingshotAimsInSlowMotionAndFiresAGrantedSheep_WithoutOneNothingFires()
 	{
 		Play.IntoRun(4);
 		GameInfo.GetInstance().SheepBulletCount = 1;
@@ -162,9 +162,9 @@ public class RunTests
 		Engine.Pointer(400f, 300f, true, 1);
 		Engine.Frame();
 		Assert.Equal(0.2f, Time.timeScale);
-		Engine.Pointer(300f, 250f, true, 1);
+		Engine.Pointer(500f, 350f, true, 1);
 		Engine.Frame();
-		Vector3 pull = cam.ScreenToWorldPoint(new Vector3(300f, 250f, 0f)) - cam.ScreenToWorldPoint(new Vector3(400f, 300f, 0f));
+		Vector3 pull = cam.ScreenToWorldPoint(new Vector3(500f, 350f, 0f)) - cam.ScreenToWorldPoint(new Vector3(400f, 300f, 0f));
 		pull.z = 0f;
 		float power = Mathf.Clamp(pull.magnitude * 4f, 20f, 35f);
 		PlayerArrow arrow = Play.Runner.GetComponentInChildren<PlayerArrow>();
@@ -176,12 +176,27 @@ public class RunTests
 		Assert.Equal(local.y, arrow.transform.localPosition.y, 2);
 		Assert.Equal(Mathf.Atan2(local.y, local.x) * Mathf.Rad2Deg + 180f, arrow.transform.localRotation.eulerAngles.z, 0);
 
-		// Let go where the pull began: too short a pull, no shot.
-		Engine.Pointer(401f, 300f, false, 1);
+		// Let go: the sheep flies off along the pull at that power, with the runner's speed added.
+		Engine.Pointer(500f, 350f, false, 1);
 		Engine.Frame();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(arrow.GetComponent<exSprite>().enabled);
-		Assert.Equal(1, GameInfo.GetInstance().SheepBulletCount);
+		Assert.Equal(0, GameInfo.GetInstance().SheepBulletCount);
+		SheepBullet sheep = Play.All<SheepBullet>()[0];
+		Vector3 shot = pull.normalized * power;
+		Assert.Equal(shot.x + Play.Runner.GetVelocityX(), sheep.rigidbody.velocity.x, 0);
+		Assert.Equal(shot.y, sheep.rigidbody.velocity.y, 3);
+		Vector3 from = sheep.transform.position;
+		Engine.Run(10);
+		Assert.True(sheep.transform.position.x > from.x + 3f && sheep.transform.position.y > from.y);
+
+		// With none left a drag neither slows time nor fires.
+		Engine.Pointer(400f, 300f, true, 1);
+		Engine.Frame();
+		Engine.Pointer(500f, 350f, false, 1);
+		Engine.Frame();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Single(Play.All<SheepBullet>());
 	}
 
 	[Fact]

@@ -1,0 +1,83 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>E1, E2, C2: the rider modes, met in a survival run played as the example plays it.</summary>
+public class RiderTests
+{
+	static GameInfo Info { get { return GameInfo.GetInstance(); } }
+
+	static T Find<T>() where T : Object
+	{
+		return (T)Object.FindObjectOfType(typeof(T));
+	}
+
+	[Fact]
+	public void E1_LandingOnASheepRidesIt_AHitThrowsTheRiderOffBesideTheCorpse()
+	{
+		Play.IntoRun(4);
+		Assert.True(RiderScenes.RideUntil(() => Info.Player is PlayerSheepRider, 60f));
+		PlayerSheepRider rider = (PlayerSheepRider)Info.Player;
+		Assert.Equal(1, Info.GetRideSheep());
+		Assert.Null(Find<Sheep>());
+		Assert.Same(rider.GetComponent<Cmp_CameraSticker>(), Cmp_CameraStickerBase.currentCameraSticker);
+
+		// The sheep runs at the run speed; the meters on it are counted apart.
+		float run = Info.GetRun();
+		Engine.Run(30);
+		Assert.Equal(PlayerVelocityInfo.Instance.GetVelocity(), rider.GetVelocity().x, 1);
+		Assert.True(RiderScenes.RideUntil(() => !(Info.Player is PlayerSheepRider), 30f));
+		Assert.Equal(Info.GetRun() - run, Info.SheepMeters, 0);
+		Assert.True(Info.SheepMeters > 10f);
+		Assert.IsType<Player>(Info.Player);
+		Assert.False(rider.gameObject.active);
+		Assert.InRange(Find<SheepCorpse>().transform.position.x - Info.Player.transform.position.x, -3f, 3f);
+	}
+
+	[Fact]
+	public void C2_AStompedBullManSetsOffTheTimer_TheBullComesFromBehindFasterThanTheRunner()
+	{
+		Play.IntoRun(1);
+		BullTimer timer = null;
+		Assert.True(RiderScenes.RideUntil(() => (timer = Find<BullTimer>()) != null, 60f));
+		Assert.Equal(1, Info.BullmanCollision);
+		Assert.True(Play.All<BullMan>().Exists(m => m.IsDead()));
+		Assert.True(Play.Runner.GetVelocityY() > 15f);
+		Assert.Same(UIComponentCamera.GetInstance().transform, timer.transform.parent);
+
+		// The whole seconds left run out after two: the bull comes in behind the screen's left edge.
+		float start = Time.time;
+		Bull bull = null;
+		Assert.True(RiderScenes.RideUntil(() => (bull = Find<Bull>()) != null, 3f));
+		Assert.Equal(2f, Time.time - start, 1);
+		Camera cam = Camera.mainCamera;
+		Assert.True(bull.transform.position.x < cam.ScreenToWorldPoint(Vector3.zero).x);
+		Assert.Equal(Ground.GetInstance().GetHeighGround() + 5f, bull.transform.position.y, 3);
+		Engine.Frame();
+		Assert.Equal(1.5f * PlayerVelocityInfo.Instance.GetVelocity(), bull.rigidbody.velocity.x, 1);
+		Assert.True(RiderScenes.RideUntil(() => !bull.gameObject.active, 5f));
+		Assert.IsType<PlayerBullRider>(Info.Player);
+	}
+
+	[Fact]
+	public void E2_TheBullCarriesTheRiderThroughTheAir_HeLandsOnFootBesideTheFallenBull()
+	{
+		Play.IntoRun(1);
+		Assert.True(RiderScenes.RideUntil(() => Info.Player is PlayerBullRider, 60f));
+		PlayerBullRider rider = (PlayerBullRider)Info.Player;
+		float ground = Ground.GetInstance().GetHeighGround();
+		Assert.Equal(ground + 5f, rider.transform.position.y, 3);
+		Assert.Same(rider.GetComponent<Cmp_CameraStickerSlow>(), Cmp_CameraStickerBase.currentCameraSticker);
+
+		// Ten faster than the run, sinking slowly.
+		float run = Info.GetRun();
+		Engine.Run(60);
+		Assert.Equal(PlayerVelocityInfo.Instance.GetVelocity() + 10f, rider.GetSpeed().x, 0);
+		Assert.InRange(rider.GetSpeed().y, -1f, 0f);
+		Assert.True(rider.transform.position.y > ground + 3f);
+		Assert.True(RiderScenes.RideUntil(() => Info.Player is Player, 10f));
+		Assert.Equal(Info.GetRun() - run, Info.BullMeters, 0);
+		Assert.True(Info.BullMeters > 50f);
+		Assert.False(Play.Runner.IsFly());
+		Assert.InRange(Play.Runner.transform.position.x - Find<BullFalled>().transform.position.x, 0f, 0.415f);
+	}
+}
