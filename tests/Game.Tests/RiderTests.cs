@@ -14,7 +14,7 @@ public class RiderTests
 	[Fact]
 	public void E1_LandingOnASheepRidesIt_AHitThrowsTheRiderOffBesideTheCorpse()
 	{
-		Play.IntoRun(4);
+		Play.IntoRun(1);
 		Assert.True(RiderScenes.RideUntil(() => Info.Player is PlayerSheepRider, 60f));
 		PlayerSheepRider rider = (PlayerSheepRider)Info.Player;
 		Assert.Equal(1, Info.GetRideSheep());
@@ -36,7 +36,7 @@ public class RiderTests
 	[Fact]
 	public void C2_AStompedBullManSetsOffTheTimer_TheBullComesFromBehindFasterThanTheRunner()
 	{
-		Play.IntoRun(1);
+		Play.IntoRun(4);
 		BullTimer timer = null;
 		Assert.True(RiderScenes.RideUntil(() => (timer = Find<BullTimer>()) != null, 60f));
 		Assert.Equal(1, Info.BullmanCollision);
@@ -61,7 +61,7 @@ public class RiderTests
 	[Fact]
 	public void E2_TheBullCarriesTheRiderThroughTheAir_HeLandsOnFootBesideTheFallenBull()
 	{
-		Play.IntoRun(1);
+		Play.IntoRun(4);
 		Assert.True(RiderScenes.RideUntil(() => Info.Player is PlayerBullRider, 60f));
 		PlayerBullRider rider = (PlayerBullRider)Info.Player;
 		float ground = Ground.GetInstance().GetHeighGround();
