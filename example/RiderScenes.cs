@@ -200,6 +200,7 @@ public static class RiderScenes
 		GameInfo info = GameInfo.GetInstance();
 		PlayObject riding = null;
 		float from = 0f;
+		int rides = 0, bags = 0;
 		bool sheep = false, bull = false, timer = false;
 		RideUntil(delegate
 		{
@@ -216,7 +217,8 @@ public static class RiderScenes
 			{
 				sheep = true;
 				from = info.SheepMeters;
-				System.Console.WriteLine("== mounted a sheep at " + (int)info.GetRun() + "M (sheep ridden: " + info.GetRideSheep() + ")");
+				System.Console.WriteLine("== mounted a sheep at " + (int)info.GetRun() + "M, "
+					+ (info.GetRideSheep() > rides ? "landing on it" : info.SheepBagCollision > bags ? "from a sheep bag" : "by the sheep helmet"));
 			}
 			else if (riding is PlayerBullRider)
 			{
@@ -224,6 +226,8 @@ public static class RiderScenes
 				from = info.BullMeters;
 				System.Console.WriteLine("== the bull caught up at " + (int)info.GetRun() + "M: riding it through the air");
 			}
+			rides = info.GetRideSheep();
+			bags = info.SheepBagCollision;
 			return sheep && bull && riding == null;
 		}, seconds);
 	}
