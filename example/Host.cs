@@ -57,8 +57,8 @@ public static class Host
 
 	/// <summary>
 	/// Plays the survival run: for the first jumpSeconds the jump key is tapped whenever the player
-	/// runs up to a barrier or a runner still standing, or a bull man; then the player runs into what comes. Runs
-	/// until the level ends or the seconds pass; true if it ended.
+	/// runs up to a barrier or a runner still standing, or a bull man; then the player runs into what
+	/// comes. Runs until the level ends or the seconds pass; true if it ended.
 	/// </summary>
 	public static bool Run(float jumpSeconds, float seconds)
 	{

@@ -196,7 +196,7 @@ public static class RiderScenes
 	/// </summary>
 	public static void RideBoth(float seconds)
 	{
-		System.Console.WriteLine("== survival run: jump onto a sheep and a bull man, ride both mounts");
+		System.Console.WriteLine("== survival run, first the rides: jump onto a sheep and a bull man till both mounts are ridden");
 		GameInfo info = GameInfo.GetInstance();
 		PlayObject riding = null;
 		float from = 0f;
