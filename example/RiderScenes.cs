@@ -33,10 +33,11 @@ public static class RiderScenes
 		GameScenes.AddToPool("_persey/PlayerBullRider", BullRider);
 		GameScenes.AddToPool("_other/BullFalled", BullFalled);
 
-		// The rider scenes come from 200 m on, twice as often as a plain one; on the sheep line, a bag.
+		// The rider scenes come from 200 m on, twice as often as a plain one (a sheep waits where the bull
+		// will come); on the sheep line, a bag.
 		GameScenes.Scene("Survival/Sheep", 30f, 0, 200f, typeof(Coin), 4f, 2.6f, typeof(Coin), 5.5f, 2.6f, typeof(Sheep), 14f, 2f, typeof(Coin), 24f, 2.6f);
-		GameScenes.Scene("Survival/BullMan", 30f, 0, 200f, typeof(BullMan), 12f, 2.75f, typeof(Coin), 22f, 2.6f, typeof(Coin), 23.5f, 2.6f);
-		GameScenes.Scene("SurvivalSheepLine/SheepBag", 30f, 0, 200f, typeof(SheepBag), 6f, 2f, typeof(BullMan), 20f, 2.75f);
+		GameScenes.Scene("Survival/BullMan", 36f, 0, 200f, typeof(BullMan), 6f, 2.75f, typeof(Coin), 18f, 2.6f, typeof(Sheep), 32f, 2f);
+		GameScenes.Scene("SurvivalSheepLine/SheepBag", 24f, 0, 200f, typeof(SheepBag), 8f, 2f, typeof(Barrier), 18f, 2.5f);
 		foreach (string scene in new string[] { "Survival/Sheep", "Survival/BullMan", "SurvivalSheepLine/SheepBag" })
 			Engine.Set(((GameObject)Resources.Load("Scenes/" + scene)).GetComponent<SceneInfo>(), "priority", 2);
 	}
