@@ -150,8 +150,8 @@ public static class RiderScenes
 
 	/// <summary>
 	/// Plays the run as Host.Run does, and besides jumps so as to come down on a sheep, a sheep bag or
-	/// a bull man standing ahead (the sheep rider only on a bull man), until the condition holds, the level ends or the seconds pass; true
-	/// if the condition held.
+	/// a bull man standing ahead (the sheep rider only on a bull man), until the condition holds, the
+	/// level ends or the seconds pass; true if the condition held.
 	/// </summary>
 	public static bool RideUntil(Func<bool> condition, float seconds)
 	{
@@ -170,8 +170,8 @@ public static class RiderScenes
 
 	/// <summary>
 	/// True when a jump now (20 up, the project's gravity) brings the runner down on top of a standing
-	/// bull man, or of a sheep or a bag when he may mount; or when a fallen bull man, who still blocks
-	/// the way in this world's layers, is close ahead.
+	/// bull man, or of a sheep or a bag when he may mount; or when a fallen bull man is close ahead: on
+	/// the Default layer, which the example's layers still let the runner touch, he blocks the way.
 	/// </summary>
 	static bool JumpOnto(PlayObject runner, float bottom, float speed, bool mount)
 	{
