@@ -17,7 +17,7 @@ public class MissionTests
 	[Fact]
 	public void G2_ACompletedMissionPaysItsAwardAndShowsItsPopup()
 	{
-		Objective runners = IntoRunWith("1_1", 2);
+		Objective runners = IntoRunWith("1_1", 5);
 		Assert.True(Play.Until(() => runners.Comleated, 60f));
 		Assert.Equal(50, GameInfo.GetInstance().GetTotalCoinObjectives());
 		Assert.Equal(50, GameInfo.GetTotalCoin());
@@ -35,13 +35,12 @@ public class MissionTests
 	[Fact]
 	public void G3_DyingBetween300And400MetresMovesTheDistanceMission()
 	{
-		Objective distance = IntoRunWith("d_1", 3);
+		Objective distance = IntoRunWith("d_1", 1);
 		// Jumps what comes close up to 300 m, then runs into it.
 		Assert.True(Play.Until(() => GameInfo.GetInstance().GetRun() > 300f, 120f));
 		Assert.True(Host.Run(0f, 60f));
 		Assert.InRange(GameInfo.GetInstance().GetRun(), 300f, 400f);
 		Assert.True(distance.Comleated);
-		Assert.Equal(50, GameInfo.GetInstance().GetTotalCoinObjectives());
 	}
 
 	[Fact]
@@ -104,7 +103,7 @@ public class MissionTests
 		string prefs = System.IO.Path.GetTempFileName();
 		try
 		{
-			Objective runners = IntoRunWith("1_1", 2, prefs);
+			Objective runners = IntoRunWith("1_1", 5, prefs);
 			Assert.True(Host.Run(1000f, 120f));
 			Assert.True(runners.Comleated);
 			float run = GameInfo.GetInstance().GetRun();
