@@ -33,8 +33,8 @@ public static class GameScenes
 		Prefab(Pool[3], Combo);
 		Prefab(Pool[4], ObstacleScenes.Coin);
 		Prefab(Pool[5], Barrier);
-		Prefab(Pool[6], () => Pooled<Runner>("Runner", "Runner", 8, new Vector3(0.6f, 2f, 1f), true));
-		Prefab(Pool[7], Cloak);
+		Prefab(Pool[6], ObstacleScenes.Runner);
+		Prefab(Pool[7], ObstacleScenes.Cloak);
 		Prefab(Pool[8], () => Statue("HighScoreStatue", false));
 		Prefab(Pool[9], () => Statue("HighScoreStatueFall", true));
 
@@ -281,21 +281,6 @@ public static class GameScenes
 		SceneKit.Add<BarrierCollision>(root);
 		SceneKit.Add<EffectOnCollision>(root, "effect", SceneKit.Add<ParticleSystem>(SceneKit.Node("hit", null)), "pCount", 5,
 			"tag_exclude", new string[] { "Ground" }, "tag_only", new string[0]);
-		return root;
-	}
-
-	/// <summary>The cape the runner loses on a hit: it flies off along its loss curves with flapping wings.</summary>
-	static GameObject Cloak()
-	{
-		GameObject root = SceneKit.Node("bonusCloak", null);
-		BoxCollider box = SceneKit.Add<BoxCollider>(root, "isTrigger", true);
-		exSprite fx = SceneKit.Sprite("WingFX", null, 1f, 1f);
-		SceneKit.Add<Cmp_BonusWingFX>(fx.gameObject, "selfSprite", fx);
-		AnimationCurve line = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-		SceneKit.Add<Cmp_BonusCloak>(root, "m_bufferSize", 1, "selfCollider", box, "fxPrefab", fx.gameObject,
-			"curvePositionX", line, "curvePositionY", line, "curveAngle", line,
-			"leftWing", SceneKit.Add<BonusWing>(SceneKit.Sprite("leftWing", root.transform, 1f, 1f).gameObject),
-			"rightWing", SceneKit.Add<BonusWing>(SceneKit.Sprite("rightWing", root.transform, 1f, 1f).gameObject));
 		return root;
 	}
 

@@ -23,7 +23,7 @@ public static class ObstacleScenes
 			return SceneKit.Add<BonusHeart>(heart, "heart", SceneKit.Add<FM2_Icon>(icon.gameObject)).gameObject;
 		});
 		Outfit<HelmetMagnet>("HelmetMagnet", 0, 1, 2);
-		foreach (string clip in new string[] { "Helmet/helmet", "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
+		foreach (string clip in new string[] { "Objects/Runner/Fall/fall", "Helmet/helmet", "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
 			Engine.RegisterResource("Sounds/" + clip, new AudioClip());
 
 		Level("Survival/Bonuses", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(BonusMagnet), 6f, 3f, typeof(Coin), 10f, 2.6f, typeof(Coin), 11.5f, 2.6f,
@@ -37,6 +37,10 @@ public static class ObstacleScenes
 		// and the row of hearts the heart bonus fills.
 		SceneKit.Add<DropBonus>(game, "maxBonusAngle", 0.05f);
 		SceneKit.Add<FM_Controller>(game);
+		// The lost cape comes back after a while; the one seen falling.
+		SceneKit.Add<PlayerCloakController>(game);
+		GameObject lost = SceneKit.Node("LostCloak", null);
+		SceneKit.Add<LostCloak>(lost, "sprite", SceneKit.Add<exSpriteAnimation>(lost));
 		SceneKit.Add<FM2_LevelStartMarket>(game, "iconMaterial", new Material((Shader)null));
 		SceneKit.Add<FM2_AdditionalLifesController>(SceneKit.Node("Hearts", GameObject.FindWithTag("UI_Camera").transform, -6f, 3f, 5f));
 	}
@@ -47,6 +51,8 @@ public static class ObstacleScenes
 	/// </summary>
 	internal static void PlayerParts(GameObject root)
 	{
+		Transform visual = root.transform.FindChild("visual");
+		SceneKit.Add<Cmp_Cloak>(visual.FindChild("exCloak").gameObject, "anchorTransform", visual);
 		SceneKit.Add<OutfitLinker>(SceneKit.Node("helmet", root.transform.FindChild("visual").FindChild("head"), 0f, 0.5f));
 		SceneKit.Add<Cmp_CoinMagnit>(root);
 		SceneKit.Add<Cmp_CoinMagnetPowerUp>(root);
@@ -74,6 +80,61 @@ public static class ObstacleScenes
 			SceneKit.Add<T>(bonus, "playerModes", m);
 			return SceneKit.Add<OutfitItem>(SceneKit.Sprite(name, null, 1f, 0.6f).gameObject, "outfitName", name, "bonus", bonus.transform).gameObject;
 		}).GetComponent<OutfitItem>());
+	}
+
+	/// <summary>
+	/// The cape the runner loses on a hit: it flies off along its loss curves with flapping wings;
+	/// when it comes back it chases him high up, and touching it (on the coins' layer) puts it back
+	/// on. Its look sways a body with three hanging parts.
+	/// </summary>
+	internal static GameObject Cloak()
+	{
+		GameObject root = SceneKit.Node("bonusCloak", null);
+		SceneKit.Add<Rigidbody>(root).isKinematic = true;
+		BoxCollider box = SceneKit.Add<BoxCollider>(root, "size", new Vector3(1.5f, 1.5f, 2f));
+		exSprite fx = SceneKit.Sprite("WingFX", null, 1f, 1f);
+		SceneKit.Add<Cmp_BonusWingFX>(fx.gameObject, "selfSprite", fx);
+		AnimationCurve line = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		Cmp_BonusCloak cloak = SceneKit.Add<Cmp_BonusCloak>(root, "m_bufferSize", 1, "selfCollider", box, "fxPrefab", fx.gameObject,
+			"curvePositionX", line, "curvePositionY", line, "curveAngle", line,
+			"leftWing", SceneKit.Add<BonusWing>(SceneKit.Sprite("leftWing", root.transform, 1f, 1f).gameObject),
+			"rightWing", SceneKit.Add<BonusWing>(SceneKit.Sprite("rightWing", root.transform, 1f, 1f).gameObject));
+		SceneKit.Add<Cmp_BonusCloakCollision>(root, "playObject", cloak);
+		GameObject body = SceneKit.Node("body", root.transform);
+		object[] parts = new object[18];
+		string[] names = { "middle", "left", "right" };
+		for (int i = 0; i < 3; i++)
+		{
+			exSprite part = SceneKit.Sprite(names[i], body.transform, 0.6f, 1f, 0.5f * i - 0.5f, 0f);
+			parts[6 * i] = names[i] + "Transform"; parts[6 * i + 1] = part.transform;
+			parts[6 * i + 2] = names[i] + "Sprite"; parts[6 * i + 3] = part;
+			parts[6 * i + 4] = names[i] + "Weight";
+			parts[6 * i + 5] = SceneKit.Add<Cmp_CloakWeight>(SceneKit.Node(names[i] + "Weight", root.transform, 0.5f * i - 0.5f, -1f), "anchor", part.transform);
+		}
+		SceneKit.Add<Cmp_BonusCloakVisual>(root, parts);
+		SceneKit.Add<Cmp_BonusCloakVisual>(root, "body", body.transform);
+		return root;
+	}
+
+	/// <summary>
+	/// A runner of the track: body and capsule, the move logic that runs him and jumps what lies
+	/// ahead, his tumble when knocked down, his look (run, jump and fall clips; head and face) and
+	/// the sound of his fall.
+	/// </summary>
+	internal static GameObject Runner()
+	{
+		GameObject root = GameScenes.Pooled<Runner>("Runner", "Runner", 8, Vector3.zero, true);
+		root.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
+		SceneKit.Add<CapsuleCollider>(root, "height", 2f, "radius", 0.3f);
+		SceneKit.Add<Cmp_RunnerMoveLogic>(root);
+		SceneKit.Add<Cmp_RunnerCollisionRotation>(root, "m_headColliderRotation", SceneKit.Node("head", root.transform, 0f, 0.7f).transform);
+		SceneKit.Add<Cmp_RunnerSounds>(root);
+		GameObject visual = SceneKit.Node("visual", root.transform);
+		ModelSheme model = GameScenes.Model("runner", visual, 0, "run", "run2", "run3", "jump", SceneKit.Clip("fall", 0.6f, false, "landground", 0.4f));
+		SceneKit.Add<ModelSheme>(model.gameObject, "namedObjects", new Transform[] { SceneKit.Node("head", model.transform).transform,
+			SceneKit.Drawn("face", model.transform, SceneKit.Quad(0.4f, 0.4f)).transform });
+		SceneKit.Add<Cmp_RunnerVisual>(visual);
+		return root;
 	}
 
 	/// <summary>A coin, on the layer the magnets pull.</summary>

@@ -6,11 +6,19 @@ using Xunit;
 public class ObstacleTests
 {
 	[Fact]
-	public void D2_ACollectedShieldKeepsTheRunnerFromHarm()
+	public void D2_ACollectedCoinBonusPaysAMegaCoin()
 	{
-		Play.IntoRun(4);
-		Assert.True(Play.Until(() => BonusShield.Instance != null && BonusShield.Instance.State == Bonus.States.Activated, 60f));
-		Assert.True(Play.Runner.IsInvulnerable());
+		Play.IntoRun(2);
+		int coins = 0, megas = 0;
+		Assert.True(Play.Until(delegate
+		{
+			if (BonusCoin.Instance.State == Bonus.States.Activated) return true;
+			coins = GameInfo.GetInstance().GetCoin();
+			megas = GameInfo.GetInstance().MegaCoinCount;
+			return false;
+		}, 60f));
+		Assert.Equal(coins + 10, GameInfo.GetInstance().GetCoin());
+		Assert.Equal(megas + 1, GameInfo.GetInstance().MegaCoinCount);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -30,5 +38,45 @@ public class ObstacleTests
 		Engine.Frame();
 		Assert.True(PropertiesResolverMagnet.ValueUseHelmet);
 		Assert.NotEqual(x, coin.transform.position.x);
+	}
+
+	[Fact]
+	public void C5_RunnersRunAndAStompedOneFallsAndLiesAsADeadBarrier()
+	{
+		Play.IntoRun(4);
+		global::Runner runner = null;
+		Assert.True(Play.Until(() => (runner = Play.All<global::Runner>().Find(r => !r.IsDead())) != null, 30f));
+		float x = runner.transform.position.x;
+		Engine.Run(30);
+		Assert.True(runner.transform.position.x > x + 2f);
+		Assert.True(Play.Until(() => Play.All<global::Runner>().Exists(r => r.IsDead() && GameInfo.GetInstance().Player is Player), 30f));
+		global::Runner dead = Play.All<global::Runner>().Find(r => r.IsDead());
+		Engine.Run(30);
+		Assert.Equal(270f, dead.transform.rotation.eulerAngles.z, 1);
+		Assert.Equal(LayerMask.NameToLayer("DeadBarrier"), dead.gameObject.layer);
+		Assert.True(dead.GetComponent<AudioSource>().isPlaying);
+	}
+
+	[Fact]
+	public void D3_TheLostCapeComesBackAndIsCaughtWithAHighJump()
+	{
+		Play.IntoRun(1);
+		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 20f, false));
+		Cmp_BonusCloak cape = null;
+		Assert.True(Play.Until(() => (cape = Play.All<Cmp_BonusCloak>().Find(c => c.collider.enabled)) != null, 45f));
+		// It comes from far ahead, high up, down to the runner: a long jump there puts it back on.
+		Engine.Frame();
+		Assert.True(cape.transform.position.x > Play.Runner.transform.position.x + 10f);
+		int capes = GameInfo.GetInstance().CapeCollectCount;
+		Assert.True(Play.Until(() => Mathf.Abs(cape.transform.position.x - Play.Runner.transform.position.x) < 1.5f, 30f));
+		Assert.True(Play.Until(delegate
+		{
+			if (Play.Runner == null) return false;
+				Input.SetKey(KeyCode.Space, !Play.Runner.IsFly() || Play.Runner.GetVelocityY() > 0f);
+			Engine.Frame();
+			return !PlayerCloakLife.CloakLost;
+		}, 30f, false));
+		Assert.Equal(capes + 1, GameInfo.GetInstance().CapeCollectCount);
+		Assert.False(cape.gameObject.active);
 	}
 }

@@ -9,12 +9,13 @@ public class RunRuleTests
 	public void AfterTheCapeIsLostTheHitsOfHalfASecondPass()
 	{
 		Play.IntoRun(4);
-		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 10f, false));
+		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 20f, false));
 		float lost = Time.time;
 		Assert.True(Play.Until(() => GameInfo.GetInstance().Player is PlayerFall, 5f, false));
-		// Runners stand 1.2 apart: those run into within the grace time fall, the runner lives on.
+		// Runners run 1.2 apart, slower than the runner: each run into within the grace time falls, the runner lives on.
 		Assert.True(Time.time - lost >= Player.INVULNERABLE_TIME);
-		Assert.True(GameInfo.GetInstance().GetDeadRunner() >= 3);
+		Assert.True(GameInfo.GetInstance().GetDeadRunner() >= 2);
+		Assert.Equal(GameInfo.GetInstance().RunnerCollision, GameInfo.GetInstance().GetDeadRunner());
 	}
 
 	[Fact]

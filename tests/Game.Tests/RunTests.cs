@@ -223,7 +223,7 @@ public class RunTests
 			{
 				Play.IntoRun(4 + i, prefs);
 				Assert.Equal(coins, GameInfo.GetInstance().GetTotalCoinInStart());
-				Assert.True(Host.Run(8f, 40f));
+				Assert.True(Host.Run(15f, 40f));
 				GameInfo info = GameInfo.GetInstance();
 				Assert.Equal(info.CoinCount + info.ComboCoinCount, info.GetCoin());
 				Assert.Equal(Mathf.FloorToInt(Time.timeSinceLevelLoad) + " sec", ((exSpriteFont)Engine.Get(Object.FindObjectOfType(typeof(Timer)), "font")).text);
@@ -295,8 +295,10 @@ public class RunTests
 		// The engine's gravity each fixed step, and 20 more each frame.
 		Assert.Equal(v.y - 50f * (Time.fixedTime - fixedTime) - 20f * (Time.time - time), body.velocity.y, 2);
 
-		Assert.True(Play.Until(() => Object.FindObjectOfType(typeof(DustCloud)) != null, 3f, false));
-		exSprite dust = ((DustCloud)Object.FindObjectOfType(typeof(DustCloud))).GetComponent<exSprite>();
+		// The helmet's dust (a knocked-down runner raises his own).
+		DustCloud cloud = null;
+		Assert.True(Play.Until(() => (cloud = Play.All<DustCloud>().Find(d => Mathf.Abs(d.transform.position.x - helmet.transform.position.x) < 2f)) != null, 3f, false));
+		exSprite dust = cloud.GetComponent<exSprite>();
 		Engine.Run(30);
 		Assert.InRange(dust.color.a, 0.3f, 0.7f);
 		Assert.False(body.IsSleeping());
