@@ -274,13 +274,14 @@ public static class GameScenes
 		return root;
 	}
 
-	static GameObject Barrier()
+	internal static GameObject Barrier()
 	{
 		GameObject root = Pooled<Barrier>("Barrier", "Barrier", 4, new Vector3(0.4f, 2f, 1f), true);
 		SceneKit.Add<Barrier>(root, "bottom", SceneKit.Node("bottom", root.transform, 0f, -1f));
 		SceneKit.Add<BarrierCollision>(root);
 		SceneKit.Add<EffectOnCollision>(root, "effect", SceneKit.Add<ParticleSystem>(SceneKit.Node("hit", null)), "pCount", 5,
 			"tag_exclude", new string[] { "Ground" }, "tag_only", new string[0]);
+		SceneKit.Add<Cmp_BarrierVisual>(SceneKit.Node("visual", root.transform));
 		return root;
 	}
 

@@ -10,6 +10,13 @@ public static class ObstacleScenes
 
 	public static void Register()
 	{
+		GameScenes.AddToPool("_obstacles/Barrier_micro", () =>
+		{
+			GameObject micro = GameScenes.Barrier();
+			micro.transform.localScale = new Vector3(0.6f, 0.6f, 1f);
+			return micro;
+		});
+		GameScenes.AddToPool("_obstacles/Barrier_big", BigBarrier);
 		GameScenes.AddToPool("_obstacles/MegaCoin", () => MegaCoin(false));
 		GameScenes.AddToPool("_obstacles/MegaCoinSound", () => MegaCoin(true));
 		GameScenes.AddToPool("_obstacles/bonusMagnet", () => Bonus<BonusMagnet>("bonusMagnet"));
@@ -26,6 +33,11 @@ public static class ObstacleScenes
 		foreach (string clip in new string[] { "Objects/Runner/Fall/fall", "Helmet/helmet", "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
 			Engine.RegisterResource("Sounds/" + clip, new AudioClip());
 
+		Vector3 micro = new Vector3(0.6f, 0.6f, 1f);
+		Level("Survival/Barriers", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, new object[] { typeof(Barrier), "scale", micro }, 5f, 2.1f,
+			typeof(BigBarrier), 14f, 3f, new object[] { typeof(Barrier), "scale", micro }, 22f, 2.1f, typeof(Coin), 26f, 2.6f);
+		Level("Survival/BigBarriers", SceneInfo.SceneListType.BARRIERS, 30f, 0, 0f, typeof(BigBarrier), 6f, 3f, typeof(Barrier), 15f, 2.5f,
+			typeof(BigBarrier), 24f, 3f);
 		Level("Survival/Bonuses", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(BonusMagnet), 6f, 3f, typeof(Coin), 10f, 2.6f, typeof(Coin), 11.5f, 2.6f,
 			typeof(Coin), 13f, 2.6f, typeof(BonusShield), 16f, 3f, typeof(BonusCoin), 22f, 3f, typeof(BonusHeart), 28f, 3f);
 	}
@@ -113,6 +125,27 @@ public static class ObstacleScenes
 		}
 		SceneKit.Add<Cmp_BonusCloakVisual>(root, parts);
 		SceneKit.Add<Cmp_BonusCloakVisual>(root, "body", body.transform);
+		return root;
+	}
+
+	/// <summary>
+	/// The big barrier: a post held in place, with two hands joined to it; a hit breaks it, the post
+	/// tips over and the hands fly off.
+	/// </summary>
+	static GameObject BigBarrier()
+	{
+		GameObject root = GameScenes.Pooled<BigBarrier>("BigBarrier", "BigBarrier", 2, new Vector3(0.6f, 3f, 1f), true);
+		Rigidbody[] hands = new Rigidbody[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject hand = SceneKit.Node("hand" + i, root.transform, i == 0 ? -0.6f : 0.6f, 1f);
+			SceneKit.Add<BoxCollider>(hand, "size", new Vector3(0.6f, 0.3f, 1f));
+			hands[i] = SceneKit.Add<Rigidbody>(hand);
+		}
+		SceneKit.Add<BigBarrier>(root, "additionalColliders", new GameObject[] { hands[0].gameObject, hands[1].gameObject },
+			"additionalBodies", hands, "bodyConnectToJoints", root.rigidbody);
+		SceneKit.Add<BIgBarrierCollision>(root, "bigBarrier", root.GetComponent<BigBarrier>());
+		SceneKit.Add<BigBarrierVisual>(SceneKit.Node("visual", root.transform));
 		return root;
 	}
 

@@ -79,4 +79,25 @@ public class ObstacleTests
 		Assert.Equal(capes + 1, GameInfo.GetInstance().CapeCollectCount);
 		Assert.False(cape.gameObject.active);
 	}
+
+	[Fact]
+	public void C1_ARunIntoBigBarrierBreaksAndAHitBarrierTipsOverRaisingDust()
+	{
+		Play.IntoRun(1);
+		BigBarrier big = null;
+		Assert.True(Play.Until(() => (big = Play.All<BigBarrier>().Find(b => b.gameObject.layer == LayerMask.NameToLayer("TransparentFX"))) != null, 60f));
+		// The post tips over; the hands, no longer joined to it, fly apart.
+		Transform left = big.transform.FindChild("hand0"), right = big.transform.FindChild("hand1");
+		float apart = Vector3.Distance(left.position, right.position);
+		Engine.Run(10);
+		Assert.True(Vector3.Distance(left.position, right.position) > apart + 0.3f);
+		Assert.NotEqual(0f, big.transform.rotation.eulerAngles.z);
+
+		int hits = GameInfo.GetInstance().BarrierCollision;
+		Assert.True(Play.Until(() => GameInfo.GetInstance().BarrierCollision > hits, 20f, false));
+		Barrier hit = (Barrier)GameInfo.GetInstance().Killer;
+		float angle = hit.transform.rotation.eulerAngles.z;
+		Assert.True(Play.Until(() => Play.All<DustCloud>().Exists(d => Mathf.Abs(d.transform.position.x - hit.transform.position.x) < 1f), 1f));
+		Assert.NotEqual(angle, hit.transform.rotation.eulerAngles.z);
+	}
 }
