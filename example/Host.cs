@@ -56,7 +56,7 @@ public static class Host
 
 	/// <summary>
 	/// Plays the survival run: for the first jumpSeconds the jump key is tapped whenever the player
-	/// runs up to a barrier or a runner still standing; then the player runs into what comes. Runs
+	/// runs up to a barrier, a runner or a power lifter still standing; then the player runs into what comes. Runs
 	/// until the level ends or the seconds pass; true if it ended.
 	/// </summary>
 	public static bool Run(float jumpSeconds, float seconds)
@@ -77,7 +77,8 @@ public static class Host
 		foreach (PlayObject o in Object.FindObjectsOfType(typeof(PlayObject)))
 		{
 			float dx = o.transform.position.x - player.transform.position.x;
-			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead())) return true;
+			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead()
+				|| o is PowerLifter && ((PowerLifter)o).IsAlive())) return true;
 		}
 		return false;
 	}

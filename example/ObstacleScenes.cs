@@ -17,6 +17,9 @@ public static class ObstacleScenes
 			return micro;
 		});
 		GameScenes.AddToPool("_obstacles/Barrier_big", BigBarrier);
+		GameScenes.AddToPool("_other/PowerLifterStick", () => LifterPart<PowerLifterStick, Cmp_VisualBase>("PowerLifterStick", 1, new Vector3(6.5f, 0.3f, 1f)));
+		GameScenes.AddToPool("_other/PowerLifterBag", () => LifterPart<PowerLifterBag, Cmp_PowerLifterBagVisual>("PowerLifterBag", 2, new Vector3(1.2f, 1.5f, 1f)));
+		GameScenes.AddToPool("_obstacles/PowerLifter", PowerLifter);
 		GameScenes.AddToPool("_obstacles/MegaCoin", () => MegaCoin(false));
 		GameScenes.AddToPool("_obstacles/MegaCoinSound", () => MegaCoin(true));
 		GameScenes.AddToPool("_obstacles/bonusMagnet", () => Bonus<BonusMagnet>("bonusMagnet"));
@@ -30,7 +33,7 @@ public static class ObstacleScenes
 			return SceneKit.Add<BonusHeart>(heart, "heart", SceneKit.Add<FM2_Icon>(icon.gameObject)).gameObject;
 		});
 		Outfit<HelmetMagnet>("HelmetMagnet", 0, 1, 2);
-		foreach (string clip in new string[] { "Objects/Runner/Fall/fall", "Helmet/helmet", "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
+		foreach (string clip in new string[] { "Objects/PowerLifter/Fall/fall", "Objects/Runner/Fall/fall", "Helmet/helmet", "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
 			Engine.RegisterResource("Sounds/" + clip, new AudioClip());
 
 		Vector3 micro = new Vector3(0.6f, 0.6f, 1f);
@@ -38,6 +41,8 @@ public static class ObstacleScenes
 			typeof(BigBarrier), 14f, 3f, new object[] { typeof(Barrier), "scale", micro }, 22f, 2.1f, typeof(Coin), 26f, 2.6f);
 		Level("Survival/BigBarriers", SceneInfo.SceneListType.BARRIERS, 30f, 0, 0f, typeof(BigBarrier), 6f, 3f, typeof(Barrier), 15f, 2.5f,
 			typeof(BigBarrier), 24f, 3f);
+		Level("Survival/Lifter", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(Coin), 6f, 2.6f, typeof(PowerLifter), 16f, 3f, typeof(Coin), 26f, 2.6f);
+		Level("Survival/PowerLifters", SceneInfo.SceneListType.POWER, 40f, 0, 0f, typeof(PowerLifter), 10f, 3f, typeof(PowerLifter), 30f, 3f);
 		Level("Survival/Bonuses", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(BonusMagnet), 6f, 3f, typeof(Coin), 10f, 2.6f, typeof(Coin), 11.5f, 2.6f,
 			typeof(Coin), 13f, 2.6f, typeof(BonusShield), 16f, 3f, typeof(BonusCoin), 22f, 3f, typeof(BonusHeart), 28f, 3f);
 	}
@@ -49,6 +54,8 @@ public static class ObstacleScenes
 		// and the row of hearts the heart bonus fills.
 		SceneKit.Add<DropBonus>(game, "maxBonusAngle", 0.05f);
 		SceneKit.Add<FM_Controller>(game);
+		// The bursts of the power lifter's bags.
+		SceneKit.Add<EffectManager>(game, "effects", new Transform[] { Effect("PowerSheepExplosion"), Effect("EffectSheepBang") });
 		// The lost cape comes back after a while; the one seen falling.
 		SceneKit.Add<PlayerCloakController>(game);
 		GameObject lost = SceneKit.Node("LostCloak", null);
@@ -129,23 +136,48 @@ public static class ObstacleScenes
 	}
 
 	/// <summary>
-	/// The big barrier: a post held in place, with two hands joined to it; a hit breaks it, the post
-	/// tips over and the hands fly off.
+	/// The big barrier: a post held in place with two planks joined across the way; running into a
+	/// plank costs the cape (or the life) and breaks it: the post tips over and the planks fly off.
 	/// </summary>
 	static GameObject BigBarrier()
 	{
-		GameObject root = GameScenes.Pooled<BigBarrier>("BigBarrier", "BigBarrier", 2, new Vector3(0.6f, 3f, 1f), true);
-		Rigidbody[] hands = new Rigidbody[2];
+		GameObject root = GameScenes.Pooled<BigBarrier>("BigBarrier", "Untagged", 2, new Vector3(0.4f, 3f, 1f), true);
+		Rigidbody[] planks = new Rigidbody[2];
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject hand = SceneKit.Node("hand" + i, root.transform, i == 0 ? -0.6f : 0.6f, 1f);
-			SceneKit.Add<BoxCollider>(hand, "size", new Vector3(0.6f, 0.3f, 1f));
-			hands[i] = SceneKit.Add<Rigidbody>(hand);
+			GameObject plank = SceneKit.Node("plank" + i, root.transform, 0.4f, i * 1.2f - 0.6f, 0f, "BigBarrier");
+			SceneKit.Add<BoxCollider>(plank, "size", new Vector3(0.3f, 1f, 1f));
+			planks[i] = SceneKit.Add<Rigidbody>(plank);
 		}
-		SceneKit.Add<BigBarrier>(root, "additionalColliders", new GameObject[] { hands[0].gameObject, hands[1].gameObject },
-			"additionalBodies", hands, "bodyConnectToJoints", root.rigidbody);
-		SceneKit.Add<BIgBarrierCollision>(root, "bigBarrier", root.GetComponent<BigBarrier>());
+		BigBarrier big = SceneKit.Add<BigBarrier>(root, "additionalColliders", new GameObject[] { planks[0].gameObject, planks[1].gameObject },
+			"additionalBodies", planks, "bodyConnectToJoints", root.rigidbody);
+		foreach (Rigidbody plank in planks) SceneKit.Add<BIgBarrierCollision>(plank.gameObject, "bigBarrier", big);
 		SceneKit.Add<BigBarrierVisual>(SceneKit.Node("visual", root.transform));
+		return root;
+	}
+
+	/// <summary>
+	/// The power lifter: he stands holding his stick and a bag at each end of it (the pool gives him
+	/// those); stomped or run into, he falls, drops the bags and lets the stick go.
+	/// </summary>
+	static GameObject PowerLifter()
+	{
+		GameObject root = GameScenes.Pooled<PowerLifter>("PowerLifter", "PowerLifter", 1, new Vector3(1.5f, 2.7f, 1f), false);
+		root.rigidbody.isKinematic = true;
+		SceneKit.Add<PowerLifterCollision>(root);
+		SceneKit.Add<Cmp_PowerLifterSounds>(root);
+		GameObject visual = SceneKit.Sprite("visual", root.transform, 1.5f, 2.7f).gameObject;
+		SceneKit.Add<exSpriteAnimation>(visual);
+		SceneKit.Add<Cmp_PowerLifterVisual>(visual);
+		return root;
+	}
+
+	/// <summary>The power lifter's stick or a bag: a body held still until he falls, and its look.</summary>
+	static GameObject LifterPart<T, V>(string name, int buffer, Vector3 size) where T : PlayObject where V : Cmp_VisualBase
+	{
+		GameObject root = GameScenes.Pooled<T>(name, name, buffer, size, true);
+		root.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
+		SceneKit.Add<V>(SceneKit.Sprite("visual", root.transform, size.x, size.y).gameObject);
 		return root;
 	}
 
@@ -211,6 +243,12 @@ public static class ObstacleScenes
 			}
 			return root;
 		}));
+	}
+
+	/// <summary>An effect the EffectManager spawns by name.</summary>
+	static Transform Effect(string name)
+	{
+		return Engine.Prefab(() => SceneKit.Add<DustCloud>(SceneKit.Sprite(name, null, 1f, 1f).gameObject).gameObject).transform;
 	}
 
 	/// <summary>

@@ -5,12 +5,25 @@ using Xunit;
 /// <summary>C1, C3-C5, D1-D4: obstacles and pickups met in a survival run started as a player starts it.</summary>
 public class ObstacleTests
 {
+	/// <summary>
+	/// Plays runs as the example does (seed after seed, as players' runs differ) until one meets
+	/// what the condition waits for; true if one did.
+	/// </summary>
+	static bool Meet(System.Func<bool> condition, float seconds)
+	{
+		for (int seed = 1; seed <= 10; seed++)
+		{
+			Play.IntoRun(seed);
+			if (Play.Until(condition, seconds)) return true;
+		}
+		return false;
+	}
+
 	[Fact]
 	public void D2_ACollectedCoinBonusPaysAMegaCoin()
 	{
-		Play.IntoRun(2);
 		int coins = 0, megas = 0;
-		Assert.True(Play.Until(delegate
+		Assert.True(Meet(delegate
 		{
 			if (BonusCoin.Instance.State == Bonus.States.Activated) return true;
 			coins = GameInfo.GetInstance().GetCoin();
@@ -19,7 +32,7 @@ public class ObstacleTests
 		}, 60f));
 		Assert.Equal(coins + 10, GameInfo.GetInstance().GetCoin());
 		Assert.Equal(megas + 1, GameInfo.GetInstance().MegaCoinCount);
-		Assert.Empty(Engine.Errors);
+		Assert.True(Engine.Errors.Count == 0, Engine.Errors.Count > 0 ? Engine.Errors[0].ToString() : "");
 	}
 
 	[Fact]
@@ -83,14 +96,16 @@ public class ObstacleTests
 	[Fact]
 	public void C1_ARunIntoBigBarrierBreaksAndAHitBarrierTipsOverRaisingDust()
 	{
-		Play.IntoRun(1);
 		BigBarrier big = null;
-		Assert.True(Play.Until(() => (big = Play.All<BigBarrier>().Find(b => b.gameObject.layer == LayerMask.NameToLayer("TransparentFX"))) != null, 60f));
-		// The post tips over; the hands, no longer joined to it, fly apart.
-		Transform left = big.transform.FindChild("hand0"), right = big.transform.FindChild("hand1");
-		float apart = Vector3.Distance(left.position, right.position);
+		Assert.True(Meet(() => GameInfo.GetInstance().BigBarrierCollision > 0
+			&& (big = Play.All<BigBarrier>().Find(b => b.gameObject.layer == LayerMask.NameToLayer("TransparentFX"))) != null, 60f));
+		// Run into, the post tips over; the planks, no longer joined to it, fly off and are passed through.
+		Transform plank = big.transform.FindChild("plank1");
+		Vector3 at = plank.localPosition;
 		Engine.Run(10);
-		Assert.True(Vector3.Distance(left.position, right.position) > apart + 0.3f);
+		Assert.Null(plank.GetComponent<FixedJoint>());
+		Assert.Equal(LayerMask.NameToLayer("DeadBarrier"), plank.gameObject.layer);
+		Assert.NotEqual(at, plank.localPosition);
 		Assert.NotEqual(0f, big.transform.rotation.eulerAngles.z);
 
 		int hits = GameInfo.GetInstance().BarrierCollision;
@@ -99,5 +114,18 @@ public class ObstacleTests
 		float angle = hit.transform.rotation.eulerAngles.z;
 		Assert.True(Play.Until(() => Play.All<DustCloud>().Exists(d => Mathf.Abs(d.transform.position.x - hit.transform.position.x) < 1f), 1f));
 		Assert.NotEqual(angle, hit.transform.rotation.eulerAngles.z);
+	}
+
+	[Fact]
+	public void C3_AStompedPowerLifterFallsDroppingHisBagsAndStick()
+	{
+		PowerLifter lifter = null;
+		Assert.True(Meet(() => (lifter = Play.All<PowerLifter>().Find(p => !p.IsAlive())) != null && Play.Runner != null && Play.Runner.IsFly(), 60f));
+		Assert.Equal(1, GameInfo.GetInstance().GetDeadPowerLifter());
+		float stick = lifter.Stick.transform.rotation.eulerAngles.z;
+		Engine.Run(10);
+		Assert.NotEqual(stick, lifter.Stick.transform.rotation.eulerAngles.z);
+		Assert.False(lifter.LeftBag.rigidbody.isKinematic || lifter.RightBag.rigidbody.isKinematic);
+		Assert.True(lifter.GetComponent<AudioSource>().isPlaying);
 	}
 }
