@@ -57,7 +57,7 @@ public static class GameScenes
 		Engine.RegisterScene(Loader.LoadManager.GAME_SCENE, BuildGame);
 	}
 
-	static void BuildGame()
+	internal static void BuildGame()
 	{
 		GameObject camera = SceneKit.Node("Main Camera", null, 7f, 7.3f, -10f, "MainCamera");
 		SceneKit.Add<Camera>(camera, "orthographicSize", 7f);

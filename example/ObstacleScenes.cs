@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -10,6 +11,8 @@ public static class ObstacleScenes
 
 	public static void Register()
 	{
+		// The developers' barriers test: the game scene, run with missions off.
+		Engine.RegisterScene("RespawnManager_Test", GameScenes.BuildGame);
 		GameScenes.AddToPool("_obstacles/Barrier_micro", () =>
 		{
 			GameObject micro = GameScenes.Barrier();
@@ -45,6 +48,12 @@ public static class ObstacleScenes
 		Level("Survival/PowerLifters", SceneInfo.SceneListType.POWER, 40f, 0, 0f, typeof(PowerLifter), 10f, 3f, typeof(PowerLifter), 30f, 3f);
 		Level("Survival/Bonuses", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(BonusMagnet), 6f, 3f, typeof(Coin), 10f, 2.6f, typeof(Coin), 11.5f, 2.6f,
 			typeof(Coin), 13f, 2.6f, typeof(BonusShield), 16f, 3f, typeof(BonusCoin), 22f, 3f, typeof(BonusHeart), 28f, 3f);
+	}
+
+	/// <summary>The example's part: prints what the run meets of this area, as it comes.</summary>
+	public static void Watch()
+	{
+		new GameObject("RunWatcher").AddComponent<RunWatcher>();
 	}
 
 	/// <summary>What the game scene holds of this area.</summary>
@@ -264,5 +273,48 @@ public static class ObstacleScenes
 			SceneKit.Add<BonusWing>(SceneKit.Sprite(x < 0f ? "leftWing" : "rightWing", root.transform, 0.6f, 0.4f, x, 0.2f).gameObject);
 		SceneKit.Add<Cmp_BonusVisual>(root, "screenPosition", new Vector2(6f, 3.5f));
 		return root;
+	}
+}
+
+/// <summary>The example's eye on the run: a line for each thing met, with the distance it was met at.</summary>
+public class RunWatcher : MonoBehaviour
+{
+	readonly Dictionary<string, int> seen = new Dictionary<string, int>();
+
+	void Update()
+	{
+		GameInfo g = GameInfo.GetInstance();
+		Say("barrier hit, it tips over", g.BarrierCollision);
+		Say("big barrier run into, it breaks", g.BigBarrierCollision);
+		Say("runner knocked down, he falls", g.GetDeadRunner());
+		Say("power lifter felled, his bags and stick drop", g.GetDeadPowerLifter());
+		Say("mega coin taken (+10)", g.MegaCoinCount);
+		Say("cape lost", PlayerCloakLife.CloakLost ? 1 : 0);
+		Say("the cape came back", Returned(UnityEngine.Object.FindObjectsOfType(typeof(Cmp_BonusCloak))));
+		Say("cape caught back", g.CapeCollectCount);
+		Say("magnet bonus taken, coins pulled in", Taken(BonusMagnet.Instance));
+		Say("shield bonus taken", Taken(BonusShield.Instance));
+		Say("coin bonus taken", Taken(BonusCoin.Instance));
+		Say("heart bonus taken (extra life)", Taken(BonusHeart.Instance));
+	}
+
+	static int Taken(Bonus bonus)
+	{
+		return bonus != null && bonus.State == Bonus.States.Activated ? 1 : 0;
+	}
+
+	/// <summary>1 while a cape chases the runner high up (its collider is on only then).</summary>
+	static int Returned(UnityEngine.Object[] capes)
+	{
+		foreach (Cmp_BonusCloak c in capes) if (c.collider.enabled && c.transform.position.y > 5f) return 1;
+		return 0;
+	}
+
+	void Say(string what, int count)
+	{
+		int was;
+		seen.TryGetValue(what, out was);
+		seen[what] = count;
+		if (count > was) System.Console.WriteLine("   " + (int)GameInfo.GetInstance().GetRun() + "M: " + what + (count > 1 ? " (" + count + ")" : ""));
 	}
 }

@@ -34,8 +34,9 @@ public static class Program
 		Engine.Run(3);
 		System.Console.WriteLine("== scene now: " + Application.loadedLevelName + ", mode survival: " + LevelController.IsSurvival);
 
-		System.Console.WriteLine("== survival run: jump what comes close for 20 s, then run into it");
-		bool ended = Host.Run(20f, 60f);
+		System.Console.WriteLine("== survival run: jump what comes close for 40 s, then run into it");
+		ObstacleScenes.Watch();
+		bool ended = Host.Run(40f, 90f);
 		GameInfo info = GameInfo.GetInstance();
 		System.Console.WriteLine("== run " + (ended ? "ended" : "stopped at the time limit") + ": " + (int)info.GetRun() + "M, coins " + info.GetCoin()
 			+ ", best combo " + info.ComboMax + " (" + info.ComboCoinCount + " coins)");

@@ -25,7 +25,11 @@ public class DevToolsTests
 		LevelController.SetSurvival();
 		ClickGUI(Screen.width / 2, Screen.height / 6);
 		Assert.True(LevelController.IsOff);
-		Assert.Contains(Engine.Log, l => l.Contains("'RespawnManager_Test'"));
+		Engine.Run(5);
+		Assert.Equal("RespawnManager_Test", Application.loadedLevelName);
+		Assert.True(MainThread.GetInstance().IsLevelPlaying && GameInfo.GetInstance().Player is Player);
+		Application.LoadLevel(MenuScenes.DEV_MENU);
+		Engine.Run(2);
 		ClickGUI(Screen.width / 2, Screen.height * 5 / 6);
 		Engine.Frame();
 		Assert.Equal("DevMenuLevelPack", Application.loadedLevelName);

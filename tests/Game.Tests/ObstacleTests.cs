@@ -20,6 +20,23 @@ public class ObstacleTests
 	}
 
 	[Fact]
+	public void D1_TheBoughtMagnetPullsCoinsNearByIntoTheRunner()
+	{
+		Play.Boot(4);
+		PlayerPrefsWrapper.SetInt("FM2_FM2_Magnet_level", 0);
+		Play.ToRun();
+		Coin coin = null;
+		Assert.True(Play.Until(() => (coin = Play.All<Coin>().Find(c => c.transform.parent == null
+			&& Vector3.Distance(c.transform.position, Play.Runner.transform.position) < 2.9f)) != null, 20f));
+		Vector3 at = coin.transform.position;
+		int coins = GameInfo.GetInstance().GetCoin();
+		Engine.Frame();
+		Assert.True(!coin.gameObject.active || coin.transform.position != at);
+		Assert.True(Play.Until(() => !coin.gameObject.active, 1f));
+		Assert.Equal(coins + 1, GameInfo.GetInstance().GetCoin());
+	}
+
+	[Fact]
 	public void D2_ACollectedCoinBonusPaysAMegaCoin()
 	{
 		int coins = 0, megas = 0;
