@@ -23,6 +23,15 @@ public static class ObstacleScenes
 		GameScenes.AddToPool("_other/PowerLifterStick", () => LifterPart<PowerLifterStick, Cmp_VisualBase>("PowerLifterStick", 1, new Vector3(6.5f, 0.3f, 1f)));
 		GameScenes.AddToPool("_other/PowerLifterBag", () => LifterPart<PowerLifterBag, Cmp_PowerLifterBagVisual>("PowerLifterBag", 2, new Vector3(1.2f, 1.5f, 1f)));
 		GameScenes.AddToPool("_obstacles/PowerLifter", PowerLifter);
+		GameScenes.AddToPool("_other/Roper", Roper);
+		GameScenes.AddToPool("_other/SheepRope", () => SheepPart<SheepRope>("SheepRope", false));
+		GameScenes.AddToPool("_other/SheepFly", () => SheepPart<SheepFly>("SheepFly", true));
+		GameScenes.AddToPool("_obstacles/Ropers3", () =>
+		{
+			GameObject ropers = GameScenes.Pooled<Ropers>("Ropers3", "Untagged", 1, Vector3.zero, false);
+			ropers.rigidbody.isKinematic = true;
+			return ropers;
+		});
 		GameScenes.AddToPool("_obstacles/MegaCoin", () => MegaCoin(false));
 		GameScenes.AddToPool("_obstacles/MegaCoinSound", () => MegaCoin(true));
 		GameScenes.AddToPool("_obstacles/bonusMagnet", () => Bonus<BonusMagnet>("bonusMagnet"));
@@ -36,7 +45,7 @@ public static class ObstacleScenes
 			return SceneKit.Add<BonusHeart>(heart, "heart", SceneKit.Add<FM2_Icon>(icon.gameObject)).gameObject;
 		});
 		Outfit<HelmetMagnet>("HelmetMagnet", 0, 1, 2);
-		foreach (string clip in new string[] { "Objects/PowerLifter/Fall/fall", "Objects/Runner/Fall/fall", "Helmet/helmet", "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
+		foreach (string clip in new string[] { "Objects/Ropes/Fall/fall", "Objects/PowerLifter/Fall/fall", "Objects/Runner/Fall/fall", "Helmet/helmet", "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
 			Engine.RegisterResource("Sounds/" + clip, new AudioClip());
 
 		Vector3 micro = new Vector3(0.6f, 0.6f, 1f);
@@ -46,6 +55,8 @@ public static class ObstacleScenes
 			typeof(BigBarrier), 24f, 3f);
 		Level("Survival/Lifter", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(Coin), 6f, 2.6f, typeof(PowerLifter), 16f, 3f, typeof(Coin), 26f, 2.6f);
 		Level("Survival/PowerLifters", SceneInfo.SceneListType.POWER, 40f, 0, 0f, typeof(PowerLifter), 10f, 3f, typeof(PowerLifter), 30f, 3f);
+		Level("Survival/Ropers", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(Coin), 6f, 2.6f, typeof(Ropers), 14f, 2.8f, typeof(Coin), 26f, 2.6f);
+		Level("Survival/RopersLine", SceneInfo.SceneListType.ROPER, 40f, 0, 0f, typeof(Ropers), 10f, 2.8f, typeof(Ropers), 28f, 2.8f);
 		Level("Survival/Bonuses", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(BonusMagnet), 6f, 3f, typeof(Coin), 10f, 2.6f, typeof(Coin), 11.5f, 2.6f,
 			typeof(Coin), 13f, 2.6f, typeof(BonusShield), 16f, 3f, typeof(BonusCoin), 22f, 3f, typeof(BonusHeart), 28f, 3f);
 	}
@@ -190,6 +201,36 @@ public static class ObstacleScenes
 		return root;
 	}
 
+	/// <summary>A roper: he holds one end of the sheep line; run into (not stomped), he cuts it and falls.</summary>
+	static GameObject Roper()
+	{
+		GameObject root = GameScenes.Pooled<Roper>("Roper", "Ropers", 2, new Vector3(0.8f, 2f, 1f), false);
+		root.rigidbody.isKinematic = true;
+		SceneKit.Add<Roper>(root, "m_length", 1f);
+		SceneKit.Add<RoperCollision>(root);
+		GameObject visual = SceneKit.Sprite("visual", root.transform, 0.8f, 2f).gameObject;
+		// He stands swaying through three poses, the sheep line swaying with him.
+		exSpriteAnimClip stay = new exSpriteAnimClip();
+		stay.name = "anim_roper_stay";
+		stay.wrapMode = exSpriteAnimClip.WrapMode.Loop;
+		stay.fps = 3f;
+		for (int i = 0; i < 3; i++) stay.frameInfos.Add(new exSpriteAnimClip.FrameInfo());
+		SceneKit.Add<exSpriteAnimation>(visual).animations.Add(stay);
+		SceneKit.Add<Cmp_RoperVisual>(visual);
+		return root;
+	}
+
+	/// <summary>A sheep of the ropers' line, hanging (held still) or thrown (flying along a spline, then falling).</summary>
+	static GameObject SheepPart<T>(string name, bool flies) where T : PlayObject
+	{
+		GameObject root = GameScenes.Pooled<T>(name, name, 5, new Vector3(1f, 1f, 1f), flies);
+		root.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
+		SceneKit.Sprite("sprite", root.transform, 1f, 1f);
+		if (flies) SceneKit.Add<Cmp_SheepFlySplineGuid>(root);
+		else SceneKit.Add<SheepRope>(root, "m_length", 1f);
+		return root;
+	}
+
 	/// <summary>
 	/// A runner of the track: body and capsule, the move logic that runs him and jumps what lies
 	/// ahead, his tumble when knocked down, his look (run, jump and fall clips; head and face) and
@@ -288,6 +329,7 @@ public class RunWatcher : MonoBehaviour
 		Say("big barrier run into, it breaks", g.BigBarrierCollision);
 		Say("runner knocked down, he falls", g.GetDeadRunner());
 		Say("power lifter felled, his bags and stick drop", g.GetDeadPowerLifter());
+		Say("ropers' line cut, sheep flying off", g.GetSheepFly());
 		Say("mega coin taken (+10)", g.MegaCoinCount);
 		Say("cape lost", PlayerCloakLife.CloakLost ? 1 : 0);
 		Say("the cape came back", Returned(UnityEngine.Object.FindObjectsOfType(typeof(Cmp_BonusCloak))));

@@ -145,4 +145,17 @@ public class ObstacleTests
 		Assert.False(lifter.LeftBag.rigidbody.isKinematic || lifter.RightBag.rigidbody.isKinematic);
 		Assert.True(lifter.GetComponent<AudioSource>().isPlaying);
 	}
+
+	[Fact]
+	public void C4_CutRopersFallAndTheirSheepFlyOffAlongSplines()
+	{
+		SheepFly sheep = null;
+		Assert.True(Meet(() => (sheep = Play.All<SheepFly>().Find(f => f.transform.parent == null && f.rigidbody.isKinematic)) != null, 60f));
+		Assert.True(GameInfo.GetInstance().GetSheepFly() > 0);
+		Assert.Empty(Play.All<SheepRope>().FindAll(r => Mathf.Abs(r.transform.position.x - sheep.transform.position.x) < 1f));
+		Vector3 at = sheep.transform.position;
+		Engine.Run(10);
+		Assert.NotEqual(at, sheep.transform.position);
+		Assert.Empty(Engine.Errors);
+	}
 }
