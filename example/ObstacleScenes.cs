@@ -20,6 +20,8 @@ public static class ObstacleScenes
 			return micro;
 		});
 		GameScenes.AddToPool("_obstacles/Barrier_big", BigBarrier);
+		// The power lifter's stick and bags rest on him without touching him.
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("_other/PowerLifterParts"), LayerMask.NameToLayer("_obstacles/PowerLifter"));
 		GameScenes.AddToPool("_other/PowerLifterStick", () => LifterPart<PowerLifterStick, Cmp_VisualBase>("PowerLifterStick", 1, new Vector3(6.5f, 0.3f, 1f)));
 		GameScenes.AddToPool("_other/PowerLifterBag", () => LifterPart<PowerLifterBag, Cmp_PowerLifterBagVisual>("PowerLifterBag", 2, new Vector3(1.2f, 1.5f, 1f)));
 		GameScenes.AddToPool("_obstacles/PowerLifter", PowerLifter);
@@ -183,7 +185,7 @@ public static class ObstacleScenes
 	static GameObject PowerLifter()
 	{
 		GameObject root = GameScenes.Pooled<PowerLifter>("PowerLifter", "PowerLifter", 1, new Vector3(1.5f, 2.7f, 1f), false);
-		root.rigidbody.isKinematic = true;
+		root.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 		SceneKit.Add<PowerLifterCollision>(root);
 		SceneKit.Add<Cmp_PowerLifterSounds>(root);
 		GameObject visual = SceneKit.Sprite("visual", root.transform, 1.5f, 2.7f).gameObject;
@@ -196,6 +198,7 @@ public static class ObstacleScenes
 	static GameObject LifterPart<T, V>(string name, int buffer, Vector3 size) where T : PlayObject where V : Cmp_VisualBase
 	{
 		GameObject root = GameScenes.Pooled<T>(name, name, buffer, size, true);
+		root.layer = LayerMask.NameToLayer("_other/PowerLifterParts");
 		root.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 		SceneKit.Add<V>(SceneKit.Sprite("visual", root.transform, size.x, size.y).gameObject);
 		return root;
