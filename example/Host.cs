@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The host's part of a run: points the prefs file and the push server at this machine, registers
+/// The host's part of a run: points the prefs file and the push server at this machine, opens the page, registers
 /// the scenes, starts the loading scene, and turns scripted taps on objects into pointer input.
 /// </summary>
 public static class Host
@@ -16,6 +16,7 @@ public static class Host
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
 		PushNotifications.ServerHost = "127.0.0.1";
+		PortalPage.Open();
 		MenuScenes.Register();
 		GameScenes.Register();
 		Engine.Start(Loader.LoadManager.LOADING_SCENE);
@@ -56,8 +57,8 @@ public static class Host
 
 	/// <summary>
 	/// Plays the survival run: for the first jumpSeconds the jump key is tapped whenever the player
-	/// runs up to a barrier, a runner or a power lifter still standing; then the player runs into what comes. Runs
-	/// until the level ends or the seconds pass; true if it ended.
+	/// runs up to a barrier, a runner or a power lifter still standing, or a bull man; then the player runs into what
+	/// comes. Runs until the level ends or the seconds pass; true if it ended.
 	/// </summary>
 	public static bool Run(float jumpSeconds, float seconds)
 	{
@@ -72,12 +73,12 @@ public static class Host
 		return ended;
 	}
 
-	static bool ObstacleAhead(Player player, float distance)
+	internal static bool ObstacleAhead(Player player, float distance)
 	{
 		foreach (PlayObject o in Object.FindObjectsOfType(typeof(PlayObject)))
 		{
 			float dx = o.transform.position.x - player.transform.position.x;
-			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead()
+			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead() || o is BullMan
 				|| o is PowerLifter && ((PowerLifter)o).IsAlive())) return true;
 		}
 		return false;
