@@ -35,9 +35,9 @@ public static class Program
 		Engine.Run(3);
 		System.Console.WriteLine("== scene now: " + Application.loadedLevelName + ", mode survival: " + LevelController.IsSurvival);
 
+		ObstacleScenes.Watch();
 		RiderScenes.RideBoth(90f);
 		System.Console.WriteLine("== survival run: jump what comes close for 40 s, then run into it");
-		ObstacleScenes.Watch();
 		bool ended = Host.Run(40f, 90f);
 		GameInfo info = GameInfo.GetInstance();
 		System.Console.WriteLine("== run " + (ended ? "ended" : "stopped at the time limit") + ": " + (int)info.GetRun() + "M, coins " + info.GetCoin()
