@@ -34,6 +34,7 @@ public static class Program
 		Engine.Run(3);
 		System.Console.WriteLine("== scene now: " + Application.loadedLevelName + ", mode survival: " + LevelController.IsSurvival);
 
+		HermesScenes.Meet();
 		System.Console.WriteLine("== survival run: jump what comes close for 20 s, then run into it");
 		bool ended = Host.Run(20f, 60f);
 		GameInfo info = GameInfo.GetInstance();

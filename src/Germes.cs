@@ -72,6 +72,18 @@ public class Germes : PlayObject
 	}
 
 	/// <summary>
+	/// Hermes' collider is on this object: its contacts go to the control of the current mode.
+	/// </summary>
+	private void OnCollisionEnter(Collision coll)
+	{
+		Cmp_GermesControl control = GermesController;
+		if (control != null)
+		{
+			control.OnCollisionEnter(coll);
+		}
+	}
+
+	/// <summary>
 	/// Hides Hermes and stops him showing up.
 	/// </summary>
 	public static void ForceDisable()

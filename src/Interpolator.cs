@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Moves its object between two values as t runs from 0 to 1 (ShowUp, Loop) or back (Hide, Back) at
 /// Speed per second; the curve maps t to the blend, and the flags choose what is blended: the local
-/// position, the local rotation (from and to as Euler angles) or the local scale.
+/// position, the local rotation (from and to as Euler angles) or the local scale. The listener hears
+/// each end; a Loop then starts over.
 /// </summary>
 public class Interpolator : MonoBehaviour
 {
@@ -86,6 +87,10 @@ public class Interpolator : MonoBehaviour
 		{
 			Apply();
 			t = 0f;
+			if (listener != null)
+			{
+				listener.InterpolationEnd(state, this);
+			}
 			return;
 		}
 		Apply();
