@@ -152,6 +152,7 @@ public static class GameScenes
 	{
 		GameObject root = Pooled<PlayerFall>("PlayerFall", "Player", 1, new Vector3(1f, 2f, 1f), false);
 		root.rigidbody.isKinematic = true;
+		root.tag = "PlayerFall"; // as Hermes' chase tells the fallen body from the runner
 		SceneKit.Add<Animation>(SceneKit.Node("boomFall", root.transform));
 		GameObject boom = SceneKit.Node("boom", root.transform);
 		SceneKit.Add<ModelSheme>(SceneKit.Node("model", boom.transform), "clips", new ModelSheme.AnimClip[] {

@@ -40,7 +40,8 @@ public static class HermesScenes
 		SceneKit.Add<HermesSourcesStorage>(sounds, "hermes", GameScenes.Source(sounds), "hero", GameScenes.Source(sounds),
 			"sheepShow", GameScenes.Source(sounds), "sheepHide", GameScenes.Source(sounds), "lightning", GameScenes.Source(sounds),
 			"lightning_2", GameScenes.Source(sounds));
-		SceneKit.Add<FM2_LevelStartMarket>(SceneKit.Node("LevelStartMarket", null), "iconMaterial", new Material((Shader)null));
+		// The mission panel the battle hides while it runs (its slots are the missions' part).
+		SceneKit.Add<ObjectivesUI>(SceneKit.Node("ObjectivesUI", null), "objectivesSlot", new ObjectiveSlotUI[0]);
 	}
 
 	/// <summary>
