@@ -66,7 +66,7 @@ public static class HermesScenes
 		Dictionary<string, object> info = Cmp_BattleGermesGame.StatBattleInfo[Cmp_BattleGermesGame.StatBattleInfo.Count - 1];
 		System.Console.WriteLine("== battle over: " + ((bool)info["winner"] ? "Perseus won" : "Hermes won") + " in " + Cmp_BattleGermesGame.StatMaxSheeps
 			+ " rounds, " + taps + " taps (" + info["staps"] + " on a sheep), hero " + battle.PerseyHealthCurrent + "/" + battle.PerseyHealthMax
-			+ ", Hermes " + battle.GermesHealthCurrent + "/" + battle.GermesHealthMax + "; coins +" + (GameInfo.GetInstance().GetCoin() - coins));
+			+ ", Hermes " + battle.GermesHealthCurrent + "/" + battle.GermesHealthMax + "; coins +" + (GameInfo.GetInstance().GetCoin() - coins) + " (Hermes coins " + GameInfo.GetInstance().HermesCoinCount + ")");
 		// The reward label comes in, holds and is picked up (some 6 s); the run goes on meanwhile.
 		Host.Run(1000f, 7f);
 		object type, trophy;

@@ -1,0 +1,166 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>H1-H4: Hermes in the survival run, played the way the example plays it.</summary>
+public class HermesTests
+{
+	/// <summary>Records Hermes' states as his control tells them.</summary>
+	class Heard : IGermesListener
+	{
+		public readonly List<GermesState> States = new List<GermesState>();
+		public void GermesEvent(GermesState germesState, object obj) { if (germesState != GermesState.Distance) States.Add(germesState); }
+	}
+
+	/// <summary>
+	/// Starts a run as a new process does: the run's stats, which outlive a scene, are those of no
+	/// run yet (Hermes' first show-up is counted from them when the pool is filled).
+	/// </summary>
+	static void IntoRun()
+	{
+		Play.Boot(4);
+		GameInfo.GetInstance().ResetStats();
+		Play.ToRun();
+	}
+
+	/// <summary>Starts a run and plays it, jumping, till Hermes is caught and the battle begins.</summary>
+	static Cmp_BattleGermesGame IntoBattle(Heard heard = null)
+	{
+		IntoRun();
+		if (heard != null) Cmp_GermesControl.AddListener(heard);
+		Cmp_BattleGermesGame battle = Cmp_BattleGermesGame.Instance;
+		Assert.True(Play.Until(() => battle.curState != Cmp_BattleGermesGame.BattleEvent.NONE, 40f));
+		return battle;
+	}
+
+	static T Part<T>(object owner, string field) { return (T)Engine.Get(owner, field); }
+
+	[Fact]
+	public void H1_HermesTeasesThenIsCaughtAndTheBattleStarts()
+	{
+		IntoRun();
+		Heard heard = new Heard();
+		Cmp_GermesControl.AddListener(heard);
+		Assert.True(Play.Until(() => Cmp_GermesControl.State == GermesState.TeaseIn, 20f));
+		Germes germes = Play.All<Germes>()[0];
+		Assert.True(germes.transform.position.x > Play.Runner.transform.position.x + 15f);
+		float x = germes.transform.position.x;
+		Engine.Run(10);
+		Assert.True(germes.transform.position.x > x);
+
+		Cmp_BattleGermesGame battle = Cmp_BattleGermesGame.Instance;
+		Assert.True(Play.Until(() => battle.curState != Cmp_BattleGermesGame.BattleEvent.NONE, 30f));
+		// Each show-up first hides what is left of the last one.
+		Assert.Equal(new[] { GermesState.TeaseIn, GermesState.TeaseAway, GermesState.CatchFly }, heard.States.FindAll(s => s != GermesState.Hidden));
+		Assert.Contains(GermesState.Hidden, heard.States);
+		Assert.IsType<BattleGermes>(GameInfo.GetInstance().Player);
+		Assert.Empty(Play.All<Player>());
+		Assert.Empty(Play.All<Germes>());
+		Assert.True(HighscoreManager.Instance.Pause);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void H2_TappingEachSheepWinsTheBattle()
+	{
+		Heard heard = new Heard();
+		Cmp_BattleGermesGame battle = IntoBattle(heard);
+		Assert.True(HermesScenes.Fight(battle, true) >= 9);
+		Assert.Equal(0, battle.GermesHealthCurrent);
+		Assert.Equal(1, Cmp_BattleGermesGame.StatTotalWinCount);
+		Assert.Equal(true, Cmp_BattleGermesGame.StatBattleInfo[0]["winner"]);
+		Assert.Contains(GermesState.Beaten, heard.States);
+		Assert.IsType<Player>(GameInfo.GetInstance().Player);
+		Assert.False(HighscoreManager.Instance.Pause);
+		Assert.True(MainThread.GetInstance().IsLevelPlaying);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void H2_NotTappingLosesTheBattle()
+	{
+		Heard heard = new Heard();
+		Cmp_BattleGermesGame battle = IntoBattle(heard);
+		HermesScenes.Fight(battle, false);
+		Assert.Equal(0, battle.PerseyHealthCurrent);
+		Assert.Equal(battle.GermesHealthMax, battle.GermesHealthCurrent);
+		Assert.Equal(0, Cmp_BattleGermesGame.StatTotalWinCount);
+		Assert.Equal(false, Cmp_BattleGermesGame.StatBattleInfo[0]["winner"]);
+		Assert.Equal(GermesState.TeaseAway, heard.States[heard.States.Count - 1]);
+		Assert.IsType<Player>(GameInfo.GetInstance().Player);
+		Assert.True(MainThread.GetInstance().IsLevelPlaying);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void H3_AWonBattlePaysCoinsAndItsTrophy()
+	{
+		Cmp_BattleGermesGame battle = IntoBattle();
+		int coins = GameInfo.GetInstance().GetCoin();
+		Assert.NotEmpty(OutfitManager.GetPossibleToAchive(OutfitItemAchieveType.WIN_BATTLE)[OutfitType.HELMET]);
+		HermesScenes.Fight(battle, true);
+		// Every blow and every closing hit bursts coins out of Hermes, into the run's coins.
+		Assert.True(GameInfo.GetInstance().HermesCoinCount >= 9 + 3 * 10);
+		Assert.Equal(coins + GameInfo.GetInstance().HermesCoinCount, GameInfo.GetInstance().GetCoin());
+		// The first won battle gives a helmet to be won: it is the player's now, and not on offer again.
+		Dictionary<string, object> info = Cmp_BattleGermesGame.StatBattleInfo[0];
+		Assert.Equal("Helmet", info["trofyType"]);
+		Assert.DoesNotContain(OutfitManager.GetPossibleToAchive(OutfitItemAchieveType.WIN_BATTLE)[OutfitType.HELMET], h => h.outfitName == (string)info["trofy"]);
+		Assert.Equal(0, PlayerPrefs.GetInt("fbattle", 1));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void H3_ATrophyPowerUpIsGivenWhenTheLabelIsPickedUp()
+	{
+		IntoRun();
+		// With every helmet won already, the first won battle gives a power-up.
+		foreach (OutfitItem helmet in OutfitManager.GetPossibleToAchive(OutfitItemAchieveType.WIN_BATTLE)[OutfitType.HELMET])
+			OutfitManager.EarnOutfit(helmet, OutfitItemAchieveType.WIN_BATTLE);
+		Cmp_BattleGermesGame battle = Cmp_BattleGermesGame.Instance;
+		Assert.True(Play.Until(() => battle.curState != Cmp_BattleGermesGame.BattleEvent.NONE, 40f));
+		int level = FM2_PowerUpBase.GetPowerUp<FM2_Hermes>().CurrentUpgradeIndex;
+		HermesScenes.Fight(battle, true);
+		Assert.Equal("Powerup", Cmp_BattleGermesGame.StatBattleInfo[0]["trofyType"]);
+		Assert.Equal(level, FM2_PowerUpBase.GetPowerUp<FM2_Hermes>().CurrentUpgradeIndex);
+		Play.Until(() => false, 6f);
+		Assert.Equal(level + 1, FM2_PowerUpBase.GetPowerUp<FM2_Hermes>().CurrentUpgradeIndex);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void H4_TextBackgroundAndCameraFollowTheBattle()
+	{
+		Cmp_BattleGermesGame battle = IntoBattle();
+		Cmp_BattleAnimText text = battle.GetComponent<Cmp_BattleAnimText>();
+		ModelSheme fight = Part<ModelSheme>(text, "fight123"), tap = Part<ModelSheme>(text, "tap"), result = Part<ModelSheme>(text, "winLose");
+		ParticleSystem lightning = Part<ParticleSystem>(battle.GetComponent<Cmp_BattleBackground>(), "lightning");
+		Cmp_BattleCameraSticker sticker = battle.GetComponentInChildren<Cmp_BattleCameraSticker>();
+		Assert.Same(sticker, Cmp_CameraStickerBase.currentCameraSticker);
+		Assert.Equal(SkyState.Battle, Sky.Instance.CurrentState);
+
+		Assert.True(Host.RunUntil(() => battle.curState == Cmp_BattleGermesGame.BattleEvent.Steady, 3f));
+		Assert.True(fight.gameObject.active);
+		Assert.Equal("1", fight.GetCurAnimStateName());
+		Assert.True(Host.RunUntil(() => battle.curState == Cmp_BattleGermesGame.BattleEvent.Fight, 3f));
+		Assert.Equal("fight", fight.GetCurAnimStateName());
+		Assert.False(tap.gameObject.active);
+		Assert.True(Host.RunUntil(() => battle.curState >= Cmp_BattleGermesGame.BattleEvent.Start, 3f));
+		Assert.True(tap.gameObject.active);
+		Assert.False(lightning.gameObject.active);
+		// The camera follows the flying battle, its offset ahead.
+		Engine.RunSeconds(1f);
+		Assert.InRange(Camera.mainCamera.transform.position.x - battle.transform.position.x, 3f, 5f);
+
+		Assert.True(Host.RunUntil(() => battle.curState == Cmp_BattleGermesGame.BattleEvent.Final, 20f));
+		Assert.True(result.gameObject.active);
+		Assert.Equal("Lose", result.GetCurAnimStateName());
+		Assert.True(lightning.gameObject.active && lightning.isPlaying);
+		Assert.False(LusterManager.Insatnce.NeedColorControl);
+		HermesScenes.Fight(battle, false);
+		Assert.True(LusterManager.Insatnce.NeedColorControl);
+		Assert.False(lightning.isPlaying);
+		Assert.NotSame(sticker, Cmp_CameraStickerBase.currentCameraSticker);
+		Assert.Empty(Engine.Errors);
+	}
+}
