@@ -111,9 +111,9 @@ public static class HermesScenes
 		SceneKit.Add<Cmp_GermesVisual>(visual, "m_germesBody", GameScenes.Model("body", visual, 1, "fly", "runAway", "flyoutStart", "beaten"), "m_puk", puk);
 		SceneKit.Add<Cmp_HermesRunSounds>(root);
 		SceneKit.Add<Cmp_CoinEmitter>(root, "emitDistance", 2f);
-		// Shows up 30-40 m on; teases once from 15 m, the second time he can be caught; 80-120 m after a battle.
+		// Shows up 50-60 m on; teases once from 15 m, the second time he can be caught; 80-120 m after a battle.
 		Cmp_GermesControl survival = Engine.Prefab(() => SceneKit.Add<Cmp_GermesControl>(SceneKit.Node("GermesSurvival", null), "isEnable", true,
-			"flyHeight", 2f, "startDistance", 60, "showUpIntervalMin", 30f, "showUpIntervalMax", 40f, "showUpAfterBattleMin", 80f,
+			"flyHeight", 2f, "startDistance", 80, "showUpIntervalMin", 50f, "showUpIntervalMax", 60f, "showUpAfterBattleMin", 80f,
 			"showUpAfterBattleMax", 120f, "speedCoefTeaser", 0.5f, "speedCoefCatch", 0.6f, "teaserNumber", 2, "teaserFlyAwayMaxDistance", 15f,
 			"sheepFactor", 1f, "bullFactor", 1f, "sheppHitFactor", 1f, "coinStartDistance", 3f, "speedFlyAway", 10f, "speedAway", 10f).gameObject).GetComponent<Cmp_GermesControl>();
 		SceneKit.Add<Cmp_GermesControlSet>(root, "germesSurvival", survival, "germesLevel", new Cmp_GermesControl[] { survival });

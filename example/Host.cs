@@ -15,6 +15,7 @@ public static class Host
 		MainMenuStats.FirstStart = false;
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
+		GameInfo.GetInstance().ResetStats();
 		PushNotifications.ServerHost = "127.0.0.1";
 		PortalPage.Open();
 		MenuScenes.Register();

@@ -12,21 +12,10 @@ public class HermesTests
 		public void GermesEvent(GermesState germesState, object obj) { if (germesState != GermesState.Distance) States.Add(germesState); }
 	}
 
-	/// <summary>
-	/// Starts a run as a new process does: the run's stats, which outlive a scene, are those of no
-	/// run yet (Hermes' first show-up is counted from them when the pool is filled).
-	/// </summary>
-	static void IntoRun()
-	{
-		Play.Boot(4);
-		GameInfo.GetInstance().ResetStats();
-		Play.ToRun();
-	}
-
 	/// <summary>Starts a run and plays it, jumping, till Hermes is caught and the battle begins.</summary>
 	static Cmp_BattleGermesGame IntoBattle(Heard heard = null)
 	{
-		IntoRun();
+		Play.IntoRun(4);
 		if (heard != null) Cmp_GermesControl.AddListener(heard);
 		Cmp_BattleGermesGame battle = Cmp_BattleGermesGame.Instance;
 		Assert.True(Play.Until(() => battle.curState != Cmp_BattleGermesGame.BattleEvent.NONE, 40f));
@@ -38,7 +27,7 @@ public class HermesTests
 	[Fact]
 	public void H1_HermesTeasesThenIsCaughtAndTheBattleStarts()
 	{
-		IntoRun();
+		Play.IntoRun(4);
 		Heard heard = new Heard();
 		Cmp_GermesControl.AddListener(heard);
 		Assert.True(Play.Until(() => Cmp_GermesControl.State == GermesState.TeaseIn, 20f));
@@ -113,7 +102,7 @@ public class HermesTests
 	[Fact]
 	public void H3_ATrophyPowerUpIsGivenWhenTheLabelIsPickedUp()
 	{
-		IntoRun();
+		Play.IntoRun(4);
 		// With every helmet won already, the first won battle gives a power-up.
 		foreach (OutfitItem helmet in OutfitManager.GetPossibleToAchive(OutfitItemAchieveType.WIN_BATTLE)[OutfitType.HELMET])
 			OutfitManager.EarnOutfit(helmet, OutfitItemAchieveType.WIN_BATTLE);

@@ -8,7 +8,7 @@ public class ObstacleTests
 	[Fact]
 	public void D2_ACollectedShieldKeepsTheRunnerFromHarm()
 	{
-		Play.IntoRun(4);
+		Play.IntoRun(5);
 		Assert.True(Play.Until(() => BonusShield.Instance != null && BonusShield.Instance.State == Bonus.States.Activated, 60f));
 		Assert.True(Play.Runner.IsInvulnerable());
 		Assert.Empty(Engine.Errors);

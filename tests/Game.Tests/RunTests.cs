@@ -136,7 +136,7 @@ public class RunTests
 	[Fact]
 	public void B6_TheFirstHitCostsTheCapeTheNextKills()
 	{
-		Play.IntoRun(8);
+		Play.IntoRun(9);
 		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 10f, false));
 		Barrier first = (Barrier)GameInfo.GetInstance().Killer;
 		Assert.Equal(1, GameInfo.GetInstance().BarrierCollision);
