@@ -21,6 +21,13 @@ public static class HermesScenes
 			GameObject root = Root<DevilSheepBoom>("DevilSheepBoom", 2);
 			return SceneKit.Add<DevilSheepBoom>(root, "boomAnim", GameScenes.Model("boom", root, 0, SceneKit.Clip("boom", 0.4f, false))).gameObject;
 		});
+		// The developers' Hermes test: the game scene, opened by the loader as Play opens it, so that its
+		// pool holds Hermes and his battle; the battle comes by the game's rules.
+		Engine.RegisterScene("BattleGermes", delegate
+		{
+			MainMenuStats.SceneToLoad = LoadingScene.Game;
+			SceneKit.Add<Loader.LoadManager>(SceneKit.Node("LoadManager", null));
+		});
 		// The reward label the battle writes its trophy on.
 		Engine.RegisterResource("_bmpText/bmpText", Engine.Prefab(() =>
 		{

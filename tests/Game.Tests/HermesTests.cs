@@ -25,6 +25,20 @@ public class HermesTests
 	static T Part<T>(object owner, string field) { return (T)Engine.Get(owner, field); }
 
 	[Fact]
+	public void TheChoosersHermesOpensTheGameWithHermesAndHisBattle()
+	{
+		MenuButtonTests.Boot();
+		Application.LoadLevel(MenuScenes.DEV_MENU);
+		Engine.Run(2);
+		Engine.ClickGUI(Screen.width / 2, Screen.height / 2);
+		Assert.True(Host.RunUntil(() => MainThread.GetInstance() != null && MainThread.GetInstance().IsLevelPlaying, 3f));
+		Assert.Equal(Loader.LoadManager.GAME_SCENE, Application.loadedLevelName);
+		Assert.Equal(Cmp_BattleGermesGame.BattleEvent.NONE, Cmp_BattleGermesGame.Instance.curState);
+		Assert.True(Germes.GermesController.IsEnabled());
+		Assert.Equal(GermesState.Hidden, Cmp_GermesControl.State);
+	}
+
+	[Fact]
 	public void H1_HermesTeasesThenIsCaughtAndTheBattleStarts()
 	{
 		Play.IntoRun(4);
