@@ -60,6 +60,8 @@ public class HermesTests
 		Assert.Empty(Play.All<Player>());
 		Assert.Empty(Play.All<Germes>());
 		Assert.True(HighscoreManager.Instance.Pause);
+		// The scenery hears the catch's countdown: Zeus shows up angry 11 m before it.
+		Assert.True(Zeus.Instance.Showed);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -141,6 +143,7 @@ public class HermesTests
 		Cmp_BattleCameraSticker sticker = battle.GetComponentInChildren<Cmp_BattleCameraSticker>();
 		Assert.Same(sticker, Cmp_CameraStickerBase.currentCameraSticker);
 		Assert.Equal(SkyState.Battle, Sky.Instance.CurrentState);
+		Assert.True(Part<bool>(Zeus.Instance, "showLightingBattleGermes"));
 
 		Assert.True(Host.RunUntil(() => battle.curState == Cmp_BattleGermesGame.BattleEvent.Steady, 3f));
 		Assert.True(fight.gameObject.active);
@@ -164,6 +167,7 @@ public class HermesTests
 		Assert.True(LusterManager.Insatnce.NeedColorControl);
 		Assert.False(lightning.isPlaying);
 		Assert.NotSame(sticker, Cmp_CameraStickerBase.currentCameraSticker);
+		Assert.False(Part<bool>(Zeus.Instance, "showLightingBattleGermes"));
 		Assert.Empty(Engine.Errors);
 	}
 }
