@@ -42,7 +42,7 @@ public static class HermesScenes
 	{
 		exSprite avatar = SceneKit.Sprite("Avatar", null, 1f, 1f, 0f, 4f, 1f);
 		SceneKit.Add<Interpolator>(avatar.gameObject);
-		SceneKit.Add<HighscoreManager>(game, "avatar", SceneKit.Add<Avatar>(avatar.gameObject), "runnerHead", SceneKit.Node("runnerHead", avatar.transform));
+		SceneKit.Add<HighscoreManager>(game, "avatar", SceneKit.Add<Avatar>(avatar.gameObject));
 		GameObject sounds = SceneKit.Node("HermesSounds", null);
 		SceneKit.Add<HermesSourcesStorage>(sounds, "hermes", GameScenes.Source(sounds), "hero", GameScenes.Source(sounds),
 			"sheepShow", GameScenes.Source(sounds), "sheepHide", GameScenes.Source(sounds), "lightning", GameScenes.Source(sounds),
@@ -73,7 +73,7 @@ public static class HermesScenes
 		Dictionary<string, object> info = Cmp_BattleGermesGame.StatBattleInfo[Cmp_BattleGermesGame.StatBattleInfo.Count - 1];
 		System.Console.WriteLine("== battle over: " + ((bool)info["winner"] ? "Perseus won" : "Hermes won") + " in " + Cmp_BattleGermesGame.StatMaxSheeps
 			+ " rounds, " + taps + " taps (" + info["staps"] + " on a sheep), hero " + battle.PerseyHealthCurrent + "/" + battle.PerseyHealthMax
-			+ ", Hermes " + battle.GermesHealthCurrent + "/" + battle.GermesHealthMax + "; coins +" + (GameInfo.GetInstance().GetCoin() - coins) + " (Hermes coins " + GameInfo.GetInstance().HermesCoinCount + ")");
+			+ ", Hermes " + battle.GermesHealthCurrent + "/" + battle.GermesHealthMax + "; coins +" + (GameInfo.GetInstance().GetCoin() - coins));
 		// The reward label comes in, holds and is picked up (some 6 s); the run goes on meanwhile.
 		Host.Run(1000f, 7f);
 		object type, trophy;
@@ -135,14 +135,15 @@ public static class HermesScenes
 	static GameObject Battle()
 	{
 		GameObject root = Root<BattleGermes>("BattleGermes", 1);
-		Cmp_BattleGermesGame game = SceneKit.Add<Cmp_BattleGermesGame>(root);
+		// The game first: its parts find it made when they are.
+		SceneKit.Add<Cmp_BattleGermesGame>(root);
 		Transform t = root.transform;
 		SceneKit.Add<Cmp_BattleAnimText>(root, "fight123", GameScenes.Model("fight123", root, 0, Once("1"), Once("2"), Once("3"), Once("fight")),
 			"tap", GameScenes.Model("tap", root, 0, Once("Tap"), "Loop"), "winLose", GameScenes.Model("winLose", root, 0, Once("Win"), Once("Lose")));
 		AnimationCurve line = AnimationCurve.Linear(0f, 0f, 1f, 1f), hold = AnimationCurve.Linear(0f, 1f, 1f, 1f);
 		SceneKit.Add<Cmp_BattleBonus>(root, "chanceNONE", 1f, "chanceBonus", 2f, "chancePowerUp", 2f, "chanceHelmet", 1f, "chanceCloak", 1f,
 			"winBonusTextPrefab", Engine.Prefab(() => SceneKit.Font("winBonus", null).gameObject), "powerUps", new FM2_Icon[] { Engine.Prefab(PowerUpIcon).GetComponent<FM2_Icon>() },
-			"crvShowUp", line, "crvHide", line, "crvCycle", hold);
+			"crvShowUp", line, "crvCycle", hold);
 		SceneKit.Add<Cmp_BattleBackground>(root, "lightning", SceneKit.Add<ParticleSystem>(SceneKit.Node("lightning", t)));
 		SceneKit.Add<Cmp_BattleLifeBar>(root, "perseyTeeth", Teeth(t, "persey", -3f), "germesTeeth", Teeth(t, "germes", 3f));
 
