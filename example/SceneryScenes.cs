@@ -78,7 +78,7 @@ public static class SceneryScenes
 		SceneKit.Add<Zeus>(zeus, "zeus", SceneKit.Sprite("zeus", zeus.transform, 4f, 4f), "browns", GameScenes.Part(zeus, "browns"),
 			"hand", GameScenes.Part(zeus, "hand"), "fist", SceneKit.Sprite("fist", zeus.transform, atlas, "zeus_fist"),
 			"light1", SceneKit.Sprite("light1", zeus.transform, 1f, 4f), "light2", SceneKit.Sprite("light2", zeus.transform, 1f, 4f),
-			"aphine", GameScenes.Part(zeus, "aphine"));
+			"aphine", GameScenes.Part(zeus, "aphine"), "lighting", SceneKit.Add<Interpolator>(GameScenes.Part(zeus, "lighting").gameObject));
 
 		GameObject haron = SceneKit.Node("Haron", bg, 20f, 1f);
 		GameObject zombies = SceneKit.Node("zombies", haron.transform);
