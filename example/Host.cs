@@ -15,6 +15,7 @@ public static class Host
 		MainMenuStats.FirstStart = false;
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
+		GameInfo.GetInstance().ResetStats();
 		typeof(PushNotifications).GetField("playerID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		PushServer.Start();
 		PushNotifications.ServerHost = PushServer.Host;

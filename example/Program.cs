@@ -36,6 +36,7 @@ public static class Program
 		System.Console.WriteLine("== scene now: " + Application.loadedLevelName + ", mode survival: " + LevelController.IsSurvival);
 
 		ObstacleScenes.Watch();
+		HermesScenes.Meet();
 		RiderScenes.RideBoth(90f);
 		System.Console.WriteLine("== survival run: jump what comes close for 40 s, then run into it");
 		bool ended = Host.Run(40f, 90f);
