@@ -188,6 +188,7 @@ public static class GameScenes
 		SceneKit.Add<Cmp_SplashEffect>(root, "scale", 0.02f, "defaultOnGround", false);
 		SceneKit.Add<WakeUp>(root);
 		SceneKit.Add<Cmp_FreezWhileCreating>(SceneKit.Node("freeze", root.transform));
+		SceneKit.Add<Cmp_SleepWhileCreating>(root);
 		return root;
 	}
 

@@ -23,6 +23,7 @@ public static class Program
 		Engine.RunSeconds(1f);
 		Host.Tap((Component)UnityEngine.Object.FindObjectOfType(typeof(MainMenuMusicButton)));
 		System.Console.WriteLine("== music on: " + MusicPlayer.Instance.MusicOn + " (kept for the next start)");
+		SceneryScenes.PauseAndResume();
 
 		MainMenuPlayButton play = UnityEngine.Object.FindObjectOfType(typeof(MainMenuPlayButton)) as MainMenuPlayButton;
 		System.Console.WriteLine("== tap Play");
@@ -41,7 +42,7 @@ public static class Program
 			+ ", best combo " + info.ComboMax + " (" + info.ComboCoinCount + " coins)");
 		System.Console.WriteLine("== saved: record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M, total "
 			+ (int)PlayerPrefsWrapper.GetFloat("MetersCompleted", 0f) + "M and " + GameInfo.GetTotalCoin() + " coins");
-		PlayerPrefs.Save();
+		Engine.Quit();
 		return 0;
 	}
 }

@@ -3,8 +3,42 @@ using UnityEngine;
 /// <summary>The scenery of the game scene: the stadium, its spectators and the tooltip strip.</summary>
 public static class SceneryScenes
 {
+	/// <summary>The developers' physics scene.</summary>
+	public const string DEV_PHYSICS = "DevPhysicsTest";
+
 	public static void Register()
 	{
+		Engine.RegisterScene(DEV_PHYSICS, BuildPhysicsTest);
+	}
+
+	/// <summary>
+	/// The developers' physics test: a body that TestObjA sends to the right, with a sensor that
+	/// reports what it enters, into a frame holding two bodies that TestCollider joins to it.
+	/// </summary>
+	static void BuildPhysicsTest()
+	{
+		GameObject frame = SceneKit.Node("frame", null, 5f, 0f);
+		SceneKit.Add<Rigidbody>(frame).isKinematic = true;
+		for (int i = 0; i < 2; i++) SceneKit.Add<TestCollider>(SceneKit.Add<BoxCollider>(SceneKit.Node(i == 0 ? "body_A" : "body_B", frame.transform, 1.5f * i)).gameObject);
+		GameObject ball = SceneKit.Node("ball", null, 0f, 0f);
+		SceneKit.Add<BoxCollider>(ball);
+		SceneKit.Add<Rigidbody>(ball).useGravity = false;
+		SceneKit.Add<TestObjA>(ball, "speed", 5f);
+		GameObject sensor = SceneKit.Node("sensor", ball.transform);
+		SceneKit.Add<BoxCollider>(sensor, "isTrigger", true);
+		SceneKit.Add<TestChild>(sensor);
+	}
+
+	/// <summary>The example's step in the menu: the player goes to the background and comes back; what the game logs on the way.</summary>
+	public static void PauseAndResume()
+	{
+		int from = Engine.Log.Count;
+		Engine.Pause(true);
+		Engine.Frame();
+		Engine.Pause(false);
+		Engine.Frame();
+		System.Console.WriteLine("== to the background and back: " + string.Join("; ",
+			Engine.Log.GetRange(from, Engine.Log.Count - from).ConvertAll(l => l.Length > 50 ? l.Substring(0, 50) + "..." : l)));
 	}
 
 	/// <summary>The elements of the stadium atlas the scenery shows or switches to.</summary>
@@ -70,7 +104,10 @@ public static class SceneryScenes
 		SceneKit.Add<SunLogic>(sun.gameObject, "shineSprite", GameScenes.Part(sun.gameObject, "shine"),
 			"leftWings", new exSprite[] { GameScenes.Part(sun.gameObject, "leftWing") }, "rightWings", new exSprite[] { GameScenes.Part(sun.gameObject, "rightWing") });
 		exSprite meteor = SceneKit.Sprite("Meteor", bg, 1f, 1f, 20f, 15f, 15f);
-		SceneKit.Add<Meteor>(meteor.gameObject, "endPos", GameScenes.Mark(stadion, "meteorEnd", 0f, 5f));
+		// The meteor leaves a burst of fire each unit it falls.
+		ParticlePerDistance trail = SceneKit.Add<ParticlePerDistance>(meteor.gameObject, "particleEffect", SceneKit.Add<ParticleSystem>(SceneKit.Node("fire", null)),
+			"distance", 1f, "count", 3, "ZLocal", true);
+		SceneKit.Add<Meteor>(meteor.gameObject, "endPos", GameScenes.Mark(stadion, "meteorEnd", 0f, 5f), "trail", trail);
 		SceneKit.Add<Meteorits>(SceneKit.Node("Meteorits", bg), "meteors", new Meteor[] { meteor.GetComponent<Meteor>() });
 
 		GameObject zeus = SceneKit.Node("Zeus", null, 7f, 12f, 20f);
@@ -140,6 +177,7 @@ public static class SceneryScenes
 				"texture", new Texture2D[] { (Texture2D)GameScenes.Named("fan_2"), (Texture2D)GameScenes.Named("fan_3") });
 			exSpriteAnimClip cheer = new exSpriteAnimClip();
 			cheer.name = "cheer";
+			cheer.wrapMode = exSpriteAnimClip.WrapMode.Loop;
 			exSprite anim = SceneKit.Sprite("anim", scene.transform, atlas, "fan_3", 2f, 1f);
 			SceneKit.Add<exSpriteAnimation>(anim.gameObject).animations.Add(cheer);
 			SceneKit.Add<AnimSpectator>(anim.gameObject, "animRandom", 1f, "randomPoint", new float[] { 1f });

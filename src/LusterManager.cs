@@ -104,6 +104,8 @@ public class LusterManager : MonoBehaviour, IMainThread, IBattleGermesListener, 
 		
 		MainThread.GetInstance().AddListener(this);
 		matToChange.shader = Shader.Find(ShaderPath);
+		StreamAssetsLoader.Instance.LoadTexture(STADION_COMPRESSED_FILE_NAME, this);
+		StreamAssetsLoader.Instance.LoadTexture(STADION_COMPRESSED_ALPHA_FILE_NAME, this);
 	}
 
 	/// <summary>

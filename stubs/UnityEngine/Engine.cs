@@ -106,6 +106,19 @@ namespace UnityEngine
 		/// <summary>A scripted click at a GUI position (origin top left) for the next frame's OnGUI: GUI.Button there returns true.</summary>
 		public static void ClickGUI(float x, float y) { GUI.s_Click = new Vector2(x, y); }
 
+		/// <summary>The player goes to the background (true) or comes back (false): OnApplicationPause to every live behaviour.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour b in Live<MonoBehaviour>()) Call(b, "OnApplicationPause", paused);
+		}
+
+		/// <summary>The player quits: OnApplicationQuit to every live behaviour, then the prefs are written.</summary>
+		public static void Quit()
+		{
+			foreach (MonoBehaviour b in Live<MonoBehaviour>()) Call(b, "OnApplicationQuit", null);
+			PlayerPrefs.Save();
+		}
+
 		/// <summary>Runs frames: fixed steps with physics, Start, Update, coroutines, Invoke, LateUpdate, OnGUI, destroys, a pending level load.</summary>
 		public static void Frame()
 		{

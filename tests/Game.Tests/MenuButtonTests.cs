@@ -161,7 +161,6 @@ public class MenuButtonTests
 	{
 		Boot();
 		ComicsButtonReplay replay = Find<ComicsButtonReplay>();
-		replay.Show(); // what its caller (the comics menu, not in the first commit) does
 		Host.Tap(replay);
 		Engine.RunSeconds(1.1f);
 		ComicsButtonIndex third = null;
@@ -172,7 +171,6 @@ public class MenuButtonTests
 		Assert.True(Comics.Instance.Showed);
 		Assert.Same(((Texture[])Engine.Get(Comics.Instance, "comics"))[2], Comics.Instance.renderer.material.mainTexture);
 		VidoOpener video = Find<VidoOpener>();
-		video.Show();
 		Host.Tap(video);
 		Assert.Equal("Video", Application.loadedLevelName);
 	}
