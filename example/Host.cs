@@ -15,6 +15,7 @@ public static class Host
 		MainMenuStats.FirstStart = false;
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
+		Engine.Set(StreamAssetsLoader.Instance, "receivers", null); // no texture requests left waiting
 		PushNotifications.ServerHost = "127.0.0.1";
 		MenuScenes.Register();
 		GameScenes.Register();

@@ -87,7 +87,8 @@ public class SceneryTests
 	{
 		Play.IntoRun(4);
 		Material mat = (Material)Engine.Get(LusterManager.Insatnce, "matToChange");
-		Assert.True(Host.RunUntil(() => mat.GetTexture("_Alpha") != null, 2f));
+		// The files are read off the loop's thread: frames go on in real time until both are handed on.
+		for (int i = 0; i < 300 && mat.GetTexture("_Alpha") == null; i++) { System.Threading.Thread.Sleep(10); Engine.Frame(); }
 		Assert.NotNull(mat.GetTexture("_MainTex"));
 		Assert.Equal(1, mat.GetTexture("_Alpha").width); // the placeholder PNG's size
 		Assert.Contains("background stadion atlas texture changed.", Engine.Log);
