@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>The scenery of the game scene: the stadium, its spectators and the tooltip strip.</summary>
+/// <summary>The scenery of the game scene (the stadium, its spectators, the tooltip strip) and the developers' physics scene.</summary>
 public static class SceneryScenes
 {
 	/// <summary>The developers' physics scene.</summary>
@@ -114,7 +114,8 @@ public static class SceneryScenes
 		SceneKit.Add<Interpolator>(zeus);
 		SceneKit.Add<Zeus>(zeus, "zeus", SceneKit.Sprite("zeus", zeus.transform, 4f, 4f), "browns", GameScenes.Part(zeus, "browns"),
 			"hand", GameScenes.Part(zeus, "hand"), "fist", SceneKit.Sprite("fist", zeus.transform, atlas, "zeus_fist"),
-			"light1", SceneKit.Sprite("light1", zeus.transform, 1f, 4f), "light2", SceneKit.Sprite("light2", zeus.transform, 1f, 4f));
+			"light1", SceneKit.Sprite("light1", zeus.transform, 1f, 4f), "light2", SceneKit.Sprite("light2", zeus.transform, 1f, 4f),
+			"aphine", GameScenes.Part(zeus, "aphine"), "lighting", SceneKit.Add<Interpolator>(GameScenes.Part(zeus, "lighting").gameObject));
 
 		GameObject haron = SceneKit.Node("Haron", bg, 20f, 1f);
 		GameObject zombies = SceneKit.Node("zombies", haron.transform);
