@@ -39,7 +39,10 @@ public class SceneryTests
 		Assert.True(Play.Until(() => Sky.Instance.CurrentState == SkyState.Evening, 5f));
 		Assert.InRange(GameInfo.GetInstance().GetRun(), 3000f, 3010f);
 		Play.Until(() => false, 2.2f);
-		Assert.Equal(new Color(103f / 255f, 81f / 255f, 102f / 255f, 1f).ToString(), LusterManager.Insatnce.CurrentColor.ToString()); // the evening
+		Color evening = LusterManager.Insatnce.CurrentColor;
+		Assert.Equal(103f / 255f, evening.r, 4);
+		Assert.Equal(81f / 255f, evening.g, 4);
+		Assert.Equal(102f / 255f, evening.b, 4);
 		Assert.Equal(LusterManager.CAMERA_BACKGROUND_COLOR * LusterManager.Insatnce.CurrentColor, Camera.mainCamera.backgroundColor);
 		Assert.Empty(Engine.Errors);
 	}
