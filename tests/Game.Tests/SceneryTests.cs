@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>I1-I5: the scenery of the run; A11, B12, L5 and the pause save, through the start.</summary>
+/// <summary>I1-I5: the scenery of the run; B12 (the meteor's trail, the helmet's sleep part), L5 and the pause save, through the start.</summary>
 public class SceneryTests
 {
 	static float X(string name) { return GameObject.Find(name).transform.position.x; }
