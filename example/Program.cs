@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The start: boots the game from its loading scene into the main menu, reads the record banner,
 /// opens the settings tray and flips the music (kept for the next start), presses Play, closes the
-/// first comic, plays a survival run to its end and prints the run and the saved record and totals.
+/// first comic, plays a survival run to its end and prints the run and the saved record and totals;
+/// then starts again and spends the coins in the market.
 /// </summary>
 public static class Program
 {
@@ -35,6 +36,7 @@ public static class Program
 		Engine.Run(3);
 		System.Console.WriteLine("== scene now: " + Application.loadedLevelName + ", mode survival: " + LevelController.IsSurvival);
 
+		RiderScenes.RideBoth(90f);
 		System.Console.WriteLine("== survival run: jump what comes close for 20 s, then run into it");
 		bool ended = Host.Run(20f, 60f);
 		GameInfo info = GameInfo.GetInstance();
@@ -42,6 +44,7 @@ public static class Program
 			+ ", best combo " + info.ComboMax + " (" + info.ComboCoinCount + " coins)");
 		System.Console.WriteLine("== saved: record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M, total "
 			+ (int)PlayerPrefsWrapper.GetFloat("MetersCompleted", 0f) + "M and " + GameInfo.GetTotalCoin() + " coins");
+		MarketScenes.Visit(prefs);
 		Engine.Quit();
 		return 0;
 	}
