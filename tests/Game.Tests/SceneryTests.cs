@@ -113,6 +113,7 @@ public class SceneryTests
 		Engine.Frame();
 		Assert.Contains(Play.All<ParticleSystem>(), p => p.name == "fire(Clone)" && Vector3.Distance(p.transform.position, meteor.transform.position) < 0.2f);
 
+		Play.IntoRun(4);
 		Assert.True(Play.Until(() => Object.FindObjectOfType(typeof(Helmet)) != null, 15f, false));
 		Helmet helmet = (Helmet)Object.FindObjectOfType(typeof(Helmet));
 		Assert.Same(helmet, Engine.Get(helmet.GetComponent<Cmp_SleepWhileCreating>(), "playObject"));
