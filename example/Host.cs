@@ -16,6 +16,7 @@ public static class Host
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
 		GameInfo.GetInstance().ResetStats();
+		Engine.Set(StreamAssetsLoader.Instance, "receivers", null); // no texture requests left waiting
 		typeof(PushNotifications).GetField("playerID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		PushServer.Start();
 		PushNotifications.ServerHost = PushServer.Host;

@@ -24,6 +24,7 @@ public static class Program
 		Engine.RunSeconds(1f);
 		Host.Tap((Component)UnityEngine.Object.FindObjectOfType(typeof(MainMenuMusicButton)));
 		System.Console.WriteLine("== music on: " + MusicPlayer.Instance.MusicOn + " (kept for the next start)");
+		SceneryScenes.PauseAndResume();
 
 		MainMenuPlayButton play = UnityEngine.Object.FindObjectOfType(typeof(MainMenuPlayButton)) as MainMenuPlayButton;
 		System.Console.WriteLine("== tap Play");
@@ -47,7 +48,7 @@ public static class Program
 		System.Console.WriteLine("== saved: record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M, total "
 			+ (int)PlayerPrefsWrapper.GetFloat("MetersCompleted", 0f) + "M and " + GameInfo.GetTotalCoin() + " coins");
 		MarketScenes.Visit(prefs);
-		PlayerPrefs.Save();
+		Engine.Quit();
 		return 0;
 	}
 }
