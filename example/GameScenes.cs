@@ -89,7 +89,6 @@ public static class GameScenes
 		SceneKit.Add<ObjectiveController>(game);
 		SceneKit.Add<ComboManager>(game);
 		SceneKit.Add<TimeCounter>(game);
-		SceneKit.Add<PlayerRevival>(game, "ResurrectEnabled", false);
 		Transform dust = Engine.Prefab(() => SceneKit.Add<DustCloud>(SceneKit.Sprite("Dust", null, 1f, 1f).gameObject).gameObject).transform;
 		SceneKit.Add<EffectManager>(game, "dustSplash", new Transform[] { dust }, "dustCloud", dust);
 		SceneKit.Add<PlayerSpawner>(SceneKit.Node("PlayerSpawner", null, 2.9f, 3.4f));
@@ -232,7 +231,11 @@ public static class GameScenes
 	{
 		GameObject root = Pooled<PlayerFall>("PlayerFall", "Player", 1, new Vector3(1f, 2f, 1f), false);
 		root.rigidbody.isKinematic = true;
-		SceneKit.Add<Animation>(SceneKit.Node("boomFall", root.transform));
+		// The fall's engine clip runs as long as the model's, so a second fall starts it from its beginning.
+		AnimationClip fall = new AnimationClip();
+		fall.name = "fallStart";
+		fall.length = 1.5f;
+		SceneKit.Add<Animation>(SceneKit.Node("boomFall", root.transform), "clip", fall);
 		GameObject boom = SceneKit.Node("boom", root.transform);
 		SceneKit.Add<ModelSheme>(SceneKit.Node("model", boom.transform), "clips", new ModelSheme.AnimClip[] {
 			SceneKit.Clip("fallStart", 1.5f, false, "phaseOneEnd", 0.4f, "hitGround", 0.6f, "phaseTwoEnd", 1.2f), SceneKit.Clip("ups", 0.5f, false) });

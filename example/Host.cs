@@ -15,6 +15,7 @@ public static class Host
 		MainMenuStats.FirstStart = false;
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
+		RSManager.curState = ResultScreenState.Hide;
 		PushNotifications.ServerHost = "127.0.0.1";
 		MenuScenes.Register();
 		GameScenes.Register();

@@ -152,7 +152,7 @@ public static class MenuScenes
 	}
 
 	/// <summary>The market's looks (the badge and its font) and the shop panel with its coin counter.</summary>
-	static void BuildMarket()
+	internal static void BuildMarket()
 	{
 		SceneKit.Add<MarketVisualModel>(SceneKit.Node("MarketVisualModel", null),
 			"badgeModel", Engine.Prefab(() => SceneKit.Sprite("Badge", null, 0.5f, 0.5f).gameObject),

@@ -5,13 +5,16 @@ using UnityEngine;
 /// <summary>
 /// The start: boots the game from its loading scene into the main menu, reads the record banner,
 /// opens the settings tray and flips the music (kept for the next start), presses Play, closes the
-/// first comic, plays a survival run to its end and prints the run and the saved record and totals.
+/// first comic, plays a survival run till its death, skips the save-me offer and prints the run and the
+/// saved record and totals from the result screen; then replays, revives the second death with coins
+/// given before the start, and quits from the result screen to the main menu.
 /// </summary>
 public static class Program
 {
 	public static int Main(string[] args)
 	{
 		string prefs = Path.Combine(Path.GetTempPath(), "runner-example.prefs");
+		DeathScenes.GiveCoins(prefs, 1000);
 		Host.Start(prefs);
 		Engine.Run(12);
 		System.Console.WriteLine("== scene: " + Application.loadedLevelName);
@@ -35,12 +38,13 @@ public static class Program
 		System.Console.WriteLine("== scene now: " + Application.loadedLevelName + ", mode survival: " + LevelController.IsSurvival);
 
 		System.Console.WriteLine("== survival run: jump what comes close for 20 s, then run into it");
-		bool ended = Host.Run(20f, 60f);
+		bool ended = DeathScenes.RunToOffer(20f, 60f) && DeathScenes.Skip();
 		GameInfo info = GameInfo.GetInstance();
 		System.Console.WriteLine("== run " + (ended ? "ended" : "stopped at the time limit") + ": " + (int)info.GetRun() + "M, coins " + info.GetCoin()
 			+ ", best combo " + info.ComboMax + " (" + info.ComboCoinCount + " coins)");
 		System.Console.WriteLine("== saved: record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M, total "
 			+ (int)PlayerPrefsWrapper.GetFloat("MetersCompleted", 0f) + "M and " + GameInfo.GetTotalCoin() + " coins");
+		DeathScenes.ReplayRevived();
 		PlayerPrefs.Save();
 		return 0;
 	}

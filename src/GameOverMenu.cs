@@ -17,12 +17,6 @@ public static class GameOverMenu
 			InGamePauseButton.GetInstance().Hide();
 		}
 
-		// A scene without the result screen (a test scene) has nothing to show.
-		if (RSTooltip.Instance == null)
-		{
-			Debug.Log("GameOverMenu: no result screen in this scene");
-			return;
-		}
 		RSManager.Show();
 	}
 
@@ -31,10 +25,7 @@ public static class GameOverMenu
 	/// </summary>
 	public static void Hide()
 	{
-		if (RSTooltip.Instance != null)
-		{
-			RSManager.Hide();
-		}
+		RSManager.Hide();
 
 		if (InGamePauseButton.GetInstance() != null)
 		{

@@ -54,10 +54,10 @@ public class PlayerRevival : MonoBehaviour
 		// Always rounds up to the next full hundred; an exact multiple of 100 also goes up one
 		// step.
 		standardPrice = ((int)(standardPrice / 100f) + 1) * 100f;
-		// The cap applies before the discount is subtracted.
+		// The cap applies before the discount is taken off.
 		standardPrice = Mathf.Min(standardPrice, 255000);
 
-		return (int) standardPrice - PropertiesResolverStartMarket.ValueDiscountPercent;
+		return (int) (standardPrice * (100 - PropertiesResolverStartMarket.ValueDiscountPercent) / 100f);
 	}
 
 	public void Resurrect()

@@ -3,6 +3,6 @@
 /// </summary>
 public static class PropertiesResolverStartMarket
 {
-	/// <summary>Coins taken off the price of a revival.</summary>
+	/// <summary>The percent taken off the price of a revival.</summary>
 	public static int ValueDiscountPercent { get; set; }
 }

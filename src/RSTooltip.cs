@@ -338,10 +338,6 @@ public class RSTooltip : MonoBehaviour, IInterpolationListener
 
             RSManager.curState = ResultScreenState.ShowMissions;
         }
-            
-        // Runs every frame whatever delay is, so curState reads ShowMissions while this object is
-        // active.
-        RSManager.curState = ResultScreenState.ShowMissions; 
     }
     
     void Awake()

@@ -1,0 +1,73 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>F2-F5 and H5: after a death, the save-me offer, the revival, the result screen and the record.</summary>
+public class DeathTests
+{
+	/// <summary>Starts a run with the coins given as saved state and plays it, not jumping, till the offer is up.</summary>
+	static void ToOffer(int coins)
+	{
+		Play.Boot(4);
+		GameInfo.SetTotalCoin(coins);
+		Play.ToRun();
+		Assert.True(DeathScenes.RunToOffer(0f, 30f));
+	}
+
+	[Fact]
+	public void F2_TheOfferIsRefusedWhenShortPaidWithEnoughAndSkipEndsTheRun()
+	{
+		ToOffer(50);
+		int price = PlayerRevival.Instance.GetResurrectCost();
+		Assert.Equal(200, price);
+		Assert.True(ResurrectButtonAnim.GetInstance().gameObject.active);
+		Engine.Run(10);
+		Assert.True(RevivalTimer321.Instance.IsResurrect());
+
+		Host.Tap(SaveMeButton.GetInstance());
+		Assert.Equal(50, GameInfo.GetTotalCoin());
+		Assert.True(MarketDialog.Instance.GetComponentInChildren<exSprite>().enabled);
+		Assert.Equal("You need 150 more coins", ((exSpriteFont)Engine.Get(MarketDialog.Instance, "text")).text);
+
+		GameInfo.SetTotalCoin(500);
+		Host.Tap(SaveMeButton.GetInstance());
+		Assert.Equal(300, GameInfo.GetTotalCoin());
+		Assert.True(Host.RunUntil(() => Play.Runner != null, 3f));
+		Assert.True(MainThread.GetInstance().IsLevelPlaying);
+
+		// The second offer costs more; skipping it ends the run before the countdown would.
+		Assert.True(DeathScenes.RunToOffer(0f, 30f));
+		Assert.True(PlayerRevival.Instance.GetResurrectCost() > price);
+		Play.Listener heard = new Play.Listener();
+		MainThread.GetInstance().AddListener(heard);
+		float skipped = Time.time;
+		DeathScenes.TapSkip();
+		Assert.True(Host.RunUntil(() => heard.Heard.Contains("PlayerDeath"), 2f));
+		Assert.True(Time.time - skipped < PlayerRevival.Instance.ResurrectTime);
+		Assert.True(Host.RunUntil(() => !MainThread.GetInstance().IsLevelPlaying, 5f));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void F3_H5_TheRevivalStrikesTheSheepAndPutsTheRunnerBackIntoTheRun()
+	{
+		ToOffer(1000);
+		SacrificeDevilSheepAnim sheep = SacrificeDevilSheepAnim.GetInstance();
+		Assert.True(sheep.gameObject.active);
+		Vector3 fallen = GameInfo.GetInstance().Player.transform.position;
+
+		Host.Tap(SaveMeButton.GetInstance());
+		Assert.False(sheep.gameObject.active);
+		Assert.True(Host.RunUntil(() => Play.All<RevivalLightningAnim>().Count > 0, 0.1f));
+		Assert.True(Host.RunUntil(() => GameInfo.GetInstance().Player is PlayerRevivalAnimation, 1f));
+		Assert.True(Play.All<RevivalSmokeAnim>().Count > 0);
+		Assert.True(Host.RunUntil(() => Play.Runner != null, 3f));
+		Assert.InRange(Play.Runner.transform.position.x, fallen.x - 0.5f, fallen.x + 0.5f);
+		Assert.Equal(1, PlayerRevival.Instance.ResurrectCount);
+
+		float x = Play.Runner.transform.position.x;
+		Engine.Run(60);
+		Assert.True(Play.Runner.transform.position.x > x + 5f);
+		Assert.True(MainThread.GetInstance().IsLevelPlaying);
+		Assert.Empty(Engine.Errors);
+	}
+}
