@@ -158,13 +158,19 @@ public static class DeathScenes
 	public static bool RunToOffer(float jumpSeconds, float seconds)
 	{
 		float end = Time.time + jumpSeconds;
-		for (float t = 0f; t < seconds && MainThread.GetInstance().IsLevelPlaying && !MarketPlace.Instance.IsShowed; t += Engine.FrameTime)
+		for (float t = 0f; t < seconds && MainThread.GetInstance().IsLevelPlaying && !OfferUp; t += Engine.FrameTime)
 			Host.Run(end - Time.time, Engine.FrameTime);
-		bool offer = MarketPlace.Instance.IsShowed && MainThread.GetInstance().IsLevelPlaying;
+		bool offer = OfferUp && MainThread.GetInstance().IsLevelPlaying;
 		if (offer)
 			Print("death at " + (int)GameInfo.GetInstance().GetRun() + "M: save-me offer for " + PlayerRevival.Instance.GetResurrectCost()
 				+ " coins (the player has " + GameInfo.GetTotalCoin() + "), the 3-2-1 countdown running");
 		return offer;
+	}
+
+	/// <summary>The save-me button's look is out while the offer stands.</summary>
+	static bool OfferUp
+	{
+		get { return ResurrectButtonAnim.GetInstance() != null && ResurrectButtonAnim.GetInstance().gameObject.active; }
 	}
 
 	/// <summary>The first death: the offer is skipped and the result screen comes up.</summary>
@@ -209,8 +215,9 @@ public static class DeathScenes
 		Print("tap Save me");
 		Host.Tap(SaveMeButton.GetInstance());
 		Print("paid: coins " + coins + " -> " + GameInfo.GetTotalCoin());
-		Host.RunUntil(() => Object.FindObjectOfType(typeof(RevivalLightningAnim)) != null, 1f);
-		Print("lightning strikes, the devil sheep bursts; revival: " + GameInfo.GetInstance().Player.GetType().Name);
+		Host.RunUntil(() => GameInfo.GetInstance().Player is PlayerRevivalAnimation, 1f);
+		Print("revival: lightning " + Object.FindObjectsOfType(typeof(RevivalLightningAnim)).Length + ", smoke " + Object.FindObjectsOfType(typeof(RevivalSmokeAnim)).Length
+			+ ", the devil sheep burst: " + !SacrificeDevilSheepAnim.GetInstance().gameObject.active + ", the runner jumps back (" + GameInfo.GetInstance().Player.GetType().Name + ")");
 		Host.RunUntil(() => GameInfo.GetInstance().Player is Player, 3f);
 		Print("back in the run as " + GameInfo.GetInstance().Player.GetType().Name + " at " + (int)GameInfo.GetInstance().GetRun() + "M");
 		if (RunToOffer(0f, 60f))

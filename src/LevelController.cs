@@ -349,6 +349,8 @@ public sealed class LevelController : MonoBehaviour, IMainThread {
         PlayerRevival.Instance.ResetResurrectCount();
         Runner.dropFromAllRanners = false;
         DropBonus.Instance.Reset();
+        // The old level's objects (the fallen body among them) go back to the pool.
+        PlayObjectStorage.GetInstance().KillEveryBody();
         MainThread.GetInstance().StartNewLevel();
 
         (FindObjectOfType( typeof( StadionBackground ) ) as StadionBackground).Restart();

@@ -54,7 +54,10 @@ namespace UnityEngine
 				foreach (Component c in go.m_Components)
 					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
-			return found.ToArray();
+			// Like the engine's, the array is of the type asked for, so callers may cast it.
+			Object[] result = typeof(Object).IsAssignableFrom(type) ? (Object[])Array.CreateInstance(type, found.Count) : new Object[found.Count];
+			found.CopyTo(result);
+			return result;
 		}
 	}
 

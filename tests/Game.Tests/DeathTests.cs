@@ -70,4 +70,63 @@ public class DeathTests
 		Assert.True(MainThread.GetInstance().IsLevelPlaying);
 		Assert.Empty(Engine.Errors);
 	}
+
+	/// <summary>Skips the offer and waits for the result screen, its buttons in place.</summary>
+	static void SkipToResults()
+	{
+		DeathScenes.TapSkip();
+		Assert.True(Host.RunUntil(() => RSManager.curState == ResultScreenState.ShowMissions, 8f));
+		Assert.False(MainThread.GetInstance().IsLevelPlaying);
+	}
+
+	[Fact]
+	public void F4_ReplayStartsANewRunOnAClearedLevelAndQuitGoesToTheMenu()
+	{
+		Play.IntoRun(4);
+		Assert.True(DeathScenes.RunToOffer(8f, 60f));
+		float died = GameInfo.GetInstance().Player.transform.position.x;
+		SkipToResults();
+		Assert.True(RSReplayButton.GetInstance().renderer.enabled && RSQuitButton.GetInstance().renderer.enabled);
+		Assert.False(RSShareButton.GetInstance().renderer.enabled);
+
+		Host.Tap(RSReplayButton.GetInstance());
+		Engine.Run(3);
+		Assert.Equal(ResultScreenState.Hide, RSManager.curState);
+		Assert.True(MainThread.GetInstance().IsLevelPlaying);
+		Assert.Equal(Loader.LoadManager.GAME_SCENE, Application.loadedLevelName);
+		Assert.InRange(Play.Runner.transform.position.x, 0f, 5f);
+		Assert.Empty(Play.All<PlayerFall>());
+		Assert.Empty(Play.All<PlayObject>().FindAll(o => o.transform.position.x > died - 10f));
+
+		Assert.True(DeathScenes.RunToOffer(0f, 30f));
+		SkipToResults();
+		Host.Tap(RSQuitButton.GetInstance());
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == Loader.LoadManager.MAIN_MENU_SCENE, 5f));
+		Engine.Run(10);
+		Assert.NotNull(MenuScreenManager.GetInstance());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void F5_TheRecordIsSavedAndShownAndAShorterRunLeavesIt()
+	{
+		Play.IntoRun(4);
+		Assert.True(DeathScenes.RunToOffer(8f, 60f));
+		int record = (int)GameInfo.GetInstance().GetRun();
+		SkipToResults();
+		Assert.Equal(record, LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0));
+
+		Host.Tap(RSReplayButton.GetInstance());
+		Assert.True(DeathScenes.RunToOffer(0f, 30f));
+		Assert.True(GameInfo.GetInstance().GetRun() < record);
+		SkipToResults();
+		Assert.Equal(record, LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0));
+
+		Host.Tap(RSQuitButton.GetInstance());
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == Loader.LoadManager.MAIN_MENU_SCENE, 5f));
+		Engine.Run(10);
+		// The menu's banner bakes the record's digits and its "M" into the border.
+		Mesh baked = ((SkinnedMeshRenderer)Object.FindObjectOfType(typeof(SkinnedMeshRenderer))).sharedMesh;
+		Assert.Equal(4 + 4 * (record.ToString().Length + 1), baked.vertexCount);
+	}
 }
