@@ -46,7 +46,7 @@ public class RunRuleTests
 	[Fact]
 	public void GatedScenesComeOnlyPastTheirSpeedAndDistanceAndTheSheepLineOnlyWithoutTheCape()
 	{
-		Play.IntoRun(39);
+		Play.IntoRun(9);
 		List<string> entered = new List<string>();
 		float hurdlesAt = -1f;
 		Assert.True(Play.Until(delegate

@@ -70,7 +70,7 @@ public class RunTests
 	[Fact]
 	public void B3_ThePoolIsFilledBeforeTheRunAndReusesWhatIsLeftBehind()
 	{
-		Play.IntoRun(1);
+		Play.IntoRun(2);
 		PlayObjectStorage pool = PlayObjectStorage.GetInstance();
 		Assert.True(pool.ObjectIsActive("_obstacles/Coin"));
 		// The ten coins preloaded are in the pool or already laid out in the first scene.
