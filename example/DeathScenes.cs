@@ -161,11 +161,15 @@ public static class DeathScenes
 		for (float t = 0f; t < seconds && MainThread.GetInstance().IsLevelPlaying && !OfferUp; t += Engine.FrameTime)
 			Host.Run(end - Time.time, Engine.FrameTime);
 		bool offer = OfferUp && MainThread.GetInstance().IsLevelPlaying;
+		if (offer) diedAt = GameInfo.GetInstance().Player.transform.position.x;
 		if (offer)
 			Print("death at " + (int)GameInfo.GetInstance().GetRun() + "M: save-me offer for " + PlayerRevival.Instance.GetResurrectCost()
 				+ " coins (the player has " + GameInfo.GetTotalCoin() + "), the 3-2-1 countdown running");
 		return offer;
 	}
+
+	/// <summary>Where the runner fell last.</summary>
+	static float diedAt;
 
 	/// <summary>The save-me button's look is out while the offer stands.</summary>
 	static bool OfferUp
@@ -208,8 +212,9 @@ public static class DeathScenes
 		Print("tap Replay");
 		Host.Tap(RSReplayButton.GetInstance());
 		Engine.Run(3);
+		int left = System.Array.FindAll(Object.FindObjectsOfType(typeof(PlayObject)), o => ((PlayObject)o).transform.position.x > diedAt - 10f).Length;
 		Print("new run in " + Application.loadedLevelName + ": " + (int)GameInfo.GetInstance().GetRun() + "M, playing: "
-			+ MainThread.GetInstance().IsLevelPlaying);
+			+ MainThread.GetInstance().IsLevelPlaying + ", objects left where the old run ended: " + left);
 		if (!RunToOffer(5f, 60f)) return;
 		int coins = GameInfo.GetTotalCoin();
 		Print("tap Save me");
@@ -228,7 +233,7 @@ public static class DeathScenes
 		Print("run ended: " + (int)GameInfo.GetInstance().GetRun() + "M; record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M");
 		Print("tap Quit");
 		Host.Tap(RSQuitButton.GetInstance());
-		Host.RunUntil(() => MenuScreenManager.GetInstance() != null, 5f);
+		Host.RunUntil(() => Application.loadedLevelName == Loader.LoadManager.MAIN_MENU_SCENE, 5f);
 		Engine.Run(10);
 		Print("scene: " + Application.loadedLevelName + ", record on the menu: " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M");
 	}
