@@ -72,10 +72,8 @@ public static class DeathScenes
 		SceneKit.Add<SaveMeButton>(saveMe.gameObject, "resurrectButtonAnim", SceneKit.Add<ResurrectButtonAnim>(look.gameObject),
 			"width", 3f, "height", 2f, "offset_x", -1.5f, "offset_y", -1f);
 		SceneKit.Add<SkipButton>(SceneKit.Sprite("SkipButton", ui, 2f, 1f, 0f, -2.5f, 4f).gameObject, "width", 2f, "height", 1f, "offset_x", -1f);
+		// The market panel and its "not enough coins" dialog, as the menu holds them.
 		MenuScenes.BuildMarket();
-		GameObject dialog = SceneKit.Node("MarketDialog", ui, 0f, 0f, 3f);
-		GameScenes.Part(dialog, "plate");
-		SceneKit.Add<MarketDialog>(dialog, "text", SceneKit.Font("Text", dialog.transform));
 
 		BuildResultScreen(ui);
 	}

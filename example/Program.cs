@@ -7,7 +7,8 @@ using UnityEngine;
 /// opens the settings tray and flips the music (kept for the next start), presses Play, closes the
 /// first comic, plays a survival run till its death, skips the save-me offer and prints the run and the
 /// saved record and totals from the result screen; then replays, revives the second death with coins
-/// given before the start, and quits from the result screen to the main menu.
+/// given before the start, and quits from the result screen to the main menu; then starts again and
+/// spends the coins in the market.
 /// </summary>
 public static class Program
 {
@@ -45,6 +46,7 @@ public static class Program
 		System.Console.WriteLine("== saved: record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M, total "
 			+ (int)PlayerPrefsWrapper.GetFloat("MetersCompleted", 0f) + "M and " + GameInfo.GetTotalCoin() + " coins");
 		DeathScenes.ReplayRevived();
+		MarketScenes.Visit(prefs);
 		PlayerPrefs.Save();
 		return 0;
 	}
