@@ -11,12 +11,14 @@ public static class Host
 	{
 		Engine.Reset();
 		PlayerPrefs.Reset(prefsPath);
-		// A start is a new process: the menu's static state is as a process begins with it.
+		// A start is a new process: the menu's static state and the player id are as a process begins with them.
 		MainMenuStats.FirstStart = false;
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
 		RSManager.curState = ResultScreenState.Hide;
-		PushNotifications.ServerHost = "127.0.0.1";
+		typeof(PushNotifications).GetField("playerID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		PushServer.Start();
+		PushNotifications.ServerHost = PushServer.Host;
 		PortalPage.Open();
 		MenuScenes.Register();
 		GameScenes.Register();
@@ -58,7 +60,7 @@ public static class Host
 
 	/// <summary>
 	/// Plays the survival run: for the first jumpSeconds the jump key is tapped whenever the player
-	/// runs up to a barrier or a runner still standing, or a bull man; then the player runs into what
+	/// runs up to a barrier, a runner or a power lifter still standing, or a bull man; then the player runs into what
 	/// comes. Runs until the level ends or the seconds pass; true if it ended.
 	/// </summary>
 	public static bool Run(float jumpSeconds, float seconds)
@@ -79,7 +81,8 @@ public static class Host
 		foreach (PlayObject o in Object.FindObjectsOfType(typeof(PlayObject)))
 		{
 			float dx = o.transform.position.x - player.transform.position.x;
-			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead() || o is BullMan)) return true;
+			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead() || o is BullMan
+				|| o is PowerLifter && ((PowerLifter)o).IsAlive())) return true;
 		}
 		return false;
 	}

@@ -5,10 +5,10 @@ using UnityEngine;
 /// <summary>
 /// The start: boots the game from its loading scene into the main menu, reads the record banner,
 /// opens the settings tray and flips the music (kept for the next start), presses Play, closes the
-/// first comic, plays a survival run till its death, skips the save-me offer and prints the run and the
-/// saved record and totals from the result screen; then replays, revives the second death with coins
-/// given before the start, and quits from the result screen to the main menu; then starts again and
-/// spends the coins in the market.
+/// first comic, plays a survival run till its death, skips the save-me offer and prints the run, its
+/// missions and the saved record and totals from the result screen; then replays, revives the second
+/// death with coins given before the start, and quits from the result screen to the main menu; then
+/// starts again and spends the coins in the market.
 /// </summary>
 public static class Program
 {
@@ -38,12 +38,14 @@ public static class Program
 		Engine.Run(3);
 		System.Console.WriteLine("== scene now: " + Application.loadedLevelName + ", mode survival: " + LevelController.IsSurvival);
 
+		ObstacleScenes.Watch();
 		RiderScenes.RideBoth(90f);
-		System.Console.WriteLine("== survival run: jump what comes close for 20 s, then run into it");
-		bool ended = DeathScenes.RunToOffer(20f, 60f) && DeathScenes.Skip();
+		System.Console.WriteLine("== survival run: jump what comes close for 40 s, then run into it");
+		bool ended = DeathScenes.RunToOffer(40f, 90f) && DeathScenes.Skip();
 		GameInfo info = GameInfo.GetInstance();
 		System.Console.WriteLine("== run " + (ended ? "ended" : "stopped at the time limit") + ": " + (int)info.GetRun() + "M, coins " + info.GetCoin()
 			+ ", best combo " + info.ComboMax + " (" + info.ComboCoinCount + " coins)");
+		MissionScenes.Report();
 		System.Console.WriteLine("== saved: record " + LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) + "M, total "
 			+ (int)PlayerPrefsWrapper.GetFloat("MetersCompleted", 0f) + "M and " + GameInfo.GetTotalCoin() + " coins");
 		DeathScenes.ReplayRevived();

@@ -5,13 +5,51 @@ using Xunit;
 /// <summary>C1, C3-C5, D1-D4: obstacles and pickups met in a survival run started as a player starts it.</summary>
 public class ObstacleTests
 {
-	[Fact]
-	public void D2_ACollectedShieldKeepsTheRunnerFromHarm()
+	/// <summary>
+	/// Plays runs as the example does (seed after seed, as players' runs differ) until one meets
+	/// what the condition waits for; true if one did.
+	/// </summary>
+	static bool Meet(System.Func<bool> condition, float seconds)
 	{
-		Play.IntoRun(2);
-		Assert.True(Play.Until(() => BonusShield.Instance != null && BonusShield.Instance.State == Bonus.States.Activated, 60f));
-		Assert.True(Play.Runner.IsInvulnerable());
-		Assert.Empty(Engine.Errors);
+		for (int seed = 1; seed <= 10; seed++)
+		{
+			Play.IntoRun(seed);
+			if (Play.Until(condition, seconds)) return true;
+		}
+		return false;
+	}
+
+	[Fact]
+	public void D1_TheBoughtMagnetPullsCoinsNearByIntoTheRunner()
+	{
+		Play.Boot(4);
+		PlayerPrefsWrapper.SetInt("FM2_FM2_Magnet_level", 0);
+		Play.ToRun();
+		Coin coin = null;
+		Assert.True(Play.Until(() => (coin = Play.All<Coin>().Find(c => c.transform.parent == null
+			&& Vector3.Distance(c.transform.position, Play.Runner.transform.position) < 2.9f)) != null, 20f));
+		Vector3 at = coin.transform.position;
+		int coins = GameInfo.GetInstance().GetCoin();
+		Engine.Frame();
+		Assert.True(!coin.gameObject.active || coin.transform.position != at);
+		Assert.True(Play.Until(() => !coin.gameObject.active, 1f));
+		Assert.Equal(coins + 1, GameInfo.GetInstance().GetCoin());
+	}
+
+	[Fact]
+	public void D2_ACollectedCoinBonusPaysAMegaCoin()
+	{
+		int coins = 0, megas = 0;
+		Assert.True(Meet(delegate
+		{
+			if (BonusCoin.Instance.State == Bonus.States.Activated) return true;
+			coins = GameInfo.GetInstance().GetCoin();
+			megas = GameInfo.GetInstance().MegaCoinCount;
+			return false;
+		}, 60f));
+		Assert.Equal(coins + 10, GameInfo.GetInstance().GetCoin());
+		Assert.Equal(megas + 1, GameInfo.GetInstance().MegaCoinCount);
+		Assert.True(Engine.Errors.Count == 0, Engine.Errors.Count > 0 ? Engine.Errors[0].ToString() : "");
 	}
 
 	[Fact]
@@ -30,5 +68,92 @@ public class ObstacleTests
 		Engine.Frame();
 		Assert.True(PropertiesResolverMagnet.ValueUseHelmet);
 		Assert.NotEqual(x, coin.transform.position.x);
+	}
+
+	[Fact]
+	public void C5_RunnersRunAndAStompedOneFallsAndLiesAsADeadBarrier()
+	{
+		Play.IntoRun(4);
+		global::Runner runner = null;
+		Assert.True(Play.Until(() => (runner = Play.All<global::Runner>().Find(r => !r.IsDead())) != null, 30f));
+		float x = runner.transform.position.x;
+		Engine.Run(30);
+		Assert.True(runner.transform.position.x > x + 2f);
+		Assert.True(Play.Until(() => Play.All<global::Runner>().Exists(r => r.IsDead() && GameInfo.GetInstance().Player is Player), 30f));
+		global::Runner dead = Play.All<global::Runner>().Find(r => r.IsDead());
+		Engine.Run(30);
+		Assert.Equal(270f, dead.transform.rotation.eulerAngles.z, 1);
+		Assert.Equal(LayerMask.NameToLayer("DeadBarrier"), dead.gameObject.layer);
+		Assert.True(dead.GetComponent<AudioSource>().isPlaying);
+	}
+
+	[Fact]
+	public void D3_TheLostCapeComesBackAndIsCaughtWithAHighJump()
+	{
+		// After its wait it chases the runner from far ahead, high up, down to him; a long jump there puts it back on.
+		bool caught = false;
+		for (int seed = 1; seed <= 16 && !caught; seed++)
+		{
+			Play.IntoRun(seed);
+			Cmp_BonusCloak cape = null;
+			if (!Play.Until(() => PlayerCloakLife.CloakLost, 20f, false) || !Play.Until(() => Play.Runner != null && (cape = Play.All<Cmp_BonusCloak>().Find(c => c.collider.enabled
+				&& c.transform.position.y > 5f && Mathf.Abs(c.transform.position.x - Play.Runner.transform.position.x) < 1.5f)) != null, 60f)) continue;
+			int capes = GameInfo.GetInstance().CapeCollectCount;
+			for (int i = 0; i < 600 && Play.Runner != null && PlayerCloakLife.CloakLost; i++)
+			{
+				Input.SetKey(KeyCode.Space, !Play.Runner.IsFly() || Play.Runner.GetVelocityY() > 0f);
+				Engine.Frame();
+			}
+			caught = !PlayerCloakLife.CloakLost && GameInfo.GetInstance().CapeCollectCount == capes + 1 && !cape.gameObject.active;
+		}
+		Assert.True(caught);
+	}
+
+	[Fact]
+	public void C1_ARunIntoBigBarrierBreaksAndAHitBarrierTipsOverRaisingDust()
+	{
+		BigBarrier big = null;
+		Assert.True(Meet(() => GameInfo.GetInstance().BigBarrierCollision > 0
+			&& (big = Play.All<BigBarrier>().Find(b => b.gameObject.layer == LayerMask.NameToLayer("TransparentFX"))) != null, 60f));
+		// Run into, the post tips over; the planks, no longer joined to it, fly off and are passed through.
+		Transform plank = big.transform.FindChild("plank1");
+		Vector3 at = plank.localPosition;
+		Engine.Run(10);
+		Assert.Null(plank.GetComponent<FixedJoint>());
+		Assert.Equal(LayerMask.NameToLayer("DeadBarrier"), plank.gameObject.layer);
+		Assert.NotEqual(at, plank.localPosition);
+		Assert.NotEqual(0f, big.transform.rotation.eulerAngles.z);
+
+		Barrier hit = null;
+		Assert.True(Play.Until(() => (hit = Play.All<Barrier>().Find(b => b.collisionWithPlayer)) != null, 20f, false));
+		float angle = hit.transform.rotation.eulerAngles.z;
+		Assert.True(Play.Until(() => hit.transform.rotation.eulerAngles.z != angle, 1f));
+		Assert.True(Play.Until(() => Play.All<DustCloud>().Exists(d => Mathf.Abs(d.transform.position.x - hit.transform.position.x) < 1f), 1f));
+	}
+
+	[Fact]
+	public void C3_AStompedPowerLifterFallsDroppingHisBagsAndStick()
+	{
+		PowerLifter lifter = null;
+		Assert.True(Meet(() => (lifter = Play.All<PowerLifter>().Find(p => !p.IsAlive())) != null && Play.Runner != null && Play.Runner.IsFly(), 60f));
+		Assert.Equal(1, GameInfo.GetInstance().GetDeadPowerLifter());
+		float stick = lifter.Stick.transform.rotation.eulerAngles.z;
+		Engine.Run(10);
+		Assert.NotEqual(stick, lifter.Stick.transform.rotation.eulerAngles.z);
+		Assert.False(lifter.LeftBag.rigidbody.isKinematic || lifter.RightBag.rigidbody.isKinematic);
+		Assert.True(lifter.GetComponent<AudioSource>().isPlaying);
+	}
+
+	[Fact]
+	public void C4_CutRopersFallAndTheirSheepFlyOffAlongSplines()
+	{
+		SheepFly sheep = null;
+		Assert.True(Meet(() => (sheep = Play.All<SheepFly>().Find(f => f.transform.parent == null && f.rigidbody.isKinematic)) != null, 60f));
+		Assert.True(GameInfo.GetInstance().GetSheepFly() > 0);
+		Assert.Empty(Play.All<SheepRope>().FindAll(r => Mathf.Abs(r.transform.position.x - sheep.transform.position.x) < 1f));
+		Vector3 at = sheep.transform.position;
+		Engine.Run(10);
+		Assert.NotEqual(at, sheep.transform.position);
+		Assert.Empty(Engine.Errors);
 	}
 }
