@@ -207,6 +207,8 @@ public static class DeathScenes
 	/// </summary>
 	public static void ReplayRevived()
 	{
+		Host.RunUntil(() => RSManager.curState == ResultScreenState.ShowMissions, 5f);
+		diedAt = GameInfo.GetInstance().Player.transform.position.x;
 		Print("tap Replay");
 		Host.Tap(RSReplayButton.GetInstance());
 		Engine.Run(3);

@@ -41,7 +41,7 @@ public static class Program
 		ObstacleScenes.Watch();
 		RiderScenes.RideBoth(90f);
 		System.Console.WriteLine("== survival run: jump what comes close for 40 s, then run into it");
-		bool ended = DeathScenes.RunToOffer(40f, 90f) && DeathScenes.Skip();
+		bool ended = DeathScenes.RunToOffer(40f, 120f) ? DeathScenes.Skip() : Host.Run(0f, 60f);
 		GameInfo info = GameInfo.GetInstance();
 		System.Console.WriteLine("== run " + (ended ? "ended" : "stopped at the time limit") + ": " + (int)info.GetRun() + "M, coins " + info.GetCoin()
 			+ ", best combo " + info.ComboMax + " (" + info.ComboCoinCount + " coins)");
