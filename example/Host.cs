@@ -17,6 +17,7 @@ public static class Host
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
 		GameInfo.GetInstance().ResetStats();
 		Engine.Set(StreamAssetsLoader.Instance, "receivers", null); // no texture requests left waiting
+		RSManager.curState = ResultScreenState.Hide;
 		typeof(PushNotifications).GetField("playerID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		PushServer.Start();
 		PushNotifications.ServerHost = PushServer.Host;
