@@ -5,20 +5,6 @@ using Xunit;
 /// <summary>C1, C3-C5, D1-D4: obstacles and pickups met in a survival run started as a player starts it.</summary>
 public class ObstacleTests
 {
-	/// <summary>
-	/// Plays runs as the example does (seed after seed, as players' runs differ) until one meets
-	/// what the condition waits for; true if one did.
-	/// </summary>
-	static bool Meet(System.Func<bool> condition, float seconds)
-	{
-		for (int seed = 1; seed <= 10; seed++)
-		{
-			Play.IntoRun(seed);
-			if (Play.Until(condition, seconds)) return true;
-		}
-		return false;
-	}
-
 	[Fact]
 	public void D1_TheBoughtMagnetPullsCoinsNearByIntoTheRunner()
 	{
@@ -40,13 +26,13 @@ public class ObstacleTests
 	public void D2_ACollectedCoinBonusPaysAMegaCoin()
 	{
 		int coins = 0, megas = 0;
-		Assert.True(Meet(delegate
+		Assert.True(Play.Meet(() => Play.Until(delegate
 		{
 			if (BonusCoin.Instance.State == Bonus.States.Activated) return true;
 			coins = GameInfo.GetInstance().GetCoin();
 			megas = GameInfo.GetInstance().MegaCoinCount;
 			return false;
-		}, 60f));
+		}, 60f)));
 		Assert.Equal(coins + 10, GameInfo.GetInstance().GetCoin());
 		Assert.Equal(megas + 1, GameInfo.GetInstance().MegaCoinCount);
 		Assert.True(Engine.Errors.Count == 0, Engine.Errors.Count > 0 ? Engine.Errors[0].ToString() : "");
@@ -90,31 +76,39 @@ public class ObstacleTests
 	[Fact]
 	public void D3_TheLostCapeComesBackAndIsCaughtWithAHighJump()
 	{
-		// After its wait it chases the runner from far ahead, high up, down to him; a long jump there puts it back on.
-		bool caught = false;
-		for (int seed = 1; seed <= 16 && !caught; seed++)
+		// After its wait (the shortest, with the cape upgrades bought) it chases the runner, on foot or on a
+		// sheep, from far ahead, high up, down to him; a long jump there puts it back on.
+		Cmp_BonusCloak cape = null;
+		int capes = 0;
+		Assert.True(Play.Meet(delegate
 		{
-			Play.IntoRun(seed);
-			Cmp_BonusCloak cape = null;
-			if (!Play.Until(() => PlayerCloakLife.CloakLost, 20f, false) || !Play.Until(() => Play.Runner != null && (cape = Play.All<Cmp_BonusCloak>().Find(c => c.collider.enabled
-				&& c.transform.position.y > 5f && Mathf.Abs(c.transform.position.x - Play.Runner.transform.position.x) < 1.5f)) != null, 60f)) continue;
-			int capes = GameInfo.GetInstance().CapeCollectCount;
-			for (int i = 0; i < 600 && Play.Runner != null && PlayerCloakLife.CloakLost; i++)
+			if (!Play.Until(() => PlayerCloakLife.CloakLost, 20f, false) || !Play.Until(() => (cape = Play.All<Cmp_BonusCloak>().Find(c => c.collider.enabled
+				&& c.transform.position.y > 5f && Mathf.Abs(c.transform.position.x - GameInfo.GetInstance().Player.transform.position.x) < 1.5f)) != null, 60f)) return false;
+			capes = GameInfo.GetInstance().CapeCollectCount;
+			for (int i = 0; i < 600 && MainThread.GetInstance().IsLevelPlaying && PlayerCloakLife.CloakLost; i++)
 			{
-				Input.SetKey(KeyCode.Space, !Play.Runner.IsFly() || Play.Runner.GetVelocityY() > 0f);
+				PlayerSheepRider rider = GameInfo.GetInstance().Player as PlayerSheepRider;
+				Input.SetKey(KeyCode.Space, Play.Runner != null ? !Play.Runner.IsFly() || Play.Runner.GetVelocityY() > 0f : rider != null && (!rider.IsFly() || rider.GetVelocity().y > 0f));
 				Engine.Frame();
 			}
-			caught = !PlayerCloakLife.CloakLost && GameInfo.GetInstance().CapeCollectCount == capes + 1 && !cape.gameObject.active;
-		}
-		Assert.True(caught);
+			Input.SetKey(KeyCode.Space, false);
+			return !PlayerCloakLife.CloakLost;
+		}, delegate (int seed)
+		{
+			Play.Boot(seed);
+			PlayerPrefsWrapper.SetInt("FM2_FM2_Cloak_level", 2);
+			Play.ToRun();
+		}));
+		Assert.Equal(capes + 1, GameInfo.GetInstance().CapeCollectCount);
+		Assert.False(cape.gameObject.active);
 	}
 
 	[Fact]
 	public void C1_ARunIntoBigBarrierBreaksAndAHitBarrierTipsOverRaisingDust()
 	{
 		BigBarrier big = null;
-		Assert.True(Meet(() => GameInfo.GetInstance().BigBarrierCollision > 0
-			&& (big = Play.All<BigBarrier>().Find(b => b.gameObject.layer == LayerMask.NameToLayer("TransparentFX"))) != null, 60f));
+		Assert.True(Play.Meet(() => Play.Until(() => GameInfo.GetInstance().BigBarrierCollision > 0
+			&& (big = Play.All<BigBarrier>().Find(b => b.gameObject.layer == LayerMask.NameToLayer("TransparentFX"))) != null, 60f)));
 		// Run into, the post tips over; the planks, no longer joined to it, fly off and are passed through.
 		Transform plank = big.transform.FindChild("plank1");
 		Vector3 at = plank.localPosition;
@@ -135,7 +129,9 @@ public class ObstacleTests
 	public void C3_AStompedPowerLifterFallsDroppingHisBagsAndStick()
 	{
 		PowerLifter lifter = null;
-		Assert.True(Meet(() => (lifter = Play.All<PowerLifter>().Find(p => !p.IsAlive())) != null && Play.Runner != null && Play.Runner.IsFly(), 60f));
+		// Felled with both bags still on the barbell (a bag the runner hits bursts and leaves).
+		Assert.True(Play.Meet(() => Play.Until(() => (lifter = Play.All<PowerLifter>().Find(p => !p.IsAlive() && p.LeftBag.gameObject.active && p.RightBag.gameObject.active)) != null
+			&& Play.Runner != null && Play.Runner.IsFly(), 60f)));
 		Assert.Equal(1, GameInfo.GetInstance().GetDeadPowerLifter());
 		float stick = lifter.Stick.transform.rotation.eulerAngles.z;
 		Engine.Run(10);
@@ -148,7 +144,7 @@ public class ObstacleTests
 	public void C4_CutRopersFallAndTheirSheepFlyOffAlongSplines()
 	{
 		SheepFly sheep = null;
-		Assert.True(Meet(() => (sheep = Play.All<SheepFly>().Find(f => f.transform.parent == null && f.rigidbody.isKinematic)) != null, 60f));
+		Assert.True(Play.Meet(() => Play.Until(() => (sheep = Play.All<SheepFly>().Find(f => f.transform.parent == null && f.rigidbody.isKinematic)) != null, 60f)));
 		Assert.True(GameInfo.GetInstance().GetSheepFly() > 0);
 		Assert.Empty(Play.All<SheepRope>().FindAll(r => Mathf.Abs(r.transform.position.x - sheep.transform.position.x) < 1f));
 		Vector3 at = sheep.transform.position;

@@ -29,6 +29,20 @@ static class Play
 		ToRun();
 	}
 
+	/// <summary>
+	/// Plays runs (seed after seed, as players' runs differ; each started by start, IntoRun if none)
+	/// until one meets its case, whatever order the scenes come in; true if one did.
+	/// </summary>
+	public static bool Meet(System.Func<bool> play, System.Action<int> start = null)
+	{
+		for (int seed = 1; seed <= 10; seed++)
+		{
+			if (start != null) start(seed); else IntoRun(seed);
+			if (play()) return true;
+		}
+		return false;
+	}
+
 	public static Player Runner { get { return GameInfo.GetInstance().Player as Player; } }
 
 	/// <summary>

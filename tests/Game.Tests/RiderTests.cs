@@ -14,8 +14,7 @@ public class RiderTests
 	[Fact]
 	public void E1_LandingOnASheepRidesIt_AHitThrowsTheRiderOffBesideTheCorpse()
 	{
-		Play.IntoRun(1);
-		Assert.True(RiderScenes.RideUntil(() => Info.Player is PlayerSheepRider, 60f));
+		Assert.True(Play.Meet(() => RiderScenes.RideUntil(() => Info.Player is PlayerSheepRider, 60f)));
 		PlayerSheepRider rider = (PlayerSheepRider)Info.Player;
 		Assert.Equal(1, Info.GetRideSheep());
 		Assert.Null(Find<Sheep>());
@@ -36,9 +35,8 @@ public class RiderTests
 	[Fact]
 	public void C2_AStompedBullManSetsOffTheTimer_TheBullComesFromBehindFasterThanTheRunner()
 	{
-		Play.IntoRun(4);
 		BullTimer timer = null;
-		Assert.True(RiderScenes.RideUntil(() => (timer = Find<BullTimer>()) != null, 60f));
+		Assert.True(Play.Meet(() => RiderScenes.RideUntil(() => (timer = Find<BullTimer>()) != null, 60f)));
 		Assert.Equal(1, Info.BullmanCollision);
 		Assert.True(Play.All<BullMan>().Exists(m => m.IsDead()));
 		Assert.True(Play.Runner.GetVelocityY() > 15f);
@@ -61,8 +59,7 @@ public class RiderTests
 	[Fact]
 	public void E2_TheBullCarriesTheRiderThroughTheAir_HeLandsOnFootBesideTheFallenBull()
 	{
-		Play.IntoRun(4);
-		Assert.True(RiderScenes.RideUntil(() => Info.Player is PlayerBullRider, 60f));
+		Assert.True(Play.Meet(() => RiderScenes.RideUntil(() => Info.Player is PlayerBullRider, 60f)));
 		PlayerBullRider rider = (PlayerBullRider)Info.Player;
 		float ground = Ground.GetInstance().GetHeighGround();
 		Assert.Equal(ground + 5f, rider.transform.position.y, 3);

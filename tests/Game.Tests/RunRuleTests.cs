@@ -47,18 +47,18 @@ public class RunRuleTests
 	[Fact]
 	public void GatedScenesComeOnlyPastTheirSpeedAndDistanceAndTheSheepLineOnlyWithoutTheCape()
 	{
-		Play.IntoRun(1);
 		List<string> entered = new List<string>();
 		float hurdlesAt = -1f;
-		Assert.True(Play.Until(delegate
+		// A run that enters hurdles, then the sheep line once the cape is lost.
+		Assert.True(Play.Meet(() => Play.Until(delegate
 		{
 			string name = LevelGeneratorStats.CurrentSceneName;
 			if (entered.Count > 0 && entered[entered.Count - 1] == name) return false;
 			entered.Add(name);
 			if (name == "Survival/Hurdles" && hurdlesAt < 0f) hurdlesAt = GameInfo.GetInstance().GetRun();
 			Assert.True(PlayerCloakLife.CloakLost || !name.StartsWith("SurvivalSheepLine"));
-			return name.StartsWith("SurvivalSheepLine");
-		}, 60f));
+			return name.StartsWith("SurvivalSheepLine") && hurdlesAt >= 0f;
+		}, 60f)));
 		// Hurdles may be laid from 200 m (and a speed of 0.3) on; the runner enters one 35 m after it is laid.
 		Assert.True(hurdlesAt >= 200f + 35f);
 		Assert.Contains("Survival/Runners", entered);

@@ -136,8 +136,8 @@ public class RunTests
 	[Fact]
 	public void B6_TheFirstHitCostsTheCapeTheNextKills()
 	{
-		Play.IntoRun(8);
-		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 10f, false));
+		// A run whose first hit is a barrier's.
+		Assert.True(Play.Meet(() => Play.Until(() => PlayerCloakLife.CloakLost && GameInfo.GetInstance().Killer is Barrier, 10f, false)));
 		Barrier first = (Barrier)GameInfo.GetInstance().Killer;
 		Assert.Equal(1, GameInfo.GetInstance().BarrierCollision);
 		Assert.Same(Play.Runner, GameInfo.GetInstance().Player);
