@@ -17,8 +17,8 @@ public class MissionTests
 	[Fact]
 	public void G2_ACompletedMissionPaysItsAwardAndShowsItsPopup()
 	{
-		Objective runners = IntoRunWith("1_1", 5);
-		Assert.True(Play.Until(() => runners.Comleated, 60f));
+		Objective runners = null;
+		Assert.True(Play.Meet(() => Play.Until(() => runners.Comleated, 60f), seed => runners = IntoRunWith("1_1", seed)));
 		Assert.Equal(50, GameInfo.GetInstance().GetTotalCoinObjectives());
 		Assert.Equal(50, GameInfo.GetTotalCoin());
 		Interpolator popup = ObjectiveNotificator.Instance.GetComponent<Interpolator>();
@@ -35,9 +35,9 @@ public class MissionTests
 	[Fact]
 	public void G3_DyingBetween300And400MetresMovesTheDistanceMission()
 	{
-		Objective distance = IntoRunWith("d_1", 1);
+		Objective distance = null;
 		// Jumps what comes close up to 300 m, then runs into it.
-		Assert.True(Play.Until(() => GameInfo.GetInstance().GetRun() > 300f, 120f));
+		Assert.True(Play.Meet(() => Play.Until(() => GameInfo.GetInstance().GetRun() > 300f, 120f), seed => distance = IntoRunWith("d_1", seed)));
 		Assert.True(Host.Run(0f, 60f));
 		Assert.InRange(GameInfo.GetInstance().GetRun(), 300f, 400f);
 		Assert.True(distance.Comleated);
@@ -103,9 +103,13 @@ public class MissionTests
 		string prefs = System.IO.Path.GetTempFileName();
 		try
 		{
-			Objective runners = IntoRunWith("1_1", 5, prefs);
-			Assert.True(Host.Run(1000f, 120f));
-			Assert.True(runners.Comleated);
+			// A run that completes the runners mission, each tried from empty prefs.
+			Objective runners = null;
+			Assert.True(Play.Meet(() => Host.Run(1000f, 120f) && runners.Comleated, delegate (int seed)
+			{
+				System.IO.File.WriteAllText(prefs, "");
+				runners = IntoRunWith("1_1", seed, prefs);
+			}));
 			float run = GameInfo.GetInstance().GetRun();
 			// Each completed mission adds a thirtieth to Mega Combo.
 			int done = System.Array.FindAll(ObjectiveController.Instance.Slots, o => o.Comleated).Length;

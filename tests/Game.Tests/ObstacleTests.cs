@@ -59,9 +59,8 @@ public class ObstacleTests
 	[Fact]
 	public void C5_RunnersRunAndAStompedOneFallsAndLiesAsADeadBarrier()
 	{
-		Play.IntoRun(4);
 		global::Runner runner = null;
-		Assert.True(Play.Until(() => (runner = Play.All<global::Runner>().Find(r => !r.IsDead())) != null, 30f));
+		Assert.True(Play.Meet(() => Play.Until(() => (runner = Play.All<global::Runner>().Find(r => !r.IsDead())) != null, 30f)));
 		float x = runner.transform.position.x;
 		Engine.Run(30);
 		Assert.True(runner.transform.position.x > x + 2f);

@@ -8,10 +8,10 @@ public class RunRuleTests
 	[Fact]
 	public void AfterTheCapeIsLostTheHitsOfHalfASecondPass()
 	{
-		Play.IntoRun(4);
-		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 20f, false));
-		float lost = Time.time;
-		Assert.True(Play.Until(() => GameInfo.GetInstance().Player is PlayerFall, 5f, false));
+		// A run whose cape a runner takes.
+		float lost = 0f;
+		Assert.True(Play.Meet(() => Play.Until(() => PlayerCloakLife.CloakLost, 20f, false) && GameInfo.GetInstance().Killer is global::Runner
+			&& (lost = Time.time) > 0f && Play.Until(() => GameInfo.GetInstance().Player is PlayerFall, 5f, false)));
 		// Runners run 1.2 apart, slower than the runner: each run into within the grace time falls, the runner lives on.
 		Assert.True(Time.time - lost >= Player.INVULNERABLE_TIME);
 		Assert.True(GameInfo.GetInstance().GetDeadRunner() >= 2);

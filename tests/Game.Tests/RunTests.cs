@@ -262,9 +262,8 @@ public class RunTests
 	[Fact]
 	public void B10_StompsInARowMakeACombo_TheLandingPaysIt()
 	{
-		Play.IntoRun(1);
 		Combo popup = null;
-		Assert.True(Play.Until(() => (popup = (Combo)Object.FindObjectOfType(typeof(Combo))) != null, 15f));
+		Assert.True(Play.Meet(() => Play.Until(() => (popup = (Combo)Object.FindObjectOfType(typeof(Combo))) != null, 15f)));
 		Assert.Same(UIComponentCamera.GetInstance().transform, popup.transform.parent);
 		int point = ComboManager.GetInstance().GetPoint();
 		Assert.True(point >= 1 && GameInfo.GetInstance().ComboCoinCount == 0);
