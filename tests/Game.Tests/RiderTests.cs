@@ -14,17 +14,24 @@ public class RiderTests
 	[Fact]
 	public void E1_LandingOnASheepRidesIt_AHitThrowsTheRiderOffBesideTheCorpse()
 	{
-		Assert.True(Play.Meet(() => RiderScenes.RideUntil(() => Info.Player is PlayerSheepRider, 60f)));
-		PlayerSheepRider rider = (PlayerSheepRider)Info.Player;
-		Assert.Equal(1, Info.GetRideSheep());
-		Assert.Null(Find<Sheep>());
-		Assert.Same(rider.GetComponent<Cmp_CameraSticker>(), Cmp_CameraStickerBase.currentCameraSticker);
+		PlayerSheepRider rider = null;
+		float run = 0f;
+		// A ride that a hit ends (not one that goes on onto a bull).
+		Assert.True(Play.Meet(delegate
+		{
+			int sheep = 0;
+			if (!RiderScenes.RideUntil(() => Info.Player is PlayerSheepRider || (sheep = Play.All<Sheep>().Count) < 0, 60f)) return false;
+			rider = (PlayerSheepRider)Info.Player;
+			Assert.Equal(1, Info.GetRideSheep());
+			Assert.Equal(sheep - 1, Play.All<Sheep>().Count);
+			Assert.Same(rider.GetComponent<Cmp_CameraSticker>(), Cmp_CameraStickerBase.currentCameraSticker);
 
-		// The sheep runs at the run speed; the meters on it are counted apart.
-		float run = Info.GetRun();
-		Engine.Run(30);
-		Assert.Equal(PlayerVelocityInfo.Instance.GetVelocity(), rider.GetVelocity().x, 1);
-		Assert.True(RiderScenes.RideUntil(() => !(Info.Player is PlayerSheepRider), 30f));
+			// The sheep runs at the run speed; the meters on it are counted apart.
+			run = Info.GetRun();
+			Engine.Run(30);
+			Assert.Equal(PlayerVelocityInfo.Instance.GetVelocity(), rider.GetVelocity().x, 1);
+			return RiderScenes.RideUntil(() => !(Info.Player is PlayerSheepRider), 30f) && !(Info.Player is PlayerBullRider);
+		}));
 		Assert.Equal(Info.GetRun() - run, Info.SheepMeters, 0);
 		Assert.True(Info.SheepMeters > 10f);
 		Assert.IsType<Player>(Info.Player);
