@@ -136,8 +136,8 @@ public class RunTests
 	[Fact]
 	public void B6_TheFirstHitCostsTheCapeTheNextKills()
 	{
-		Play.IntoRun(9);
-		Assert.True(Play.Until(() => PlayerCloakLife.CloakLost, 10f, false));
+		// A run whose first hit is a barrier's.
+		Assert.True(Play.Meet(() => Play.Until(() => PlayerCloakLife.CloakLost && GameInfo.GetInstance().Killer is Barrier, 10f, false)));
 		Barrier first = (Barrier)GameInfo.GetInstance().Killer;
 		Assert.Equal(1, GameInfo.GetInstance().BarrierCollision);
 		Assert.Same(Play.Runner, GameInfo.GetInstance().Player);
@@ -262,9 +262,8 @@ public class RunTests
 	[Fact]
 	public void B10_StompsInARowMakeACombo_TheLandingPaysIt()
 	{
-		Play.IntoRun(1);
 		Combo popup = null;
-		Assert.True(Play.Until(() => (popup = (Combo)Object.FindObjectOfType(typeof(Combo))) != null, 15f));
+		Assert.True(Play.Meet(() => Play.Until(() => (popup = (Combo)Object.FindObjectOfType(typeof(Combo))) != null, 15f)));
 		Assert.Same(UIComponentCamera.GetInstance().transform, popup.transform.parent);
 		int point = ComboManager.GetInstance().GetPoint();
 		Assert.True(point >= 1 && GameInfo.GetInstance().ComboCoinCount == 0);
