@@ -26,6 +26,7 @@ public static class ObstacleScenes
 		GameScenes.AddToPool("_other/PowerLifterBag", () => LifterPart<PowerLifterBag, Cmp_PowerLifterBagVisual>("PowerLifterBag", 2, new Vector3(1.2f, 1.5f, 1f)));
 		GameScenes.AddToPool("_obstacles/PowerLifter", PowerLifter);
 		GameScenes.AddToPool("_other/Roper", Roper);
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("_obstacles/Coin"), LayerMask.NameToLayer("_obstacles/Ropers"));
 		GameScenes.AddToPool("_other/SheepRope", () => SheepPart<SheepRope>("SheepRope", false));
 		GameScenes.AddToPool("_other/SheepFly", () => SheepPart<SheepFly>("SheepFly", true));
 		GameScenes.AddToPool("_obstacles/Ropers3", () =>
@@ -207,7 +208,8 @@ public static class ObstacleScenes
 	/// <summary>A roper: he holds one end of the sheep line; run into (not stomped), he cuts it and falls.</summary>
 	static GameObject Roper()
 	{
-		GameObject root = GameScenes.Pooled<Roper>("Roper", "Ropers", 2, new Vector3(0.8f, 2f, 1f), false);
+		// Narrower than his step (m_length) less the line's sway, so his own sheep never touch him.
+		GameObject root = GameScenes.Pooled<Roper>("Roper", "Ropers", 2, new Vector3(0.7f, 2f, 1f), false);
 		root.rigidbody.isKinematic = true;
 		SceneKit.Add<Roper>(root, "m_length", 1f);
 		SceneKit.Add<RoperCollision>(root);

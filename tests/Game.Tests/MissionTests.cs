@@ -36,10 +36,11 @@ public class MissionTests
 	public void G3_DyingBetween300And400MetresMovesTheDistanceMission()
 	{
 		Objective distance = null;
-		// Jumps what comes close up to 300 m, then runs into it.
-		Assert.True(Play.Meet(() => Play.Until(() => GameInfo.GetInstance().GetRun() > 300f, 120f), seed => distance = IntoRunWith("d_1", seed)));
-		Assert.True(Host.Run(0f, 60f));
-		Assert.InRange(GameInfo.GetInstance().GetRun(), 300f, 400f);
+		// Jumps what comes close up to 300 m, then runs into it; a run that falls before 400 m skips the offer.
+		Assert.True(Play.Meet(() => Play.Until(() => GameInfo.GetInstance().GetRun() > 300f, 120f) && DeathScenes.RunToOffer(0f, 60f)
+			&& GameInfo.GetInstance().GetRun() < 400f, seed => distance = IntoRunWith("d_1", seed)));
+		DeathScenes.TapSkip();
+		Assert.True(Host.RunUntil(() => !MainThread.GetInstance().IsLevelPlaying, 5f));
 		Assert.True(distance.Comleated);
 	}
 
@@ -121,7 +122,7 @@ public class MissionTests
 			Assert.True(Host.Run(0f, 60f));
 			run += GameInfo.GetInstance().GetRun();
 			Assert.Equal(run * 100f / 100000f, PlayerPrefsWrapper.GetFloat(AchNames.WELLTRAINED, 0f), 3);
-			Assert.Equal(0, PortalPage.Stats[AchNames.WELLTRAINED]);
+			Assert.Equal((int)(run * 100f / 100000f), PortalPage.Stats[AchNames.WELLTRAINED]);
 		}
 		finally
 		{
