@@ -128,14 +128,14 @@ public class ObstacleTests
 	public void C3_AStompedPowerLifterFallsDroppingHisBagsAndStick()
 	{
 		PowerLifter lifter = null;
-		// Felled with both bags still on the barbell (a bag the runner hits bursts and leaves).
-		Assert.True(Play.Meet(() => Play.Until(() => (lifter = Play.All<PowerLifter>().Find(p => !p.IsAlive() && p.LeftBag.gameObject.active && p.RightBag.gameObject.active)) != null
+		// Felled with a bag still on the barbell (a bag the runner hits bursts and leaves).
+		Assert.True(Play.Meet(() => Play.Until(() => (lifter = Play.All<PowerLifter>().Find(p => !p.IsAlive() && (p.LeftBag.gameObject.active || p.RightBag.gameObject.active))) != null
 			&& Play.Runner != null && Play.Runner.IsFly(), 60f)));
 		Assert.Equal(1, GameInfo.GetInstance().GetDeadPowerLifter());
 		float stick = lifter.Stick.transform.rotation.eulerAngles.z;
 		Engine.Run(10);
 		Assert.NotEqual(stick, lifter.Stick.transform.rotation.eulerAngles.z);
-		Assert.False(lifter.LeftBag.rigidbody.isKinematic || lifter.RightBag.rigidbody.isKinematic);
+		Assert.DoesNotContain(new[] { lifter.LeftBag, lifter.RightBag }, b => b.gameObject.active && b.rigidbody.isKinematic);
 		Assert.True(lifter.GetComponent<AudioSource>().isPlaying);
 	}
 

@@ -203,27 +203,30 @@ public class RunTests
 	public void B8_TheRunnerLooksAndSoundsAsHeRunsJumpsAndSpeedsUp()
 	{
 		Play.IntoRun(4);
-		Player player = Play.Runner;
-		ModelSheme body = player.transform.FindChild("visual").FindChild("body").GetComponent<ModelSheme>();
-		ModelSheme eyes = player.GetComponentInChildren<Cmp_PlayerVHead>().transform.FindChild("eyes").GetComponent<ModelSheme>();
+		System.Func<ModelSheme> body = () => Play.Runner.transform.FindChild("visual").FindChild("body").GetComponent<ModelSheme>();
+		System.Func<ModelSheme> eyes = () => Play.Runner.GetComponentInChildren<Cmp_PlayerVHead>().transform.FindChild("eyes").GetComponent<ModelSheme>();
 		Play.Until(() => false, 1f, false);
-		Assert.Equal("run1", body.GetCurAnimStateName());
+		Assert.Equal("run1", body().GetCurAnimStateName());
 		Assert.True(PlayerSourcesStorage.Instance.AudioSourceStepLeft.isPlaying);
 		Assert.True(PlayerSourcesStorage.Instance.AudioSourceLand.isPlaying);
 
 		Input.SetKey(KeyCode.Space, true);
 		Engine.Frame();
 		Input.SetKey(KeyCode.Space, false);
-		Assert.Equal("jump", body.GetCurAnimStateName());
-		Assert.Equal("surprise", eyes.GetCurAnimStateName());
+		Assert.Equal("jump", body().GetCurAnimStateName());
+		Assert.Equal("surprise", eyes().GetCurAnimStateName());
 
-		// At a quarter of the top speed the hero gets suspicious: another run, and his lines follow.
-		Assert.True(Play.Until(() => PlayerVelocityInfo.Instance.VelocityCoef >= 0.26f && !Play.Runner.IsFly(), 20f));
-		Engine.Frame();
-		Assert.Equal(PlayerEmotions.SUSPICIOUS, PlayerEmotionManager.GetCurrentEmotion());
+		// At a quarter of the top speed the hero gets suspicious: another run, and his lines follow (this run
+		// on, or another where Hermes' catch, which makes him angry, doesn't come just then).
+		Assert.True(Play.Meet(() =>
+		{
+			bool fast = Play.Until(() => PlayerVelocityInfo.Instance.VelocityCoef >= 0.26f && !Play.Runner.IsFly(), 20f);
+			Engine.Frame();
+			return fast && PlayerEmotionManager.GetCurrentEmotion() == PlayerEmotions.SUSPICIOUS;
+		}, seed => { if (seed > 1) Play.IntoRun(seed); }));
 		Assert.Equal(PlayerEmotions.SUSPICIOUS, PlayerSounds.LastEmotion);
-		Assert.Equal("run2", body.GetCurAnimStateName());
-		Assert.Equal("suspicious", eyes.GetCurAnimStateName());
+		Assert.Equal("run2", body().GetCurAnimStateName());
+		Assert.Equal("suspicious", eyes().GetCurAnimStateName());
 	}
 
 	[Fact]
