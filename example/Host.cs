@@ -11,7 +11,7 @@ public static class Host
 	{
 		Engine.Reset();
 		PlayerPrefs.Reset(prefsPath);
-		// A start is a new process: the menu's static state and the player id are as a process begins with them.
+		// A start is a new process: the menu's static state, the player id and the speed info are as a process begins with them.
 		MainMenuStats.FirstStart = false;
 		MainMenuStats.MainComics = false;
 		MainMenuStats.SceneToLoad = LoadingScene.MainMenu;
@@ -19,6 +19,7 @@ public static class Host
 		Engine.Set(StreamAssetsLoader.Instance, "receivers", null); // no texture requests left waiting
 		RSManager.curState = ResultScreenState.Hide;
 		typeof(PushNotifications).GetField("playerID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		typeof(PlayerVelocityInfo).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // no speed peak of a revived run
 		PushServer.Start();
 		PushNotifications.ServerHost = PushServer.Host;
 		PortalPage.Open();
