@@ -14,6 +14,8 @@ public static class HermesScenes
 	public static void Register()
 	{
 		GameScenes.AddToPool("_minigame/Germes", Germes);
+		// The project's layers: the bull rider flies over Hermes (neither's contacts know the other).
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("_other/Germes"), LayerMask.NameToLayer("_persey/PlayerBullRider"));
 		GameScenes.AddToPool("_minigame/BattleGermes", Battle);
 		GameScenes.AddToPool("_minigame/DevilSheep", DevilSheep);
 		GameScenes.AddToPool("_minigame/DevilSheepBoom", () =>
