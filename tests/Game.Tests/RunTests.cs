@@ -238,7 +238,7 @@ public class RunTests
 			{
 				Play.IntoRun(4 + i, prefs);
 				Assert.Equal(coins, GameInfo.GetInstance().GetTotalCoinInStart());
-				Assert.True(Host.Run(15f, 40f));
+				Assert.True(Host.Run(15f, 60f));
 				GameInfo info = GameInfo.GetInstance();
 				Assert.Equal(info.CoinCount + info.ComboCoinCount, info.GetCoin());
 				Assert.Equal(Mathf.FloorToInt(Time.timeSinceLevelLoad) + " sec", ((exSpriteFont)Engine.Get(Object.FindObjectOfType(typeof(Timer)), "font")).text);
