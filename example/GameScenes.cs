@@ -260,12 +260,27 @@ public static class GameScenes
 	/// </summary>
 	internal static void Scene(string path, float length, int fromSpeed, float fromDistance, params object[] items)
 	{
+		Scene(path, SceneInfo.SceneListType.DEFAULT, length, fromSpeed, fromDistance, items);
+	}
+
+	/// <summary>
+	/// A level scene in one of the generator's lists; an item's type may come with fields of its
+	/// component (an array: type, then name, value pairs; "scale" scales the object).
+	/// </summary>
+	internal static void Scene(string path, SceneInfo.SceneListType list, float length, int fromSpeed, float fromDistance, params object[] items)
+	{
 		Engine.RegisterResource("Scenes/" + path, Engine.Prefab(() =>
 		{
 			GameObject root = SceneKit.Node(path, null);
-			SceneKit.Add<SceneInfo>(root, "size", new Vector2(length, 10f), "perseySpeed", fromSpeed, "createFromDistance", fromDistance);
+			SceneKit.Add<SceneInfo>(root, "size", new Vector2(length, 10f), "perseySpeed", fromSpeed, "createFromDistance", fromDistance, "listType", list);
 			for (int i = 0; i < items.Length; i += 3)
-				SceneKit.Node(((Type)items[i]).Name, root.transform, (float)items[i + 1], (float)items[i + 2]).AddComponent((Type)items[i]);
+			{
+				object[] what = items[i] as object[] ?? new object[] { items[i] };
+				GameObject go = SceneKit.Node(((Type)what[0]).Name, root.transform, (float)items[i + 1], (float)items[i + 2]);
+				Component c = go.AddComponent((Type)what[0]);
+				for (int k = 1; k < what.Length; k += 2)
+					if ((string)what[k] == "scale") go.transform.localScale = (Vector3)what[k + 1]; else Engine.Set(c, (string)what[k], what[k + 1]);
+			}
 			return root;
 		}));
 	}

@@ -52,15 +52,15 @@ public static class ObstacleScenes
 			Engine.RegisterResource("Sounds/" + clip, new AudioClip());
 
 		Vector3 micro = new Vector3(0.6f, 0.6f, 1f);
-		Level("Survival/Barriers", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, new object[] { typeof(Barrier), "scale", micro }, 5f, 2.1f,
+		GameScenes.Scene("Survival/Barriers", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, new object[] { typeof(Barrier), "scale", micro }, 5f, 2.1f,
 			typeof(BigBarrier), 14f, 3f, new object[] { typeof(Barrier), "scale", micro }, 22f, 2.1f, typeof(Coin), 26f, 2.6f);
-		Level("Survival/BigBarriers", SceneInfo.SceneListType.BARRIERS, 30f, 0, 0f, typeof(BigBarrier), 6f, 3f, typeof(Barrier), 15f, 2.5f,
+		GameScenes.Scene("Survival/BigBarriers", SceneInfo.SceneListType.BARRIERS, 30f, 0, 0f, typeof(BigBarrier), 6f, 3f, typeof(Barrier), 15f, 2.5f,
 			typeof(BigBarrier), 24f, 3f);
-		Level("Survival/Lifter", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(Coin), 6f, 2.6f, typeof(PowerLifter), 16f, 3f, typeof(Coin), 26f, 2.6f);
-		Level("Survival/PowerLifters", SceneInfo.SceneListType.POWER, 40f, 0, 0f, typeof(PowerLifter), 10f, 3f, typeof(PowerLifter), 30f, 3f);
-		Level("Survival/Ropers", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(Coin), 6f, 2.6f, typeof(Ropers), 14f, 2.8f, typeof(Coin), 26f, 2.6f);
-		Level("Survival/RopersLine", SceneInfo.SceneListType.ROPER, 40f, 0, 0f, typeof(Ropers), 10f, 2.8f, typeof(Ropers), 28f, 2.8f);
-		Level("Survival/Bonuses", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(BonusMagnet), 6f, 3f, typeof(Coin), 10f, 2.6f, typeof(Coin), 11.5f, 2.6f,
+		GameScenes.Scene("Survival/Lifter", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(Coin), 6f, 2.6f, typeof(PowerLifter), 16f, 3f, typeof(Coin), 26f, 2.6f);
+		GameScenes.Scene("Survival/PowerLifters", SceneInfo.SceneListType.POWER, 40f, 0, 0f, typeof(PowerLifter), 10f, 3f, typeof(PowerLifter), 30f, 3f);
+		GameScenes.Scene("Survival/Ropers", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(Coin), 6f, 2.6f, typeof(Ropers), 14f, 2.8f, typeof(Coin), 26f, 2.6f);
+		GameScenes.Scene("Survival/RopersLine", SceneInfo.SceneListType.ROPER, 40f, 0, 0f, typeof(Ropers), 10f, 2.8f, typeof(Ropers), 28f, 2.8f);
+		GameScenes.Scene("Survival/Bonuses", SceneInfo.SceneListType.DEFAULT, 30f, 0, FROM, typeof(BonusMagnet), 6f, 3f, typeof(Coin), 10f, 2.6f, typeof(Coin), 11.5f, 2.6f,
 			typeof(Coin), 13f, 2.6f, typeof(BonusShield), 16f, 3f, typeof(BonusCoin), 22f, 3f, typeof(BonusHeart), 28f, 3f);
 	}
 
@@ -274,30 +274,6 @@ public static class ObstacleScenes
 		SceneKit.Add<Cmp_MegaCoinCollision>(root);
 		SceneKit.Add<Cmp_MegaCoinVisual>(SceneKit.Node("visual", root.transform));
 		return SceneKit.Add<MegaCoin>(root, "needApplause", applause, "pEffect", SceneKit.Add<ParticleSystem>(SceneKit.Node("sparks", root.transform)), "pEffCount", 10).gameObject;
-	}
-
-	/// <summary>
-	/// A level scene of a group (the generator switches groups at its difficulty steps): its length,
-	/// the speed (hundredths of the speed coefficient) and distance from which it may come, and its
-	/// objects laid out from its left edge (x, y after each): a type, or a type with its fields
-	/// (name, value pairs; "scale" scales the object).
-	/// </summary>
-	static void Level(string path, SceneInfo.SceneListType list, float length, int fromSpeed, float fromDistance, params object[] items)
-	{
-		Engine.RegisterResource("Scenes/" + path, Engine.Prefab(() =>
-		{
-			GameObject root = SceneKit.Node(path, null);
-			SceneKit.Add<SceneInfo>(root, "size", new Vector2(length, 10f), "perseySpeed", fromSpeed, "createFromDistance", fromDistance, "listType", list);
-			for (int i = 0; i < items.Length; i += 3)
-			{
-				object[] what = items[i] as object[] ?? new object[] { items[i] };
-				GameObject go = SceneKit.Node(((Type)what[0]).Name, root.transform, (float)items[i + 1], (float)items[i + 2]);
-				Component c = go.AddComponent((Type)what[0]);
-				for (int k = 1; k < what.Length; k += 2)
-					if ((string)what[k] == "scale") go.transform.localScale = (Vector3)what[k + 1]; else Engine.Set(c, (string)what[k], what[k + 1]);
-			}
-			return root;
-		}));
 	}
 
 	/// <summary>An effect the EffectManager spawns by name.</summary>
