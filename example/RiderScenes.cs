@@ -32,6 +32,8 @@ public static class RiderScenes
 		GameScenes.AddToPool("_other/Bull", Bull);
 		GameScenes.AddToPool("_persey/PlayerBullRider", BullRider);
 		GameScenes.AddToPool("_other/BullFalled", BullFalled);
+		// The sheep helmet of the catalogue: worn, each level (and each revival) starts on a sheep.
+		ObstacleScenes.Outfit<HelmetSheep>("HelmetSheep", 0);
 
 		// The rider scenes come from 200 m on, twice as often as a plain one (a sheep waits where the bull
 		// will come); on the sheep line, a bag.

@@ -87,13 +87,20 @@ public class MainThread : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Tells every listener, in the order they were added.
+	/// Tells every listener, in the order they were added; one that joins while the message goes
+	/// round (a helmet put on the player made at the level start) hears it too.
 	/// </summary>
 	private void Tell(System.Action<IMainThread> message)
 	{
-		foreach (IMainThread listener in listeners.ToArray())
+		List<IMainThread> told = new List<IMainThread>();
+		for (int i = 0; i < listeners.Count; i++)
 		{
-			message(listener);
+			if (!told.Contains(listeners[i]))
+			{
+				told.Add(listeners[i]);
+				message(listeners[i]);
+				i = -1;
+			}
 		}
 	}
 }

@@ -157,6 +157,8 @@ namespace UnityEngine
 				string level = s_PendingLevel;
 				s_PendingLevel = null;
 				Application.DoLoadLevel(level);
+				// What the loaded scene's wake-up destroys goes before the next frame, as in the engine.
+				RunDestroys();
 			}
 		}
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Frame(); }

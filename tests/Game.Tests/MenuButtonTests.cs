@@ -146,7 +146,7 @@ public class MenuButtonTests
 		GameInfo.SetTotalCoin(250);
 		MainMenuMarketButton market = Find<MainMenuMarketButton>();
 		MarketGUI_Badge badge = market.GetComponentInChildren<MarketGUI_Badge>();
-		Assert.Equal("11", badge.GetComponentInChildren<exSpriteFont>().text);
+		Assert.Equal("12", badge.GetComponentInChildren<exSpriteFont>().text);
 		Assert.True(badge.GetComponentInChildren<exSpriteFont>().renderer.enabled);
 		Open(Find<MainMenuShowMoreButton>());
 		Host.Tap(market);

@@ -84,4 +84,23 @@ public class RiderTests
 		Assert.False(Play.Runner.IsFly());
 		Assert.InRange(Play.Runner.transform.position.x - Find<BullFalled>().transform.position.x, 0f, 0.415f);
 	}
+
+	[Fact]
+	public void E1_TheSheepHelmetStartsTheRunOnASheep_AStickMetRisingKillsTheRider()
+	{
+		Play.Boot(1);
+		OutfitManager.EarnOutfit((OutfitItem)Resources.Load("_outfit/HelmetSheep", typeof(OutfitItem)), OutfitItemAchieveType.WIN_BATTLE);
+		Play.ToRun();
+		PlayerSheepRider rider = Assert.IsType<PlayerSheepRider>(Info.Player);
+
+		// Rising (not a stomp), he meets a power lifter's stick: he falls and the sheep lies dead.
+		Assert.True(Host.RunUntil(() => !rider.IsFly() && !rider.IsInvulnerable(), 2f));
+		Input.SetKey(KeyCode.Space, true);
+		Assert.True(Host.RunUntil(() => rider.IsFly() && rider.GetVelocity().y > 5f, 1f));
+		Input.SetKey(KeyCode.Space, false);
+		PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/PowerLifterStick", rider.transform.position + new Vector3(0.5f, 1.5f, 0f), Quaternion.identity);
+		Assert.True(Host.RunUntil(() => !rider.gameObject.active, 1f));
+		Assert.NotNull(Find<PlayerFall>());
+		Assert.NotNull(Find<SheepCorpse>());
+	}
 }
