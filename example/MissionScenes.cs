@@ -1,11 +1,15 @@
 using System;
 using UnityEngine;
 
-/// <summary>The missions' HUD and popups in the game scene, and the online services.</summary>
+/// <summary>The missions' HUD and popups in the game scene, and the online services with the developers' portal panel.</summary>
 public static class MissionScenes
 {
+	/// <summary>The developers' portal scene (the game names none): the bridge's state, its items and log, a test purchase.</summary>
+	public const string DEV_PORTAL = "DevPortal";
+
 	public static void Register()
 	{
+		Engine.RegisterScene(DEV_PORTAL, () => SceneKit.Add<KongregateGUI>(SceneKit.Node("KongregateGUI", null)));
 	}
 
 	/// <summary>

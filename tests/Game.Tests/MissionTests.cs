@@ -45,6 +45,23 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void G3_CatchingAndBeatingHermesMovesTheHermesMissions()
+	{
+		Play.Boot(4);
+		PlayerPrefsWrapper.SetString("Slot_0", "j_2");
+		PlayerPrefsWrapper.SetString("Slot_1", "m_3");
+		Play.ToRun();
+		Objective catchOnce = ObjectiveController.Instance.Slots[0], beatOnce = ObjectiveController.Instance.Slots[1];
+		Assert.Equal(new[] { "j_2", "m_3" }, new[] { catchOnce.ID, beatOnce.ID });
+		Cmp_BattleGermesGame battle = Cmp_BattleGermesGame.Instance;
+		Assert.True(Play.Until(() => battle.curState != Cmp_BattleGermesGame.BattleEvent.NONE, 40f));
+		Assert.True(catchOnce.Comleated);
+		Assert.False(beatOnce.Comleated);
+		HermesScenes.Fight(battle, true);
+		Assert.True(beatOnce.Comleated);
+	}
+
+	[Fact]
 	public void G4_BuyingAMissionChargesItsRansomAndRefusesWhenShort()
 	{
 		string prefs = System.IO.Path.GetTempFileName();

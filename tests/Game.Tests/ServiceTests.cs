@@ -20,7 +20,13 @@ public class ServiceTests
 		Assert.Equal("42", Kongregate.UserID);
 		Assert.Equal("token42", Kongregate.GameAuthToken);
 
-		Kongregate.PurchaseItem("coinpack05");
+		// The developers' portal panel shows the bridge and tries its purchase.
+		Application.LoadLevel(MissionScenes.DEV_PORTAL);
+		Engine.Run(2);
+		Assert.Contains("Connected :)", GUI.Labels);
+		Assert.Contains("Items is empty", GUI.Labels);
+		Engine.ClickGUI(20f, 100f);
+		Engine.Run(1);
 		Assert.Equal(new[] { "coinpack05" }, PortalPage.Purchases);
 		Assert.Contains("purchase failed (coinpack05)", Kongregate.LogText);
 		Assert.Empty(Kongregate.Items);
