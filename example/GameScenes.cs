@@ -26,6 +26,10 @@ public static class GameScenes
 		Physics.IgnoreLayerCollision(casper, player);
 		Physics.IgnoreLayerCollision(casper, casper);
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("DeadBarrier"), player);
+		// What the code moves to Default when done with it (a felled roper, lifter or bull man, Hermes
+		// out of reach, the cape while the hero falls) no longer meets him: the track and what he meets
+		// lie on layers of their own.
+		Physics.IgnoreLayerCollision(0, player);
 
 		Prefab(Pool[0], Player);
 		Prefab(Pool[1], PlayerFall);
@@ -79,6 +83,7 @@ public static class GameScenes
 
 		GameObject ground = SceneKit.Node("Ground", null, 0f, 0.5f, 0f, "Ground");
 		SceneKit.Add<BoxCollider>(ground, "size", new Vector3(300f, 2f, 4f));
+		ground.layer = LayerMask.NameToLayer("Ground");
 		SceneKit.Add<Ground>(ground);
 
 		MenuScenes.BuildPowerUps();
@@ -216,8 +221,8 @@ public static class GameScenes
 	static GameObject Statue(string name, bool falls)
 	{
 		GameObject root = Pooled<Statue>(name, "HighScoreStatue", 1, new Vector3(1f, 3f, 1f), true);
-		if (falls) root.layer = LayerMask.NameToLayer("Casper");
-		else
+		root.layer = LayerMask.NameToLayer(falls ? "Casper" : "_obstacles/Statue");
+		if (!falls)
 		{
 			UnityEngine.Object.DestroyImmediate(root.rigidbody);
 			root.collider.isTrigger = true;

@@ -229,6 +229,7 @@ public static class ObstacleScenes
 	static GameObject SheepPart<T>(string name, bool flies) where T : PlayObject
 	{
 		GameObject root = GameScenes.Pooled<T>(name, name, 5, new Vector3(1f, 1f, 1f), flies);
+		root.layer = LayerMask.NameToLayer("_obstacles/Ropers");
 		root.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
 		SceneKit.Sprite("sprite", root.transform, 1f, 1f);
 		if (flies) SceneKit.Add<Cmp_SheepFlySplineGuid>(root);
@@ -244,6 +245,7 @@ public static class ObstacleScenes
 	internal static GameObject Runner()
 	{
 		GameObject root = GameScenes.Pooled<Runner>("Runner", "Runner", 8, Vector3.zero, true);
+		root.layer = LayerMask.NameToLayer("_obstacles/Runner");
 		root.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
 		SceneKit.Add<CapsuleCollider>(root, "height", 2f, "radius", 0.3f);
 		SceneKit.Add<Cmp_RunnerMoveLogic>(root);
@@ -291,6 +293,7 @@ public static class ObstacleScenes
 		GameObject root = GameScenes.Pooled<T>(name, "Bonus", 1, Vector3.zero, false);
 		exSprite picture = SceneKit.Sprite("picture", root.transform, 1f, 1f);
 		SceneKit.Add<BoxCollider>(picture.gameObject, "isTrigger", true, "size", new Vector3(1.2f, 1.2f, 1f));
+		picture.gameObject.layer = LayerMask.NameToLayer("_obstacles/Bonus");
 		foreach (float x in new float[] { -0.6f, 0.6f })
 			SceneKit.Add<BonusWing>(SceneKit.Sprite(x < 0f ? "leftWing" : "rightWing", root.transform, 0.6f, 0.4f, x, 0.2f).gameObject);
 		SceneKit.Add<Cmp_BonusVisual>(root, "screenPosition", new Vector2(6f, 3.5f));

@@ -21,8 +21,8 @@ public static class RiderScenes
 		typeof(SheepBag).GetField("lockEndTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1f);
 		// The project's layers: the flying bull passes through what lies on the track (Default).
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("_other/Bull"), 0);
-		GameScenes.AddToPool("_obstacles/Sheep", () => GameScenes.Pooled<Sheep>("Sheep", "Sheep", 2, SHEEP, true));
-		GameScenes.AddToPool("_other/SheepBag", () => GameScenes.Pooled<SheepBag>("SheepBag", "SheepBag", 1, SHEEP, true));
+		GameScenes.AddToPool("_obstacles/Sheep", () => Sheep(GameScenes.Pooled<Sheep>("Sheep", "Sheep", 2, SHEEP, true)));
+		GameScenes.AddToPool("_other/SheepBag", () => Sheep(GameScenes.Pooled<SheepBag>("SheepBag", "SheepBag", 1, SHEEP, true)));
 		// The corpse and the bullet pass through the runner and each other; they land on the ground.
 		GameScenes.AddToPool("_other/SheepCorpse", () => Casper(GameScenes.Pooled<SheepCorpse>("SheepCorpse", "Untagged", 3, SHEEP, true)));
 		GameScenes.AddToPool("_other/SheepBullet", () => Casper(GameScenes.Pooled<SheepBullet>("SheepBullet", "Untagged", 2, SHEEP, true)));
@@ -148,6 +148,13 @@ public static class RiderScenes
 		return root;
 	}
 
+	/// <summary>A sheep or a bag on the sheep's own layer, where the hero meets it.</summary>
+	static GameObject Sheep(GameObject root)
+	{
+		root.layer = LayerMask.NameToLayer("_obstacles/Sheep");
+		return root;
+	}
+
 	// ---- the example's ride ----
 
 	/// <summary>
@@ -172,8 +179,7 @@ public static class RiderScenes
 
 	/// <summary>
 	/// True when a jump now (20 up, the project's gravity) brings the runner down on top of a standing
-	/// bull man, or of a sheep or a bag when he may mount; or when a fallen bull man is close ahead: on
-	/// the Default layer, which the example's layers still let the runner touch, he blocks the way.
+	/// bull man, or of a sheep or a bag when he may mount.
 	/// </summary>
 	static bool JumpOnto(PlayObject runner, float bottom, float speed, bool mount)
 	{
@@ -182,7 +188,6 @@ public static class RiderScenes
 		{
 			BullMan man = o as BullMan;
 			float dx = o.transform.position.x - runner.transform.position.x;
-			if (man != null && man.IsDead() && dx > -1f && dx < 3.5f) return true;
 			if (!(mount && (o is Sheep || o is SheepBag) || man != null && !man.IsDead())) continue;
 			float top = o.collider.bounds.max.y - bottom;
 			float t = (20f + Mathf.Sqrt(Mathf.Max(0f, 400f - 2f * g * top))) / g;

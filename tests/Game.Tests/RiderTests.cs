@@ -20,9 +20,9 @@ public class RiderTests
 		Assert.True(Play.Meet(delegate
 		{
 			int sheep = 0;
-			if (!RiderScenes.RideUntil(() => Info.Player is PlayerSheepRider || (sheep = Play.All<Sheep>().Count) < 0, 60f)) return false;
+			// Mounted by landing on a sheep (not from a bag).
+			if (!RiderScenes.RideUntil(() => Info.Player is PlayerSheepRider || (sheep = Play.All<Sheep>().Count) < 0, 60f) || Info.GetRideSheep() != 1) return false;
 			rider = (PlayerSheepRider)Info.Player;
-			Assert.Equal(1, Info.GetRideSheep());
 			Assert.Equal(sheep - 1, Play.All<Sheep>().Count);
 			Assert.Same(rider.GetComponent<Cmp_CameraSticker>(), Cmp_CameraStickerBase.currentCameraSticker);
 
