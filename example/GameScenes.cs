@@ -220,8 +220,7 @@ public static class GameScenes
 	/// </summary>
 	static GameObject Statue(string name, bool falls)
 	{
-		GameObject root = Pooled<Statue>(name, "HighScoreStatue", 1, new Vector3(1f, 3f, 1f), true);
-		root.layer = LayerMask.NameToLayer(falls ? "Casper" : "_obstacles/Statue");
+		GameObject root = Pooled<Statue>(name, "HighScoreStatue", 1, new Vector3(1f, 3f, 1f), true, falls ? "Casper" : "_obstacles/Statue");
 		if (!falls)
 		{
 			UnityEngine.Object.DestroyImmediate(root.rigidbody);
@@ -246,12 +245,14 @@ public static class GameScenes
 
 	/// <summary>
 	/// A pooled object's root: its PlayObject (preloaded buffer times), a body (with or without
-	/// gravity), a box collider of the given size (none when zero) and a tag. Lying in the level, it
-	/// goes back to the pool once the camera has left it behind (the player and the helmet excepted).
+	/// gravity), a box collider of the given size (none when zero), a tag and a layer (Default when
+	/// none). Lying in the level, it goes back to the pool once the camera has left it behind (the
+	/// player and the helmet excepted).
 	/// </summary>
-	internal static GameObject Pooled<T>(string name, string tag, int buffer, Vector3 box, bool gravity) where T : PlayObject
+	internal static GameObject Pooled<T>(string name, string tag, int buffer, Vector3 box, bool gravity, string layer = null) where T : PlayObject
 	{
 		GameObject go = SceneKit.Node(name, null, 0f, 0f, 0f, tag);
+		if (layer != null) go.layer = LayerMask.NameToLayer(layer);
 		SceneKit.Add<Rigidbody>(go, "useGravity", gravity);
 		if (box != Vector3.zero) SceneKit.Add<BoxCollider>(go, "size", box);
 		SceneKit.Add<T>(go, "m_bufferSize", buffer);

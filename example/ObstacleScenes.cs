@@ -198,8 +198,7 @@ public static class ObstacleScenes
 	/// <summary>The power lifter's stick or a bag: a body held still until he falls, and its look.</summary>
 	static GameObject LifterPart<T, V>(string name, int buffer, Vector3 size) where T : PlayObject where V : Cmp_VisualBase
 	{
-		GameObject root = GameScenes.Pooled<T>(name, name, buffer, size, true);
-		root.layer = LayerMask.NameToLayer("_other/PowerLifterParts");
+		GameObject root = GameScenes.Pooled<T>(name, name, buffer, size, true, "_other/PowerLifterParts");
 		root.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 		SceneKit.Add<V>(SceneKit.Sprite("visual", root.transform, size.x, size.y).gameObject);
 		return root;
@@ -228,8 +227,7 @@ public static class ObstacleScenes
 	/// <summary>A sheep of the ropers' line, hanging (held still) or thrown (flying along a spline, then falling).</summary>
 	static GameObject SheepPart<T>(string name, bool flies) where T : PlayObject
 	{
-		GameObject root = GameScenes.Pooled<T>(name, name, 5, new Vector3(1f, 1f, 1f), flies);
-		root.layer = LayerMask.NameToLayer("_obstacles/Ropers");
+		GameObject root = GameScenes.Pooled<T>(name, name, 5, new Vector3(1f, 1f, 1f), flies, "_obstacles/Ropers");
 		root.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
 		SceneKit.Sprite("sprite", root.transform, 1f, 1f);
 		if (flies) SceneKit.Add<Cmp_SheepFlySplineGuid>(root);
@@ -244,8 +242,7 @@ public static class ObstacleScenes
 	/// </summary>
 	internal static GameObject Runner()
 	{
-		GameObject root = GameScenes.Pooled<Runner>("Runner", "Runner", 8, Vector3.zero, true);
-		root.layer = LayerMask.NameToLayer("_obstacles/Runner");
+		GameObject root = GameScenes.Pooled<Runner>("Runner", "Runner", 8, Vector3.zero, true, "_obstacles/Runner");
 		root.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
 		SceneKit.Add<CapsuleCollider>(root, "height", 2f, "radius", 0.3f);
 		SceneKit.Add<Cmp_RunnerMoveLogic>(root);
@@ -262,17 +259,15 @@ public static class ObstacleScenes
 	/// <summary>A coin, on the layer the magnets pull.</summary>
 	internal static GameObject Coin()
 	{
-		GameObject root = SceneKit.Add<Cmp_CoinCollision>(GameScenes.Pooled<Coin>("Coin", "Coin", 10, new Vector3(0.8f, 0.8f, 1f), false)).gameObject;
+		GameObject root = SceneKit.Add<Cmp_CoinCollision>(GameScenes.Pooled<Coin>("Coin", "Coin", 10, new Vector3(0.8f, 0.8f, 1f), false, "_obstacles/Coin")).gameObject;
 		SceneKit.Add<Cmp_CoinVisual>(SceneKit.Node("visual", root.transform));
-		root.layer = LayerMask.NameToLayer("_obstacles/Coin");
 		return root;
 	}
 
 	/// <summary>The mega coin (worth ten), silent or with applause; also what the pool gives when a bonus is not to be.</summary>
 	static GameObject MegaCoin(bool applause)
 	{
-		GameObject root = GameScenes.Pooled<MegaCoin>(applause ? "MegaCoinSound" : "MegaCoin", "Coin", 2, new Vector3(1.2f, 1.2f, 1f), false);
-		root.layer = LayerMask.NameToLayer("_obstacles/Coin");
+		GameObject root = GameScenes.Pooled<MegaCoin>(applause ? "MegaCoinSound" : "MegaCoin", "Coin", 2, new Vector3(1.2f, 1.2f, 1f), false, "_obstacles/Coin");
 		SceneKit.Add<Cmp_MegaCoinCollision>(root);
 		SceneKit.Add<Cmp_MegaCoinVisual>(SceneKit.Node("visual", root.transform));
 		return SceneKit.Add<MegaCoin>(root, "needApplause", applause, "pEffect", SceneKit.Add<ParticleSystem>(SceneKit.Node("sparks", root.transform)), "pEffCount", 10).gameObject;

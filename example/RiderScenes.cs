@@ -21,11 +21,11 @@ public static class RiderScenes
 		typeof(SheepBag).GetField("lockEndTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1f);
 		// The project's layers: the flying bull passes through what lies on the track (Default).
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("_other/Bull"), 0);
-		GameScenes.AddToPool("_obstacles/Sheep", () => Sheep(GameScenes.Pooled<Sheep>("Sheep", "Sheep", 2, SHEEP, true)));
-		GameScenes.AddToPool("_other/SheepBag", () => Sheep(GameScenes.Pooled<SheepBag>("SheepBag", "SheepBag", 1, SHEEP, true)));
+		GameScenes.AddToPool("_obstacles/Sheep", () => GameScenes.Pooled<Sheep>("Sheep", "Sheep", 2, SHEEP, true, "_obstacles/Sheep"));
+		GameScenes.AddToPool("_other/SheepBag", () => GameScenes.Pooled<SheepBag>("SheepBag", "SheepBag", 1, SHEEP, true, "_obstacles/Sheep"));
 		// The corpse and the bullet pass through the runner and each other; they land on the ground.
-		GameScenes.AddToPool("_other/SheepCorpse", () => Casper(GameScenes.Pooled<SheepCorpse>("SheepCorpse", "Untagged", 3, SHEEP, true)));
-		GameScenes.AddToPool("_other/SheepBullet", () => Casper(GameScenes.Pooled<SheepBullet>("SheepBullet", "Untagged", 2, SHEEP, true)));
+		GameScenes.AddToPool("_other/SheepCorpse", () => GameScenes.Pooled<SheepCorpse>("SheepCorpse", "Untagged", 3, SHEEP, true, "Casper"));
+		GameScenes.AddToPool("_other/SheepBullet", () => GameScenes.Pooled<SheepBullet>("SheepBullet", "Untagged", 2, SHEEP, true, "Casper"));
 		GameScenes.AddToPool("_persey/PlayerSheepRider", SheepRider);
 		GameScenes.AddToPool("_obstacles/BullMan", BullMan);
 		GameScenes.AddToPool("_other/BullTimer", BullTimer);
@@ -104,9 +104,8 @@ public static class RiderScenes
 	/// <summary>The bull flies at its height, without gravity, on its own layer; its body reaches down to a runner's head.</summary>
 	static GameObject Bull()
 	{
-		GameObject root = GameScenes.Pooled<Bull>("Bull", "Bull", 1, new Vector3(2.5f, 4f, 1f), false);
+		GameObject root = GameScenes.Pooled<Bull>("Bull", "Bull", 1, new Vector3(2.5f, 4f, 1f), false, "_other/Bull");
 		root.GetComponent<BoxCollider>().center = new Vector3(0f, -1.4f, 0f);
-		root.layer = LayerMask.NameToLayer("_other/Bull");
 		return root;
 	}
 
@@ -139,19 +138,6 @@ public static class RiderScenes
 		GameObject visual = SceneKit.Node("visual", root.transform);
 		GameScenes.Model("mdlBull", visual, 0, "fly");
 		SceneKit.Add<Cmp_BullFalledVisual>(visual);
-		return root;
-	}
-
-	static GameObject Casper(GameObject root)
-	{
-		root.layer = LayerMask.NameToLayer("Casper");
-		return root;
-	}
-
-	/// <summary>A sheep or a bag on the sheep's own layer, where the hero meets it.</summary>
-	static GameObject Sheep(GameObject root)
-	{
-		root.layer = LayerMask.NameToLayer("_obstacles/Sheep");
 		return root;
 	}
 

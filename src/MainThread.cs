@@ -87,20 +87,15 @@ public class MainThread : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Tells every listener, in the order they were added; one that joins while the message goes
-	/// round (a helmet put on the player made at the level start) hears it too.
+	/// Tells every listener, in the order they were added; by index, so one that joins while the
+	/// message goes round (a helmet put on the player made at the level start) hears it too.
+	/// Listeners leave only as they are destroyed, after the message.
 	/// </summary>
 	private void Tell(System.Action<IMainThread> message)
 	{
-		List<IMainThread> told = new List<IMainThread>();
 		for (int i = 0; i < listeners.Count; i++)
 		{
-			if (!told.Contains(listeners[i]))
-			{
-				told.Add(listeners[i]);
-				message(listeners[i]);
-				i = -1;
-			}
+			message(listeners[i]);
 		}
 	}
 }
