@@ -71,13 +71,13 @@ public static class MarketScenes
 		if (row != null)
 		{
 			Host.Tap(row);
-			System.Console.WriteLine("== bought " + row.DisplayName + " level " + (row.CurrentUpgradeIndex + 1) + "; coins left " + GameInfo.GetTotalCoin());
+			System.Console.WriteLine("== bought " + row.DisplayName + " level " + row.CurrentUpgradeIndex + "; coins left " + GameInfo.GetTotalCoin());
 		}
 		row = Upgrade(false);
 		if (row != null)
 		{
 			Host.Tap(row);
-			System.Console.WriteLine("== tried " + row.DisplayName + " for " + NextPrice(row) + ": level still " + (row.CurrentUpgradeIndex + 1)
+			System.Console.WriteLine("== tried " + row.DisplayName + " for " + NextPrice(row) + ": level still " + row.CurrentUpgradeIndex
 				+ ", the dialog says \"" + MarketDialog.Instance.GetComponentInChildren<exSpriteFont>().text + "\"");
 		}
 		else System.Console.WriteLine("== every next level left costs no more than the " + GameInfo.GetTotalCoin() + " coins");
@@ -96,7 +96,7 @@ public static class MarketScenes
 	static int NextPrice(FM2_PowerUpBase p)
 	{
 		int[] prices = (int[])Engine.Get(p, "upgradePrices");
-		return p.CurrentUpgradeIndex + 1 < prices.Length ? prices[p.CurrentUpgradeIndex + 1] : -1;
+		return p.CurrentUpgradeIndex < prices.Length ? prices[p.CurrentUpgradeIndex] : -1;
 	}
 
 	/// <summary>A row of a page, the i-th from the top, its box the given width.</summary>

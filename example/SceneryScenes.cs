@@ -104,10 +104,7 @@ public static class SceneryScenes
 		SceneKit.Add<SunLogic>(sun.gameObject, "shineSprite", GameScenes.Part(sun.gameObject, "shine"),
 			"leftWings", new exSprite[] { GameScenes.Part(sun.gameObject, "leftWing") }, "rightWings", new exSprite[] { GameScenes.Part(sun.gameObject, "rightWing") });
 		exSprite meteor = SceneKit.Sprite("Meteor", bg, 1f, 1f, 20f, 15f, 15f);
-		// The meteor leaves a burst of fire each unit it falls.
-		ParticlePerDistance trail = SceneKit.Add<ParticlePerDistance>(meteor.gameObject, "particleEffect", SceneKit.Add<ParticleSystem>(SceneKit.Node("fire", null)),
-			"distance", 1f, "count", 3, "ZLocal", true);
-		SceneKit.Add<Meteor>(meteor.gameObject, "endPos", GameScenes.Mark(stadion, "meteorEnd", 0f, 5f), "trail", trail);
+		SceneKit.Add<Meteor>(meteor.gameObject, "endPos", GameScenes.Mark(stadion, "meteorEnd", 0f, 5f));
 		SceneKit.Add<Meteorits>(SceneKit.Node("Meteorits", bg), "meteors", new Meteor[] { meteor.GetComponent<Meteor>() });
 
 		GameObject zeus = SceneKit.Node("Zeus", null, 7f, 12f, 20f);

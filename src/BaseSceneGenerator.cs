@@ -100,17 +100,7 @@ public abstract class BaseSceneGenerator : MonoBehaviour
 		{
 			SceneInfo.SceneObject so = objects[i];
 			Vector3 position = new Vector3(x + so.Position.x, so.Position.y, so.Position.z);
-			PlayObject po = null;
-			try
-			{
-				po = storage.CreatePlayObjectByName(so.KeyName, position, so.Rotation, null, false);
-			}
-			catch (KeyNotFoundException)
-			{
-				// An object the pool is not bound to is skipped; the rest of the scene is still placed.
-				Debug.LogError("Scene " + si.name + ": the pool has no " + so.KeyName);
-			}
-
+			PlayObject po = storage.CreatePlayObjectByName(so.KeyName, position, so.Rotation, null, false);
 			if (po != null && po.GetKeyName() == RUNNER_KEY && !runners.Contains(po))
 			{
 				runners.Add(po);

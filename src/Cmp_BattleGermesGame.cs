@@ -685,7 +685,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 			FM2_Hermes tmpFM2 = FM2_PowerUpBase.GetPowerUp<FM2_Hermes> ();
 			
 			if (tmpFM2 != null) {
-				float curUpgrInd = Mathf.Max(0, tmpFM2.CurrentUpgradeIndex); // -1 while no upgrade is bought
+				float curUpgrInd = tmpFM2.CurrentUpgradeIndex;
 				float upgrCount = tmpFM2.UpgradesCount - 1;
 				if (upgrCount > 0) {
 					tmpDop = curUpgrInd / upgrCount;

@@ -33,7 +33,7 @@ public class Combo : PlayObject
 	/// <summary>
 	/// Shows the coins the ended combo paid.
 	/// </summary>
-	public void UpdateCoinNumber(int coins)
+	public void UpdateCointNumber(int coins)
 	{
 		visual.UpdateCoinNumber(coins);
 	}

@@ -156,7 +156,7 @@ public class ComboManager : MonoBehaviour {
 	{
 		// Relies on SpawCombo having run earlier, which the point above 0 check in EndCombo
 		// ensures.
-		combo.UpdateCoinNumber (coins);
+		combo.UpdateCointNumber (coins);
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ public class FM2_BonusLife : FM2_PowerUpBase
 	/// </summary>
 	public bool IsSlotsAvailable()
 	{
-		return AdditionalLifes < CurrentUpgradeIndex + 1;
+		return AdditionalLifes < CurrentUpgradeIndex;
 	}
 
 	/// <summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// A power-up sold in the market as a row of upgrades bought with coins, one level after the
-/// other. The level bought is kept in prefs ("FM2_&lt;class&gt;_level", -1 for none). Each power-up
+/// other. The level bought is kept in prefs ("FM2_&lt;class&gt;_level", 0 for none). Each power-up
 /// of the loaded scene registers itself, so GetPowerUp&lt;T&gt;() finds it (null when the scene has
 /// none).
 /// </summary>
@@ -19,7 +19,7 @@ public abstract class FM2_PowerUpBase : FM_Item
 	public static FM2_PowerUpBase _purchasedItem;
 
 	/// <summary>
-	/// The coin price of each upgrade level, from the first to the last.
+	/// The coin price of each upgrade level, from the first bought to the last.
 	/// </summary>
 	[SerializeField]
 	private int[] upgradePrices = new int[0];
@@ -39,17 +39,20 @@ public abstract class FM2_PowerUpBase : FM_Item
 		return "FM2_" + powerUpType.Name + "_level";
 	}
 
+	/// <summary>
+	/// The upgrade levels, none bought included: one more than the prices.
+	/// </summary>
 	public int UpgradesCount
 	{
-		get { return upgradePrices == null ? 0 : upgradePrices.Length; }
+		get { return (upgradePrices == null ? 0 : upgradePrices.Length) + 1; }
 	}
 
 	/// <summary>
-	/// The last upgrade level bought, from 0; -1 while none is.
+	/// The upgrade level bought: 0 while none is, UpgradesCount - 1 with all.
 	/// </summary>
 	public int CurrentUpgradeIndex
 	{
-		get { return PlayerPrefsWrapper.GetInt(LevelKey(GetType()), -1); }
+		get { return PlayerPrefsWrapper.GetInt(LevelKey(GetType()), 0); }
 		protected set { PlayerPrefsWrapper.SetInt(LevelKey(GetType()), value); }
 	}
 
@@ -82,14 +85,14 @@ public abstract class FM2_PowerUpBase : FM_Item
 		{
 			InAppPurchase.Buy(this, product.ID, Upgrade, false);
 		}
-		else if (GameInfo.PurchaseForCoin(upgradePrices[next]))
+		else if (GameInfo.PurchaseForCoin(upgradePrices[next - 1]))
 		{
 			Upgrade();
 			MarketPlace.Instance.SetCoin(GameInfo.GetTotalCoin(), false, false);
 		}
 		else
 		{
-			MarketDialog.Instance.Show(upgradePrices[next] - GameInfo.GetTotalCoin());
+			MarketDialog.Instance.Show(upgradePrices[next - 1] - GameInfo.GetTotalCoin());
 		}
 	}
 

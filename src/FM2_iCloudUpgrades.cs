@@ -42,7 +42,7 @@ public class FM2_iCloudUpgrades
 		sb.Append(VERSION).Append(SEPARATOR).Append(POWER_UPS.Length).Append(SEPARATOR);
 		foreach (Type powerUp in POWER_UPS)
 		{
-			int bought = PlayerPrefsWrapper.GetInt(FM2_PowerUpBase.LevelKey(powerUp), -1) + 1;
+			int bought = PlayerPrefsWrapper.GetInt(FM2_PowerUpBase.LevelKey(powerUp), 0);
 			sb.Append(bought).Append(SEPARATOR);
 		}
 		return sb.ToString();
@@ -75,7 +75,7 @@ public class FM2_iCloudUpgrades
 		}
 		for (int i = 0; i < count; i++)
 		{
-			PlayerPrefsWrapper.SetInt(FM2_PowerUpBase.LevelKey(POWER_UPS[i]), bought[i] - 1);
+			PlayerPrefsWrapper.SetInt(FM2_PowerUpBase.LevelKey(POWER_UPS[i]), bought[i]);
 		}
 		return true;
 	}

@@ -16,7 +16,7 @@ public class FM_Controller : MonoBehaviour
 		get
 		{
 			FM2_Magnet m = FM2_PowerUpBase.GetPowerUp<FM2_Magnet>();
-			return m != null && m.CurrentUpgradeIndex >= 0 ? m : null;
+			return m != null && m.CurrentUpgradeIndex > 0 ? m : null;
 		}
 	}
 

@@ -68,8 +68,12 @@ public class MainMenuBackground : MenuScreen {
         foreach (LinkButton linkButton in GetComponentsInChildren<LinkButton>()) {
             linkButton.Show();
         }
-        foreach (ComicsButtonReplay replay in GetComponentsInChildren<ComicsButtonReplay>()) replay.Show();
-        foreach (VidoOpener video in GetComponentsInChildren<VidoOpener>()) video.Show();
+        foreach (ComicsButtonReplay replay in GetComponentsInChildren<ComicsButtonReplay>()) {
+            replay.Show();
+        }
+        foreach (VidoOpener video in GetComponentsInChildren<VidoOpener>()) {
+            video.Show();
+        }
 
 
         if (anim != null)
@@ -84,8 +88,12 @@ public class MainMenuBackground : MenuScreen {
 	
 	public override void OnHide() {
 		// The comics replay and the video button are hidden once shown, so not on waking.
-		foreach (ComicsButtonReplay replay in GetComponentsInChildren<ComicsButtonReplay>()) replay.Hide();
-		foreach (VidoOpener video in GetComponentsInChildren<VidoOpener>()) video.Hide();
+		foreach (ComicsButtonReplay replay in GetComponentsInChildren<ComicsButtonReplay>()) {
+			replay.Hide();
+		}
+		foreach (VidoOpener video in GetComponentsInChildren<VidoOpener>()) {
+			video.Hide();
+		}
 		OnHide(true);
 	}
 	

@@ -13,8 +13,6 @@ public class Meteor : MonoBehaviour
 
 	[SerializeField] private float speed = 0.4f;
 
-	[SerializeField] private ParticlePerDistance trail;
-
 
 	/// <summary>
 	/// Calls made while the meteor is flying are ignored.
@@ -25,14 +23,12 @@ public class Meteor : MonoBehaviour
 			return;
 		selfTransform.localPosition = startPos;
 		sprite.enabled = isMoving = true;
-		trail.Play();
 	}
 
 	public void Hide()
 	{
 		sprite.enabled = isMoving = false;
 		selfTransform.localPosition = startPos;
-		trail.Stop();
 	}
 
 

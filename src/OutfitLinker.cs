@@ -39,7 +39,8 @@ public class OutfitLinker : ComponentBase
 		instance.Initialize(playObject != null);
 		if (playObject != null && instance.Bonus != null)
 		{
-			playObject.AddComponentBase(instance.Bonus);
+			// The wearer's AddComponentBase starts the part as a reused one; it is new here.
+			playObject.AddComponentBase(instance.Bonus).Initialize(playObject, true);
 		}
 	}
 }

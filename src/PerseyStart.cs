@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The survival intro scene object (pool key "_persey/StartAnim"): Perseus and Hermes at
+/// The survival intro scene object (pool key "_persey/_persey/StartAnim"): Perseus and Hermes at
 /// the start line. Play runs their start animation and remembers where Hermes' start model stands;
 /// Hide gives the object back to the pool.
 /// </summary>
@@ -21,7 +21,7 @@ public class PerseyStart : PlayObject
 
 	public override string GetKeyName()
 	{
-		return "_persey/StartAnim";
+		return "_persey/_persey/StartAnim";
 	}
 
 	public override void Play()

@@ -160,7 +160,7 @@ public abstract class PlayObject : MonoBehaviour
 		if (m_runtimeChildComponent == null)
 			m_runtimeChildComponent = new List<Transform>();
 		ComponentBase result = ((Transform) Instantiate(prefab,Vector3.zero,Quaternion.identity)).GetComponent<ComponentBase>();
-		result.Initialize(this, true);
+		result.Initialize(this, false);
 		// The instance is parented beside this object, not under it, so it is destroyed explicitly
 		// on deactivation instead of with this object.
 		result.transform.parent = transform.parent;

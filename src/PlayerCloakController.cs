@@ -50,8 +50,7 @@ public class PlayerCloakController : MonoBehaviour, IMainThread
                     bonusCloak = null;
                 }
             }
-            // The wait runs down only while no Hermes battle is under way.
-            else if (Cmp_BattleGermesGame.Instance == null || Cmp_BattleGermesGame.Instance.curState == Cmp_BattleGermesGame.BattleEvent.NONE)
+            else if (Cmp_BattleGermesGame.Instance != null && Cmp_BattleGermesGame.Instance.curState == Cmp_BattleGermesGame.BattleEvent.NONE)
             {
                 time -= Time.deltaTime;
 

@@ -27,10 +27,10 @@ public static class PropertiesResolverBull
 	}
 
 	/// <summary>
-	/// Share of the upgrades bought: 0 with none (index -1), 1 with all.
+	/// Share of the upgrades bought: 0 with none (index 0), 1 with all (index count - 1).
 	/// </summary>
 	private static float UpgradeProgress(int index, int count)
 	{
-		return count > 0 ? Mathf.Clamp01((float)(index + 1) / count) : 0f;
+		return count > 1 ? Mathf.Clamp01((float)index / (count - 1)) : 0f;
 	}
 }

@@ -51,7 +51,7 @@ public class SurvivalStartAnimation : MonoBehaviour
 
     void CreateCharacters(Vector3 position)
     {
-		playerStart = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/StartAnim",
+		playerStart = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/_persey/StartAnim",
 			position, Quaternion.identity, null, false)
 			as PerseyStart;
         playerStart.Play();

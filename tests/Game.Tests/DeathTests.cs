@@ -110,7 +110,7 @@ public class DeathTests
 	[Fact]
 	public void F5_TheRecordIsSavedAndShownAndAShorterRunLeavesIt()
 	{
-		Play.IntoRun(4);
+		Play.IntoRun(3);
 		Assert.True(DeathScenes.RunToOffer(8f, 60f));
 		int record = (int)GameInfo.GetInstance().GetRun();
 		SkipToResults();

@@ -41,7 +41,7 @@ public class HermesTests
 	[Fact]
 	public void H1_HermesTeasesThenIsCaughtAndTheBattleStarts()
 	{
-		Play.IntoRun(4);
+		Play.IntoRun(2);
 		Heard heard = new Heard();
 		Cmp_GermesControl.AddListener(heard);
 		Assert.True(Play.Until(() => Cmp_GermesControl.State == GermesState.TeaseIn, 20f));
@@ -101,12 +101,12 @@ public class HermesTests
 	public void H3_AWonBattlePaysCoinsAndItsTrophy()
 	{
 		Cmp_BattleGermesGame battle = IntoBattle();
-		int coins = GameInfo.GetInstance().GetCoin();
+		int coins = GameInfo.GetInstance().GetCoin() - GameInfo.GetInstance().CoinCount;
 		Assert.NotEmpty(OutfitManager.GetPossibleToAchive(OutfitItemAchieveType.WIN_BATTLE)[OutfitType.HELMET]);
 		HermesScenes.Fight(battle, true);
-		// Every blow and every closing hit bursts coins out of Hermes, into the run's coins.
+		// Every blow and every closing hit bursts coins out of Hermes, into the run's coins (beside those the flight picks up).
 		Assert.True(GameInfo.GetInstance().HermesCoinCount >= 9 + 3 * 10);
-		Assert.Equal(coins + GameInfo.GetInstance().HermesCoinCount, GameInfo.GetInstance().GetCoin());
+		Assert.Equal(coins + GameInfo.GetInstance().CoinCount + GameInfo.GetInstance().HermesCoinCount, GameInfo.GetInstance().GetCoin());
 		// The first won battle gives a helmet to be won: it is the player's now, and not on offer again.
 		Dictionary<string, object> info = Cmp_BattleGermesGame.StatBattleInfo[0];
 		Assert.Equal("Helmet", info["trofyType"]);

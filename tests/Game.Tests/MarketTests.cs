@@ -41,11 +41,11 @@ public class MarketTests
 		OpenMarket(40);
 		FM2_Hermes hermes = FM2_PowerUpBase.GetPowerUp<FM2_Hermes>();
 		Host.Tap(hermes);
-		Assert.Equal(0, hermes.CurrentUpgradeIndex);
+		Assert.Equal(1, hermes.CurrentUpgradeIndex);
 		Assert.Equal(10, GameInfo.GetTotalCoin());
 		Assert.Equal("10", MarketPlace.Instance.GetComponentInChildren<exSpriteFont>().text);
 		Host.Tap(FM2_PowerUpBase.GetPowerUp<FM2_Shield>());
-		Assert.Equal(-1, FM2_PowerUpBase.GetPowerUp<FM2_Shield>().CurrentUpgradeIndex);
+		Assert.Equal(0, FM2_PowerUpBase.GetPowerUp<FM2_Shield>().CurrentUpgradeIndex);
 		Assert.Equal("You need 20 more coins", MarketDialog.Instance.GetComponentInChildren<exSpriteFont>().text);
 		Assert.True(MarketDialog.Instance.GetComponent<exSprite>().enabled);
 		Host.Tap(Find<MarketCloseButton>());
@@ -66,10 +66,10 @@ public class MarketTests
 		Assert.Equal(new[] { "quickstart_pack" }, PortalPage.Purchases);
 		Assert.Contains("[FM2] purchase of FM2_QuickStart failed", Engine.Log);
 		Assert.Null(FM2_PowerUpBase._purchasedItem);
-		Assert.Equal(-1, pack.CurrentUpgradeIndex);
+		Assert.Equal(0, pack.CurrentUpgradeIndex);
 		PortalPage.SetPaid(true);
 		Host.Tap(pack);
-		Assert.Equal(0, pack.CurrentUpgradeIndex);
+		Assert.Equal(1, pack.CurrentUpgradeIndex);
 		Assert.Equal(1000, GameInfo.GetTotalCoin());
 	}
 

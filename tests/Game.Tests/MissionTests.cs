@@ -36,9 +36,17 @@ public class MissionTests
 	public void G3_DyingBetween300And400MetresMovesTheDistanceMission()
 	{
 		Objective distance = null;
-		// Jumps what comes close up to 300 m, then runs into it; a run that falls before 400 m skips the offer.
-		Assert.True(Play.Meet(() => Play.Until(() => GameInfo.GetInstance().GetRun() > 300f, 120f) && DeathScenes.RunToOffer(0f, 60f)
-			&& GameInfo.GetInstance().GetRun() < 400f, seed => distance = IntoRunWith("d_1", seed)));
+		// Jumps what comes close up to 140 m and runs into it till the cape is lost (no new one comes while Hermes
+		// fights), jumps again up to his battle, lets him win it and then runs into what comes; a run that falls
+		// before 400 m skips the offer.
+		Assert.True(Play.Meet(delegate
+		{
+			Cmp_BattleGermesGame battle = Cmp_BattleGermesGame.Instance;
+			if (!Play.Until(() => GameInfo.GetInstance().GetRun() > 140f, 120f) || !Play.Until(() => PlayerCloakLife.CloakLost, 30f, false)
+				|| !Play.Until(() => battle.curState != Cmp_BattleGermesGame.BattleEvent.NONE, 60f)) return false;
+			HermesScenes.Fight(battle, false);
+			return DeathScenes.RunToOffer(0f, 60f) && GameInfo.GetInstance().GetRun() > 300f && GameInfo.GetInstance().GetRun() < 400f;
+		}, seed => distance = IntoRunWith("d_1", seed)));
 		DeathScenes.TapSkip();
 		Assert.True(Host.RunUntil(() => !MainThread.GetInstance().IsLevelPlaying, 5f));
 		Assert.True(distance.Comleated);

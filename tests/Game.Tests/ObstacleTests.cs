@@ -9,7 +9,7 @@ public class ObstacleTests
 	public void D1_TheBoughtMagnetPullsCoinsNearByIntoTheRunner()
 	{
 		Play.Boot(4);
-		PlayerPrefsWrapper.SetInt("FM2_FM2_Magnet_level", 0);
+		PlayerPrefsWrapper.SetInt("FM2_FM2_Magnet_level", 1);
 		Play.ToRun();
 		Coin coin = null;
 		Assert.True(Play.Until(() => (coin = Play.All<Coin>().Find(c => c.transform.parent == null
@@ -95,7 +95,7 @@ public class ObstacleTests
 		}, delegate (int seed)
 		{
 			Play.Boot(seed);
-			PlayerPrefsWrapper.SetInt("FM2_FM2_Cloak_level", 2);
+			PlayerPrefsWrapper.SetInt("FM2_FM2_Cloak_level", 3);
 			Play.ToRun();
 		}));
 		Assert.Equal(capes + 1, GameInfo.GetInstance().CapeCollectCount);

@@ -46,7 +46,7 @@ public class RiderTests
 		Assert.True(Play.Meet(() => RiderScenes.RideUntil(() => (timer = Find<BullTimer>()) != null, 60f)));
 		Assert.Equal(1, Info.BullmanCollision);
 		Assert.True(Play.All<BullMan>().Exists(m => m.IsDead()));
-		Assert.True(Play.Runner.GetVelocityY() > 15f);
+		Assert.True(Play.Runner != null ? Play.Runner.GetVelocityY() > 15f : ((PlayerSheepRider)Info.Player).GetVelocity().y > 15f);
 		Assert.Same(UIComponentCamera.GetInstance().transform, timer.transform.parent);
 
 		// The whole seconds left run out after two: the bull comes in behind the screen's left edge.

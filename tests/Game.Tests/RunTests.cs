@@ -239,11 +239,11 @@ public class RunTests
 			int coins = 0;
 			for (int i = 0; i < 2; i++)
 			{
-				Play.IntoRun(4 + i, prefs);
+				Play.IntoRun(2 + i, prefs);
 				Assert.Equal(coins, GameInfo.GetInstance().GetTotalCoinInStart());
 				Assert.True(Host.Run(15f, 60f));
 				GameInfo info = GameInfo.GetInstance();
-				Assert.Equal(info.CoinCount + info.ComboCoinCount, info.GetCoin());
+				Assert.Equal(info.CoinCount + info.ComboCoinCount + 10 * info.MegaCoinCount + info.HermesCoinCount, info.GetCoin());
 				Assert.Equal(Mathf.FloorToInt(Time.timeSinceLevelLoad) + " sec", ((exSpriteFont)Engine.Get(Object.FindObjectOfType(typeof(Timer)), "font")).text);
 				meters += info.GetRun();
 				coins += info.GetCoin() + info.GetTotalCoinObjectives();

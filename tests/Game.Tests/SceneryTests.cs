@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>I1-I5: the scenery of the run; B12 (the meteor's trail, the helmet's sleep part), L5 and the pause save, through the start.</summary>
+/// <summary>I1-I5: the scenery of the run; B12 (the helmet's sleep part), L5 and the pause save, through the start.</summary>
 public class SceneryTests
 {
 	static float X(string name) { return GameObject.Find(name).transform.position.x; }
@@ -99,20 +99,8 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void B12_AFallingMeteorLeavesAFireBurstEachUnitAndTheHelmetIsWokenByItsPool()
+	public void B12_TheHelmetIsWokenByItsPool()
 	{
-		Play.IntoRun(4);
-		exSprite meteor = GameObject.Find("Meteor").GetComponent<exSprite>();
-		ParticlePerDistance trail = meteor.GetComponent<ParticlePerDistance>();
-		Assert.False(trail.isPlayng);
-		GameInfo.GetInstance().AddRun(3000f);
-		Assert.True(Play.Until(() => meteor.enabled, 2f));
-		Assert.True(trail.isPlayng);
-		Vector3 start = meteor.transform.position;
-		Assert.True(Play.Until(() => Vector2.Distance(start, meteor.transform.position) > 1f, 5f));
-		Engine.Frame();
-		Assert.Contains(Play.All<ParticleSystem>(), p => p.name == "fire(Clone)" && Vector3.Distance(p.transform.position, meteor.transform.position) < 0.2f);
-
 		Play.IntoRun(4);
 		Assert.True(Play.Until(() => Object.FindObjectOfType(typeof(Helmet)) != null, 15f, false));
 		Helmet helmet = (Helmet)Object.FindObjectOfType(typeof(Helmet));
