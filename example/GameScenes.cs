@@ -271,14 +271,16 @@ public static class GameScenes
 
 	/// <summary>
 	/// A level scene in one of the generator's lists; an item's type may come with fields of its
-	/// component (an array: type, then name, value pairs; "scale" scales the object).
+	/// component (an array: type, then name, value pairs; "scale" scales the object). A default scene
+	/// weighs 2 (1 once a difficulty step turns a group on), a group's scene 4.
 	/// </summary>
 	internal static void Scene(string path, SceneInfo.SceneListType list, float length, int fromSpeed, float fromDistance, params object[] items)
 	{
 		Engine.RegisterResource("Scenes/" + path, Engine.Prefab(() =>
 		{
 			GameObject root = SceneKit.Node(path, null);
-			SceneKit.Add<SceneInfo>(root, "size", new Vector2(length, 10f), "perseySpeed", fromSpeed, "createFromDistance", fromDistance, "listType", list);
+			SceneKit.Add<SceneInfo>(root, "size", new Vector2(length, 10f), "perseySpeed", fromSpeed, "createFromDistance", fromDistance, "listType", list,
+				"priority", list == SceneInfo.SceneListType.DEFAULT ? 2 : 4);
 			for (int i = 0; i < items.Length; i += 3)
 			{
 				object[] what = items[i] as object[] ?? new object[] { items[i] };

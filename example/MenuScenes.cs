@@ -31,23 +31,28 @@ public static class MenuScenes
 		SceneKit.Add<Kongregate>(SceneKit.Node("Kongregate", null));
 	}
 
+	/// <summary>The power-ups the market sells, and the coins each level of one costs.</summary>
+	public static readonly System.Type[] PowerUps = { typeof(FM2_Shield), typeof(FM2_FastBull), typeof(FM2_Magnet), typeof(FM2_Hermes),
+		typeof(FM2_HeroDefense), typeof(FM2_Cloak), typeof(FM2_Gliding), typeof(FM2_QuickStart), typeof(FM2_BonusLife) };
+	public static readonly int[] Prices = { 30, 250, 500 };
+
 	/// <summary>The power-ups the market sells, each on its own object (under a parent, or at the root); returns their root.</summary>
 	public static Transform BuildPowerUps(Transform parent = null)
 	{
 		Transform root = SceneKit.Node("PowerUps", parent).transform;
-		foreach (System.Type t in new System.Type[] { typeof(FM2_Shield), typeof(FM2_FastBull), typeof(FM2_Magnet), typeof(FM2_Hermes),
-			typeof(FM2_HeroDefense), typeof(FM2_Cloak), typeof(FM2_Gliding), typeof(FM2_QuickStart), typeof(FM2_BonusLife) })
-			Engine.Set(SceneKit.Node(t.Name, root).AddComponent(t), "upgradePrices", new int[] { 30, 250, 500 });
+		foreach (System.Type t in PowerUps)
+			Engine.Set(SceneKit.Node(t.Name, root).AddComponent(t), "upgradePrices", Prices);
 		return root;
 	}
 
 	static void BuildMainMenu()
 	{
 		GameObject camera = SceneKit.Node("UICamera", null, 0f, 0f, -10f, "UI_Camera");
-		SceneKit.Add<Camera>(camera, "orthographicSize", 5f);
+		SceneKit.Add<Camera>(camera, "orthographicSize", 6.4f);
 		SceneKit.Add<UIComponentCamera>(camera);
 		SceneKit.Add<BoxButtonListener>(SceneKit.Node("BoxButtonListener", null));
-		BuildMarket();
+		// Over the menu the market takes every tap: one beside its rows closes it, as the info panel's plate does.
+		SceneKit.Add<MarketCloseButton>(SceneKit.Node("Backdrop", BuildMarket()), "width", 200f, "height", 200f, "offset_x", -100f, "offset_y", -100f);
 		SceneKit.Add<MenuScreenManager>(SceneKit.Node("MenuScreenManager", null));
 		SceneKit.Add<MainMenuToner>(SceneKit.Sprite("Toner", null, 4f, 4f, 0f, 0f, 1f).gameObject);
 
@@ -156,7 +161,7 @@ public static class MenuScenes
 	/// its coin counter, its pages and close button (MarketScenes.BuildPages). The main menu holds it,
 	/// and the game scene for the save-me offer.
 	/// </summary>
-	public static void BuildMarket()
+	public static Transform BuildMarket()
 	{
 		SceneKit.Add<MarketVisualModel>(SceneKit.Node("MarketVisualModel", null),
 			"badgeModel", Engine.Prefab(() => SceneKit.Sprite("Badge", null, 0.5f, 0.5f).gameObject),
@@ -167,6 +172,7 @@ public static class MenuScenes
 		exSpriteFont coins = SceneKit.Font("Coins", market.transform, 0f, 4f);
 		MarketScenes.BuildPages(market.transform);
 		SceneKit.Add<MarketPlace>(market, "coinText", coins);
+		return market.transform;
 	}
 
 	/// <summary>The developers' start: the scene chooser, the console log's text and the FPS label.</summary>

@@ -48,6 +48,22 @@ public static class ObstacleScenes
 			return SceneKit.Add<BonusHeart>(heart, "heart", SceneKit.Add<FM2_Icon>(icon.gameObject)).gameObject;
 		});
 		Outfit<HelmetMagnet>("HelmetMagnet", 0, 1, 2);
+		// The rest of the catalogue, each in the modes its part works in (0 on foot, 1 on the bull, 3 in Hermes'
+		// battle): the gliding, bonus, coin and price helmets on foot, the bull's carry on the bull, the battle's on it.
+		Outfit<HelmetAntique>("HelmetAntique", 3);
+		Outfit<HelmetFootball>("HelmetFootball", 0);
+		Outfit<HelmetFootbull>("HelmetFootbull", 1);
+		Outfit<HelmetGoldenWing>("HelmetGoldenWing", 0);
+		Outfit<HelmetHermes>("HelmetHermes", 0);
+		Outfit<HelmetIrish>("HelmetIrish", 0);
+		Outfit<HelmetPerseyDeffence>("HelmetPerseyDeffence", 3);
+		Outfit<HelmetPerseyPower>("HelmetPerseyPower", 3);
+		Outfit<HelmetPiggyBank>("HelmetPiggyBank", 0);
+		Outfit<HelmetPirate>("HelmetPirate", 0);
+		Outfit<HelmetPropeller>("HelmetPropeller", 0);
+		Outfit<HelmetTrex>("HelmetTrex", 0);
+		Outfit<HelmetViking>("HelmetViking", 0);
+		Outfit<HelmetX>("HelmetX", 0);
 		foreach (string clip in new string[] { "Objects/Ropes/Fall/fall", "Objects/PowerLifter/Fall/fall", "Objects/Runner/Fall/fall", "Helmet/helmet", "Objects/MagnetBonus/magnet", "Objects/ShieldBonus/shield", "Objects/Coin/TakeSuper/coin", "Hero/BonusTake/take" })
 			Engine.RegisterResource("Sounds/" + clip, new AudioClip());
 
@@ -317,6 +333,7 @@ public class RunWatcher : MonoBehaviour
 		Say("shield bonus taken", Taken(BonusShield.Instance));
 		Say("coin bonus taken", Taken(BonusCoin.Instance));
 		Say("heart bonus taken (extra life)", Taken(BonusHeart.Instance));
+		Say("a bonus dropped by a runner the sheep rider met", ((System.Collections.ICollection)Engine.Get(DropBonus.Instance, "bonuses")).Count);
 	}
 
 	static int Taken(Bonus bonus)

@@ -36,12 +36,13 @@ public static class RiderScenes
 		ObstacleScenes.Outfit<HelmetSheep>("HelmetSheep", 0);
 
 		// The rider scenes come from 200 m on, twice as often as a plain one (a sheep waits where the bull
-		// will come); on the sheep line, a bag.
+		// will come); on the sheep line, a bag, and runners for the sheep rider to run into.
 		GameScenes.Scene("Survival/Sheep", 30f, 0, 200f, typeof(Coin), 4f, 2.6f, typeof(Coin), 5.5f, 2.6f, typeof(Sheep), 14f, 2f, typeof(Coin), 24f, 2.6f);
 		GameScenes.Scene("Survival/BullMan", 36f, 0, 200f, typeof(BullMan), 6f, 2.75f, typeof(Coin), 18f, 2.6f, typeof(Sheep), 32f, 2f);
 		GameScenes.Scene("SurvivalSheepLine/SheepBag", 24f, 0, 200f, typeof(SheepBag), 8f, 2f, typeof(Barrier), 18f, 2.5f);
+		GameScenes.Scene("SurvivalSheepLine/Runners", 24f, 0, 0f, typeof(Runner), 4f, 2.5f, typeof(Runner), 10f, 2.5f, typeof(Coin), 18f, 2.6f);
 		foreach (string scene in new string[] { "Survival/Sheep", "Survival/BullMan", "SurvivalSheepLine/SheepBag" })
-			Engine.Set(((GameObject)Resources.Load("Scenes/" + scene)).GetComponent<SceneInfo>(), "priority", 2);
+			Engine.Set(((GameObject)Resources.Load("Scenes/" + scene)).GetComponent<SceneInfo>(), "priority", 4);
 	}
 
 	/// <summary>What the game scene holds of this area: nothing beyond the pool's prefabs.</summary>

@@ -12,6 +12,16 @@ public class HermesTests
 		public void GermesEvent(GermesState germesState, object obj) { if (germesState != GermesState.Distance) States.Add(germesState); }
 	}
 
+	class Blows : IBattleGermesListener
+	{
+		public int Aimed, Hit;
+		public void BattleGermesEvent(Cmp_BattleGermesGame.BattleEvent battleEvent, object data)
+		{
+			if (battleEvent == Cmp_BattleGermesGame.BattleEvent.DamageStart) Aimed++;
+			if (battleEvent == Cmp_BattleGermesGame.BattleEvent.Damage) Hit++;
+		}
+	}
+
 	/// <summary>Starts a run and plays it, jumping, till Hermes is caught and the battle begins.</summary>
 	static Cmp_BattleGermesGame IntoBattle(Heard heard = null)
 	{
@@ -66,19 +76,20 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void H2_TappingEachSheepWinsTheBattle()
+	public void D4_AWornBattleHelmetTakesHermesFirstBlow()
 	{
-		Heard heard = new Heard();
-		Cmp_BattleGermesGame battle = IntoBattle(heard);
-		Assert.True(HermesScenes.Fight(battle, true) >= 9);
-		Assert.Equal(0, battle.GermesHealthCurrent);
-		Assert.Equal(1, Cmp_BattleGermesGame.StatTotalWinCount);
-		Assert.Equal(true, Cmp_BattleGermesGame.StatBattleInfo[0]["winner"]);
-		Assert.Contains(GermesState.Beaten, heard.States);
-		Assert.IsType<Player>(GameInfo.GetInstance().Player);
-		Assert.False(HighscoreManager.Instance.Pause);
-		Assert.True(MainThread.GetInstance().IsLevelPlaying);
-		Assert.Empty(Engine.Errors);
+		Play.Boot(4);
+		OutfitManager.EarnOutfit((OutfitItem)Resources.Load("_outfit/HelmetPerseyDeffence", typeof(OutfitItem)), OutfitItemAchieveType.WIN_BATTLE);
+		Play.ToRun();
+		Cmp_BattleGermesGame battle = Cmp_BattleGermesGame.Instance;
+		Assert.True(Play.Until(() => battle.curState != Cmp_BattleGermesGame.BattleEvent.NONE, 40f));
+		Blows blows = new Blows();
+		battle.AddListener(blows);
+		HermesScenes.Fight(battle, false);
+		// The helmet takes the first blow; each one after costs a life, till none is left.
+		Assert.Equal(0, battle.PerseyHealthCurrent);
+		Assert.Equal(battle.PerseyHealthMax, blows.Hit);
+		Assert.Equal(blows.Hit + 1, blows.Aimed);
 	}
 
 	[Fact]
@@ -98,12 +109,20 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void H3_AWonBattlePaysCoinsAndItsTrophy()
+	public void H2_TappingEachSheepWinsTheBattle_H3_WhichPaysCoinsAndItsTrophy()
 	{
-		Cmp_BattleGermesGame battle = IntoBattle();
+		Heard heard = new Heard();
+		Cmp_BattleGermesGame battle = IntoBattle(heard);
 		int coins = GameInfo.GetInstance().GetCoin() - GameInfo.GetInstance().CoinCount;
 		Assert.NotEmpty(OutfitManager.GetPossibleToAchive(OutfitItemAchieveType.WIN_BATTLE)[OutfitType.HELMET]);
-		HermesScenes.Fight(battle, true);
+		Assert.True(HermesScenes.Fight(battle, true) >= 9);
+		Assert.Equal(0, battle.GermesHealthCurrent);
+		Assert.Equal(1, Cmp_BattleGermesGame.StatTotalWinCount);
+		Assert.Equal(true, Cmp_BattleGermesGame.StatBattleInfo[0]["winner"]);
+		Assert.Contains(GermesState.Beaten, heard.States);
+		Assert.IsType<Player>(GameInfo.GetInstance().Player);
+		Assert.False(HighscoreManager.Instance.Pause);
+		Assert.True(MainThread.GetInstance().IsLevelPlaying);
 		// Every blow and every closing hit bursts coins out of Hermes, into the run's coins (beside those the flight picks up).
 		Assert.True(GameInfo.GetInstance().HermesCoinCount >= 9 + 3 * 10);
 		Assert.Equal(coins + GameInfo.GetInstance().CoinCount + GameInfo.GetInstance().HermesCoinCount, GameInfo.GetInstance().GetCoin());
@@ -124,12 +143,13 @@ public class HermesTests
 			OutfitManager.EarnOutfit(helmet, OutfitItemAchieveType.WIN_BATTLE);
 		Cmp_BattleGermesGame battle = Cmp_BattleGermesGame.Instance;
 		Assert.True(Play.Until(() => battle.curState != Cmp_BattleGermesGame.BattleEvent.NONE, 40f));
-		int level = FM2_PowerUpBase.GetPowerUp<FM2_Hermes>().CurrentUpgradeIndex;
 		HermesScenes.Fight(battle, true);
+		// One of the market's power-ups (not the heart: no slot is bought), a level up once picked up.
 		Assert.Equal("Powerup", Cmp_BattleGermesGame.StatBattleInfo[0]["trofyType"]);
-		Assert.Equal(level, FM2_PowerUpBase.GetPowerUp<FM2_Hermes>().CurrentUpgradeIndex);
+		string key = "FM2_" + Cmp_BattleGermesGame.StatBattleInfo[0]["trofy"] + "_level";
+		Assert.Equal(0, PlayerPrefsWrapper.GetInt(key, 0));
 		Play.Until(() => false, 6f);
-		Assert.Equal(level + 1, FM2_PowerUpBase.GetPowerUp<FM2_Hermes>().CurrentUpgradeIndex);
+		Assert.Equal(1, PlayerPrefsWrapper.GetInt(key, 0));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -36,7 +36,7 @@ public class MarketTests
 	}
 
 	[Fact]
-	public void MarketBuysTheNextLevelForCoinsRefusesWhenShortAndClosesBackToTheMenu()
+	public void MarketBuysTheNextLevelForCoinsRefusesWhenShortAndATapBesideClosesIt()
 	{
 		OpenMarket(40);
 		FM2_Hermes hermes = FM2_PowerUpBase.GetPowerUp<FM2_Hermes>();
@@ -48,7 +48,9 @@ public class MarketTests
 		Assert.Equal(0, FM2_PowerUpBase.GetPowerUp<FM2_Shield>().CurrentUpgradeIndex);
 		Assert.Equal("You need 20 more coins", MarketDialog.Instance.GetComponentInChildren<exSpriteFont>().text);
 		Assert.True(MarketDialog.Instance.GetComponent<exSprite>().enabled);
-		Host.Tap(Find<MarketCloseButton>());
+		// The market takes every tap: one beside its rows, on the info button under it, closes it and nothing else.
+		Host.Tap(Find<MainMenuInfoButton>());
+		Assert.False(Info.Instance.gameObject.active);
 		Assert.False(MarketPlace.Instance.IsShowed);
 		Assert.False(MarketDialog.Instance.GetComponent<exSprite>().enabled);
 		// The menu takes taps again: Play starts the run, where the level bought counts.

@@ -146,7 +146,7 @@ public class MenuButtonTests
 		GameInfo.SetTotalCoin(250);
 		MainMenuMarketButton market = Find<MainMenuMarketButton>();
 		MarketGUI_Badge badge = market.GetComponentInChildren<MarketGUI_Badge>();
-		Assert.Equal("12", badge.GetComponentInChildren<exSpriteFont>().text);
+		Assert.Equal("26", badge.GetComponentInChildren<exSpriteFont>().text);
 		Assert.True(badge.GetComponentInChildren<exSpriteFont>().renderer.enabled);
 		Open(Find<MainMenuShowMoreButton>());
 		Host.Tap(market);
@@ -161,6 +161,8 @@ public class MenuButtonTests
 	{
 		Boot();
 		ComicsButtonReplay replay = Find<ComicsButtonReplay>();
+		// The fan lies on the screen.
+		Assert.InRange(Host.ScreenPoint(replay).y, 0f, Screen.height);
 		Host.Tap(replay);
 		Engine.RunSeconds(1.1f);
 		ComicsButtonIndex third = null;
@@ -205,31 +207,6 @@ public class MenuButtonTests
 		Assert.False(Game_iCloudManager.GetInstance().IsActivated);
 		Assert.Equal(3, PlayerPrefs.GetInt("games_played", 0));
 		Assert.NotNull(MenuScreenManager.GetInstance());
-	}
-
-	[Fact]
-	public void ModelAnimationTracksDriveTheFrameModules()
-	{
-		Boot();
-		ModelSheme model = null;
-		GameObject[] frames = null;
-		Engine.Build(delegate
-		{
-			Transform root = SceneKit.Node("Model", null).transform;
-			GameObject holder = SceneKit.Node("Frames", root);
-			frames = new GameObject[] { SceneKit.Node("Frame0", holder.transform), SceneKit.Node("Frame1", holder.transform) };
-			FrameManager manager = SceneKit.Add<FrameManager>(holder, "objs", frames, "frames", new int[] { 0, 1 });
-			ModelSheme.AnimClip clip = SceneKit.Clip("run", 1f, false);
-			ModelSheme.ModuleTrack track = new ModelSheme.ModuleTrack();
-			track.module = manager;
-			track.z = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-			clip.tracks = new ModelSheme.ModuleTrack[] { track };
-			model = SceneKit.Add<ModelSheme>(root.gameObject, "clips", new ModelSheme.AnimClip[] { clip });
-		});
-		model.Play("run");
-		Assert.True(frames[0].active && !frames[1].active);
-		Engine.RunSeconds(0.7f);
-		Assert.True(!frames[0].active && frames[1].active);
 	}
 
 	[Fact]

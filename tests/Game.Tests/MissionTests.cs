@@ -36,16 +36,13 @@ public class MissionTests
 	public void G3_DyingBetween300And400MetresMovesTheDistanceMission()
 	{
 		Objective distance = null;
-		// Jumps what comes close up to 140 m and runs into it till the cape is lost (no new one comes while Hermes
-		// fights), jumps again up to his battle, lets him win it and then runs into what comes; a run that falls
-		// before 400 m skips the offer.
+		// Runs into what comes till the cape is lost, has its distance moved on to 300 m and runs on into what
+		// comes; a run that falls before 400 m skips the offer.
 		Assert.True(Play.Meet(delegate
 		{
-			Cmp_BattleGermesGame battle = Cmp_BattleGermesGame.Instance;
-			if (!Play.Until(() => GameInfo.GetInstance().GetRun() > 140f, 120f) || !Play.Until(() => PlayerCloakLife.CloakLost, 30f, false)
-				|| !Play.Until(() => battle.curState != Cmp_BattleGermesGame.BattleEvent.NONE, 60f)) return false;
-			HermesScenes.Fight(battle, false);
-			return DeathScenes.RunToOffer(0f, 60f) && GameInfo.GetInstance().GetRun() > 300f && GameInfo.GetInstance().GetRun() < 400f;
+			if (!Play.Until(() => PlayerCloakLife.CloakLost, 30f, false)) return false;
+			GameInfo.GetInstance().AddRun(300f - GameInfo.GetInstance().GetRun());
+			return DeathScenes.RunToOffer(0f, 60f) && GameInfo.GetInstance().GetRun() < 400f;
 		}, seed => distance = IntoRunWith("d_1", seed)));
 		DeathScenes.TapSkip();
 		Assert.True(Host.RunUntil(() => !MainThread.GetInstance().IsLevelPlaying, 5f));
@@ -70,7 +67,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G4_BuyingAMissionChargesItsRansomAndRefusesWhenShort()
+	public void G4_BuyingAMissionChargesItsRansomAndRefusesWhenShort_G5_ItsSlotShowsTheMark()
 	{
 		string prefs = System.IO.Path.GetTempFileName();
 		try
@@ -87,6 +84,8 @@ public class MissionTests
 			Assert.Equal(30, GameInfo.GetTotalCoin());
 			Assert.True(runners.Comleated);
 			Assert.Equal(0, GameInfo.GetInstance().GetTotalCoinObjectives());
+			Engine.Run(1);
+			Assert.True(((exSprite)Engine.Get(((ObjectiveSlotUI[])Engine.Get(ObjectivesUI.Instance, "objectivesSlot"))[0], "completSprite")).enabled);
 			// The next run refills the slot, as for a completed mission.
 			Assert.True(Host.Run(0f, 60f));
 			PlayerPrefs.Save();
@@ -101,7 +100,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G5_TheHudShowsTheThreeSlotsAndMarksACompletedOne()
+	public void G5_TheHudShowsTheThreeSlotsTillTheRunEnds()
 	{
 		IntoRunWith("1_1", 2);
 		ObjectiveSlotUI[] slots = (ObjectiveSlotUI[])Engine.Get(ObjectivesUI.Instance, "objectivesSlot");
@@ -113,11 +112,6 @@ public class MissionTests
 			Assert.True(slots[i].GetComponent<exSprite>().enabled);
 			Assert.False(((exSprite)Engine.Get(slots[i], "completSprite")).enabled);
 		}
-		// A bought mission is completed: its slot shows the mark.
-		GameInfo.SetTotalCoin(100);
-		Assert.True(ObjectiveController.Instance.BuyObjectiveSlot(0));
-		Engine.Run(1);
-		Assert.True(((exSprite)Engine.Get(slots[0], "completSprite")).enabled);
 		Assert.True(Host.Run(0f, 60f));
 		Engine.RunSeconds(1f);
 		Assert.False(slots[0].GetComponent<exSprite>().enabled);

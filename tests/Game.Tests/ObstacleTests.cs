@@ -39,6 +39,18 @@ public class ObstacleTests
 	}
 
 	[Fact]
+	public void D2_ASheepRiderRunningIntoARunnerKnocksHimDownAndHeDropsABonus()
+	{
+		// The sheep line holds runners; the dropped bonus rises ahead, out of reach till it floats back.
+		Assert.True(Play.Meet(() => RiderScenes.RideUntil(() => ((System.Collections.ICollection)Engine.Get(DropBonus.Instance, "bonuses")).Count > 0, 90f)));
+		Bonus bonus = Play.All<Bonus>().Find(b => !b.CanCollect);
+		float y = bonus.transform.position.y;
+		Engine.Run(10);
+		Assert.True(bonus.transform.position.y > y);
+		Assert.True(GameInfo.GetInstance().GetDeadRunner() > 0);
+	}
+
+	[Fact]
 	public void D4_TheWornMagnetHelmetPullsTheCoinsAhead()
 	{
 		Play.Boot(4);

@@ -68,6 +68,23 @@ public class RunTests
 	}
 
 	[Fact]
+	public void B2_ADifficultyStepTurnsGroupsOnAndTheirScenesCome()
+	{
+		// 700 m on, past the first step (600 to 700 m), with the cape on: a group the step turned on lays its scenes.
+		SceneInfo scene = null;
+		Assert.True(Play.Meet(delegate
+		{
+			GameInfo.GetInstance().AddRun(700f);
+			return Play.Until(delegate
+			{
+				GameObject laid = (GameObject)Resources.Load("Scenes/" + LevelGeneratorStats.CurrentSceneName);
+				return laid != null && (scene = laid.GetComponent<SceneInfo>()).ListType != SceneInfo.SceneListType.DEFAULT;
+			}, 30f);
+		}));
+		Assert.True(((bool[])Engine.Get(Object.FindObjectOfType(typeof(LevelGenerator)), "groupsEnabled"))[(int)scene.ListType]);
+	}
+
+	[Fact]
 	public void B3_ThePoolIsFilledBeforeTheRunAndReusesWhatIsLeftBehind()
 	{
 		Play.IntoRun(3);
