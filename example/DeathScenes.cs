@@ -162,9 +162,23 @@ public static class DeathScenes
 	static float diedAt;
 
 	/// <summary>The save-me button's look is out while the offer stands.</summary>
-	static bool OfferUp
+	internal static bool OfferUp
 	{
 		get { return ResurrectButtonAnim.GetInstance() != null && ResurrectButtonAnim.GetInstance().gameObject.active; }
+	}
+
+	/// <summary>
+	/// A death while the offer stands: pays for the revival if the coins do, and follows the runner
+	/// back into the run; true if he is back.
+	/// </summary>
+	public static bool Revive()
+	{
+		int coins = GameInfo.GetTotalCoin();
+		if (coins < PlayerRevival.Instance.GetResurrectCost()) return false;
+		Host.Tap(SaveMeButton.GetInstance());
+		bool back = Host.RunUntil(() => GameInfo.GetInstance().Player is Player, 4f);
+		Print("death at " + (int)GameInfo.GetInstance().GetRun() + "M, revived: coins " + coins + " -> " + GameInfo.GetTotalCoin() + "; back in the run: " + back);
+		return back;
 	}
 
 	/// <summary>The first death: the offer is skipped and the result screen comes up.</summary>

@@ -63,8 +63,8 @@ public static class Host
 
 	/// <summary>
 	/// Plays the survival run: for the first jumpSeconds the jump key is tapped whenever the player
-	/// runs up to a barrier, a runner or a power lifter still standing, or a bull man; then the player runs into what
-	/// comes. Runs until the level ends or the seconds pass; true if it ended.
+	/// is some 0.32 s from a barrier, a runner or a power lifter still standing, a bull man, a ropers'
+	/// line, a big barrier, a sheep or a lifter's bag; then the player runs into what comes. Runs until the level ends or the seconds pass; true if it ended.
 	/// </summary>
 	public static bool Run(float jumpSeconds, float seconds)
 	{
@@ -72,19 +72,19 @@ public static class Host
 		bool ended = RunUntil(delegate
 		{
 			Player player = GameInfo.GetInstance().Player as Player;
-			Input.SetKey(KeyCode.Space, Time.time - start < jumpSeconds && player != null && !player.IsFly() && ObstacleAhead(player, 3.5f));
+			Input.SetKey(KeyCode.Space, Time.time - start < jumpSeconds && player != null && !player.IsFly() && ObstacleAhead(player, 0.32f));
 			return !MainThread.GetInstance().IsLevelPlaying;
 		}, seconds);
 		Input.SetKey(KeyCode.Space, false);
 		return ended;
 	}
 
-	internal static bool ObstacleAhead(Player player, float distance)
+	internal static bool ObstacleAhead(Player player, float seconds)
 	{
 		foreach (PlayObject o in Object.FindObjectsOfType(typeof(PlayObject)))
 		{
 			float dx = o.transform.position.x - player.transform.position.x;
-			if (dx > 0f && dx < distance && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead() || o is BullMan
+			if (dx > 0f && dx < seconds * player.GetVelocityX() && (o is Barrier && !((Barrier)o).IsDead() || o is Runner && !((Runner)o).IsDead() || o is BullMan || o is Ropers || o is BigBarrier || o is Sheep || o is PowerLifterBag
 				|| o is PowerLifter && ((PowerLifter)o).IsAlive())) return true;
 		}
 		return false;

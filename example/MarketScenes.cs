@@ -54,7 +54,7 @@ public static class MarketScenes
 
 	/// <summary>
 	/// The example's market visit: a new start (the run's coins kept in the prefs file) opens the
-	/// market from the menu, buys the first upgrade the coins pay for, tries one they don't, and
+	/// market from the menu, buys upgrades while the coins pay for them, tries one they don't, and
 	/// closes the market.
 	/// </summary>
 	public static void Visit(string prefs)
@@ -67,8 +67,8 @@ public static class MarketScenes
 		Engine.RunSeconds(1f);
 		Host.Tap((Component)Object.FindObjectOfType(typeof(MainMenuMarketButton)));
 		System.Console.WriteLine("== market open: " + MarketPlace.Instance.IsShowed + ", coins shown: " + MarketPlace.Instance.GetComponentInChildren<exSpriteFont>().text);
-		FM2_PowerUpBase row = Upgrade(true);
-		if (row != null)
+		FM2_PowerUpBase row;
+		while ((row = Upgrade(true)) != null)
 		{
 			Host.Tap(row);
 			System.Console.WriteLine("== bought " + row.DisplayName + " level " + row.CurrentUpgradeIndex + "; coins left " + GameInfo.GetTotalCoin());
@@ -80,7 +80,7 @@ public static class MarketScenes
 			System.Console.WriteLine("== tried " + row.DisplayName + " for " + NextPrice(row) + ": level still " + row.CurrentUpgradeIndex
 				+ ", the dialog says \"" + MarketDialog.Instance.GetComponentInChildren<exSpriteFont>().text + "\"");
 		}
-		else System.Console.WriteLine("== every next level left costs no more than the " + GameInfo.GetTotalCoin() + " coins");
+		else System.Console.WriteLine("== every level is bought");
 		Host.Tap((Component)Object.FindObjectOfType(typeof(MarketCloseButton)));
 		System.Console.WriteLine("== market closed: " + !MarketPlace.Instance.IsShowed);
 	}

@@ -15,7 +15,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string prefs = Path.Combine(Path.GetTempPath(), "runner-example.prefs");
-		DeathScenes.GiveCoins(prefs, 1000);
+		DeathScenes.GiveCoins(prefs, 1500);
 		Host.Start(prefs);
 		Engine.Run(12);
 		System.Console.WriteLine("== scene: " + Application.loadedLevelName);
@@ -41,7 +41,7 @@ public static class Program
 
 		ObstacleScenes.Watch();
 		HermesScenes.Meet();
-		RiderScenes.RideBoth(90f);
+		RiderScenes.RideBoth(300f);
 		System.Console.WriteLine("== survival run: jump what comes close for 40 s, then run into it");
 		bool ended = DeathScenes.RunToOffer(40f, 120f) ? DeathScenes.Skip() : Host.Run(0f, 60f);
 		GameInfo info = GameInfo.GetInstance();

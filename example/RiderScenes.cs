@@ -35,14 +35,14 @@ public static class RiderScenes
 		// The sheep helmet of the catalogue: worn, each level (and each revival) starts on a sheep.
 		ObstacleScenes.Outfit<HelmetSheep>("HelmetSheep", 0);
 
-		// The rider scenes come from 200 m on, twice as often as a plain one (a sheep waits where the bull
-		// will come); on the sheep line, a bag, and runners for the sheep rider to run into.
+		// The rider scenes come from 200 m on, twice as often as a plain one, the bull man's six times (a sheep
+		// waits where the bull will come); on the sheep line, a bag, and runners for the sheep rider to run into.
 		GameScenes.Scene("Survival/Sheep", 30f, 0, 200f, typeof(Coin), 4f, 2.6f, typeof(Coin), 5.5f, 2.6f, typeof(Sheep), 14f, 2f, typeof(Coin), 24f, 2.6f);
 		GameScenes.Scene("Survival/BullMan", 36f, 0, 200f, typeof(BullMan), 6f, 2.75f, typeof(Coin), 18f, 2.6f, typeof(Sheep), 32f, 2f);
 		GameScenes.Scene("SurvivalSheepLine/SheepBag", 24f, 0, 200f, typeof(SheepBag), 8f, 2f, typeof(Barrier), 18f, 2.5f);
 		GameScenes.Scene("SurvivalSheepLine/Runners", 24f, 0, 0f, typeof(Runner), 4f, 2.5f, typeof(Runner), 10f, 2.5f, typeof(Coin), 18f, 2.6f);
 		foreach (string scene in new string[] { "Survival/Sheep", "Survival/BullMan", "SurvivalSheepLine/SheepBag" })
-			Engine.Set(((GameObject)Resources.Load("Scenes/" + scene)).GetComponent<SceneInfo>(), "priority", 4);
+			Engine.Set(((GameObject)Resources.Load("Scenes/" + scene)).GetComponent<SceneInfo>(), "priority", scene == "Survival/BullMan" ? 12 : 4);
 	}
 
 	/// <summary>What the game scene holds of this area: nothing beyond the pool's prefabs.</summary>
@@ -144,6 +144,9 @@ public static class RiderScenes
 
 	// ---- the example's ride ----
 
+	/// <summary>Whether RideUntil jumps to come down on a sheep or a bag (else it jumps over them).</summary>
+	static bool mountSheep = true;
+
 	/// <summary>
 	/// Plays the run as Host.Run does, and besides jumps so as to come down on a sheep, a sheep bag or
 	/// a bull man standing ahead (the sheep rider only on a bull man), until the condition holds, the
@@ -156,7 +159,7 @@ public static class RiderScenes
 			PlayObject p = GameInfo.GetInstance().Player;
 			Player player = p as Player;
 			PlayerSheepRider rider = p as PlayerSheepRider;
-			bool jump = player != null && !player.IsFly() && (Host.ObstacleAhead(player, 3.5f) || JumpOnto(p, player.GetColliderBottom(), player.GetVelocityX(), true));
+			bool jump = player != null && !player.IsFly() && (Host.ObstacleAhead(player, 0.32f) || JumpOnto(p, player.GetColliderBottom(), player.GetVelocityX(), mountSheep));
 			Input.SetKey(KeyCode.Space, jump || rider != null && !rider.IsFly() && JumpOnto(p, rider.GetColliderBottom(), rider.GetVelocity().x, false));
 			return condition() || !MainThread.GetInstance().IsLevelPlaying;
 		}, seconds);
@@ -179,7 +182,7 @@ public static class RiderScenes
 			float top = o.collider.bounds.max.y - bottom;
 			float t = (20f + Mathf.Sqrt(Mathf.Max(0f, 400f - 2f * g * top))) / g;
 			dx -= speed * t;
-			if (dx > -0.3f && dx < 0.3f) return true;
+			if (dx > -0.45f && dx < 0.45f) return true;
 		}
 		return false;
 	}
@@ -187,23 +190,24 @@ public static class RiderScenes
 	/// <summary>
 	/// The example's rides: plays the run (see RideUntil) till the runner has ridden a sheep and a
 	/// bull, or the seconds pass, and prints each ride: where it began, the meters ridden and how it
-	/// ended.
+	/// ended. A death on the way is revived by paying, while the coins do; once a sheep is ridden, sheep
+	/// are jumped over.
 	/// </summary>
 	public static void RideBoth(float seconds)
 	{
 		System.Console.WriteLine("== survival run, first the rides: jump onto a sheep and a bull man till both mounts are ridden");
 		GameInfo info = GameInfo.GetInstance();
 		PlayObject riding = null;
-		float from = 0f;
+		float from = 0f, end = Time.time + seconds;
 		int rides = 0, bags = 0;
 		bool sheep = false, bull = false, timer = false;
-		RideUntil(delegate
+		while (RideUntil(delegate
 		{
 			bool counting = Object.FindObjectOfType(typeof(BullTimer)) != null;
 			if (counting && !timer) System.Console.WriteLine("== stomped the bull man at " + (int)info.GetRun() + "M: the bull timer counts down");
 			timer = counting;
 			PlayObject player = info.Player;
-			if (player == riding) return false;
+			if (player == riding) return DeathScenes.OfferUp;
 			if (riding != null)
 				System.Console.WriteLine("== rode the " + (riding is PlayerSheepRider ? "sheep " + (int)(info.SheepMeters - from) : "bull " + (int)(info.BullMeters - from))
 					+ "M, then " + Ending(riding, player));
@@ -211,6 +215,7 @@ public static class RiderScenes
 			if (riding is PlayerSheepRider)
 			{
 				sheep = true;
+				mountSheep = false;
 				from = info.SheepMeters;
 				System.Console.WriteLine("== mounted a sheep at " + (int)info.GetRun() + "M, "
 					+ (info.GetRideSheep() > rides ? "landing on it" : info.SheepBagCollision > bags ? "from a sheep bag" : "by the sheep helmet"));
@@ -223,8 +228,9 @@ public static class RiderScenes
 			}
 			rides = info.GetRideSheep();
 			bags = info.SheepBagCollision;
-			return sheep && bull && riding == null;
-		}, seconds);
+			return sheep && bull && riding == null || DeathScenes.OfferUp;
+		}, end - Time.time) && !(sheep && bull && riding == null) && DeathScenes.Revive()) { }
+		mountSheep = true;
 	}
 
 	static string Ending(PlayObject ridden, PlayObject now)

@@ -41,8 +41,8 @@ public class ObstacleTests
 	[Fact]
 	public void D2_ASheepRiderRunningIntoARunnerKnocksHimDownAndHeDropsABonus()
 	{
-		// The sheep line holds runners; the dropped bonus rises ahead, out of reach till it floats back.
-		Assert.True(Play.Meet(() => RiderScenes.RideUntil(() => ((System.Collections.ICollection)Engine.Get(DropBonus.Instance, "bonuses")).Count > 0, 90f)));
+		// The sheep line (a capeless runner's) holds runners; the dropped bonus rises ahead, out of reach till it floats back.
+		Assert.True(Play.Meet(() => PlayerCloakLife.KillCloak(false) && RiderScenes.RideUntil(() => ((System.Collections.ICollection)Engine.Get(DropBonus.Instance, "bonuses")).Count > 0, 90f)));
 		Bonus bonus = Play.All<Bonus>().Find(b => !b.CanCollect);
 		float y = bonus.transform.position.y;
 		Engine.Run(10);

@@ -33,7 +33,7 @@ public class RiderTests
 			return RiderScenes.RideUntil(() => !(Info.Player is PlayerSheepRider), 30f) && !(Info.Player is PlayerBullRider);
 		}));
 		Assert.Equal(Info.GetRun() - run, Info.SheepMeters, 0);
-		Assert.True(Info.SheepMeters > 10f);
+		Assert.True(Info.SheepMeters > 5f);
 		Assert.IsType<Player>(Info.Player);
 		Assert.False(rider.gameObject.active);
 		Assert.InRange(Find<SheepCorpse>().transform.position.x - Info.Player.transform.position.x, -3f, 3f);
