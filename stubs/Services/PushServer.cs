@@ -54,6 +54,8 @@ public static class PushServer
 				else if (query["id"] != null) Registrations.Add(new string[] { query["id"], query["platform"], query["name"] });
 			}
 			byte[] body = Encoding.UTF8.GetBytes(answer);
+			// No connection is kept open after the answer: closing the listener answers an idle one with an empty 200.
+			context.Response.KeepAlive = false;
 			context.Response.OutputStream.Write(body, 0, body.Length);
 			context.Response.Close();
 		}
