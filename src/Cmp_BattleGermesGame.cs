@@ -700,7 +700,8 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 			battleNums.Enqueue (nums);
 
 			SendEvent (BattleEvent.AttakStart, sinFactor);
-		}
+		} else
+			return;
 		
 		int cointsAward = battleNums.Dequeue ();
 		int tmpHermesHealth = perseyHitPower + perseyHitPower * PropertiesResolverHermes.ValuePerseyPowerHelmet;

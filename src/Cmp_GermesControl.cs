@@ -503,7 +503,7 @@ public class Cmp_GermesControl : ComponentBase
 			currentShowUpDistance = GameInfo.GetInstance().GetRun() + UnityEngine.Random.Range( showUpAfterBattleMin, showUpAfterBattleMax );
 		}
 
-        currentShowUpDistance *= showUpMultiplier;
+        currentShowUpDistance  = GameInfo.GetInstance().GetRun() + ( currentShowUpDistance - GameInfo.GetInstance().GetRun() ) * showUpMultiplier;
         // Always at least one unit ahead of the current run, even if the multiplier is below one.
         currentShowUpDistance  = Mathf.Max( currentShowUpDistance, GameInfo.GetInstance().GetRun() + 1);
 	}

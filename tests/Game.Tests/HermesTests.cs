@@ -76,6 +76,23 @@ public class HermesTests
 	}
 
 	[Fact]
+	public void H1_TheShowUpMultiplierScalesTheIntervalAheadAndNotTheRunBehind()
+	{
+		Cmp_GermesControl.SetShowUpMultiplier(2f);
+		try
+		{
+			Play.IntoRun(2);
+			Heard heard = new Heard();
+			Cmp_GermesControl.AddListener(heard);
+			// After the first tease he hides, some 70 m on, and shows up again 50-60 m later, twice that here.
+			Assert.True(Play.Until(() => heard.States.Contains(GermesState.TeaseAway) && Cmp_GermesControl.State == GermesState.Hidden, 30f));
+			float ahead = Part<float>(Germes.GermesController, "currentShowUpDistance") - GameInfo.GetInstance().GetRun();
+			Assert.InRange(ahead, 2 * 50f - 1f, 2 * 60f);
+		}
+		finally { Cmp_GermesControl.SetShowUpMultiplier(1f); }
+	}
+
+	[Fact]
 	public void D4_AWornBattleHelmetTakesHermesFirstBlow()
 	{
 		Play.Boot(4);
@@ -105,6 +122,19 @@ public class HermesTests
 		Assert.Equal(GermesState.TeaseAway, heard.States[heard.States.Count - 1]);
 		Assert.IsType<Player>(GameInfo.GetInstance().Player);
 		Assert.True(MainThread.GetInstance().IsLevelPlaying);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void H2_ASheepTappedWhileHermesIsImmortalLeavesHimWhole()
+	{
+		Cmp_BattleGermesGame battle = IntoBattle();
+		Engine.Set(battle, "ImmortalGermes", true);
+		Assert.True(Host.RunUntil(() => battle.curState >= Cmp_BattleGermesGame.BattleEvent.Start && Play.All<DevilSheep>().Count == 1, 10f));
+		Host.Tap(Camera.mainCamera.WorldToScreenPoint(Play.All<DevilSheep>()[0].transform.position));
+		Engine.Run(2);
+		Assert.Equal(1, Part<int>(battle, "currentSuccessTaps"));
+		Assert.Equal(battle.GermesHealthMax, battle.GermesHealthCurrent);
 		Assert.Empty(Engine.Errors);
 	}
 
