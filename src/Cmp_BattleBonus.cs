@@ -212,6 +212,7 @@ public class Cmp_BattleBonus : ComponentBase, IInterpolationListener, IMainThrea
                         // re-rolled instead.
                         if (winBonusType == typeof(BonusShield) && BonusShield.Instance.State == Bonus.States.Activated)
                         {
+                            Destroy(winBonus);
                             this.BattleGermesEvent(battleEvent, data);
                             recursuionsCount = 0;
                             recall = 1;

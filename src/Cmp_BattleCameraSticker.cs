@@ -112,10 +112,10 @@ public class Cmp_BattleCameraSticker : Cmp_CameraStickerBase, IMainThread, IPlay
             cameraPosition = followCameraPosition;
         }
 
-        // The camera y never goes below the ortho size of 7, so the view never shows below y = 0;
-        // yLock pins it there.
-        if (cameraPosition.y < CAMERA_ORTHTOSIZE || yLock)
-            cameraPosition.y = CAMERA_ORTHTOSIZE;
+        // The camera y never goes below the current ortho size (7 times the zoom), so the view
+        // never shows below y = 0; yLock pins it there.
+        if (cameraPosition.y < cam.orthographicSize || yLock)
+            cameraPosition.y = cam.orthographicSize;
 
         position = cameraPosition;
 

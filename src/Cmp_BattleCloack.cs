@@ -57,11 +57,10 @@ public class Cmp_BattleCloack : MonoBehaviour
 		selfTransform.rotation = rotation; 
 		Debug.DrawLine( new Vector3(anchorPos.x +  xOffset, y), new Vector3(anchorPos.x + xOffset * 2, y));
 		
-		yVeloscity += diffY * springForce;
-		
-		// Skipped while paused, so the damping is not applied on zero-time frames.
+		// Skipped while paused, so neither the spring nor the damping acts on zero-time frames.
 		if (Time.deltaTime > 0)
 		{			
+			yVeloscity += diffY * springForce;
 			yVeloscity += -yVeloscity / dumpForce;
 			y += yVeloscity * Time.deltaTime;
 		}		

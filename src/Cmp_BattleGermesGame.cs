@@ -265,6 +265,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 		
 		germesHitPower = PropertiesResolverHermes.ValueHermesPower;
 		germesHealthCur = germesHealth;
+		RecalculateBattleVariables ();
 
 		perseyDeffence = PropertiesResolverHermes.ValuePerseyDeffenceHelmet;
 
@@ -277,6 +278,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 		isFirstTime = true;
 		mustEnd = true;
 		battleResultCode = 0;
+		isClearBattle = true;
 
 		currentTrofy = string.Empty;
 		currentTaps = 0;
@@ -791,7 +793,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 			// BONUS
 			if (BonusShield.Instance.State == Bonus.States.Activated) {
 				BonusShield.Instance.Deactivate();
-			} else {
+			} else if (!ImmortalPersey) {
 				perseyHealthCur -= germesHitPower;
 			}
 			SendEvent(BattleEvent.Damage, germesHitPower);
