@@ -208,17 +208,17 @@ public class LusterManager : MonoBehaviour, IMainThread, IBattleGermesListener, 
 					Zeus.Instance.Show(ZeusType.Angry);
 					break;
 				case 10:
-					if(Cmp_BattleGermesGame.Instance.battleCount == 2){
+					if(Cmp_BattleGermesGame.Instance != null && Cmp_BattleGermesGame.Instance.battleCount == 2){
 						SmallVolcanoManager.Instance.AddVolcano();
 					}
 					break;
 				case 7:
-					if(Cmp_BattleGermesGame.Instance.battleCount == 2){
+					if(Cmp_BattleGermesGame.Instance != null && Cmp_BattleGermesGame.Instance.battleCount == 2){
 						SmallVolcanoManager.Instance.AddVolcano();
 					}
 					break;
 				case 5:
-					if(Cmp_BattleGermesGame.Instance.battleCount == 2){
+					if(Cmp_BattleGermesGame.Instance != null && Cmp_BattleGermesGame.Instance.battleCount == 2){
 						SmallVolcanoManager.Instance.AddVolcano();
 					}
 					BuildingManagers.Instance.ThrowDown();

@@ -11,9 +11,9 @@ public class MultySpectator : Spectator
 	{
 		exSprite   sprite    = GetComponent<exSprite>();
 		exAtlas    atlas     = sprite.atlas;
-		int      frameCount = texture.Length - 1;
+		int      frameCount = texture.Length;
 
-		float w = (float)random.NextDouble();
+		double w = random.NextDouble();
 		int i = (int)(w * frameCount);
 		
 		sprite.SetSprite(atlas, atlas.GetIndexByName(texture[i].name));

@@ -101,8 +101,8 @@ public class StadionBackRoad : MonoBehaviour, IBackgroundLayer
     }
 	
 	/// <summary>
-	/// Only changes the stored index; pieces already shown keep their sprite, while ForceSetPit
-	/// also redraws every piece.
+	/// Only changes the stored index, which pieces take as they wrap; pieces already shown keep
+	/// their sprite, while ForceSetPit also redraws every piece.
 	/// </summary>
 	public void SetPit(bool pit)
 	{
@@ -141,6 +141,8 @@ public class StadionBackRoad : MonoBehaviour, IBackgroundLayer
             if (pos.x + length[i] < px)
             {                
                 float right = FindRight(obj, length);
+				exSprite spr = obj[i].GetComponent<exSprite>();
+				spr.SetSprite(spr.atlas, index[0], false);
 				
 				pos.x = right + length[i];
             }
@@ -159,6 +161,8 @@ public class StadionBackRoad : MonoBehaviour, IBackgroundLayer
             if (pos.x - length[i] > px)
             {   
                 float left = FindLeft(obj, length);
+				exSprite spr = obj[i].GetComponent<exSprite>();
+				spr.SetSprite(spr.atlas, index[0], false);
 				pos.x = left - length[i];
             }
             obj[i].position = pos;

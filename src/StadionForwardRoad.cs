@@ -108,8 +108,8 @@ public class StadionForwardRoad : MonoBehaviour, IBackgroundLayer
     }
 	
 	/// <summary>
-	/// Only changes the stored index; sprites already placed keep their look, while ForceSetPit
-	/// also redraws every piece.
+	/// Only changes the stored index, which pieces take as they wrap; sprites already placed keep
+	/// their look, while ForceSetPit also redraws every piece.
 	/// </summary>
 	public void SetPit(bool pit)
 	{
@@ -151,6 +151,8 @@ public class StadionForwardRoad : MonoBehaviour, IBackgroundLayer
                 // The rightmost edge is searched again for each moved piece, so several pieces
                 // wrapped in one frame line up one after another.
                 float right = FindRight(obj, length);
+				exSprite spr = obj[i].GetComponent<exSprite>();
+				spr.SetSprite(spr.atlas, index[0], false);
 				
 				pos.x = right + length[i];
             }
@@ -170,6 +172,8 @@ public class StadionForwardRoad : MonoBehaviour, IBackgroundLayer
             if (pos.x - length[i] > px)
             {   
                 float left = FindLeft(obj, length);
+				exSprite spr = obj[i].GetComponent<exSprite>();
+				spr.SetSprite(spr.atlas, index[0], false);
 				pos.x = left - length[i];
             }
             obj[i].position = pos;

@@ -176,11 +176,11 @@ public class StadionSeatingPlace : MonoBehaviour, IBackgroundLayer
 				float length = spr.width * spr.scale.x * 0.5f;
 				
 				//правая точка
-				if(x + spr.width * spr.scale.x > right)
+				if(x + length > right)
 					right = x + length;
 				
 				//левая точка
-				if(x - spr.width * spr.scale.x < left)
+				if(x - length < left)
 					left = x - length;
 			}
 			

@@ -27,6 +27,20 @@ public class SceneryTests
 	}
 
 	[Fact]
+	public void I2_RoadPiecesThatGoOnAheadTakeThePitThatSetPitStored()
+	{
+		Play.IntoRun(4);
+		StadionBackRoad.Instance.SetPit(true);
+		StadionForwardRoad.Instance.SetPit(true);
+		Transform cam = Camera.mainCamera.transform;
+		float cam0 = cam.position.x;
+		Play.Until(() => cam.position.x - cam0 > 150f, 30f);
+		foreach (string tag in new string[] { "StadionSand", "StadionBackRoad" })
+			foreach (GameObject piece in GameObject.FindGameObjectsWithTag(tag))
+				Assert.Equal(piece.GetComponent<exSprite>().atlas.GetIndexByName("pit"), piece.GetComponent<exSprite>().index);
+	}
+
+	[Fact]
 	public void I1_ZeusComesPastFiveHundredMetresAndTheEveningPastThreeThousand()
 	{
 		Play.IntoRun(4);
@@ -63,6 +77,17 @@ public class SceneryTests
 			Assert.True(scene.GetComponentInChildren<AnimSpectator>().GetComponent<exSpriteAnimation>().IsPlaying("cheer"));
 		}
 		Assert.Single(GameObject.Find("SpectatorManager").GetComponentsInChildren<SpectatorScene>());
+	}
+
+	[Fact]
+	public void I3_AFanOfSeveralLooksShowsEachOfThem()
+	{
+		Play.IntoRun(4);
+		MultySpectator fan = Play.All<MultySpectator>()[0];
+		exSprite look = fan.GetComponent<exSprite>();
+		System.Collections.Generic.List<int> shown = new System.Collections.Generic.List<int>();
+		for (int i = 0; i < 40; i++) { fan.Refresh(); shown.Add(look.index); }
+		foreach (Texture2D t in fan.texture) Assert.Contains(look.atlas.GetIndexByName(t.name), shown);
 	}
 
 	[Fact]
