@@ -13,25 +13,26 @@ public class AnimSpectator : Spectator
 	}
 
 	/// <summary>
-	/// Picks a clip by the randomPoint weights when more than one is given, otherwise uniformly.
-	/// Playback starts at a random offset up to animRandom.
+	/// Picks a clip by the randomPoint weights when more than one is given (the last clip takes
+	/// what the weights before it leave), otherwise uniformly. Playback starts at a random offset
+	/// up to animRandom.
 	/// </summary>
 	public override void Refresh()
 	{
 		exSpriteAnimClip[] clips     = exAnim.animations.ToArray();
 		float            frameCount = clips.Length;
 
-		float w = (float)random.NextDouble();
+		double w = random.NextDouble();
 		float t = (float)random.NextDouble();
 
 		int i;
 		if (randomPoint.Length > 1)
 		{
 			float d = 0;
-			for (i = 0; i < randomPoint.Length; ++i)
+			for (i = 0; i < randomPoint.Length - 1; ++i)
 			{
 				// e.g. weights {0.3, 0.7} with w 0.5 pick clip 1.
-				if (d < w && w < d + randomPoint[i])
+				if (w < d + randomPoint[i])
 					break;
 				
 				d += randomPoint[i];

@@ -44,6 +44,7 @@ public class LeftMountain : MonoBehaviour
 
 	public void Hide()
 	{
+		needScale = false;
 		Vector3 v = sprite.transform.localPosition;
 		v.z = Z_BACK;
 		sprite.transform.localPosition = v;

@@ -60,10 +60,8 @@ public class LusterManager : MonoBehaviour, IMainThread, IBattleGermesListener, 
 	private int hermesBattleCount;
 
 	private void Start(){
-		// The array has five slots but only four are filled, so colors[4] stays the default Color
-		// (all zero); the cycle reaches it after index 3 because the wrap happens at
-		// colors.Length.
-		colors = new Color[5];
+		// Four steps: day, evening, night, evening; the cycle wraps to day at colors.Length.
+		colors = new Color[4];
 		colors[0] = new Color(1f, 1f, 1f, 1f);
 		
 		colors[1] = new Color();
@@ -84,8 +82,7 @@ public class LusterManager : MonoBehaviour, IMainThread, IBattleGermesListener, 
 		colors[3].b = 102f/255f;
 		colors[3].a = 1f;
 		
-		// Metres to hold each colour before moving on, indexed like colors; colorsMeters[4] is
-		// left at 0, so that step is passed as soon as the run distance grows at all.
+		// Metres to hold each colour before moving on, indexed like colors.
 		colorsMeters = new float[5];
 		colorsMeters[0] = 3000f;
 		colorsMeters[1] = 50f;

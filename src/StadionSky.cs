@@ -84,10 +84,9 @@ public class StadionSky : MonoBehaviour, IBackgroundLayer {
 		ixQueue = new int[n];
 		for (int i = 0; i < n; i++) ixQueue[i] = i;
 		for (int i = 0; i < n; i++) {
-			// The upper bound is exclusive for ints, so the last queue slot is never chosen for a
-			// swap.
-			int ix1 = Random.Range(0, n - 1);
-			int ix2 = Random.Range(0, n - 1);
+			// The upper bound is exclusive for ints, so n lets every queue slot be chosen for a swap.
+			int ix1 = Random.Range(0, n);
+			int ix2 = Random.Range(0, n);
 			int a = ixQueue[ix1];
 			int b = ixQueue[ix2];
 			ixQueue[ix2] = a;
@@ -116,14 +115,13 @@ public class StadionSky : MonoBehaviour, IBackgroundLayer {
 		
 		if (dx > 0) {
 			if (pos.x < px) {
-				// Together with the increment on the next SetSprite call, the queue index advances
-				// by two per recycle.
+				// The queue index advances by one per recycle.
 				ixQueueIx++;
 				if (ixQueueIx >= n) {
 					ixQueueIx = 0;
 				}
 				relictCloudSprite.SetSprite(relictCloudSprite.atlas, 
-						txIndexRelictCloud[ixQueue[ixQueueIx++]]);
+						txIndexRelictCloud[ixQueue[ixQueueIx]]);
 				float sz = SCALE * (0.90f + 0.20f * Random.value);
 				relictCloudSprite.scale = new Vector2(-sz, sz);
 				// The relict cloud jumps 40 units ahead once it passes px; it is only recycled
@@ -180,8 +178,8 @@ public class StadionSky : MonoBehaviour, IBackgroundLayer {
 	// Находит правый край
 	float FindRight(Transform[] obj, float length) {
 		float max = w;
-		// Starts from index 1, so cloud 0 never raises the right edge; the floor is w instead.
-		for (int i = 1; i < obj.Length; i++) {
+		// Every cloud can raise the right edge; the floor is w.
+		for (int i = 0; i < obj.Length; i++) {
 			float pos = obj[i].position.x + length;
 			if (max < pos) {
 				max = pos;

@@ -10,8 +10,7 @@ public class StadionTrees : MonoBehaviour, IBackgroundLayer {
 	public Texture[] txTree;
 	int[] txIndexTree;
 	/// <summary>
-	/// Order follows FindGameObjectsWithTag, which need not match the tree_NN names used for the
-	/// gaps.
+	/// Reordered in Awake by the tree_NN names, so each tree's gap sits at its own index.
 	/// </summary>
 	Transform[] tree;		// все деревянные спрайты
 	float[] lengthTree;		// длина каждого дерева	
@@ -56,6 +55,7 @@ public class StadionTrees : MonoBehaviour, IBackgroundLayer {
 			} else {
 				prev = GameObject.Find("tree_" + i).transform;
 			}
+			tree[i] = prev;
 			if (i > 0) {
 				// Gap from tree i-1 to tree i; it is negative if the scene places later-numbered
 				// trees to the right.

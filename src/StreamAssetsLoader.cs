@@ -81,7 +81,7 @@ public class StreamAssetsLoader : MonoBehaviour
 					yield return www;
 			
 					var texture = (www == null) ? null : www.texture;
-					if (www == null || texture == null) {
+					if (www == null || www.error != null || texture == null) {
 						Debug.LogWarning("StreamAssetsLoader: Can't load " + receiver.fileName);
 						receiver.receiver.TextureLoadingFailed(receiver.fileName);
 					} else {
@@ -90,6 +90,7 @@ public class StreamAssetsLoader : MonoBehaviour
 						loadedTextures.Add(receiver.fileName, texture);
 						receiver.receiver.TextureLoadingSucceeded(receiver.fileName, texture);
 					}
+					www.Dispose();
 				}
 			}
 			// The finished request leaves the queue before the next head is started.

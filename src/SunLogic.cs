@@ -54,6 +54,7 @@ public class SunLogic : MonoBehaviour
 
         sprite.SetSprite(sprite.atlas, sprite.atlas.GetIndexByName(NORMAL_SPRITE));
         transform.localPosition = normalPos;
+        transform.localRotation = Quaternion.identity;
         time = 0;
 
 		shineSprite.enabled = false;

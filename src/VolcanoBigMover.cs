@@ -56,6 +56,7 @@ public class VolcanoBigMover : MonoBehaviour, IInterpolationListener
 	{
 		sprite = GetComponent<exSprite>();
 		selfTransform = transform;
+		normalPos = selfTransform.localPosition;
 		
 		inter = GetComponent<Interpolator>();
 		inter.SetListener(this);
