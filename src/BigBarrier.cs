@@ -37,6 +37,18 @@ public class BigBarrier : PlayObject
 
         SetLayer(liveLayer);
         SetLayerAdd(liveLayer);
+        // Die raised the masses 100 times; a reused barrier gets its own back.
+        if (handsDropped)
+        {
+            bodyConnectToJoints.mass /= 100f;
+            if (additionalBodies != null)
+            {
+                for (int i = 0; i < additionalBodies.Length; i++)
+                {
+                    additionalBodies[i].mass /= 100f;
+                }
+            }
+        }
         handsDropped = false;
 
 

@@ -226,6 +226,10 @@ public abstract class Bonus : PlayObject
     void OnDestroy()
     {
         OnDeactivate();
+        if (bonuses != null)
+        {
+            bonuses.Remove(this);
+        }
     }
 
     public GameObject BuildUIIcon()

@@ -153,15 +153,15 @@ public sealed class LevelController : MonoBehaviour, IMainThread {
         string gpuLow = GPU.ToLower();
 
         int frequency = 0;
-        // A GPU name with no number cannot be rated, so it is treated as powerful.
-        if ( !Int32.TryParse( cropNumber( gpuLow ), out frequency ) )
-        {
-            return true;
-        }
-        else if ( gpuLow.Contains( "vgx" ) || gpuLow.Contains( "mbx" ) )
+        if ( gpuLow.Contains( "vgx" ) || gpuLow.Contains( "mbx" ) )
         {
             // Грустные маленькие видюшки
 			return false;
+        }
+        // A GPU name with no number cannot be rated, so it is treated as powerful.
+        else if ( !Int32.TryParse( cropNumber( gpuLow ), out frequency ) )
+        {
+            return true;
         }
         else if ( cpuCount > 1 )
         {
@@ -253,7 +253,7 @@ public sealed class LevelController : MonoBehaviour, IMainThread {
         if (null != CameraControllerNew.Instance.Camera && QualityEnabler.EnableNight) {
             CameraControllerNew.Instance.Camera.clearFlags = CameraClearFlags.Skybox;
         }
-        else if ( !QualityEnabler.EnableNight ) {
+        else if ( null != CameraControllerNew.Instance.Camera && !QualityEnabler.EnableNight ) {
             CameraControllerNew.Instance.Camera.clearFlags = CameraClearFlags.Skybox;
         }
 

@@ -168,10 +168,11 @@ public sealed class LevelGenerator : BaseSceneGenerator {
             }
         }
 
-        // If no sheep-line scene fits, the line is dropped for this frame and nextSceneX is left
-        // as it was, so the next update tries the normal scenes.
+        // If no sheep-line scene fits, the line is dropped for this scene and the normal scenes
+        // are tried at once; the next update checks the line again.
         if (isSheepLine && links.Count == 0) {
             isSheepLine = false;
+            SpawnRandomScene();
             return;
         }
 

@@ -104,7 +104,7 @@ public abstract class PlayObject : MonoBehaviour
 	{
 		if (m_runtimeComponent != null) { //компоненты, созданные в рантайме, уничтожаем. Они не в прегабе, не покрывются основными классами действий.
 			foreach (ComponentBase i_comp in m_runtimeComponent) {
-				Destroy(GetComponent(i_comp.GetType()));
+				Destroy(i_comp);
 			}
 			m_runtimeComponent = null;
 		}

@@ -15,8 +15,9 @@ public class PlayObjectPawn : MonoBehaviour
 		{
 			PlayObject po = PlayObjectStorage.GetInstance().CreatePlayObjectByName(keyName, transform.position, transform.rotation, null, false);
 			// The pooled object takes the placeholder's parent so it stays in the same part of the
-			// scene.
-			po.transform.parent = transform.parent;
+			// scene; when the pool gives none, the placeholder just goes.
+			if (po != null)
+				po.transform.parent = transform.parent;
 			Destroy(gameObject);
 		}
 		frmCnt ++;

@@ -293,6 +293,8 @@ public class PlayObjectStorage : MonoBehaviour
 		for (int i = objsInGame.Count - 1; i >= 0; i--) {
 			DeactivatePlayObject (objsInGame[i]);
 		}
+		// Those waiting for a delayed return are back in the pool now.
+		deactivateList.Clear();
 		
 		if (fast)
 			return;

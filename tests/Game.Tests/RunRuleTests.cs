@@ -63,4 +63,20 @@ public class RunRuleTests
 		Assert.True(hurdlesAt >= 200f + 35f);
 		Assert.Contains("Survival/Runners", entered);
 	}
+
+	[Fact]
+	public void WhileNoSheepLineSceneFitsTheNormalScenesAreLaid()
+	{
+		// A game whose sheep-line scenes all come from 200 m on; the cape is lost before that.
+		float next = 0f;
+		System.Func<float> nextX = () => (float)Engine.Get(LevelController.Instance.SurvivalGenerator, "nextSceneX");
+		Assert.True(Play.Meet(() => Play.Until(() => PlayerCloakLife.CloakLost, 15f, false) && GameInfo.GetInstance().GetRun() < 150f
+			&& (next = nextX()) > 0f && Play.Until(() => nextX() > next, 5f), delegate (int seed)
+		{
+			Play.Boot(seed);
+			Engine.RegisterResource("Scenes/SurvivalSheepLine/Barriers", null);
+			Engine.RegisterResource("Scenes/SurvivalSheepLine/Runners", null);
+			Play.ToRun();
+		}));
+	}
 }

@@ -115,6 +115,34 @@ public class RunTests
 	}
 
 	[Fact]
+	public void B3_WhatAwaitsItsReturnWhenTheLevelIsClearedIsPooledOnce_APawnThePoolGivesNothingGoes()
+	{
+		Play.IntoRun(3);
+		Engine.Run(5);
+		PlayObjectStorage pool = PlayObjectStorage.GetInstance();
+		Vector3 far = Camera.mainCamera.transform.position + new Vector3(500f, 0f, 0f);
+		Coin coin = Play.All<Coin>().Find(c => c.transform.parent == null);
+		pool.DeactivatePlayObject(coin, 0.5f);
+		pool.KillEveryBody();
+		Engine.RunSeconds(1f);
+		// Emptied, the pool hands the coin out once.
+		List<PlayObject> given = new List<PlayObject>();
+		while (pool.ObjectIsActive(coin.GetKeyName())) given.Add(pool.CreatePlayObjectByName(coin.GetKeyName(), far, Quaternion.identity));
+		Assert.Single(given.FindAll(c => c == coin));
+
+		// A bonus made only from the pool, with no stand-in, and none left there.
+		string key = "_obstacles/bonusMagnet";
+		PlayObject made = ((GameObject)PrefabsManager.Instance[key]).GetComponent<PlayObject>();
+		Engine.Set(made, "m_createIfBufferIsEmpty", false);
+		Engine.Set(made, "m_alternativeObjectCreate", false);
+		while (pool.ObjectIsActive(key)) pool.CreatePlayObjectByName(key, far, Quaternion.identity, null, true);
+		Engine.Set(new GameObject("MagnetPawn").AddComponent<PlayObjectPawn>(), "keyName", key);
+		Engine.Run(6);
+		Assert.Null(Object.FindObjectOfType(typeof(PlayObjectPawn)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void B4_ThePooledRunnerSpawnsAtTheStartAndLands()
 	{
 		Play.IntoRun(4);
