@@ -7,6 +7,8 @@ public class BigBarrier : PlayObject
     [SerializeField]
     Rigidbody[] additionalBodies;
     FixedJoint[] additionalJoints;
+    Vector3[] additionalPositions;
+    Quaternion[] additionalRotations;
 
     [SerializeField]
     Rigidbody bodyConnectToJoints;
@@ -33,11 +35,22 @@ public class BigBarrier : PlayObject
             deadLayer = LayerMask.NameToLayer("TransparentFX");
             deadBarrier = LayerMask.NameToLayer("DeadBarrier");
             go = gameObject;
+            if (additionalBodies != null)
+            {
+                additionalPositions = new Vector3[additionalBodies.Length];
+                additionalRotations = new Quaternion[additionalBodies.Length];
+                for (int i = 0; i < additionalBodies.Length; i++)
+                {
+                    additionalPositions[i] = additionalBodies[i].transform.localPosition;
+                    additionalRotations[i] = additionalBodies[i].transform.localRotation;
+                }
+            }
         }
 
         SetLayer(liveLayer);
         SetLayerAdd(liveLayer);
-        // Die raised the masses 100 times; a reused barrier gets its own back.
+        // Die raised the masses 100 times and sent the extra parts flying; a reused barrier gets
+        // its own masses back and its parts where they were at first init.
         if (handsDropped)
         {
             bodyConnectToJoints.mass /= 100f;
@@ -46,6 +59,8 @@ public class BigBarrier : PlayObject
                 for (int i = 0; i < additionalBodies.Length; i++)
                 {
                     additionalBodies[i].mass /= 100f;
+                    additionalBodies[i].transform.localPosition = additionalPositions[i];
+                    additionalBodies[i].transform.localRotation = additionalRotations[i];
                 }
             }
         }

@@ -128,13 +128,17 @@ public class ObstacleTests
 		Assert.Equal(LayerMask.NameToLayer("DeadBarrier"), plank.gameObject.layer);
 		Assert.NotEqual(at, plank.localPosition);
 		Assert.NotEqual(0f, big.transform.rotation.eulerAngles.z);
-		// Back in the pool and out again (far behind, whence it goes back), it weighs what it did.
+		// Back in the pool and out again (far behind, whence it goes back), it is whole and weighs what it did.
 		PlayObjectStorage pool = PlayObjectStorage.GetInstance();
 		pool.DeactivatePlayObject(big);
 		while (pool.CreatePlayObjectByName(big.GetKeyName(), Camera.mainCamera.transform.position - new Vector3(100f, 0f, 0f), Quaternion.identity) != big) { }
 		Rigidbody[] made = ((GameObject)PrefabsManager.Instance[big.GetKeyName()]).GetComponentsInChildren<Rigidbody>();
 		Rigidbody[] now = big.GetComponentsInChildren<Rigidbody>();
-		for (int i = 0; i < made.Length; i++) Assert.Equal(made[i].mass, now[i].mass);
+		for (int i = 0; i < made.Length; i++)
+		{
+			Assert.Equal(made[i].mass, now[i].mass);
+			if (i > 0) Assert.Equal(made[i].transform.localPosition, now[i].transform.localPosition);
+		}
 
 		Barrier hit = null;
 		Assert.True(Play.Until(() => (hit = Play.All<Barrier>().Find(b => b.collisionWithPlayer)) != null, 20f, false));
