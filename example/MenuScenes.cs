@@ -214,7 +214,7 @@ public static class MenuScenes
 	/// A three-part cloud button: centre sprite on the button, left and right caps, a text (sizes in
 	/// pixels, as the panel scales them).
 	/// </summary>
-	static T CloudButton<T>(string name, Transform parent) where T : iCloudButton
+	public static T CloudButton<T>(string name, Transform parent) where T : iCloudButton
 	{
 		exSprite center = SceneKit.Sprite(name, parent, 10f, 64f);
 		Transform t = center.transform;

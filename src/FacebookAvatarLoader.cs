@@ -21,6 +21,7 @@ public class FacebookAvatarLoader : MonoBehaviour
 		if (instance != null)
 		{
 			Destroy(this);
+			return;
 		}
 		instance = this;
 	}

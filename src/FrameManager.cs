@@ -32,6 +32,11 @@ public struct FrameData
 		for (int i = 0, im = uvs.GetLength(0); i < im; i++)
 		{
 			Vector2[] uvArr = uvs[i];
+			// Frames that keep their own objects have no UVs here.
+			if (uvArr == null)
+			{
+				continue;
+			}
 			
 			for (int j = 0, jm = uvArr.Length; j < jm; j++)
 			{

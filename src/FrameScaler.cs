@@ -64,9 +64,8 @@ public class FrameScaler : MonoBehaviour
 	{
 		Vector3 scl = new Vector3(frs_scaleX, frs_scaleY, frs_scaleZ);
 		
-		// Vertices are rewritten only when the scale changes, so a new frame shown at the same
-		// scale is not rescaled.
-		if (scl == prevScale) 
+		// Vertices are rewritten when the scale changes or the FrameManager shows another frame.
+		if (scl == prevScale && (frm == null || baseVrtx == frm.curFrmVrtx)) 
 		{
 			return;
 		}

@@ -44,7 +44,7 @@ public class HighscoreManager : MonoBehaviour, IMainThread
 	[SerializeField]
 	private GameObject runnerHead;
 	
-	private HashSet<int> showedMeters = null;
+	private HashSet<int> showedMeters = new HashSet<int>();
 	private int lastPos = 0;
 	private Camera cam;
 	private int curRecord = 0;
@@ -152,7 +152,7 @@ public class HighscoreManager : MonoBehaviour, IMainThread
 						}
 						else
 						{
-							end = middle + 1;
+							end = middle - 1;
 						}
 					}
 				}

@@ -19,7 +19,7 @@ public class KongregateGUI : MonoBehaviour
 			GUILayout.Label("Connected :)", GUILayout.ExpandWidth(false));
 			GUILayout.Space(10f);
 			GUILayout.Space(10f);
-			if (items != null && items.Length > 0)
+			if (items == null || items.Length == 0)
 			{
 				items = Kongregate.Items;
 			}

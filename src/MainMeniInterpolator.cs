@@ -15,6 +15,7 @@ public class MainMeniInterpolator : Interpolator {
 
     protected void Update() {
         base.Update();
+        if (button == null) return;
         if(needScale)
         if (t != 0 && t != 1)
             button.SetScale(scale*t);
@@ -32,7 +33,7 @@ public class MainMeniInterpolator : Interpolator {
         // Null if the BoxButton does not implement IMainMenuButton; Show and Hide then do nothing.
         button = GetComponent<BoxButton>() as IMainMenuButton;
         scale = parent.GetComponent<exSprite>().scale.x;
-        button.SetScale(scale);
+        if (button != null) button.SetScale(scale);
     }
 
     public InterpolationState State { get { return state; } }

@@ -94,6 +94,8 @@ public class MainMenuIcloudButton : BoxButton, IMainMenuButton
 
 	private void Awake()
 	{
+        Instance = this;
+        sprite = GetComponent<exSprite>();
         if (gameObject != null)
         {
             gameObject.SetActiveRecursively(false);

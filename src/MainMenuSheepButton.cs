@@ -44,11 +44,8 @@ public class MainMenuSheepButton : MonoBehaviour
     {
         if (t < 1f)
         {
-            // The step is scaled by the fractional part of the clock, so the speed pulses each
-            // second and the climb is uneven.
-            t += Time.deltaTime * 0.5f * (Time.time % 1f);
+            t = Mathf.Min(1f, t + Time.deltaTime * 0.5f);
 
-            // t can end slightly above 1, so the sheep may stop just past the target.
             transform.position = startPosition + (targetPosition - startPosition) * t;
         }
     }

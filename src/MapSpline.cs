@@ -152,6 +152,12 @@ public class MapSpline : MonoBehaviour
 
         RemoveSplinePoints();
 
+        // Without a path there are no dots.
+        if (points == null)
+        {
+            return;
+        }
+
         // Dot count comes from the length divided by the spacing; for length 11 and distance 1
         // that is 11 steps of 1.0 and 12 dots including both ends.
         var count = (int)(splineLength / distance);
@@ -210,9 +216,7 @@ public class MapSpline : MonoBehaviour
         // Dots before opacityMax are fully opaque, dots after it are half-transparent, and the dot
         // at it fades using the fraction.
         var opacityMax = (int)(alpha * pointsSprites.Count);
-        // When opacityMax is 0, the float modulo gives NaN, and Mathf.Max(.5f, NaN) settles the
-        // alpha of the first dot.
-        var rest = (alpha * pointsSprites.Count) % opacityMax;
+        var rest = (alpha * pointsSprites.Count) % 1f;
 
         for (var i = 0; i < pointsSprites.Count; i++)
         {

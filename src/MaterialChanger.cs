@@ -34,6 +34,11 @@ public static class MaterialChanger
 		{
 			foreach(Material thisMaterial in thisRenderer.sharedMaterials)
 			{
+				// A material without a main texture joins no group and is left as it is.
+				if (thisMaterial.mainTexture == null)
+				{
+					continue;
+				}
 				// Materials are grouped by main texture, not by material, so two different
 				// materials with the same texture end up sharing one clone.
 				if (texturesDict.ContainsKey(thisMaterial.mainTexture))

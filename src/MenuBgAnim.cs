@@ -380,6 +380,11 @@ public class MenuBgAnim : MonoBehaviour, IAnimEventListener
 		{
 			onShow = true;
 			gameObject.SetActiveRecursively(true);
+			// With no record, hides again the record parts that the line above woke.
+			if (recordText != null && LevelLoader.Instance.GetLevelProgress(Constants.LevelPack.SURVIVAL, 0) <= 0)
+			{
+				UpdateProgress();
+			}
 			button.Show();
 
 			// On screens narrower than 1.4:1, explosion parts 1 to 5 are hidden.

@@ -50,15 +50,19 @@ public class ModelSheme : MonoBehaviour
 	private float speed = 1f;
 	private bool playing;
 
+	/// <summary>
+	/// The frame managers take their mesh copies first, so a scaler on a merged sprite scales the
+	/// copy that is shown.
+	/// </summary>
 	private void Awake()
 	{
-		foreach (FrameScaler scaler in GetComponentsInChildren<FrameScaler>(true))
-		{
-			scaler.ModuleAwake();
-		}
 		foreach (FrameManager manager in GetComponentsInChildren<FrameManager>(true))
 		{
 			manager.Init(manager.CalculateData());
+		}
+		foreach (FrameScaler scaler in GetComponentsInChildren<FrameScaler>(true))
+		{
+			scaler.ModuleAwake();
 		}
 	}
 

@@ -49,12 +49,13 @@ using UnityEngine;
 
 	
 	private void Update(){
-		// elapsedTime grows by deltaTime / life while it is compared with life itself, so the real
-		// lifespan is life squared seconds, e.g. 4 s when life is 2.
+		// elapsedTime runs from 0 to 1 over life seconds.
 		elapsedTime += Time.deltaTime / life;
-		if(elapsedTime > life){
+		if(elapsedTime > 1f){
 			Destroy(gameObject);
 		}
+		UpdateColor();
+		UpdateSize();
 	}
 	
 	private void UpdateColor(){

@@ -9,8 +9,8 @@ public class TestChild : MonoBehaviour {
 		print(gameObject.name + " collid with " + collider.name);
 	}
 	
-	void OnColliderEnter (Collision col) {
-		print(gameObject.name + " collid with " + collider.name);
+	void OnCollisionEnter (Collision col) {
+		print(gameObject.name + " collid with " + col.collider.name);
 	}
 	
 }

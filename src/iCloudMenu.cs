@@ -54,8 +54,9 @@ public class iCloudMenu : MonoBehaviour
 		sprite.scale = new Vector2(width / sprite.width, (height + BUTTONS_IN_SCREEN) / sprite.height);
 		sprite.ForceUpdateMesh(GetComponent<MeshFilter>().sharedMesh);
 		
-		// Example: orthographicSize 5 and button sprite height 1 give 10 / (10 * 1) = 1.
-		float scale = cam.orthographicSize * 2 / (BUTTONS_IN_SCREEN * enablerButton.SpriteHeigth);
+		// Example: orthographicSize 5 and button sprite height 1 give 10 / (10 * 1) = 1. The button's
+		// sprite is read here, as its own Awake may not have run yet.
+		float scale = cam.orthographicSize * 2 / (BUTTONS_IN_SCREEN * enablerButton.GetComponent<exSprite>().height);
 		text.scale = new Vector2(scale, scale) * 0.6f;
 		headText.scale = new Vector2(scale, scale);
 		

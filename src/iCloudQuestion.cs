@@ -37,9 +37,6 @@ public class iCloudQuestion : MonoBehaviour {
             plane.enabled = false;
         }
     }
-    /// <summary>
-    /// Reads a sprite field that is never assigned in this class, so calling it as shown throws.
-    /// </summary>
     public bool Showed {
         get {
             return sprite.enabled;
@@ -107,9 +104,7 @@ public class iCloudQuestion : MonoBehaviour {
 
         string upgradeString = string.Empty;
         int pipeCount = 0;
-        // The last character is never read, so a final value gets counted only when the string
-        // ends with a pipe.
-        for(int i = 0; i < powerUps.Length - 1; i++) {
+        for(int i = 0; i < powerUps.Length; i++) {
             if (powerUps[i] == '|') {
 
                 pipeCount++;
@@ -135,6 +130,7 @@ public class iCloudQuestion : MonoBehaviour {
 
 	private void Awake() {
         Instance = this;
+        sprite = GetComponent<exSprite>();
         // Starts hidden by disabling all child planes.
         Hide();
     }

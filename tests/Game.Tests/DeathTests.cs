@@ -129,4 +129,18 @@ public class DeathTests
 		Mesh baked = ((SkinnedMeshRenderer)Object.FindObjectOfType(typeof(SkinnedMeshRenderer))).sharedMesh;
 		Assert.Equal(4 + 4 * (record.ToString().Length + 1), baked.vertexCount);
 	}
+
+	[Fact]
+	public void F5_TheLowestFriendsScoreAboveADistanceIsFoundAndNoneAboveTheTopScore()
+	{
+		Play.IntoRun(1);
+		HighscoreInfo[] scores = System.Array.ConvertAll(new[] { 300, 200, 100 }, s => new HighscoreInfo { Score = s });
+		int above = -2;
+		System.Threading.Thread search = new System.Threading.Thread(() => above = HighscoreManager.Instance.IndexBinarySearch(scores, 300));
+		search.IsBackground = true;
+		search.Start();
+		Assert.True(search.Join(5000));
+		Assert.Equal(-1, above);
+		Assert.Equal(1, HighscoreManager.Instance.IndexBinarySearch(scores, 150));
+	}
 }

@@ -190,8 +190,10 @@ public class MenuButtonTests
 		LevelLoader.Instance.SetLevelProgress(Constants.LevelPack.SURVIVAL, 0, 900);
 		PlayerPrefs.SetInt("games_played", 3);
 		iCloudMenu.Instance.Show(); // what the menu's iCloud button does (it hides itself in this build)
+		Assert.Equal("icloud_pushed", Element(MainMenuIcloudButton.Instance.GetComponent<exSprite>()));
 		Host.Tap(Find<iCloudEnablerButton>());
 		Assert.True(Game_iCloudManager.GetInstance().IsActivated);
+		Assert.Equal("icloud", Element(MainMenuIcloudButton.Instance.GetComponent<exSprite>()));
 		Assert.Equal("iCloud enable: ON", Find<iCloudEnablerButton>().GetComponentInChildren<exSpriteFont>().text);
 		Host.Tap(Find<iCloudResetButton>());
 		Assert.Equal(DialogType.FirstReally, iCloudMenu.Instance.CurrentDialog);
@@ -207,6 +209,91 @@ public class MenuButtonTests
 		Assert.False(Game_iCloudManager.GetInstance().IsActivated);
 		Assert.Equal(3, PlayerPrefs.GetInt("games_played", 0));
 		Assert.NotNull(MenuScreenManager.GetInstance());
+	}
+
+	[Fact]
+	public void CloudPanelLaysOutBeforeItsButtonsWakeAndTheConflictDialogCountsEveryPowerUp()
+	{
+		Boot();
+		iCloudMenu start = iCloudMenu.Instance, menu = null;
+		iCloudQuestion question = null;
+		Engine.Build(delegate
+		{
+			// The panel wakes before its buttons, as a scene may order them.
+			menu = SceneKit.Add<iCloudMenu>(SceneKit.Sprite("Panel", null, 10f, 10f).gameObject);
+			Transform t = menu.transform;
+			SceneKit.Add<iCloudMenu>(menu.gameObject, "enablerButton", MenuScenes.CloudButton<iCloudEnablerButton>("Enabler", t),
+				"resetButton", MenuScenes.CloudButton<iCloudResetButton>("Reset", t), "cancelButton", MenuScenes.CloudButton<iCloudCancelButton>("Cancel", t),
+				"pushButton", MenuScenes.CloudButton<iCloudPushButton>("Push", t), "headText", SceneKit.Font("Head", t), "text", SceneKit.Font("Text", t));
+			question = SceneKit.Add<iCloudQuestion>(SceneKit.Sprite("Question", null, 10f, 10f).gameObject,
+				"headText", SceneKit.Font("Head", null), "iCloudText", SceneKit.Font("Cloud", null), "deviceText", SceneKit.Font("Device", null));
+		});
+		Assert.Equal(((exSpriteFont)Engine.Get(start, "headText")).scale, ((exSpriteFont)Engine.Get(menu, "headText")).scale);
+		question.ShowDateDialog(System.DateTime.UtcNow, System.DateTime.UtcNow, 10, 500f, "1|9|0|0|0|0|0|0|0|0|2|", "", "pad");
+		Assert.Contains("Power-ups: 2/39", ((exSpriteFont)Engine.Get(question, "iCloudText")).text);
+		Assert.False(question.Showed);
+	}
+
+	[Fact]
+	public void FrameModulesScaleEveryMergedFrameAndShiftOnlyTheMergedUvs()
+	{
+		Boot();
+		FrameManager frames = null;
+		GameObject first = null;
+		ModelSheme model = null;
+		Engine.Build(delegate
+		{
+			GameObject go = SceneKit.Node("Model", null);
+			frames = SceneKit.Add<FrameManager>(go);
+			first = SceneKit.Drawn("Frame0", go.transform, SceneKit.Quad(1f, 1f));
+			frames.SetFrames(new FrameObject[] { new FrameObject { gm = first, frame = 0 },
+				new FrameObject { gm = SceneKit.Drawn("Frame1", go.transform, SceneKit.Quad(2f, 1f)), frame = 1 },
+				new FrameObject { gm = SceneKit.Node("Own", go.transform), frame = 2 } }, false);
+			// The merged sprite (the first frame) is scaled twice over the whole clip while the frames change.
+			AnimationCurve two = AnimationCurve.Linear(0f, 2f, 1f, 2f);
+			ModelSheme.AnimClip clip = SceneKit.Clip("grow", 1f, false);
+			clip.tracks = new ModelSheme.ModuleTrack[] { new ModelSheme.ModuleTrack { module = frames, z = AnimationCurve.Linear(0f, 0f, 1f, 1f) },
+				new ModelSheme.ModuleTrack { module = SceneKit.Add<FrameScaler>(first, "frm", frames), x = two, y = two } };
+			model = SceneKit.Add<ModelSheme>(go, "clips", new ModelSheme.AnimClip[] { clip });
+		});
+		model.Play("grow");
+		Mesh shown = first.GetComponent<MeshFilter>().sharedMesh;
+		Assert.Equal(new Vector3(2f, 2f, 0f), shown.vertices[3]);
+		Engine.RunSeconds(1.1f);
+		Assert.Equal(new Vector3(4f, 2f, 0f), shown.vertices[3]);
+		// The frame kept as its own object has no UVs to shift.
+		FrameData data = frames.CalculateData();
+		data.OffsetUV(new Vector2(1f, 2f), new Vector2(0f, 0.5f));
+		Assert.Equal(2f, data.uvs[1][3].y);
+	}
+
+	[Fact]
+	public void HelpersFadeASpriteSwapTheTexturedShadersAndLeaveAPlainButtonBe()
+	{
+		Boot();
+		exSprite fader = null;
+		MainMeniInterpolator plain = null;
+		Engine.Build(delegate
+		{
+			fader = SceneKit.Sprite("Fader", null, 1f, 1f);
+			SceneKit.Add<SpriteFader>(fader.gameObject, "lifeTime", Vector2.one, "fade", AnimationCurve.Linear(0f, 1f, 1f, 0f),
+				"size", AnimationCurve.Linear(0f, 0f, 1f, 1f), "scale", Vector4.one, "clr", Color.white);
+			// A tray's button that is no menu button: it slides nothing and breaks nothing.
+			plain = SceneKit.Add<MainMeniInterpolator>(SceneKit.Add<iCloudButton>(SceneKit.Sprite("Plain", null, 1f, 1f).gameObject).gameObject,
+				"parent", SceneKit.Sprite("Tray", null, 1f, 1f).transform);
+		});
+		plain.Show();
+		Engine.RunSeconds(0.25f);
+		Assert.InRange(fader.color.a, 0.1f, 0.9f);
+		Assert.Empty(Engine.Errors);
+		// A material without a texture is left, the textured one gets a clone with the shader.
+		Material bare = new Material(Shader.Find("Diffuse")), textured = new Material(Shader.Find("Diffuse"));
+		textured.mainTexture = new Texture2D(4, 4);
+		GameObject item = SceneKit.Drawn("Item", null, SceneKit.Quad(1f, 1f));
+		item.renderer.sharedMaterials = new Material[] { bare, textured };
+		MaterialChanger.SetShader(new System.Collections.Generic.List<GameObject> { item }, Shader.Find("Clip"));
+		Assert.Same(bare, item.renderer.sharedMaterials[0]);
+		Assert.Same(Shader.Find("Clip"), item.renderer.sharedMaterials[1].shader);
 	}
 
 	[Fact]

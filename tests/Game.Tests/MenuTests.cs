@@ -42,6 +42,17 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void WithNoRecordTheBannerPartsStayHiddenWhenTheMenuShowsAgain()
+	{
+		Boot();
+		Digit digits = (Digit)Engine.Get(MenuBgAnim.Instance, "recordText");
+		Assert.False(digits.gameObject.active);
+		MenuScreenManager.GetInstance().ShowScreen(MainMenuBackground.GetInstance());
+		Engine.Run(2);
+		Assert.False(digits.gameObject.active);
+	}
+
+	[Fact]
 	public void PlayShowsTheFirstComicThenOpensTheSurvivalLevel()
 	{
 		Boot();

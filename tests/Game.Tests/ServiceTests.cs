@@ -30,6 +30,10 @@ public class ServiceTests
 		Assert.Equal(new[] { "coinpack05" }, PortalPage.Purchases);
 		Assert.Contains("purchase failed (coinpack05)", Kongregate.LogText);
 		Assert.Empty(Kongregate.Items);
+		// Once the user owns an item, the panel fetches and lists it.
+		PortalPage.Items.Add("coinpack05");
+		Engine.Run(1);
+		Assert.Contains("\t[0] = coinpack05", GUI.Labels);
 	}
 
 	/// <summary>Runs frames while the answers of the servers on this machine come, up to five seconds of real time.</summary>
