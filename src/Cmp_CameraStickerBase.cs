@@ -6,11 +6,7 @@ public class Cmp_CameraStickerBase : ComponentBase
 
     public override void Initialize(bool firstInit)
     {
-        // Only reused instances become the current sticker; the first setup does not.
-        if (!firstInit)
-        {
-            currentCameraSticker = this;
-        }
+        currentCameraSticker = this;
         CameraControllerNew.Instance.SetState(CameraControllerState.Lerp);
     }
 

@@ -181,11 +181,11 @@ public class Cmp_PlayerControl : ComponentBase, IPlayer
         }
         else
         {
-            GameInfo.GetInstance().JumpCount++;
             // A press held longer than TOUCH_DELAY_JUMP does not jump; the large keyPressedTime
             // set here blocks repeat jumps until release resets it.
             if (keyPressedTime < TOUCH_DELAY_JUMP)
             {
+                GameInfo.GetInstance().JumpCount++;
                 m_player.Jump(MAX_JUMP_SPEED + PropertiesResolverJump.ValuePowerTotal);
                 jumpTime = 0;
                 keyPressedTime = 100500;

@@ -144,9 +144,9 @@ public class Cmp_PlayerSheepRiderControl : ComponentBase, IPlayerSheepRider
 		}
 		else
 		{
-			GameInfo.GetInstance().JumpCount++;
 			if (keyPressedTime < TOUCH_DELAY_JUMP)
 			{
+				GameInfo.GetInstance().JumpCount++;
 				m_rider.Jump(MAX_JUMP_SPEED + PropertiesResolverJump.ValuePowerTotal);
 				jumpTime = 0;
 				keyPressedTime = 100500;

@@ -48,8 +48,8 @@ public class Cmp_PlayerVHead : Cmp_PlayerHeadModel, IPlayer
         mHead.PlayEyes("surprise");
 
         PlayerEmotions currEmotion = PlayerEmotionManager.GetCurrentEmotion();
-        // The jump face is skipped when the current emotion equals the enum default.
-        if (currEmotion != default(PlayerEmotions))
+        // The jump face plays only in the neutral state; an active emotion keeps its face.
+        if (currEmotion == default(PlayerEmotions))
         {
             mHead.PlayFace("jump");
         }

@@ -26,6 +26,7 @@ public class HelmetFootbull : HelmetBase
 
     void Awake()
     {
+        this.enabled = false;
         PropertiesResolverBull.ValueDistanceScaleHelmet = this.persent / 100f;
     }
     

@@ -28,6 +28,7 @@ public class HelmetPirate : HelmetBase
 
     public void Awake()
     {
+        this.enabled = false;
         PropertiesResolverStartMarket.ValueDiscountPercent = discountPercent;
     }
 

@@ -30,6 +30,7 @@ public class HelmetX : HelmetBase
     void OnDestroy()
     {
         PropertiesResolverMagnet.ValueActiveTimeBonusIncreasePersent = 0f;
+        PropertiesResolverTime.ValueActiveTimeBonusIncreasePersent = 0f;
     }
 
     public void Update()

@@ -430,9 +430,9 @@ public class Player : PlayerExtenser
         GameInfo.GetInstance().Killer = killer;
         
         // Forces death past every absorber. Each pass clears invulnerability and consumes one
-        // life, the cape or a bonus life, until m_dead is set. If the object is inactive, Die
-        // returns at once and this loop does not end.
-        while (!m_dead)
+        // life, the cape or a bonus life, until m_dead is set or the object is hidden (Die then
+        // does nothing).
+        while (!m_dead && gameObject.active)
         {
             SetInvulnerableTime(-1);
             Die();
@@ -613,9 +613,8 @@ public class Player : PlayerExtenser
         if (IsFly())
         {
             RaycastHit hit;
-            // Sweeps along +Y over the distance moved this step. A downward velocity gives a
-            // negative distance, which is where a landing is found.
-            bool noBody = body.SweepTest(new Vector3(0, 1), out hit, body.velocity.y*Time.deltaTime);
+            // Sweeps down over the distance fallen this step; rising gives a negative distance.
+            bool noBody = body.SweepTest(new Vector3(0, -1), out hit, -body.velocity.y*Time.deltaTime);
             // The hit is accepted only on a Ground-tagged collider. Other colliders are handled by
             // PlayerCollision.
             if (noBody && hit.transform.CompareTag("Ground"))

@@ -134,7 +134,7 @@ public class PlayerSheepRiderSounds : ComponentBase, IPlayerHeadListener, IPlaye
                 } else {
                     switch (currentEmotion) {
                     case PlayerEmotions.HAPPY:
-                        sound = soundJumpOn;
+                        sound = soundJumpOnHappy;
                         break;
                     case PlayerEmotions.SUSPICIOUS:
                         sound = soundJumpOnSuspicios;

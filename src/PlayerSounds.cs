@@ -267,7 +267,7 @@ public class PlayerSounds : ComponentBase, IPlayer, IPlayerHeadListener
                         {
                             switch (currentEmotion)
 					        {
-						        case PlayerEmotions.HAPPY:						snd = soundJumpOn;			break;
+						        case PlayerEmotions.HAPPY:						snd = soundJumpOnHappy;	break;
 						        case PlayerEmotions.SUSPICIOUS:					snd = soundJumpOnSuspicios;	break;
 						        case PlayerEmotions.SCARY:						snd = Random.Range(0, 2) == 0 ? soundJumpOnSuspicios : soundJumpOnScary;		break;
 						        case PlayerEmotions.HYSTERIC:					snd = Random.Range(0, 2) == 0 ? soundJumpOnScary : soundJumpOnHysteric;		break;

@@ -51,6 +51,16 @@ public class ObstacleTests
 	}
 
 	[Fact]
+	public void D4_AHelmetWornOutOfItsModesStaysOff()
+	{
+		// The bull's carry helmet works on the bull rider; on the runner it is off.
+		Play.Boot(4);
+		OutfitManager.EarnOutfit((OutfitItem)Resources.Load("_outfit/HelmetFootbull", typeof(OutfitItem)), OutfitItemAchieveType.WIN_BATTLE);
+		Play.ToRun();
+		Assert.False(((HelmetFootbull)Object.FindObjectOfType(typeof(HelmetFootbull))).enabled);
+	}
+
+	[Fact]
 	public void D4_TheWornMagnetHelmetPullsTheCoinsAhead()
 	{
 		Play.Boot(4);

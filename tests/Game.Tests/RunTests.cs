@@ -148,6 +148,15 @@ public class RunTests
 		Input.SetKey(KeyCode.Space, false);
 		Assert.True(Play.Until(() => !player.IsFly(), 3f, false));
 		Assert.Equal(STAND_Y, player.transform.position.y, 3);
+
+		// A press held on past the next landing neither jumps again nor counts as a jump.
+		Input.SetKey(KeyCode.Space, true);
+		Engine.Frame();
+		Assert.True(Host.RunUntil(() => !player.IsFly(), 5f));
+		Engine.Run(20);
+		Input.SetKey(KeyCode.Space, false);
+		Assert.False(player.IsFly());
+		Assert.Equal(2, GameInfo.GetInstance().JumpCount);
 	}
 
 	[Fact]
