@@ -180,10 +180,10 @@ public class Cmp_BonusCloak : PlayObject
 		Cmp_BonusWingFX fx = ((GameObject) UnityEngine.Object.Instantiate(fxPrefab, leftWing.transform.position, leftWing.transform.rotation)).GetComponent<Cmp_BonusWingFX>();
 		fx.SetRotationVelocity(leftWing.DeltaAngle);
 		fx.SetLeft();
-		fx.transform.parent = t;
+		if (setParent) fx.transform.parent = t;
 		fx = ((GameObject) UnityEngine.Object.Instantiate(fxPrefab, rightWing.transform.position, rightWing.transform.rotation)).GetComponent<Cmp_BonusWingFX>();
 		fx.SetRotationVelocity(rightWing.DeltaAngle);
-		fx.transform.parent = t;
+		if (setParent) fx.transform.parent = t;
 	}
 
 	public override void Deactivate()

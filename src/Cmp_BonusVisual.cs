@@ -251,7 +251,7 @@ public class Cmp_BonusVisual : Cmp_VisualBase, IBonus
 		// The tilt is clamped to ±45 degrees.
 		float newY = Mathf.Lerp(oldY, transform.localPosition.x + sprite.transform.localPosition.x, 0.5f);
 		
-		Vector3 tmp =  Matrix4x4.TRS(Vector3.zero, Quaternion2DHelper.RotationWithDegrees(spriteRotationAngle += Time.fixedDeltaTime * Time.timeScale * 160f), Vector3.one).MultiplyVector(new Vector3(0f, 1f, 0f)) * Mathf.Sin(spriteAnimation / 180 *(float)(Math.PI)) * 0.5f;
+		Vector3 tmp =  Matrix4x4.TRS(Vector3.zero, Quaternion2DHelper.RotationWithDegrees(spriteRotationAngle += Time.deltaTime * 160f), Vector3.one).MultiplyVector(new Vector3(0f, 1f, 0f)) * Mathf.Sin(spriteAnimation / 180 *(float)(Math.PI)) * 0.5f;
 		tmp *= spriteTransformWeight;
 		
 		sprite.transform.localPosition = tmp;

@@ -28,8 +28,9 @@ public class Cmp_HelmetSounds : ComponentBase, IHelmet {
         this.gameObject.GetComponent<Helmet>().AddListener(this);
         if (helmetIndex == -2)
         helmetIndex = SoundsManager.Instance.GetFolderIndex(SOUNDS_HELMET);
-        // Each non-first initialization adds another AudioSource to the same object.
-        source = this.gameObject.AddComponent<AudioSource>();
+        // The AudioSource is added once and reused on later initializations.
+        if (source == null)
+            source = this.gameObject.AddComponent<AudioSource>();
     }
 
     public void LandGround() {

@@ -442,6 +442,7 @@ public class Cmp_PlayerVisual : Cmp_VisualBase, IAnimEventListener, IPlayer, Pla
                 {
                     m_modelBody.Play(ANIM_LEVITATION_NO_CLOAK);
                     m_modelBody.SetCurAnimSpeed(1f);
+                    lockAnimationSpeed = true;
                     cmp_PlayerHead.LevitationNoCloak();
                 }
                 break;

@@ -74,9 +74,8 @@ public class RevivalLightningAnim : PlayObject
 
 	void Update()
 	{
-		// Returns only when the sprite is missing and nothing is showing; in every other case the
-		// timer keeps advancing.
-		if (lightingTransform == null && !show)
+		// Returns when the sprite is missing or nothing is showing; only a strike advances the timer.
+		if (lightingTransform == null || !show)
 		{
 			return;
 		}

@@ -54,6 +54,9 @@ public class RevivalTimer321 : MonoBehaviour
 			}
 
 
+			// Once the player is taken the countdown runs on to its end.
+			if(killed && activeTimer) return;
+
 			activeTimer = true;
 
 			killed = false;
