@@ -2,14 +2,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>B1-B12: the survival run, played the way the example plays it.</summary>
+/// <summary>The survival run, played the way the example plays it.</summary>
 public class RunTests
 {
 	/// <summary>Where the runner's centre rests: the ground's top, half the landing margin, the capsule's bottom offset.</summary>
 	const float STAND_Y = 1.5f + 0.005f + 1.15f;
 
 	[Fact]
-	public void B1_LevelStartsInSurvivalAndTheDeathEndsIt()
+	public void LevelStartsInSurvivalAndTheDeathEndsIt()
 	{
 		Play.IntoRun(4);
 		LevelController lc = LevelController.Instance;
@@ -29,7 +29,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B1_PauseStopsTimeAndTheRunUntilResume()
+	public void PauseStopsTimeAndTheRunUntilResume()
 	{
 		Play.IntoRun(4);
 		Host.Tap((Component)Object.FindObjectOfType(typeof(InGamePauseButton)));
@@ -46,7 +46,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B2_ScenesComeAheadOfTheRunnerAndTheStatueStandsAtTheRecord()
+	public void ScenesComeAheadOfTheRunnerAndTheStatueStandsAtTheRecord()
 	{
 		Play.Boot(1);
 		LevelLoader.Instance.SetLevelProgress(Constants.LevelPack.SURVIVAL, 0, 150);
@@ -68,7 +68,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B2_ADifficultyStepTurnsGroupsOnAndTheirScenesCome()
+	public void ADifficultyStepTurnsGroupsOnAndTheirScenesCome()
 	{
 		// 700 m on, past the first step (600 to 700 m), with the cape on: a group the step turned on lays its scenes.
 		SceneInfo scene = null;
@@ -85,7 +85,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B3_ThePoolIsFilledBeforeTheRunAndReusesWhatIsLeftBehind()
+	public void ThePoolIsFilledBeforeTheRunAndReusesWhatIsLeftBehind()
 	{
 		Play.IntoRun(3);
 		PlayObjectStorage pool = PlayObjectStorage.GetInstance();
@@ -115,7 +115,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B3_WhatAwaitsItsReturnWhenTheLevelIsClearedIsPooledOnce_APawnThePoolGivesNothingGoes()
+	public void WhatAwaitsItsReturnWhenTheLevelIsClearedIsPooledOnce_APawnThePoolGivesNothingGoes()
 	{
 		Play.IntoRun(3);
 		Engine.Run(5);
@@ -143,7 +143,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B4_ThePooledRunnerSpawnsAtTheStartAndLands()
+	public void ThePooledRunnerSpawnsAtTheStartAndLands()
 	{
 		Play.IntoRun(4);
 		Player player = Play.Runner;
@@ -155,7 +155,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B5_TheSpeedFollowsItsCurveAndATapJumpsAHoldGlides()
+	public void TheSpeedFollowsItsCurveAndATapJumpsAHoldGlides()
 	{
 		Play.IntoRun(4);
 		Play.Until(() => false, 2f, false);
@@ -188,7 +188,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B6_TheFirstHitCostsTheCapeTheNextKills()
+	public void TheFirstHitCostsTheCapeTheNextKills()
 	{
 		// A run whose first hit is a barrier's.
 		Assert.True(Play.Meet(() => Play.Until(() => PlayerCloakLife.CloakLost && GameInfo.GetInstance().Killer is Barrier, 10f, false)));
@@ -208,7 +208,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B7_TheSlingshotAimsInSlowMotionAndFiresAGrantedSheep_WithoutOneNothingFires()
+	public void TheSlingshotAimsInSlowMotionAndFiresAGrantedSheep_WithoutOneNothingFires()
 	{
 		Play.IntoRun(4);
 		GameInfo.GetInstance().SheepBulletCount = 1;
@@ -254,7 +254,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B8_TheRunnerLooksAndSoundsAsHeRunsJumpsAndSpeedsUp()
+	public void TheRunnerLooksAndSoundsAsHeRunsJumpsAndSpeedsUp()
 	{
 		Play.IntoRun(4);
 		System.Func<ModelSheme> body = () => Play.Runner.transform.FindChild("visual").FindChild("body").GetComponent<ModelSheme>();
@@ -284,7 +284,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B9_MetersAndCoinsOfEachRunAddUpToTheSavedTotals()
+	public void MetersAndCoinsOfEachRunAddUpToTheSavedTotals()
 	{
 		string prefs = System.IO.Path.GetTempFileName();
 		try
@@ -317,7 +317,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B10_StompsInARowMakeACombo_TheLandingPaysIt()
+	public void StompsInARowMakeACombo_TheLandingPaysIt()
 	{
 		Combo popup = null;
 		Assert.True(Play.Meet(() => Play.Until(() => (popup = (Combo)Object.FindObjectOfType(typeof(Combo))) != null, 15f)));
@@ -335,7 +335,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B11_TheCameraLeadsTheRunnerThenFollowsHisFall()
+	public void TheCameraLeadsTheRunnerThenFollowsHisFall()
 	{
 		Play.IntoRun(4);
 		Play.Until(() => false, 3f, false);
@@ -353,7 +353,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void B12_TheLostHelmetFliesWithItsOwnGravityAndRaisesDustWhereItLands()
+	public void TheLostHelmetFliesWithItsOwnGravityAndRaisesDustWhereItLands()
 	{
 		Play.IntoRun(4);
 		Assert.True(Play.Until(() => Object.FindObjectOfType(typeof(Helmet)) != null, 15f, false));
