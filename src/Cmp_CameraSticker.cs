@@ -7,7 +7,7 @@ public class Cmp_CameraSticker : Cmp_CameraStickerBase
 
     Vector3 pos;
 	float groundPos;
-	float deltaHeight;
+	float baseHeight;
 	float oldY;
     Player player;
     PlayerSheepRider sheepRider;
@@ -48,7 +48,7 @@ public class Cmp_CameraSticker : Cmp_CameraStickerBase
 
 		groundPos = Ground.GetInstance().GetHeighGround();
 		// Base camera height, 5.8 above ground.
-		deltaHeight = groundPos + 5.8f;
+		baseHeight = groundPos + 5.8f;
 		selfTransform = transform;
 		cam = Camera.mainCamera.transform;
 		oldY = transform.position.y;
@@ -87,10 +87,10 @@ public class Cmp_CameraSticker : Cmp_CameraStickerBase
             pos.y = sheepRider.GetColliderBottom() + (1.5f - k);
         }
 
-        float angle = pos.y - oldY;
+        float deltaY = pos.y - oldY;
         // Tilt only when y changed by at least 0.01: 2.5k degrees one way when falling, the other
         // when rising.
-        rotation = Quaternion2DHelper.RotationWithDegrees(angle < 0.01f && angle > -0.01f ? 0f : (angle < 0f ? 2.5f * k : -2.5f * k));
+        rotation = Quaternion2DHelper.RotationWithDegrees(deltaY < 0.01f && deltaY > -0.01f ? 0f : (deltaY < 0f ? 2.5f * k : -2.5f * k));
         oldY = pos.y;
 
         // After revival shiftX is 0 and grows back to the usual 7 lead at CameraSpeed.
@@ -104,9 +104,9 @@ public class Cmp_CameraSticker : Cmp_CameraStickerBase
         }
 
         pos.x = pos.x + shiftX;
-        angle = pos.y - groundPos;
+        deltaY = pos.y - groundPos;
         // At k = 2 this lerps fully to 8.16; at k = 0 it is the height-based follow.
-        pos.y = Mathf.Lerp(deltaHeight + ((1f + k) * 0.15f) * (pos.y - groundPos) - 1f, 8.16f, k * 0.5f);
+        pos.y = Mathf.Lerp(baseHeight + ((1f + k) * 0.15f) * (pos.y - groundPos) - 1f, 8.16f, k * 0.5f);
         pos.z = -10f;
 		
 		if (isFirstUpdate)

@@ -7,7 +7,7 @@ public class Cmp_CameraStickerSlow : Cmp_CameraStickerBase
 
     Vector3 pos;
     float groundPos;
-    float deltaHeight;
+    float baseHeight;
     float startX;
 
     public override void Initialize(bool firstInit)
@@ -15,7 +15,7 @@ public class Cmp_CameraStickerSlow : Cmp_CameraStickerBase
         base.Initialize(firstInit);
 
         groundPos = Ground.GetInstance().GetHeighGround();
-        deltaHeight = groundPos + Camera.mainCamera.orthographicSize - 1.2f;
+        baseHeight = groundPos + Camera.mainCamera.orthographicSize - 1.2f;
         selfTransform = transform;
         startX = selfTransform.position.x;
         cam = Camera.mainCamera.transform;
@@ -27,9 +27,9 @@ public class Cmp_CameraStickerSlow : Cmp_CameraStickerBase
         float delta = pos.x - startX;
         // Camera lead of 7 shrinks by 0.18 per unit moved, so the player drifts ahead on screen.
         pos.x = pos.x + 7f - delta * .18f;
-        float angle = pos.y - groundPos;
+        float heightAboveGround = pos.y - groundPos;
         // Vertical follow damped to 15% of height above ground.
-        pos.y = deltaHeight + 0.15f * angle;
+        pos.y = baseHeight + 0.15f * heightAboveGround;
         pos.z = -10f;
     
         position = pos;

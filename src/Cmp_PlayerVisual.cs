@@ -365,7 +365,7 @@ public class Cmp_PlayerVisual : Cmp_VisualBase, IAnimEventListener, IPlayer, Pla
                 break;
         }
 
-        Quaternion _body = selfTransform.rotation;
+        Quaternion currentRotation = selfTransform.rotation;
         // When the body reaches the sway target, the target flips between +10 and -10 degrees,
         // giving a back-and-forth sway at 36 degrees per second.
         if (base.transform.rotation == newRotation)
@@ -374,7 +374,7 @@ public class Cmp_PlayerVisual : Cmp_VisualBase, IAnimEventListener, IPlayer, Pla
             newRotation = Quaternion2DHelper.RotationWithDegrees(MAX_LEVITATON_ROTATION);
         }
 
-        selfTransform.rotation = Quaternion.RotateTowards(_body, newRotation, 36.0f * Time.smoothDeltaTime);
+        selfTransform.rotation = Quaternion.RotateTowards(currentRotation, newRotation, 36.0f * Time.smoothDeltaTime);
     }
 
     public void JumpDown()

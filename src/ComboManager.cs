@@ -83,10 +83,10 @@ public class ComboManager : MonoBehaviour {
 				
 				GameInfo.GetInstance ().ComboCount++;
 				GameInfo.GetInstance ().ComboSum += point;
-				int cstCoin =  GetCoinsForCombo ( point );
-				SpawEndCombo ( cstCoin );
-				GameInfo.GetInstance ().AddCoin ( cstCoin );		
-				GameInfo.GetInstance ().ComboCoinCount += cstCoin;
+				int coins =  GetCoinsForCombo ( point );
+				SpawEndCombo ( coins );
+				GameInfo.GetInstance ().AddCoin ( coins );		
+				GameInfo.GetInstance ().ComboCoinCount += coins;
 				
 				//Персонаж
 				if ( GameInfo.GetInstance ().Player != null )
@@ -168,10 +168,10 @@ public class ComboManager : MonoBehaviour {
 	{
 		// Example: point 4 gives 16, rounded down to 15, plus 20 makes 35, then times the
 		// multiplier.
-		int comboCount = comboPoints*comboPoints;
-		comboCount = comboCount - comboCount%5 + comboPoints*5;
+		int coins = comboPoints*comboPoints;
+		coins = coins - coins%5 + comboPoints*5;
 		
-		return comboCount * PropertiesResolverCoins.ValuePerComboMultiplier;
+		return coins * PropertiesResolverCoins.ValuePerComboMultiplier;
 	}
 	
 	/// <summary>

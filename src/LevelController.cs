@@ -129,11 +129,11 @@ public sealed class LevelController : MonoBehaviour, IMainThread {
     /// Returns the first run of ASCII digits, e.g. "Adreno 320" gives "320" and "Mali-400 MP" gives
     /// "400"; input with no digit gives an empty string.
     /// </summary>
-    private static string cropNumber(string price) {
+    private static string cropNumber(string text) {
         string number = string.Empty;
         bool startCrop = false;
-        for (int i = 0; i < price.Length; i++) {
-            int b = price[i];
+        for (int i = 0; i < text.Length; i++) {
+            int b = text[i];
             if (!startCrop && b <= '9' && b >= '0') {
                 startCrop = true;
             }
@@ -141,7 +141,7 @@ public sealed class LevelController : MonoBehaviour, IMainThread {
                 if (b > '9' || b < '0') {
                     break;
                 }
-                number += price[i];
+                number += text[i];
             }
         }
         return number;
@@ -152,14 +152,14 @@ public sealed class LevelController : MonoBehaviour, IMainThread {
         Debug.Log( "Check powerful of GPU: " + GPU + " CPU count: " + cpuCount );
         string gpuLow = GPU.ToLower();
 
-        int frequency = 0;
+        int modelNumber = 0;
         if ( gpuLow.Contains( "vgx" ) || gpuLow.Contains( "mbx" ) )
         {
             // Грустные маленькие видюшки
 			return false;
         }
         // A GPU name with no number cannot be rated, so it is treated as powerful.
-        else if ( !Int32.TryParse( cropNumber( gpuLow ), out frequency ) )
+        else if ( !Int32.TryParse( cropNumber( gpuLow ), out modelNumber ) )
         {
             return true;
         }
@@ -173,15 +173,15 @@ public sealed class LevelController : MonoBehaviour, IMainThread {
         {
             // The thresholds compare the first number in the GPU name, so "Mali-400" passes here
             // and "Mali-300" fails.
-            return frequency >= 400;
+            return modelNumber >= 400;
         }
         else if ( gpuLow.Contains( "adreno" ) )
         {
-            return frequency >= 300;
+            return modelNumber >= 300;
         }
         else if ( gpuLow.Contains( "sgx" ) )
         {
-            return frequency > 540;
+            return modelNumber > 540;
         }
 
         return true;

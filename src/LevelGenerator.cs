@@ -139,22 +139,22 @@ public sealed class LevelGenerator : BaseSceneGenerator {
         // same scale, e.g. 0.35 becomes 35.
         var playerSpeed = PlayerVelocityInfo.Instance.VelocityCoef * 100f; //100 - из за того что выбивается десятичные дроби
         links.Clear();
-        var arr = isSheepLine ? scenesSheep : scenes;
+        var lineScenes = isSheepLine ? scenesSheep : scenes;
         var run = GameInfo.GetInstance().GetRun();
 
-        var en = LusterManager.Insatnce.isDay();
+        var isDay = LusterManager.Insatnce.isDay();
 
         // Builds a weighted pool: each scene that matches the speed window, the distance and the
         // enabled group is added once per point of priority.
-        for (var i = 0; i < arr.Length; ++i) {
-            SceneInfo si = arr[i];
+        for (var i = 0; i < lineScenes.Length; ++i) {
+            SceneInfo si = lineScenes[i];
 
             if (groupsEnabled[(int)si.ListType] && 
                 si.PerseySpeed <= playerSpeed && si.PerseySpeed2 >= playerSpeed &&
                 run >= si.CreateFromDistance) {
                 // Scenes are skipped when they are not allowed at the current time of day, and
                 // power scenes are skipped while the player is a bull rider.
-                if ((en && !si.AvailableAtDay || !en && !si.AvailableAtNight) ||
+                if ((isDay && !si.AvailableAtDay || !isDay && !si.AvailableAtNight) ||
                     (si.ListType == SceneInfo.SceneListType.POWER && GameInfo.GetInstance().Player is PlayerBullRider)) {
                     continue;
                 }
@@ -179,16 +179,16 @@ public sealed class LevelGenerator : BaseSceneGenerator {
 
         if (links.Count > 0) {
             var maxProb = links.Count;
-            var a = UnityEngine.Random.Range(0, maxProb);
+            var index = UnityEngine.Random.Range(0, maxProb);
 
-            var si = links[a];
+            var si = links[index];
             if (null != si) {
                 var sheepOffset = isSheepLine ? 3f : 0f;
                 var widthOfScene = si.RealSize.x;
                 // Sheep-line scenes begin 3 units after the previous right edge.
                 nextSceneX += sheepOffset;
                 var rightEdge = AddObjects(si, nextSceneX, squeezeOfScene);
-                var si2 = GetBounds(si, nextSceneX, squeezeOfScene);
+                var bounds = GetBounds(si, nextSceneX, squeezeOfScene);
                 LevelGeneratorStats.AddScene(nextSceneX, rightEdge, si.name);
                 nextSceneX = rightEdge;
 
@@ -211,7 +211,7 @@ public sealed class LevelGenerator : BaseSceneGenerator {
     private const float statueLockRight = 15f;
     private const float statueLockLeft = -15f;
 
-    private bool StatueDist() {
+    private bool InStatueLock() {
         // The lock window is measured 35 units ahead of the distance run.
         var runnerX = GameInfo.GetInstance().GetRun() + 35f;
         return runnerX >= statueM_Left && runnerX <= statueM_Right;
@@ -221,7 +221,7 @@ public sealed class LevelGenerator : BaseSceneGenerator {
     public override void UpdateScene() {
         // Scene placement is locked while that point is within 15 units either side of the statue
         // distance, i.e. between statueM - 15 and statueM + 15.
-        privateLock = StatueDist();
+        privateLock = InStatueLock();
         base.UpdateScene();
 
         if (needShowMenuGameOver) {
@@ -361,11 +361,11 @@ public sealed class LevelGenerator : BaseSceneGenerator {
 
         if (createBotsOnStart) {
             Vector3 cameraPos = Camera.mainCamera.transform.position;
-            PlayObjectStorage pos = PlayObjectStorage.GetInstance();
-            pos.CreatePlayObjectByName("_other/RunnerStartAnim", cameraPos + new Vector3(UnityEngine.Random.value * 2f - 1f, 0, 0) * 3f, Quaternion.identity, null, false);
-            pos.CreatePlayObjectByName("_other/RunnerStartAnim", cameraPos + new Vector3(UnityEngine.Random.value * 2f - 1f, 0, 0) * 3f, Quaternion.identity, null, false);
-            pos.CreatePlayObjectByName("_other/RunnerStartAnim", cameraPos + new Vector3(UnityEngine.Random.value * 2f - 1f, 0, 0) * 3f, Quaternion.identity, null, false);
-            pos.CreatePlayObjectByName("_other/RunnerStartAnim", cameraPos + new Vector3(UnityEngine.Random.value * 2f - 1f, 0, 0) * 3f, Quaternion.identity, null, false);
+            PlayObjectStorage storage = PlayObjectStorage.GetInstance();
+            storage.CreatePlayObjectByName("_other/RunnerStartAnim", cameraPos + new Vector3(UnityEngine.Random.value * 2f - 1f, 0, 0) * 3f, Quaternion.identity, null, false);
+            storage.CreatePlayObjectByName("_other/RunnerStartAnim", cameraPos + new Vector3(UnityEngine.Random.value * 2f - 1f, 0, 0) * 3f, Quaternion.identity, null, false);
+            storage.CreatePlayObjectByName("_other/RunnerStartAnim", cameraPos + new Vector3(UnityEngine.Random.value * 2f - 1f, 0, 0) * 3f, Quaternion.identity, null, false);
+            storage.CreatePlayObjectByName("_other/RunnerStartAnim", cameraPos + new Vector3(UnityEngine.Random.value * 2f - 1f, 0, 0) * 3f, Quaternion.identity, null, false);
         }
     }
 
@@ -436,8 +436,8 @@ public sealed class LevelGenerator : BaseSceneGenerator {
 
     public void SortBySpeed() {
         // Only the main list is sorted; the sheep-line list keeps its loaded order.
-        var mysort = new List<SceneInfo>(scenes);
-        mysort.Sort(CompareSpeedOfScenes);
-        scenes = mysort.ToArray();
+        var sorted = new List<SceneInfo>(scenes);
+        sorted.Sort(CompareSpeedOfScenes);
+        scenes = sorted.ToArray();
     }
 }

@@ -16,7 +16,7 @@ public class ParticlePerDistance : MonoBehaviour
 	/// Holds the squared distance, so the per-frame check compares squared lengths and needs no
 	/// square root.
 	/// </summary>
-	private float sqrtDistance;
+	private float sqrDistance;
 	
 	[SerializeField]
 	private int count;
@@ -36,7 +36,7 @@ public class ParticlePerDistance : MonoBehaviour
 	void Awake()
 	{
 		selfTransform = transform;
-		sqrtDistance = distance * distance;
+		sqrDistance = distance * distance;
 	}
 	
 	public void Play()
@@ -58,8 +58,8 @@ public class ParticlePerDistance : MonoBehaviour
 		{
 			Vector2 currentPosition = selfTransform.position;
 			
-			float sqrtDist = (prevPosition - currentPosition).sqrMagnitude;
-			if(sqrtDist > sqrtDistance)
+			float sqrDist = (prevPosition - currentPosition).sqrMagnitude;
+			if(sqrDist > sqrDistance)
 			{
 				float z = Z;
 				if(ZLocal)

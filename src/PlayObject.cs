@@ -133,17 +133,17 @@ public abstract class PlayObject : MonoBehaviour
 	/// </summary>
 	int oldLayer = -100500;
 	
-	public void SetLayer(int layerMask)
+	public void SetLayer(int layer)
 	{
 		// The value is cached before the range check, so an out-of-range call also suppresses a
 		// repeat of that same value.
-		if (oldLayer == layerMask)
+		if (oldLayer == layer)
 			return;
 		
-		oldLayer = layerMask;
+		oldLayer = layer;
 		
 		// Only layers 0..31 fit in an int layer mask; anything else changes no collider.
-		if (layerMask >= 0 && layerMask < sizeof(int) * 8)
+		if (layer >= 0 && layer < sizeof(int) * 8)
 		{
 			Collider[] childColliders = GetComponentsInChildren<Collider>();
 			
@@ -151,7 +151,7 @@ public abstract class PlayObject : MonoBehaviour
 			
 			for (int i = 0; i < count; i++)
 			{
-				childColliders[i].gameObject.layer = layerMask;
+				childColliders[i].gameObject.layer = layer;
 			}
 		}
 	}

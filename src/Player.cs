@@ -614,10 +614,10 @@ public class Player : PlayerExtenser
         {
             RaycastHit hit;
             // Sweeps down over the distance fallen this step; rising gives a negative distance.
-            bool noBody = body.SweepTest(new Vector3(0, -1), out hit, -body.velocity.y*Time.deltaTime);
+            bool hitBelow = body.SweepTest(new Vector3(0, -1), out hit, -body.velocity.y*Time.deltaTime);
             // The hit is accepted only on a Ground-tagged collider. Other colliders are handled by
             // PlayerCollision.
-            if (noBody && hit.transform.CompareTag("Ground"))
+            if (hitBelow && hit.transform.CompareTag("Ground"))
             {
                 // m_isFly is cleared directly and LandGround called, bypassing SetIsFly so the
                 // landing is not run twice.

@@ -382,11 +382,11 @@ public class PlayerCollision : ComponentBase
     void Player_SheepFlyGround(GameObject obj)
     {
         SheepFly sheepFly = obj.GetComponent<SheepFly>();
-        SheepCorpse cp = sheepFly.ChangeToCorpseSheep();
+        SheepCorpse corpse = sheepFly.ChangeToCorpseSheep();
 
         // The corpse goes on the "Casper" layer.
-        if (cp != null)
-            cp.SetLayer(LayerMask.NameToLayer("Casper"));
+        if (corpse != null)
+            corpse.SetLayer(LayerMask.NameToLayer("Casper"));
 
         // Being airborne or ahead of the sheep's center counts as a stomp. Otherwise the sheep
         // kills and the corpse is flung forward at 1.5 times run speed.
@@ -396,18 +396,18 @@ public class PlayerCollision : ComponentBase
             m_player.Jump(JUMP_SPEED_SHEEP_ROPE);
             ComboManager.GetInstance().AddPoint();
 
-            if (cp != null)
+            if (corpse != null)
             {
                 ObjectiveController.Instance.ChangeProgressByGroup("SheepHit");
-                cp.SetVelocity(new Vector2(0, 12));
+                corpse.SetVelocity(new Vector2(0, 12));
             }
         }
         else
         {
             m_player.DieOf(sheepFly);
-            if (cp != null)
+            if (corpse != null)
             {
-                cp.SetVelocity(new Vector2(PlayerVelocityInfo.Instance.GetVelocity() * 1.5f, 8));
+                corpse.SetVelocity(new Vector2(PlayerVelocityInfo.Instance.GetVelocity() * 1.5f, 8));
             }
         }
 

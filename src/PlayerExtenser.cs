@@ -126,8 +126,8 @@ public class PlayerExtenser : PlayObject
         // Masking clears the sign bit so the tick count stays non-negative after TickCount wraps.
         int timeTicks = System.Environment.TickCount & System.Int32.MaxValue;
         // Fires on its own once the aim has lasted over 1000 ms, even with the pointer still down.
-        bool isLongLabel = (timeTicks - lastTick) > 1000 && touchBegined  ;
-        if ( (InputSwitcher.GetPointerUp(1) && touchBegined) || isLongLabel  )
+        bool isLongPress = (timeTicks - lastTick) > 1000 && touchBegined  ;
+        if ( (InputSwitcher.GetPointerUp(1) && touchBegined) || isLongPress  )
         {
             releasePos = (Vector3) InputSwitcher.GetPointerPosition(1);
 
@@ -147,9 +147,9 @@ public class PlayerExtenser : PlayObject
             if (delta.sqrMagnitude < 0.5f)
                 return false;
 
-            PlayObject obj = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/SheepBullet", rigidbody.position, rigidbody.rotation, null);
+            PlayObject bullet = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/SheepBullet", rigidbody.position, rigidbody.rotation, null);
 
-            if (obj)
+            if (bullet)
             {   
                 Debug.Log("Power = " + power);
 
@@ -158,7 +158,7 @@ public class PlayerExtenser : PlayObject
                 d *= power;
                 // Adds the hero's horizontal velocity so the bullet keeps pace with the run.
                 d.x += rigidbody.velocity.x;
-                obj.rigidbody.velocity = d;
+                bullet.rigidbody.velocity = d;
                 GameInfo.GetInstance().SheepBulletCount--;
 
                 AudioSource source = this.gameObject.GetComponent<AudioSource>();
@@ -245,12 +245,12 @@ public class PlayerExtenser : PlayObject
         Vector3 releasePos = Vector3.zero;
 
         int timeTicks = System.Environment.TickCount & System.Int32.MaxValue;
-        bool isLongLabel = (timeTicks - lastTick) > 1000 && touchBegined;
-        if( (InputSwitcher.GetPointerUp(1) && touchBegined) || isLongLabel )
+        bool isLongPress = (timeTicks - lastTick) > 1000 && touchBegined;
+        if( (InputSwitcher.GetPointerUp(1) && touchBegined) || isLongPress )
         {
             releasePos = (Vector3) InputSwitcher.GetPointerPosition(1);
 
-            if( isLongLabel )
+            if( isLongPress )
             {
                 // On auto-release the pointer may not have lifted, so the last tracked drag
                 // position is used.
@@ -275,16 +275,16 @@ public class PlayerExtenser : PlayObject
             if( delta.sqrMagnitude < 0.5f )
                 return false;
 
-            PlayObject obj = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/SheepBullet", rigidbody.position, rigidbody.rotation, null);
+            PlayObject bullet = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/SheepBullet", rigidbody.position, rigidbody.rotation, null);
 
-            if( obj )
+            if( bullet )
             {   
                 Debug.Log("Power = " + power);
                 Vector2 d = new Vector2(delta.x, delta.y);
                 d.Normalize();
                 d *= power;
                 d.x += rigidbody.velocity.x;
-                obj.rigidbody.velocity = d;
+                bullet.rigidbody.velocity = d;
                 GameInfo.GetInstance().SheepBulletCount--;
                 AudioSource source = this.gameObject.GetComponent<AudioSource>();
                 if( source == null )

@@ -154,9 +154,9 @@ public class PlayerSounds : ComponentBase, IPlayer, IPlayerHeadListener
         {
 			// Values 0..5 out of 0..9, so about 60% of ground jumps use variant one at volume 0.7,
 			// the rest variant two at volume 1.
-			bool sounds = Random.Range(0, 10) < 6;
-			soundsPlayer.PlayFolder(PlayerSourcesStorage.Instance.AudioSourceJump, sounds  ? soundJumpVariantOne : soundJumpVariantTwo, QueueType.NotEnqueue);
-			PlayerSourcesStorage.Instance.AudioSourceJump.volume = sounds ? 0.7f : 1f;
+			bool variantOne = Random.Range(0, 10) < 6;
+			soundsPlayer.PlayFolder(PlayerSourcesStorage.Instance.AudioSourceJump, variantOne  ? soundJumpVariantOne : soundJumpVariantTwo, QueueType.NotEnqueue);
+			PlayerSourcesStorage.Instance.AudioSourceJump.volume = variantOne ? 0.7f : 1f;
         }
         //летим
         else

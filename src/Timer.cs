@@ -5,7 +5,7 @@ public class Timer : MonoBehaviour, IMainThread
 	[SerializeField]
 	private exSpriteFont font;
 
-	private string s = string.Empty;
+	private string label = string.Empty;
 	
 	public void LevelStart() { 
 		time = 0;
@@ -37,9 +37,9 @@ public class Timer : MonoBehaviour, IMainThread
 	void LateUpdate()
 	{
 		time += Time.deltaTime;
-		string s = Mathf.FloorToInt(time) + " sec";
-		if (s != this.s) {
-			font.text = this.s = s;
+		string text = Mathf.FloorToInt(time) + " sec";
+		if (text != label) {
+			font.text = label = text;
 		}
 	}
 }
