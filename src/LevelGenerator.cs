@@ -353,7 +353,7 @@ public sealed class LevelGenerator : BaseSceneGenerator {
         links.Clear();
 
         // The saved survival best becomes the statue distance; 0 means no statue this run.
-        statueM = Mathf.Max(0f, (float)LevelLoader.Instance.GetLevelPackProgress(Constants.LevelPack.SURVIVAL));
+        statueM = Mathf.Max(0f, LevelLoader.Instance.GetLevelPackProgress(Constants.LevelPack.SURVIVAL));
         statueM_Left = statueM + statueLockLeft;
         statueM_Right = statueM + statueLockRight;
 

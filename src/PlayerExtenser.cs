@@ -74,12 +74,12 @@ public class PlayerExtenser : PlayObject
 
         if ( InputSwitcher.GetPointerMove(1) )
         {
-            touchCurrent = (Vector3) InputSwitcher.GetPointerPosition(1);
+            touchCurrent = InputSwitcher.GetPointerPosition(1);
         }
 
         if ( InputSwitcher.GetPointerDown(1) )
         {
-            touchDown = (Vector3) InputSwitcher.GetPointerPosition(1);
+            touchDown = InputSwitcher.GetPointerPosition(1);
             touchBegined = true;
         }
         
@@ -87,7 +87,7 @@ public class PlayerExtenser : PlayObject
 
         if (touchBegined &&  InputSwitcher.GetPointerMove(1) )
         {
-            pos = (Vector3) InputSwitcher.GetPointerPosition(1);
+            pos = InputSwitcher.GetPointerPosition(1);
 
             Vector3 posf = Camera.mainCamera.ScreenToWorldPoint(pos);
             Vector3 downf = Camera.mainCamera.ScreenToWorldPoint(touchDown);
@@ -129,7 +129,7 @@ public class PlayerExtenser : PlayObject
         bool isLongPress = (timeTicks - lastTick) > 1000 && touchBegined  ;
         if ( (InputSwitcher.GetPointerUp(1) && touchBegined) || isLongPress  )
         {
-            releasePos = (Vector3) InputSwitcher.GetPointerPosition(1);
+            releasePos = InputSwitcher.GetPointerPosition(1);
 
             if (playerArrow != null)
                 playerArrow.SetSpriteEnabled(false);
@@ -187,11 +187,11 @@ public class PlayerExtenser : PlayObject
 
         if( InputSwitcher.GetPointerMove(1) )
         {
-            touchCurrent = (Vector3) InputSwitcher.GetPointerPosition(1);
+            touchCurrent = InputSwitcher.GetPointerPosition(1);
 
             if( InputSwitcher.GetPointerDown(1) )
             {
-                touchDown = (Vector3) InputSwitcher.GetPointerPosition(1);
+                touchDown = InputSwitcher.GetPointerPosition(1);
                 touchBegined = true;
                 Time.timeScale = 0.2f;
                 // Marks when the aim began; the 1000 ms auto-release counts from here.
@@ -204,7 +204,7 @@ public class PlayerExtenser : PlayObject
             {
                 if( InputSwitcher.GetPointerMove(1) )
                 {
-                    pos = (Vector3) InputSwitcher.GetPointerPosition(1);
+                    pos = InputSwitcher.GetPointerPosition(1);
                 }
 
                 // Set on every aiming frame, so slow motion holds even if something else resets
@@ -248,7 +248,7 @@ public class PlayerExtenser : PlayObject
         bool isLongPress = (timeTicks - lastTick) > 1000 && touchBegined;
         if( (InputSwitcher.GetPointerUp(1) && touchBegined) || isLongPress )
         {
-            releasePos = (Vector3) InputSwitcher.GetPointerPosition(1);
+            releasePos = InputSwitcher.GetPointerPosition(1);
 
             if( isLongPress )
             {
