@@ -286,8 +286,7 @@ public class GameInfo : IMainThread
     /// </summary>
     public static int GetTotalCoin()
     {
-        int total = Mathf.Max(0, PlayerPrefsWrapper.GetInt(COIN_PREFS_NAME, 0));
-        return total;
+        return Mathf.Max(0, PlayerPrefsWrapper.GetInt(COIN_PREFS_NAME, 0));
     }
 
     public static void SetTotalCoin(int coin)

@@ -178,8 +178,7 @@ public sealed class LevelGenerator : BaseSceneGenerator {
 
 
         if (links.Count > 0) {
-            var maxProb = links.Count;
-            var index = UnityEngine.Random.Range(0, maxProb);
+            var index = UnityEngine.Random.Range(0, links.Count);
 
             var si = links[index];
             if (null != si) {
@@ -277,9 +276,7 @@ public sealed class LevelGenerator : BaseSceneGenerator {
         }
 
         
-        var gi = GameInfo.GetInstance();
-        
-        var run = gi.GetRun();
+        var run = GameInfo.GetInstance().GetRun();
 
         // The statue is placed 25 + 10 * VelocityCoef units ahead so it appears before the player
         // reaches it; statueM must be over 1 so a first run with no record gets no statue.

@@ -58,8 +58,7 @@ public class ParticlePerDistance : MonoBehaviour
 		{
 			Vector2 currentPosition = selfTransform.position;
 			
-			float sqrDist = (prevPosition - currentPosition).sqrMagnitude;
-			if(sqrDist > sqrDistance)
+			if((prevPosition - currentPosition).sqrMagnitude > sqrDistance)
 			{
 				float z = Z;
 				if(ZLocal)

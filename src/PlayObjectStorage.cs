@@ -94,8 +94,7 @@ public class PlayObjectStorage : MonoBehaviour
             pos.z -= 5;
 
             var prefab  = (GameObject)PrefabsManager.Instance[name];
-            var prefabT = prefab.transform;
-            var po      = prefabT.GetComponent<PlayObject>();
+            var po      = prefab.transform.GetComponent<PlayObject>();
             
             for (int j = 0; j < po.GetBufferSize(); j++) 
             {

@@ -336,8 +336,7 @@ public class Player : PlayerExtenser
         // The combo is ended on every hit, even one that invulnerability or a spare life absorbs.
         ComboManager.GetInstance().EndCombo();
 
-        PlayerSounds sndsrc = GetComponent<PlayerSounds>();
-        sndsrc.StopReplic();
+        GetComponent<PlayerSounds>().StopReplic();
 
         // Проигрываем анимацию смерти
         EPlayerEvent kind = EPlayerEvent.DamageRun;

@@ -365,9 +365,8 @@ public class PlayerCollision : ComponentBase
         PlayObject poBag = obj.GetComponent<SheepFly>().ConvertToSheepBagBang();
         if (poBag == null) return;
 
-        float x = PlayerVelocityInfo.Instance.GetVelocity();
         // The bag inherits the player's forward speed and is thrown down at 7.
-        poBag.rigidbody.velocity = new Vector3(x, -7, 0);
+        poBag.rigidbody.velocity = new Vector3(PlayerVelocityInfo.Instance.GetVelocity(), -7, 0);
     }
 
     void Player_Statue(GameObject obj)
