@@ -73,7 +73,7 @@ public class Cmp_CameraSticker : Cmp_CameraStickerBase
             if (playerRigidbody != null)
             {
                 // k is 0 at x speed 8 and 1 at 16.5, capped at 2; below 8 it goes negative.
-                k = Mathf.Min((playerRigidbody.velocity.x - 8f) / 8.5f, 2f);
+                k = Mathf.Min((playerRigidbody.velocity.x - PlayerVelocityInfo.MIN_VELOCITY) / PlayerVelocityInfo.RANGE_VELOCITY, 2f);
             }
         }
 

@@ -156,7 +156,7 @@ public class PlayerSounds : ComponentBase, IPlayer, IPlayerHeadListener
 			// the rest variant two at volume 1.
 			bool variantOne = Random.Range(0, 10) < 6;
 			soundsPlayer.PlayFolder(PlayerSourcesStorage.Instance.AudioSourceJump, variantOne  ? soundJumpVariantOne : soundJumpVariantTwo, QueueType.NotEnqueue);
-			PlayerSourcesStorage.Instance.AudioSourceJump.volume = variantOne ? 0.7f : 1f;
+			PlayerSourcesStorage.Instance.AudioSourceJump.volume = variantOne ? 0.7f : SoundsConstants.PERSEY_JUMP_VARIANT_2;
         }
         //летим
         else
@@ -179,7 +179,7 @@ public class PlayerSounds : ComponentBase, IPlayer, IPlayerHeadListener
                 else
                     soundsPlayer.PlayClip(PlayerSourcesStorage.Instance.AudioSourceJump, SoundsManager.Instance["Hero/Jump/hero_jump_on_support"], QueueType.NotEnqueueForce);
 
-				PlayerSourcesStorage.Instance.AudioSourceJump.volume = 0.7f;
+				PlayerSourcesStorage.Instance.AudioSourceJump.volume = SoundsConstants.PERSEY_JUMP_ON_SUPPORT;
 				// Alternates the chance of a JumpOn line: a jump right after one was said turns it
 				// off once, the next jump turns it back on.
 				if (wasJumpOn)
@@ -254,7 +254,7 @@ public class PlayerSounds : ComponentBase, IPlayer, IPlayerHeadListener
                     if (replicLastTime >= replicTimeInterval)
                     {
                         replicLastTime = 0;
-                        replicTimeInterval = Random.Range(10f, 16f);
+                        replicTimeInterval = Random.Range(SoundsConstants.PERSEY_MIN_REPLIC_INTERVAL, SoundsConstants.PERSEY_MAX_REPLIC_INTERVAL);
 
                     
                         // During the Germes CatchFly state the replica is skipped, but the timer
@@ -293,7 +293,7 @@ public class PlayerSounds : ComponentBase, IPlayer, IPlayerHeadListener
                                 snd = soundJumpOn;
                                 soundsPlayer.PlayFolder(PlayerSourcesStorage.Instance.AudioSourceSay, snd, QueueType.NotEnqueue);
 
-                                PlayerSourcesStorage.Instance.AudioSourceSay.volume = 1f;
+                                PlayerSourcesStorage.Instance.AudioSourceSay.volume = SoundsConstants.PERSEY_JUMPON_SIMPLE;
 
                                 wasJumpOn = true;
                             }
