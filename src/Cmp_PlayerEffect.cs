@@ -38,8 +38,8 @@ public class Cmp_PlayerEffect : ComponentBase, IAnimEventListener, IPlayer
                 m_modelBody.AddEvent(EVENT_STEP_L, Cmp_PlayerVisual.RUN_NAME[i], this);
                 m_modelBody.AddEvent(EVENT_STEP_R, Cmp_PlayerVisual.RUN_NAME[i], this);
 				if(Cmp_PlayerVisual.RUN_NAME[i].Contains("4") || Cmp_PlayerVisual.RUN_NAME[i].Contains("5")){
-					m_modelBody.AddEvent(EVENT_STEP_L + '2', Cmp_PlayerVisual.RUN_NAME[i], this);
-                	m_modelBody.AddEvent(EVENT_STEP_R + '2', Cmp_PlayerVisual.RUN_NAME[i], this);
+					m_modelBody.AddEvent(EVENT_STEP_L2, Cmp_PlayerVisual.RUN_NAME[i], this);
+                	m_modelBody.AddEvent(EVENT_STEP_R2, Cmp_PlayerVisual.RUN_NAME[i], this);
 				}
             }
 
