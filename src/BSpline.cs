@@ -115,12 +115,12 @@ public class BSpline
 		polyLenght = 0;
 		for (int j = 1, count = polySpline.Length; j < count; ++j)
 		{
-			var val = polySpline[j - 1];
-			var val2 = polySpline[j];
-			var val3 = val2 - val;
-			var length = val3.magnitude;
+			var from = polySpline[j - 1];
+			var to = polySpline[j];
+			var direction = to - from;
+			var length = direction.magnitude;
 			polyLenght += length;
-			polyDirection[j - 1] = val3;
+			polyDirection[j - 1] = direction;
 			// Entry 0 stays 0. Entry j holds the distance up to sample j.
 			polySegmentDistance[j] = polyLenght;
 		}
@@ -139,20 +139,20 @@ public class BSpline
 		int k = GetPolyIndex(t);
 		for (int count = polySegmentDistance.Length; k < count; ++k)
 		{
-			float val = polySegmentDistance[k];
-			if (val >= t)
+			float distance = polySegmentDistance[k];
+			if (distance >= t)
 			{
-				int val2 = k - 1;
-				float val3 = polySegmentDistance[k - 1];
-				var val5 = polySpline[val2];
-				var val6 = polyDirection[val2];
-				float val7 = val - t;
+				int segment = k - 1;
+				float segmentStart = polySegmentDistance[k - 1];
+				var start = polySpline[segment];
+				var direction = polyDirection[segment];
+				float rest = distance - t;
 				// Fraction along the segment. For example, cumulative values 0.2 and 0.4 with t =
 				// 0.25 give 0.25.
-				float val8 = 1 - val7 / (val - val3);
+				float fraction = 1 - rest / (distance - segmentStart);
 				polyPrevIndex = k;
-				var val9 = val5 + val6 * val8;
-				return val9;
+				var position = start + direction * fraction;
+				return position;
 			}
 		}
 		return Vector3.zero;
@@ -166,13 +166,13 @@ public class BSpline
 		int j = GetPolyIndex(t);
 		for (int count = polySegmentDistance.Length; j < count; ++j)
 		{
-			float val = polySegmentDistance[j];
-			if (val >= t)
+			float distance = polySegmentDistance[j];
+			if (distance >= t)
 			{
-				var val2 = polyDirection[j - 1];
+				var direction = polyDirection[j - 1];
 				polyPrevIndex = j;
-				var val3 = Quaternion.LookRotation(val2, upVector);
-				return val3;
+				var rotation = Quaternion.LookRotation(direction, upVector);
+				return rotation;
 			}
 		}
 		return Quaternion.identity;
@@ -184,12 +184,12 @@ public class BSpline
 	/// </summary>
 	private int GetPolyIndex(float t)
 	{
-		int num = 1;
+		int index = 1;
 		if (t > polyPrevTime && polyPrevIndex > -1)
 		{
-			num = polyPrevIndex;
+			index = polyPrevIndex;
 		}
 		polyPrevTime = t;
-		return num;
+		return index;
 	}
 }

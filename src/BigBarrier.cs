@@ -15,7 +15,7 @@ public class BigBarrier : PlayObject
 
     int liveLayer;
     int deadLayer;
-    int deadBarrier;
+    int deadBarrierLayer;
     bool handsDropped;
 
     public override string GetKeyName()
@@ -33,7 +33,7 @@ public class BigBarrier : PlayObject
         {
             liveLayer = LayerMask.NameToLayer("BigBarrier");
             deadLayer = LayerMask.NameToLayer("TransparentFX");
-            deadBarrier = LayerMask.NameToLayer("DeadBarrier");
+            deadBarrierLayer = LayerMask.NameToLayer("DeadBarrier");
             go = gameObject;
             if (additionalBodies != null)
             {
@@ -131,7 +131,7 @@ public class BigBarrier : PlayObject
         }
         handsDropped = true;
         SetLayer(deadLayer);
-        SetLayerAdd(deadBarrier);
+        SetLayerAdd(deadBarrierLayer);
         if (additionalJoints != null)
         {
             foreach (FixedJoint joint in additionalJoints)
@@ -147,13 +147,13 @@ public class BigBarrier : PlayObject
 
         if (additionalBodies != null)
         {
-            foreach (Rigidbody bd in additionalBodies)
+            foreach (Rigidbody body in additionalBodies)
             {
-                bd.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX;
-                bd.WakeUp();
-                bd.velocity = bd.transform.localPosition * (2f + Random.value);
-                bd.angularVelocity = new Vector3(0.0f, 0.0f, (Random.value - 0.5f) * (2f + Random.value));
-                bd.mass *= 100f;
+                body.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX;
+                body.WakeUp();
+                body.velocity = body.transform.localPosition * (2f + Random.value);
+                body.angularVelocity = new Vector3(0.0f, 0.0f, (Random.value - 0.5f) * (2f + Random.value));
+                body.mass *= 100f;
             }
         }
     }

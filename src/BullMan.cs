@@ -27,7 +27,7 @@ public class BullMan : PlayObject
     float capsuleHeightHalf;
 
     Camera cam;
-    Vector3 scr;
+    Vector3 timerScreenPoint;
 
     List<IBullMan> listeners = new List<IBullMan>();
 
@@ -52,7 +52,7 @@ public class BullMan : PlayObject
             timerY = Ground.GetInstance().GetHeighGround() + 5f;
             cam = UIComponentCamera.GetInstance().camera;
             camTransform = cam.transform;
-            scr = new Vector3(16f, 0f, 0f);
+            timerScreenPoint = new Vector3(16f, 0f, 0f);
             storage = PlayObjectStorage.GetInstance();
 
             CapsuleCollider colider = collider as CapsuleCollider;
@@ -115,7 +115,7 @@ public class BullMan : PlayObject
         if ((Time.time - lastBullTime) > BULL_TIME_DELAY)
         {
             lastBullTime = Time.time;
-            Vector3 pos = new Vector3(cam.ScreenToWorldPoint(scr).x, timerY, 0);
+            Vector3 pos = new Vector3(cam.ScreenToWorldPoint(timerScreenPoint).x, timerY, 0);
             PlayObject timerBull = storage.CreatePlayObjectByName("_other/BullTimer", pos, Quaternion.identity);
             // Parented to the UI camera so the timer scrolls with the screen.
             timerBull.PlayTransform.parent = camTransform;

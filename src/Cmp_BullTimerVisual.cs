@@ -6,7 +6,7 @@ public class Cmp_BullTimerVisual : ComponentBase, IBullTimer
 
     float world_y;
     Vector3 pos;
-    Vector3 scr;
+    Vector3 timerScreenPoint;
 
     UIComponentCamera cam;
     BullTimer bullTimer;
@@ -30,14 +30,14 @@ public class Cmp_BullTimerVisual : ComponentBase, IBullTimer
 
             mainCam = Camera.mainCamera.transform;
 
-            scr = new Vector3(16f, 0f, 0f);
+            timerScreenPoint = new Vector3(16f, 0f, 0f);
             world_y = Ground.GetInstance().GetHeighGround() + 5f;
         }
 
         textSprite.enabled = true;
         bullTimer.AddListener(this);
         // X is fixed from the UI camera at setup; only y is updated later.
-        pos = cam.camera.ScreenToWorldPoint(scr);
+        pos = cam.camera.ScreenToWorldPoint(timerScreenPoint);
         Hide();
     }
 

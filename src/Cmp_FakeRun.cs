@@ -8,8 +8,8 @@ public class Cmp_FakeRun : ComponentBase
 	
 	exSpriteFont text;
 	
-	Cmp_RunnerMoveLogic rml;
-	Cmp_SheepMoveLogic sml;
+	Cmp_RunnerMoveLogic runnerMoveLogic;
+	Cmp_SheepMoveLogic sheepMoveLogic;
 	
 	/// <summary>
 	/// Negative means inactive.
@@ -35,8 +35,8 @@ public class Cmp_FakeRun : ComponentBase
 		
 		if(firstInit)
 		{
-			rml = playObject.GetComponent<Cmp_RunnerMoveLogic>();
-			sml = playObject.GetComponent<Cmp_SheepMoveLogic>();
+			runnerMoveLogic = playObject.GetComponent<Cmp_RunnerMoveLogic>();
+			sheepMoveLogic = playObject.GetComponent<Cmp_SheepMoveLogic>();
 		}
 	}
 	
@@ -82,14 +82,14 @@ public class Cmp_FakeRun : ComponentBase
 		if(k >= 1f)
 		{
 			targetX = -1f;
-			if(rml != null)
+			if(runnerMoveLogic != null)
 			{
 				// Hands the final speed to whichever move logic is present.
-				rml.fakeSpeed = v.x;
+				runnerMoveLogic.fakeSpeed = v.x;
 			}
-			else if(sml != null)
+			else if(sheepMoveLogic != null)
 			{
-				sml.fakeSpeed = v.x;
+				sheepMoveLogic.fakeSpeed = v.x;
 			}
 		}
 	}

@@ -215,10 +215,10 @@ public class Cmp_PlayerSheepRiderVisual : Cmp_VisualBase, IAnimEventListener, IP
         {
             // 1 or 2; only variant 2 counts toward the narrator line, and variant 1 breaks the
             // streak.
-            int chislo = UnityEngine.Random.Range (0, 2) + 1; 
+            int jumpVariant = UnityEngine.Random.Range (0, 2) + 1; 
 
-            m_modelBody.Play(ANIMATION_BODY_JUMP + chislo);
-            if (chislo == 2)
+            m_modelBody.Play(ANIMATION_BODY_JUMP + jumpVariant);
+            if (jumpVariant == 2)
             { countUniqueJumpForSay++; }
             else countUniqueJumpForSay = 0;
         }

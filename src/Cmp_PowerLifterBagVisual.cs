@@ -20,10 +20,10 @@ public class Cmp_PowerLifterBagVisual : Cmp_VisualBase, IPowerLifterBag {
 
     public void Bang() {
         Vector3 pos = selfTransform.position;
-        Vector3 vec = pos;
-        vec.y += 1.0f;
-        vec.z = 2.98f;
-        EffectManager.Instance.InstanceOf("PowerSheepExplosion", vec);
+        Vector3 explosionPos = pos;
+        explosionPos.y += 1.0f;
+        explosionPos.z = 2.98f;
+        EffectManager.Instance.InstanceOf("PowerSheepExplosion", explosionPos);
         // The bang splits into an explosion 1 above the bag and a burst 1.6 below it.
         pos.y -= 1.6f;
         pos.z = 2.99f;

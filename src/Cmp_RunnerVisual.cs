@@ -35,7 +35,7 @@ public class Cmp_RunnerVisual : Cmp_VisualBase, IAnimEventListener, IRunner
     
     private bool isJump;
     
-    private string ACTION_RUN = ACTION_RUN1;
+    private string runAction = ACTION_RUN1;
     
     private Vector3 faceLocalPosition = new Vector3(0.1901348f, 0.5450265f, -0.5139346f);
     private Quaternion faceLocalRotation = Quaternion2DHelper.RotationWithDegrees(357.7f);
@@ -50,16 +50,16 @@ public class Cmp_RunnerVisual : Cmp_VisualBase, IAnimEventListener, IRunner
         {
             if (value - 0.333333f > 0.3333333f)
             {
-                ACTION_RUN = ACTION_RUN3;
+                runAction = ACTION_RUN3;
             }
             else
             {
-                ACTION_RUN = ACTION_RUN2;
+                runAction = ACTION_RUN2;
             }
         }
         else
         {
-            ACTION_RUN = ACTION_RUN1;
+            runAction = ACTION_RUN1;
         }
     }
 
@@ -178,9 +178,9 @@ public class Cmp_RunnerVisual : Cmp_VisualBase, IAnimEventListener, IRunner
     
     private void UpdateRunAnimation()
     {
-        if (!runnerModel.IsPlaying(ACTION_RUN))
+        if (!runnerModel.IsPlaying(runAction))
         {
-            runnerModel.Play(ACTION_RUN);
+            runnerModel.Play(runAction);
         }
     }
     

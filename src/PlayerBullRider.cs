@@ -66,8 +66,8 @@ public class PlayerBullRider : PlayObject
 
     public void StartFly()
     {
-        foreach (IPlayerBullRider l in m_listeners)
-            l.StartFly();
+        foreach (IPlayerBullRider listener in m_listeners)
+            listener.StartFly();
     }
     #endregion PlayObject override methods
 
@@ -97,12 +97,12 @@ public class PlayerBullRider : PlayObject
         // frame.
         if (!gameObject.active) return;
 
-        PlayObject pl = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/Player", transform.position, Quaternion.identity);
-        pl.transform.parent = transform.parent;
+        PlayObject player = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/Player", transform.position, Quaternion.identity);
+        player.transform.parent = transform.parent;
         PlayObjectStorage.GetInstance().DeactivatePlayObject(this);
         // The falling bull appears 0.415 behind the hero and keeps the run speed.
-        PlayObject bf = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/BullFalled", transform.position - new Vector3(0.415f,0,0), Quaternion.identity);
-        bf.GetComponent<BullFalled>().SetSpeed(PlayerVelocityInfo.Instance.GetVelocity());
+        PlayObject bullFalled = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/BullFalled", transform.position - new Vector3(0.415f,0,0), Quaternion.identity);
+        bullFalled.GetComponent<BullFalled>().SetSpeed(PlayerVelocityInfo.Instance.GetVelocity());
 
         // UPDATE(ObjectiveController): Персей упал с быка
         ObjectiveController.Instance.SetZeroProgressByGroup("NoGroundInRow");

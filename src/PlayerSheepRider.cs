@@ -470,14 +470,14 @@ public class PlayerSheepRider : PlayerExtenser
                     // and |sin| of the angle.
                     if (mf.mesh.vertexCount == 4)
                     {
-                        float val1 = Mathf.Abs(Mathf.Cos(colorAngle));
-                        float val2 = Mathf.Abs(Mathf.Sin(colorAngle));
+                        float absCos = Mathf.Abs(Mathf.Cos(colorAngle));
+                        float absSin = Mathf.Abs(Mathf.Sin(colorAngle));
 
                         Color[] finalColor = new Color[]{
-                                                       new Color(val1, val2, 1.0f - val1),
-                                                       new Color(val2, val1, 1.0f - val1),
-                                                       new Color(val1, val2, 1.0f - val2),
-                                                       new Color(val2, val1, 1.0f - val2)
+                                                       new Color(absCos, absSin, 1.0f - absCos),
+                                                       new Color(absSin, absCos, 1.0f - absCos),
+                                                       new Color(absCos, absSin, 1.0f - absSin),
+                                                       new Color(absSin, absCos, 1.0f - absSin)
                                                    };
 
                         mf.mesh.colors = new Color[] {

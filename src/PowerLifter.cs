@@ -108,8 +108,8 @@ public class PowerLifter : PlayObject {
         stick.SetLayer(layerCasper);
         SetLayer(layerDefault);
 
-        foreach (var m in m_listeners)
-            m.Die();
+        foreach (var listener in m_listeners)
+            listener.Die();
     }
 
     public override void KillPlayObject() {

@@ -105,7 +105,7 @@ public class Ropers : PlayObject
         Vector3 newPosition;
         Vector3 tempPosition = selfTransform.position;
         // The layout runs left to right from the left roper's centre plus its half length.
-        float pos = m_ropers[0].PlayTransform.position.x + m_ropers[0].GetHalfLength(); //first roper
+        float edgeX = m_ropers[0].PlayTransform.position.x + m_ropers[0].GetHalfLength(); //first roper
         float halfLength;
 
         for (int i = 0; i < m_numSheeps; i++)
@@ -120,9 +120,9 @@ public class Ropers : PlayObject
             newPosition = newSheep.PlayTransform.position;
             // Each sheep centre is half its width past the running edge; e.g. edge 0 and half 0.5
             // gives centre 0.5 and new edge 1.0.
-            newPosition.x = pos = pos + halfLength;
+            newPosition.x = edgeX = edgeX + halfLength;
             
-            pos += halfLength;
+            edgeX += halfLength;
             newSheep.PlayTransform.position = newPosition;
             // Three sway poses per sheep: row 1 centred, row 0 shifted by -m_amplitude, row 2 by
             // +m_amplitude.
@@ -137,23 +137,23 @@ public class Ropers : PlayObject
         
         
         // The right roper is placed after the last sheep, a half length past the final edge.
-        pos += m_ropers[1].GetHalfLength(); //end roper
+        edgeX += m_ropers[1].GetHalfLength(); //end roper
         newPosition = m_ropers[1].PlayTransform.position;
-        newPosition.x = pos;
+        newPosition.x = edgeX;
         m_ropers[1].PlayTransform.position = posesRopers[1] = newPosition;
         
         if (soundRopersFall == -2)
             soundRopersFall = SoundsPlayer.Instance.GetFoldexIndex(SOUNDS_ROPES_FALL);
     }
 
-    private void ThrowSheeps(int num)
+    private void ThrowSheeps(int hitIndex)
     {
         // Valid values are -1 (fling all right), 0 to m_numSheeps-1 (sheep hit), or m_numSheeps
         // (fling all left).
-        if (num < -1 || num > m_numSheeps)
+        if (hitIndex < -1 || hitIndex > m_numSheeps)
         {
             UnityEngine.Debug.LogError("Ropers.ThrowSheeps() - Index out of range", gameObject);
-            num = -1;
+            hitIndex = -1;
         }
         
         
@@ -178,7 +178,7 @@ public class Ropers : PlayObject
 
         gameInfo.AddSheepFly(m_numSheeps);
         
-        if (num == -1)
+        if (hitIndex == -1)
         {
             // The shift aligns the sheep with the last spline indices; with 3 sheep they take
             // right splines 2, 3 and 4.
@@ -189,7 +189,7 @@ public class Ropers : PlayObject
                 sheepFly[i].Deactivator.enabled = false;
             }
         }
-        else if (num == m_numSheeps)
+        else if (hitIndex == m_numSheeps)
         {
             for (int i = 0; i < m_numSheeps; ++i)
             {
@@ -200,21 +200,21 @@ public class Ropers : PlayObject
         else
         {
             int shift = MAX_NUM_SHEEPS - m_numSheeps;
-            for (int i = 0; i < num; ++i)
+            for (int i = 0; i < hitIndex; ++i)
             {
                 moveLogic[i].StartGuid(SplineManager.GetLeftSpline(MAX_NUM_SHEEPS - 1 - i), 3f);
                 sheepFly[i].Deactivator.enabled = true;
             }
             
-            // The hit sheep at index num gets no spline; it bursts and is hidden below.
-            for (int i = num + 1; i < m_numSheeps; ++i)
+            // The hit sheep at index hitIndex gets no spline; it bursts and is hidden below.
+            for (int i = hitIndex + 1; i < m_numSheeps; ++i)
             {
                 moveLogic[i].StartGuid(SplineManager.GetRightSpline(i + shift), 3f);
                 sheepFly[i].Deactivator.enabled = false;
             }
             EffectManager.Instance.InstanceOf("EffectSheepBang",
-                                              sheepFly[num].PlayTransform.position);
-            sheepFly[num].Hide();
+                                              sheepFly[hitIndex].PlayTransform.position);
+            sheepFly[hitIndex].Hide();
         }
 
     }
