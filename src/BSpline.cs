@@ -151,8 +151,7 @@ public class BSpline
 				// 0.25 give 0.25.
 				float fraction = 1 - rest / (distance - segmentStart);
 				polyPrevIndex = k;
-				var position = start + direction * fraction;
-				return position;
+				return start + direction * fraction;
 			}
 		}
 		return Vector3.zero;
@@ -171,8 +170,7 @@ public class BSpline
 			{
 				var direction = polyDirection[j - 1];
 				polyPrevIndex = j;
-				var rotation = Quaternion.LookRotation(direction, upVector);
-				return rotation;
+				return Quaternion.LookRotation(direction, upVector);
 			}
 		}
 		return Quaternion.identity;

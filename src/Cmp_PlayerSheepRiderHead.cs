@@ -66,8 +66,7 @@ public class Cmp_PlayerSheepRiderHead : Cmp_PlayerHeadModel, PlayerEmotionManage
         // later.
         state = HEAD_ANIM_SHEEPRUN;
 
-		PlayerEmotions nextEm = PlayerEmotionManager.GetCurrentEmotion();
-		switch (nextEm)
+		switch (PlayerEmotionManager.GetCurrentEmotion())
 		{
 		// These emotions keep their own condition-driven faces; every other emotion forces the run
 		// eyes and face.
@@ -98,8 +97,7 @@ public class Cmp_PlayerSheepRiderHead : Cmp_PlayerHeadModel, PlayerEmotionManage
         // component having handled this jump first.
         if (Cmp_PlayerSheepRiderVisual.JumpState == Cmp_PlayerSheepRiderVisual.JumpStates.Normal)
         {
-            PlayerEmotions curEm = PlayerEmotionManager.GetCurrentEmotion();
-            switch (curEm)
+            switch (PlayerEmotionManager.GetCurrentEmotion())
             {
                 case (PlayerEmotions.NORMAL):
                     // Only the NORMAL emotion swaps to the jump face; other emotions keep their

@@ -5,8 +5,7 @@ public class Cmp_PowerLifterBagVisual : Cmp_VisualBase, IPowerLifterBag {
         base.Initialize(firstInit);
         if (firstInit) {
             selfTransform = transform;
-            PowerLifterBag powBag = playObject as PowerLifterBag;
-            powBag.AddListeneer(this);
+            (playObject as PowerLifterBag).AddListeneer(this);
         }
     }
 

@@ -75,11 +75,9 @@ public class Cmp_RunnerMoveLogic : ComponentBase
                 PlayerVelocityInfo.Instance.VelocityCoef * 1.5f + 1.0f :
                 1;
             
-            const float v1 = FORWARD_VISION_SLOW;
-            const float v2 = FORWARD_VISION;
             // Lerp clamps the ratio, so vision goes from 0.3 at rest to 2 at full run speed (5.6)
             // and above.
-            float forwardVision = Mathf.Lerp(v1, v2, selfRigidBody.velocity.x * DIV_RUN_SPEED) * mul;
+            float forwardVision = Mathf.Lerp(FORWARD_VISION_SLOW, FORWARD_VISION, selfRigidBody.velocity.x * DIV_RUN_SPEED) * mul;
             
             // Rays start 1 unit above the runner's origin.
             bool jump = Physics.Raycast(selfTransform.position + new Vector3(0, 1, 0), raysDir[0], forwardVision, layerMask);

@@ -16,7 +16,6 @@ public class Cmp_RunnerSounds : ComponentBase, IRunner
     private void FindAudioSources()
     {
         AudioSource[] soundsProviders = GetComponents<AudioSource>();
-        GameObject gameObject = this.gameObject;
         
         // 0 means two or more sources, 1 means one, 2 means none; only the none case adds a
         // source.

@@ -73,10 +73,9 @@ public class PlayerBullRider : PlayObject
 
     public void SetSpeed(Vector3 vel)
     {
-        float y1 = body.velocity.y;
         // Outside bonus mode the vertical speed is eased towards the target, at a rate of 15 per
         // second; bonus mode sets it directly because MoveLogic already computes the exact offset.
-        vel.y = bonusBull ? vel.y : Mathf.Lerp(y1, vel.y, Time.deltaTime * 15.0f);
+        vel.y = bonusBull ? vel.y : Mathf.Lerp(body.velocity.y, vel.y, Time.deltaTime * 15.0f);
 
         body.velocity = vel;
     }
