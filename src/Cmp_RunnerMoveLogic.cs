@@ -26,7 +26,7 @@ public class Cmp_RunnerMoveLogic : ComponentBase
         raysDir[0] = Vector3.right;
         // The second ray points 45 degrees down to catch low barriers that the straight ray
         // misses.
-        raysDir[1] = (Vector3.right - new Vector3(0, 1, 0)).normalized;
+        raysDir[1] = (Vector3.right - Vector3.up).normalized;
     }
     
     
@@ -80,10 +80,10 @@ public class Cmp_RunnerMoveLogic : ComponentBase
             float forwardVision = Mathf.Lerp(FORWARD_VISION_SLOW, FORWARD_VISION, selfRigidBody.velocity.x * DIV_RUN_SPEED) * mul;
             
             // Rays start 1 unit above the runner's origin.
-            bool jump = Physics.Raycast(selfTransform.position + new Vector3(0, 1, 0), raysDir[0], forwardVision, layerMask);
+            bool jump = Physics.Raycast(selfTransform.position + Vector3.up, raysDir[0], forwardVision, layerMask);
             if (!jump)
             {
-                jump = Physics.Raycast(selfTransform.position + new Vector3(0, 1, 0), raysDir[1], forwardVision, layerMask);
+                jump = Physics.Raycast(selfTransform.position + Vector3.up, raysDir[1], forwardVision, layerMask);
             }
             
             if (jump)

@@ -171,7 +171,7 @@ public class Cmp_RunnerVisual : Cmp_VisualBase, IAnimEventListener, IRunner
     private void UpdateAnimationSpeed()
     {
         float currSpeed = runnerModel.GetCurAnimSpeed();
-        float newSpeed = 0.35f + selfRigidBody.velocity.x * DIV_5_6_MULT_HALF;
+        float newSpeed = ANIMATION_SPEED_ADDITIONAL + selfRigidBody.velocity.x * DIV_5_6_MULT_HALF;
         // Eases a quarter of the gap per second toward the speed-based target.
         runnerModel.SetCurAnimSpeed(currSpeed + (newSpeed - currSpeed) * Time.deltaTime * 0.25f);
     }
