@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>C1, C3-C5, D1-D4: obstacles and pickups met in a survival run started as a player starts it.</summary>
+/// <summary>Obstacles and pickups met in a survival run started as a player starts it.</summary>
 public class ObstacleTests
 {
 	[Fact]
-	public void D1_TheBoughtMagnetPullsCoinsNearByIntoTheRunner()
+	public void TheBoughtMagnetPullsCoinsNearByIntoTheRunner()
 	{
 		Play.Boot(4);
 		PlayerPrefsWrapper.SetInt("FM2_FM2_Magnet_level", 1);
@@ -23,7 +23,7 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void D2_ACollectedCoinBonusPaysAMegaCoin()
+	public void ACollectedCoinBonusPaysAMegaCoin()
 	{
 		int coins = 0, megas = 0;
 		Assert.True(Play.Meet(() => Play.Until(delegate
@@ -39,7 +39,7 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void D2_ASheepRiderRunningIntoARunnerKnocksHimDownAndHeDropsABonus()
+	public void ASheepRiderRunningIntoARunnerKnocksHimDownAndHeDropsABonus()
 	{
 		// The sheep line (a capeless runner's) holds runners; the dropped bonus rises ahead, out of reach till it floats back.
 		Assert.True(Play.Meet(() => PlayerCloakLife.KillCloak(false) && RiderScenes.RideUntil(() => ((System.Collections.ICollection)Engine.Get(DropBonus.Instance, "bonuses")).Count > 0, 90f)));
@@ -51,7 +51,7 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void D4_AHelmetWornOutOfItsModesStaysOff()
+	public void AHelmetWornOutOfItsModesStaysOff()
 	{
 		// The bull's carry helmet works on the bull rider; on the runner it is off.
 		Play.Boot(4);
@@ -61,7 +61,7 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void D4_TheWornMagnetHelmetPullsTheCoinsAhead()
+	public void TheWornMagnetHelmetPullsTheCoinsAhead()
 	{
 		Play.Boot(4);
 		OutfitManager.EarnOutfit((OutfitItem)Resources.Load("_outfit/HelmetMagnet", typeof(OutfitItem)), OutfitItemAchieveType.WIN_BATTLE);
@@ -79,7 +79,7 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void C5_RunnersRunAndAStompedOneFallsAndLiesAsADeadBarrier()
+	public void RunnersRunAndAStompedOneFallsAndLiesAsADeadBarrier()
 	{
 		global::Runner runner = null;
 		Assert.True(Play.Meet(() => Play.Until(() => (runner = Play.All<global::Runner>().Find(r => !r.IsDead())) != null, 30f)));
@@ -95,7 +95,7 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void D3_TheLostCapeComesBackAndIsCaughtWithAHighJump()
+	public void TheLostCapeComesBackAndIsCaughtWithAHighJump()
 	{
 		// After its wait (the shortest, with the cape upgrades bought) it chases the runner, on foot or on a
 		// sheep, from far ahead, high up, down to him; a long jump there puts it back on.
@@ -125,7 +125,7 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void C1_ARunIntoBigBarrierBreaksAndAHitBarrierTipsOverRaisingDust()
+	public void ARunIntoBigBarrierBreaksAndAHitBarrierTipsOverRaisingDust()
 	{
 		BigBarrier big = null;
 		Assert.True(Play.Meet(() => Play.Until(() => GameInfo.GetInstance().BigBarrierCollision > 0
@@ -158,7 +158,7 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void C3_AStompedPowerLifterFallsDroppingHisBagsAndStick()
+	public void AStompedPowerLifterFallsDroppingHisBagsAndStick()
 	{
 		PowerLifter lifter = null;
 		// Felled with a bag still on the barbell (a bag the runner hits bursts and leaves).
@@ -173,7 +173,7 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void C4_CutRopersFallAndTheirSheepFlyOffAlongSplines()
+	public void CutRopersFallAndTheirSheepFlyOffAlongSplines()
 	{
 		SheepFly sheep = null;
 		Assert.True(Play.Meet(() => Play.Until(() => (sheep = Play.All<SheepFly>().Find(f => f.transform.parent == null && f.rigidbody.isKinematic)) != null, 60f)));

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>E1, E2, C2: the rider modes, met in a survival run played as the example plays it.</summary>
+/// <summary>The rider modes, met in a survival run played as the example plays it.</summary>
 public class RiderTests
 {
 	static GameInfo Info { get { return GameInfo.GetInstance(); } }
@@ -12,7 +12,7 @@ public class RiderTests
 	}
 
 	[Fact]
-	public void E1_LandingOnASheepRidesIt_AHitThrowsTheRiderOffBesideTheCorpse()
+	public void LandingOnASheepRidesIt_AHitThrowsTheRiderOffBesideTheCorpse()
 	{
 		PlayerSheepRider rider = null;
 		float run = 0f;
@@ -40,7 +40,7 @@ public class RiderTests
 	}
 
 	[Fact]
-	public void C2_AStompedBullManSetsOffTheTimer_TheBullComesFromBehindFasterThanTheRunner()
+	public void AStompedBullManSetsOffTheTimer_TheBullComesFromBehindFasterThanTheRunner()
 	{
 		BullTimer timer = null;
 		Assert.True(Play.Meet(() => RiderScenes.RideUntil(() => (timer = Find<BullTimer>()) != null, 60f)));
@@ -64,7 +64,7 @@ public class RiderTests
 	}
 
 	[Fact]
-	public void E2_TheBullCarriesTheRiderThroughTheAir_HeLandsOnFootBesideTheFallenBull()
+	public void TheBullCarriesTheRiderThroughTheAir_HeLandsOnFootBesideTheFallenBull()
 	{
 		Assert.True(Play.Meet(() => RiderScenes.RideUntil(() => Info.Player is PlayerBullRider, 60f)));
 		PlayerBullRider rider = (PlayerBullRider)Info.Player;
@@ -86,7 +86,7 @@ public class RiderTests
 	}
 
 	[Fact]
-	public void E1_TheSheepHelmetStartsTheRunOnASheep_AStickMetRisingKillsTheRider()
+	public void TheSheepHelmetStartsTheRunOnASheep_AStickMetRisingKillsTheRider()
 	{
 		Play.Boot(1);
 		OutfitManager.EarnOutfit((OutfitItem)Resources.Load("_outfit/HelmetSheep", typeof(OutfitItem)), OutfitItemAchieveType.WIN_BATTLE);
