@@ -30,7 +30,7 @@ public class Ropers : PlayObject
     
     private SheepRope[] m_sheeps = new SheepRope[MAX_NUM_SHEEPS];
     private SheepFly[] sheepFly = new SheepFly[MAX_NUM_SHEEPS];
-    private Cmp_SheepFlySplineGuid[] moveLogic = new Cmp_SheepFlySplineGuid[MAX_NUM_SHEEPS];
+    private Cmp_SheepFlySplineGuid[] flyGuides = new Cmp_SheepFlySplineGuid[MAX_NUM_SHEEPS];
     private List<UnityEngine.Vector3[]> poses = new List<UnityEngine.Vector3[]>(3);
     private Vector3[] posesRopers = new Vector3[2];
     
@@ -170,7 +170,7 @@ public class Ropers : PlayObject
                 m_sheeps[i].PlayTransform.position, Quaternion.identity) as SheepFly;
             // Reparented so the fly object does not follow this obstacle's transform.
             sheepFly[i].PlayTransform.parent = selfTransform.parent;
-            moveLogic[i] = sheepFly[i].FlyGuid;
+            flyGuides[i] = sheepFly[i].FlyGuid;
             m_sheeps[i].GetInfoAboutSprite(out flyIndex, out flyType);
             sheepFly[i].SetInfoAboutSprite(flyIndex, flyType);
             m_sheeps[i].Hide();
@@ -185,7 +185,7 @@ public class Ropers : PlayObject
             int shift = MAX_NUM_SHEEPS - m_numSheeps;
             for (int i = 0; i < m_numSheeps; ++i)
             {
-                moveLogic[i].StartGuid(SplineManager.GetRightSpline(i + shift), 3f);
+                flyGuides[i].StartGuid(SplineManager.GetRightSpline(i + shift), 3f);
                 sheepFly[i].Deactivator.enabled = false;
             }
         }
@@ -193,7 +193,7 @@ public class Ropers : PlayObject
         {
             for (int i = 0; i < m_numSheeps; ++i)
             {
-                moveLogic[i].StartGuid(SplineManager.GetLeftSpline(MAX_NUM_SHEEPS - 1 - i), 3f);
+                flyGuides[i].StartGuid(SplineManager.GetLeftSpline(MAX_NUM_SHEEPS - 1 - i), 3f);
                 sheepFly[i].Deactivator.enabled = true;
             }
         }
@@ -202,14 +202,14 @@ public class Ropers : PlayObject
             int shift = MAX_NUM_SHEEPS - m_numSheeps;
             for (int i = 0; i < hitIndex; ++i)
             {
-                moveLogic[i].StartGuid(SplineManager.GetLeftSpline(MAX_NUM_SHEEPS - 1 - i), 3f);
+                flyGuides[i].StartGuid(SplineManager.GetLeftSpline(MAX_NUM_SHEEPS - 1 - i), 3f);
                 sheepFly[i].Deactivator.enabled = true;
             }
             
             // The hit sheep at index hitIndex gets no spline; it bursts and is hidden below.
             for (int i = hitIndex + 1; i < m_numSheeps; ++i)
             {
-                moveLogic[i].StartGuid(SplineManager.GetRightSpline(i + shift), 3f);
+                flyGuides[i].StartGuid(SplineManager.GetRightSpline(i + shift), 3f);
                 sheepFly[i].Deactivator.enabled = false;
             }
             EffectManager.Instance.InstanceOf("EffectSheepBang",
