@@ -66,17 +66,16 @@ public class PlayerBullRider : PlayObject
 
     public void StartFly()
     {
-        foreach (IPlayerBullRider l in m_listeners)
-            l.StartFly();
+        foreach (IPlayerBullRider listener in m_listeners)
+            listener.StartFly();
     }
     #endregion PlayObject override methods
 
     public void SetSpeed(Vector3 vel)
     {
-        float y1 = body.velocity.y;
         // Outside bonus mode the vertical speed is eased towards the target, at a rate of 15 per
         // second; bonus mode sets it directly because MoveLogic already computes the exact offset.
-        vel.y = bonusBull ? vel.y : Mathf.Lerp(y1, vel.y, Time.deltaTime * 15.0f);
+        vel.y = bonusBull ? vel.y : Mathf.Lerp(body.velocity.y, vel.y, Time.deltaTime * 15.0f);
 
         body.velocity = vel;
     }
@@ -97,12 +96,12 @@ public class PlayerBullRider : PlayObject
         // frame.
         if (!gameObject.active) return;
 
-        PlayObject pl = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/Player", transform.position, Quaternion.identity);
-        pl.transform.parent = transform.parent;
+        PlayObject player = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_persey/Player", transform.position, Quaternion.identity);
+        player.transform.parent = transform.parent;
         PlayObjectStorage.GetInstance().DeactivatePlayObject(this);
         // The falling bull appears 0.415 behind the hero and keeps the run speed.
-        PlayObject bf = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/BullFalled", transform.position - new Vector3(0.415f,0,0), Quaternion.identity);
-        bf.GetComponent<BullFalled>().SetSpeed(PlayerVelocityInfo.Instance.GetVelocity());
+        PlayObject bullFalled = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/BullFalled", transform.position - new Vector3(0.415f,0,0), Quaternion.identity);
+        bullFalled.GetComponent<BullFalled>().SetSpeed(PlayerVelocityInfo.Instance.GetVelocity());
 
         // UPDATE(ObjectiveController): Персей упал с быка
         ObjectiveController.Instance.SetZeroProgressByGroup("NoGroundInRow");
