@@ -20,7 +20,7 @@ public class BullFalled : PlayObject
 
     static int layerShadow;
 
-    SoundsPlayer player;
+    SoundsPlayer soundsPlayer;
     /// <summary>
     /// -2 marks "not yet looked up"; shared across all pooled instances so the folder lookup runs
     /// once.
@@ -40,10 +40,10 @@ public class BullFalled : PlayObject
         {
             layerShadow = LayerMask.NameToLayer("Shadow");
             selfTransform = PlayTransform;
-            player = SoundsPlayer.Instance;
+            soundsPlayer = SoundsPlayer.Instance;
             if (soundBullLand == -2)
             {
-                soundBullLand = player.GetFoldexIndex(SOUNDS_BULL_LAND);
+                soundBullLand = soundsPlayer.GetFoldexIndex(SOUNDS_BULL_LAND);
             }
 
             if ((source = GetComponent<AudioSource>()) == null)
@@ -56,7 +56,7 @@ public class BullFalled : PlayObject
         else
         {
             // Sound plays only on reuse from the pool, not on the very first creation.
-            player.PlayFolder(source, soundBullLand, QueueType.NotEnqueueForce);
+            soundsPlayer.PlayFolder(source, soundBullLand, QueueType.NotEnqueueForce);
         }
 
         SetLayer(layerShadow);

@@ -8,7 +8,7 @@ public class BullManSounds : ComponentBase, IBullMan
     const string SOUNDS_BULMAN = "Objects/Bull/Bullman";
     const string SOUNDS_BULMAN_FALL = "Objects/Bull/Bullman/Fall";
 
-    SoundsPlayer player;
+    SoundsPlayer soundsPlayer;
     BullMan bullMan;
     AudioSource source;
 
@@ -19,13 +19,13 @@ public class BullManSounds : ComponentBase, IBullMan
     {
         if (firstInit)
         {
-            player = SoundsPlayer.Instance;
+            soundsPlayer = SoundsPlayer.Instance;
             bullMan = playObject as BullMan;
             // Both indices are fetched together; the -2 check on one covers both.
             if (soundBullman == -2)
             {
-                soundBullman = player.GetFoldexIndex(SOUNDS_BULMAN);
-                soundsBullmanFall = player.GetFoldexIndex(SOUNDS_BULMAN_FALL);
+                soundBullman = soundsPlayer.GetFoldexIndex(SOUNDS_BULMAN);
+                soundsBullmanFall = soundsPlayer.GetFoldexIndex(SOUNDS_BULMAN_FALL);
             }
             source = ObjectsSourcesStorage.Instance.AudioSourceBullMan;
         }
@@ -36,11 +36,11 @@ public class BullManSounds : ComponentBase, IBullMan
 
     public void Die()
     {
-        player.PlayFolder(source, soundsBullmanFall, QueueType.NotEnqueueForce);
+        soundsPlayer.PlayFolder(source, soundsBullmanFall, QueueType.NotEnqueueForce);
     }
 
     public void MakeAngry()
     {
-        player.PlayFolder(source, soundBullman, QueueType.NotEnqueueForce);
+        soundsPlayer.PlayFolder(source, soundBullman, QueueType.NotEnqueueForce);
     }
 }

@@ -6,7 +6,7 @@ public class Cmp_BullTimerSounds : ComponentBase, IBullTimer
 
     AudioSource source;
     BullTimer bullTimer;
-    SoundsPlayer player;
+    SoundsPlayer soundsPlayer;
     static int soundBullTimerTick = -2;
 
 	/// <summary>
@@ -18,16 +18,16 @@ public class Cmp_BullTimerSounds : ComponentBase, IBullTimer
         {
             bullTimer = playObject as BullTimer;
             source = ObjectsSourcesStorage.Instance.AudioSourceTimer;
-            player = SoundsPlayer.Instance;
+            soundsPlayer = SoundsPlayer.Instance;
             if (soundBullTimerTick == -2)
             {
-                soundBullTimerTick = player.GetFoldexIndex(SOUNDS_BULL_TIMER_TICK);
+                soundBullTimerTick = soundsPlayer.GetFoldexIndex(SOUNDS_BULL_TIMER_TICK);
             }
         }
 
         // Listener list is cleared by BullTimer on each reuse, so re-register.
         bullTimer.AddListener(this);
-        player.PlayFolder(source, soundBullTimerTick, QueueType.NotEnqueueForce);
+        soundsPlayer.PlayFolder(source, soundBullTimerTick, QueueType.NotEnqueueForce);
     }
 
     public void TickTime(int seconds) 

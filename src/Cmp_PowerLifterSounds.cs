@@ -9,7 +9,7 @@ public class Cmp_PowerLifterSounds : ComponentBase, IPowerLifter {
     static int soundLifterFall = -2;
 
     AudioSource source;
-    SoundsPlayer player;
+    SoundsPlayer soundsPlayer;
 
     public override void Initialize(bool firstInit) {
         if (firstInit) {
@@ -20,16 +20,16 @@ public class Cmp_PowerLifterSounds : ComponentBase, IPowerLifter {
             if ((source = go.GetComponent<AudioSource>()) == null)
                 source = go.AddComponent<AudioSource>();
 
-            player = SoundsPlayer.Instance;
+            soundsPlayer = SoundsPlayer.Instance;
 
             if (soundLifterFall == -2)
-                soundLifterFall = player.GetFoldexIndex(SOUNDS_LIFTER_FALL);
+                soundLifterFall = soundsPlayer.GetFoldexIndex(SOUNDS_LIFTER_FALL);
         }
     }
 
     public void Die() {
         source.volume = 1.0f;
-        player.PlayFolder(source, soundLifterFall, QueueType.NotEnqueueForce);
+        soundsPlayer.PlayFolder(source, soundLifterFall, QueueType.NotEnqueueForce);
     }
 
     public void Stay() {

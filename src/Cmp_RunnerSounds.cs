@@ -10,7 +10,7 @@ public class Cmp_RunnerSounds : ComponentBase, IRunner
     
     private AudioSource sourceFall;
     
-    private SoundsPlayer player;
+    private SoundsPlayer soundsPlayer;
     private Runner runner;
     
     private void FindAudioSources()
@@ -41,7 +41,7 @@ public class Cmp_RunnerSounds : ComponentBase, IRunner
     {
         if (firstInit)
         {
-            player = SoundsPlayer.Instance;
+            soundsPlayer = SoundsPlayer.Instance;
             runner = playObject as Runner;
             
             FindAudioSources();
@@ -49,7 +49,7 @@ public class Cmp_RunnerSounds : ComponentBase, IRunner
             // The index is looked up once and shared by all runners.
             if (soundRunnerFall == -2)
             {
-                soundRunnerFall = player.GetFoldexIndex(SOUNDS_RUNNER_FALL);
+                soundRunnerFall = soundsPlayer.GetFoldexIndex(SOUNDS_RUNNER_FALL);
             }
         }
         
@@ -79,6 +79,6 @@ public class Cmp_RunnerSounds : ComponentBase, IRunner
 
     public void FallOnGround()
     {
-        player.PlayFolder(sourceFall, soundRunnerFall, QueueType.NotEnqueueForce);
+        soundsPlayer.PlayFolder(sourceFall, soundRunnerFall, QueueType.NotEnqueueForce);
     }
 }
