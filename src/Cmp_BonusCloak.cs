@@ -239,7 +239,7 @@ public class Cmp_BonusCloak : PlayObject
 		t.Translate(0, 5f * d, 0);
 		// The rotation toward upright happens at only deltaTime degrees per frame, so it is very
 		// slow.
-		t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.identity, (float) d);
+		t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.identity, d);
 		if (t.position.y > 15f)
 		{
 			// The cloak is returned to storage once it rises above y = 15.

@@ -25,7 +25,7 @@ public class Cmp_CloakWeight : MonoBehaviour
 			Vector2 del = transform.position - anchor.position;
 			// The angle is 0 when the weight hangs straight below its anchor. The +90 turns atan2
 			// of -90 into 0.
-			return Mathf.Atan2(del.y, del.x) * (float) 180 / (float) Mathf.PI + 90;
+			return Mathf.Atan2(del.y, del.x) * 180 / Mathf.PI + 90;
 		}
 	}
 
