@@ -47,10 +47,10 @@ public class BonusHeart : Bonus
 		newUsable.gameObject.layer = LayerMask.NameToLayer("UI_Components");
 		newUsable.transform.parent = null;
 		newUsable.PowerUp.Execute();
-		Camera mainCamera = GameObject.FindGameObjectWithTag("UI_Camera").camera;
+		Camera uiCamera = GameObject.FindGameObjectWithTag("UI_Camera").camera;
 		// The world position is shifted by the offset between the UI camera and the main camera,
 		// so the icon appears where the bonus was seen.
-		Vector3 positionForUsableCreation = transform.position + mainCamera.transform.position - Camera.mainCamera.transform.position;
+		Vector3 positionForUsableCreation = transform.position + uiCamera.transform.position - Camera.mainCamera.transform.position;
 		// z is set to -0.1 to place the icon just in front of the UI plane.
 		positionForUsableCreation.z = -0.1f;
 		FM2_AdditionalLifesController.Instance.AddBonusLife(positionForUsableCreation, newUsable, false);

@@ -72,12 +72,12 @@ public class Cmp_BonusCloakVisual : ComponentBase
 								* Mathf.Sin(spriteAnimation / 180 *(float)(Math.PI))
 								* 0.5f;
 		}
-		Vector3 tmp = body.localPosition;
+		Vector3 bodyPosition = body.localPosition;
 		middleSprite.shear = new Vector2(middleWeight.DeltaX * 0.9f, 0f);
 		leftTransform.localRotation = Quaternion2DHelper.RotationWithDegrees(leftWeight.Angle);
 		rightTransform.localRotation = Quaternion2DHelper.RotationWithDegrees(rightWeight.Angle);
 		body.localRotation = Quaternion2DHelper.RotationWithDegrees(middleWeight.Angle);
 		// oldPos trails the body at ten times the frame delta but is not read anywhere after this.
-		oldPos += (tmp - oldPos) * Time.deltaTime * 10f;
+		oldPos += (bodyPosition - oldPos) * Time.deltaTime * 10f;
 	}
 }

@@ -97,13 +97,13 @@ public class Cmp_BonusVisual : Cmp_VisualBase, IBonus
 		IsAlterScreenPos = false;
 		CurrScreenPos = screenPosition;
 		
-		Camera maincamera = UnityEngine.GameObject.FindGameObjectWithTag("UI_Camera").camera;
+		Camera uiCamera = UnityEngine.GameObject.FindGameObjectWithTag("UI_Camera").camera;
 		
 		
 		// The alternate target sits one half-width of the UI camera view, plus 1.2 units, to the
 		// left of the normal target. For example, orthographic size 5, aspect 1.5 and x 6 give 6 -
 		// 7.5 - 1.2 = -2.7.
-		screenAlterPosition.x = screenPosition.x - (maincamera.orthographicSize * maincamera.aspect)-1.2f;
+		screenAlterPosition.x = screenPosition.x - (uiCamera.orthographicSize * uiCamera.aspect)-1.2f;
 		screenAlterPosition.y = 3.5f;
 		/* SHEEP EFFECTS END */
 
@@ -246,17 +246,17 @@ public class Cmp_BonusVisual : Cmp_VisualBase, IBonus
 			spriteAnimationDelta = -spriteAnimationDelta;
 		}
 		
-		float oldY = oldSpritePos.x;
+		float oldX = oldSpritePos.x;
 		// The sprite is tilted by how fast its x moved since the last frame, smoothed half-way.
 		// The tilt is clamped to ±45 degrees.
-		float newY = Mathf.Lerp(oldY, transform.localPosition.x + sprite.transform.localPosition.x, 0.5f);
+		float newX = Mathf.Lerp(oldX, transform.localPosition.x + sprite.transform.localPosition.x, 0.5f);
 		
-		Vector3 tmp =  Matrix4x4.TRS(Vector3.zero, Quaternion2DHelper.RotationWithDegrees(spriteRotationAngle += Time.deltaTime * 160f), Vector3.one).MultiplyVector(new Vector3(0f, 1f, 0f)) * Mathf.Sin(spriteAnimation / 180 *(float)(Math.PI)) * 0.5f;
-		tmp *= spriteTransformWeight;
+		Vector3 spriteOffset =  Matrix4x4.TRS(Vector3.zero, Quaternion2DHelper.RotationWithDegrees(spriteRotationAngle += Time.deltaTime * 160f), Vector3.one).MultiplyVector(new Vector3(0f, 1f, 0f)) * Mathf.Sin(spriteAnimation / 180 *(float)(Math.PI)) * 0.5f;
+		spriteOffset *= spriteTransformWeight;
 		
-		sprite.transform.localPosition = tmp;
-		sprite.transform.localRotation = Quaternion.Lerp(Quaternion.identity, Quaternion2DHelper.RotationWithDegrees(Mathf.Max(Mathf.Min((newY - oldY) * -1000f * DropBonus.Instance.maxBonusAngle, 45f), -45f)), spriteTransformWeight);
-		oldSpritePos.x = newY;
+		sprite.transform.localPosition = spriteOffset;
+		sprite.transform.localRotation = Quaternion.Lerp(Quaternion.identity, Quaternion2DHelper.RotationWithDegrees(Mathf.Max(Mathf.Min((newX - oldX) * -1000f * DropBonus.Instance.maxBonusAngle, 45f), -45f)), spriteTransformWeight);
+		oldSpritePos.x = newX;
 	}
 
 	/* Sheep stuff end*/
@@ -280,15 +280,14 @@ public class Cmp_BonusVisual : Cmp_VisualBase, IBonus
 
 	private void AnimateActivated()
 	{
-		// The local time shadows the field. The cubic ease computed below is never applied to the
-		// position.
-		float time = this.time/totalTime;
+		// The cubic ease computed below is never applied to the position.
+		float progress = this.time/totalTime;
 		float z = transform.localPosition.z;
 		if (SphericalFlyStyle)		
-			transform.localPosition = Vector3.Slerp(new Vector3(startPosition.x, startPosition.y, z), new Vector3(CurrScreenPos.x, CurrScreenPos.y, z), time);
+			transform.localPosition = Vector3.Slerp(new Vector3(startPosition.x, startPosition.y, z), new Vector3(CurrScreenPos.x, CurrScreenPos.y, z), progress);
 		else
-			transform.localPosition = Vector3.Lerp(new Vector3(startPosition.x, startPosition.y, z), new Vector3(CurrScreenPos.x, CurrScreenPos.y,z), time);
-		time = 1f-time*time*time;
+			transform.localPosition = Vector3.Lerp(new Vector3(startPosition.x, startPosition.y, z), new Vector3(CurrScreenPos.x, CurrScreenPos.y,z), progress);
+		progress = 1f-progress*progress*progress;
 		// Dividing by timeScale keeps the fly-to-screen speed in real time during slow motion. A
 		// timeScale of zero would give infinity here.
 		this.time = Mathf.Min(totalTime, this.time + Time.deltaTime / Time.timeScale);

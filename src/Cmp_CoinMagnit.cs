@@ -22,11 +22,11 @@ public class Cmp_CoinMagnit : ComponentBase
 		RaycastHit[] raycastHits = Physics.SphereCastAll(playerPos, m_radius, Vector3.forward, 1f, m_layerMask);
         foreach (var hit in raycastHits)
         {
-			Vector3 vec = playerPos - hit.transform.position;
-			float distance = vec.magnitude;
+			Vector3 toPlayer = playerPos - hit.transform.position;
+			float distance = toPlayer.magnitude;
 			if(distance <= m_radius)
 			{
-				hit.transform.Translate(vec.normalized * (1f - distance * m_inv_radius));
+				hit.transform.Translate(toPlayer.normalized * (1f - distance * m_inv_radius));
 			}
 		}
 	}

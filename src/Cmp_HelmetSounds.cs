@@ -10,7 +10,7 @@ public class Cmp_HelmetSounds : ComponentBase, IHelmet {
     /// -2 marks the folder index as not yet looked up; it is shared by all helmets and resolved
     /// once.
     /// </summary>
-    private static int helmetIndex = -2;
+    private static int helmetSoundIndex = -2;
     
     private AudioSource source;
     int soundsCount;
@@ -26,8 +26,8 @@ public class Cmp_HelmetSounds : ComponentBase, IHelmet {
             return;
 
         this.gameObject.GetComponent<Helmet>().AddListener(this);
-        if (helmetIndex == -2)
-        helmetIndex = SoundsManager.Instance.GetFolderIndex(SOUNDS_HELMET);
+        if (helmetSoundIndex == -2)
+        helmetSoundIndex = SoundsManager.Instance.GetFolderIndex(SOUNDS_HELMET);
         // The AudioSource is added once and reused on later initializations.
         if (source == null)
             source = this.gameObject.AddComponent<AudioSource>();
@@ -40,7 +40,7 @@ public class Cmp_HelmetSounds : ComponentBase, IHelmet {
 
         if (lastPlay > interval)
         {
-            SoundsPlayer.Instance.PlayFolder(source, helmetIndex, QueueType.NotEnqueueForce);
+            SoundsPlayer.Instance.PlayFolder(source, helmetSoundIndex, QueueType.NotEnqueueForce);
             lastPlay = 0;
             soundsCount++;
         }

@@ -12,7 +12,7 @@ public class Coin : PlayObject
     Transform self;
     Rigidbody body;
     Vector3 start;
-    SoundsPlayer player;
+    SoundsPlayer soundsPlayer;
 
     /// <summary>
     /// -2 marks an index not yet looked up; shared by all coins.
@@ -34,14 +34,14 @@ public class Coin : PlayObject
         {
             self = PlayTransform;
             body = rigidbody;
-			player = SoundsPlayer.Instance;
+			soundsPlayer = SoundsPlayer.Instance;
 
             gameInfo = GameInfo.GetInstance();
             storage = PlayObjectStorage.GetInstance();
 
             if (soundCointTake == -2)
             {
-                soundCointTake = player.GetFoldexIndex(SOUNDS_COIN_TAKE);
+                soundCointTake = soundsPlayer.GetFoldexIndex(SOUNDS_COIN_TAKE);
             }
         }
 
@@ -59,7 +59,7 @@ public class Coin : PlayObject
         // after deactivation.
         storage.DeactivatePlayObject(this);
         ParticleEffectManager.EmitParticle(pEffect, pEffCount, self.position);
-        player.PlayFolder(ObjectsSourcesStorage.Instance.AudioSourceCoin, soundCointTake, QueueType.NotEnqueueForce);
+        soundsPlayer.PlayFolder(ObjectsSourcesStorage.Instance.AudioSourceCoin, soundCointTake, QueueType.NotEnqueueForce);
     }
 
     public override void Deactivate()

@@ -14,7 +14,7 @@ public class DropBonus : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// a is the sine phase and amplitude the wave height for this bonus.
+	/// phase is the sine phase and amplitude the wave height for this bonus.
 	/// </summary>
 	private class DropedBonus
 	{
@@ -22,7 +22,7 @@ public class DropBonus : MonoBehaviour
 		public Transform transform;
 		public State state;
 		public float targetY;
-		public float a;
+		public float phase;
 		public float amplitude;
 	}
 	
@@ -71,18 +71,18 @@ public class DropBonus : MonoBehaviour
 	
 	private bool SetBonus(string keyName, DropedBonus bonus, Vector3 pos)
 	{
-		PlayObject prefab = null;
+		PlayObject playObject = null;
 		if (!PlayObjectStorage.GetInstance().ObjectIsActive(keyName))
 		{
 			return false;
 		} else
 		{
-			prefab = PlayObjectStorage.GetInstance().CreatePlayObjectByName(keyName, pos, Quaternion.identity, null, true);
+			playObject = PlayObjectStorage.GetInstance().CreatePlayObjectByName(keyName, pos, Quaternion.identity, null, true);
 		}
 		
-		if ((prefab is Bonus))
+		if ((playObject is Bonus))
 		{
-			bonus.bonus = prefab as Bonus;
+			bonus.bonus = playObject as Bonus;
 			// Not collectable until it reaches the Fly state.
 			bonus.bonus.CanCollect = false;
 			bonus.transform = bonus.bonus.transform;
@@ -108,7 +108,7 @@ public class DropBonus : MonoBehaviour
 		
 		DropedBonus bonus = new DropedBonus();
 		bonus.targetY = Random.Range(minY, maxY);
-		bonus.a = Random.Range(0f, 360f);
+		bonus.phase = Random.Range(0f, 360f);
 		// e.g. amplitude 6 and randomAmplitude 1 give 5.5 to 6.5.
 		bonus.amplitude = amplitude + Random.Range(-randomAmplitude/2f, randomAmplitude/2f);
 		int randBon = DropRandomizer.Instance.GetRandomBonus();
@@ -161,14 +161,14 @@ public class DropBonus : MonoBehaviour
 		if (bonuses.Count == 0)
 			return;
 		
-		PlayObject obj = GameInfo.GetInstance().Player;
+		PlayObject player = GameInfo.GetInstance().Player;
 		
 		float playerVelocity = 0f;
 		float playerX        = 0f;
-		if(obj != null) {
-			playerX = obj.transform.position.x;
+		if(player != null) {
+			playerX = player.transform.position.x;
 			// Without a rigidbody the player's x speed counts as 0.
-			var r = obj.rigidbody;
+			var r = player.rigidbody;
 			if(r != null) {
 				playerVelocity = r.velocity.x;
 			}
@@ -183,12 +183,12 @@ public class DropBonus : MonoBehaviour
 				// maxDistance ahead of the player plus the player's x speed; y heads for the
 				// current wave height, twice as fast.
 				bonuses[i].transform.Translate((playerX + maxDistance  - bonuses[i].transform.position.x + playerVelocity) * speed * Time.deltaTime,
-														(bonuses[i].targetY + bonuses[i].amplitude * Mathf.Sin(bonuses[i].a) / 2f - bonuses[i].transform.position.y) * speed * 2 * Time.deltaTime, 0f);
+														(bonuses[i].targetY + bonuses[i].amplitude * Mathf.Sin(bonuses[i].phase) / 2f - bonuses[i].transform.position.y) * speed * 2 * Time.deltaTime, 0f);
 				// Switches to Fly within 1 unit of the x target and no more than 0.5 below the
 				// wave height.
 				if (bonuses[i].transform.position.x > playerX + maxDistance - 1f)
 				{
-					if (bonuses[i].transform.position.y > bonuses[i].targetY + bonuses[i].amplitude * Mathf.Sin(bonuses[i].a) / 2f - 0.5f)
+					if (bonuses[i].transform.position.y > bonuses[i].targetY + bonuses[i].amplitude * Mathf.Sin(bonuses[i].phase) / 2f - 0.5f)
 						bonuses[i].state = State.Fly;
 				}
 				break;
@@ -198,10 +198,10 @@ public class DropBonus : MonoBehaviour
 				// Drifts left relative to the player at period units per second, e.g. player speed
 				// 10 and period 8 give +2 world units per second.
 				position.x = position.x + (playerVelocity - period) * Time.deltaTime;
-				position.y = bonuses[i].targetY + bonuses[i].amplitude * Mathf.Sin(bonuses[i].a) / 2f;
+				position.y = bonuses[i].targetY + bonuses[i].amplitude * Mathf.Sin(bonuses[i].phase) / 2f;
 				bonuses[i].transform.position = position;
 			
-				bonuses[i].a += frequency * Time.deltaTime;
+				bonuses[i].phase += frequency * Time.deltaTime;
 				break;
 			}
 			

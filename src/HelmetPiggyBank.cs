@@ -69,13 +69,13 @@ public class HelmetPiggyBank : HelmetBase, IMainThread
         int controlCoinCount = GameInfo.GetInstance().GetCoin();
         // Truncates toward zero: 57 coins at 10% gives 5, and fewer than 10 coins give 0, so no
         // text is shown.
-        int coins10Procents = (int)(controlCoinCount * this.percent / 100f);
-        GameInfo.GetInstance().AddCoin(coins10Procents);
-        if (coins10Procents > 0)
+        int bonusCoins = (int)(controlCoinCount * this.percent / 100f);
+        GameInfo.GetInstance().AddCoin(bonusCoins);
+        if (bonusCoins > 0)
         {
             TittleManager.Instance.ShowText(
                 new TittleInfo[]{
-                            new TittleInfo(coins10Procents + " BONUS COINS !", 0f, 2.5f)
+                            new TittleInfo(bonusCoins + " BONUS COINS !", 0f, 2.5f)
                             },
                 TittlePos.Center);
         }

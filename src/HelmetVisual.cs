@@ -55,9 +55,9 @@ public class HelmetVisual : Cmp_VisualBase, IHelmet {
 
         // The interval shrinks with speed: rate 1 gives 0.09/1.025 ≈ 0.088s, and rate 0 gives
         // 0.09/0.025 = 3.6s.
-        float defaultRate = DUST_TIME / (rate + 0.025f);
+        float dustInterval = DUST_TIME / (rate + 0.025f);
         
-        if (this.time + defaultRate < Time.time) {
+        if (this.time + dustInterval < Time.time) {
             if (Mathf.Abs(this.transform.parent.rigidbody.velocity.y) > 0.5f ) {
                 Vector3 position = this.selfTransform.position;
                 // The cloud sits just above ground height on a fixed z=11 depth plane, offset half

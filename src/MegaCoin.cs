@@ -25,7 +25,7 @@ public class MegaCoin : PlayObject {
     private AudioSource sourceTake;
     private AudioSource sourceAppl;
 
-    private SoundsPlayer player;
+    private SoundsPlayer soundsPlayer;
     private GameInfo gameInfo;
     private PlayObjectStorage storage;
 
@@ -41,14 +41,14 @@ public class MegaCoin : PlayObject {
             this.body = this.rigidbody;
             this.sourceAppl = ObjectsSourcesStorage.Instance.AudioSourceApplause;
 
-            player = SoundsPlayer.Instance;
+            soundsPlayer = SoundsPlayer.Instance;
             gameInfo = GameInfo.GetInstance();
             storage = PlayObjectStorage.GetInstance();
 
             // Both indexes are looked up together once and shared by every coin.
             if (soundSuperCoinTake == -2) {
-                soundSuperCoinTake = player.GetFoldexIndex(SOUNDS_SUPERCOIN_TAKE);
-                soundSuperCointAppl = player.GetFoldexIndex(SOUNDS_SUPERCOIN_APPL);
+                soundSuperCoinTake = soundsPlayer.GetFoldexIndex(SOUNDS_SUPERCOIN_TAKE);
+                soundSuperCointAppl = soundsPlayer.GetFoldexIndex(SOUNDS_SUPERCOIN_APPL);
             }
         }
 
@@ -72,7 +72,7 @@ public class MegaCoin : PlayObject {
         this.storage.DeactivatePlayObject(this);
 
         ParticleEffectManager.EmitParticle(this.pEffect, this.pEffCount, this.self.position);
-        this.player.PlayFolder(
+        this.soundsPlayer.PlayFolder(
             ObjectsSourcesStorage.Instance.AudioSourceCoin,
             soundSuperCoinTake,
             QueueType.NotEnqueueForce
@@ -81,7 +81,7 @@ public class MegaCoin : PlayObject {
 
         if (needApplause)
         {
-            player.PlayFolder(this.sourceAppl,
+            soundsPlayer.PlayFolder(this.sourceAppl,
                 soundSuperCointAppl,
                 QueueType.NotEnqueue);
         }
