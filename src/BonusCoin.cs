@@ -46,8 +46,7 @@ public class BonusCoin : Bonus
 		useTime = false;
 
 		base.ActivateBonus();
-		MegaCoin magaCoin = PlayObjectStorage.GetInstance().CreatePlayObjectByName("_obstacles/MegaCoin", transform.position, Quaternion.identity, null, false) as MegaCoin;
-		magaCoin.OnCollected();
+		(PlayObjectStorage.GetInstance().CreatePlayObjectByName("_obstacles/MegaCoin", transform.position, Quaternion.identity, null, false) as MegaCoin).OnCollected();
 
 		PlaySound(SOUNDS_BONUS_COIN);
     }

@@ -55,8 +55,7 @@ public class Cmp_Cloak : MonoBehaviour {
             // position to the dropped cloak.
             if (PlayerCloakLife.CanShowLostCloak)
             {
-                exSpriteAnimation anim = GetComponent<exSpriteAnimation>();
-                exSpriteAnimState state = anim.GetCurrentAnimation();
+                exSpriteAnimState state = GetComponent<exSpriteAnimation>().GetCurrentAnimation();
                 LostCloak.Instance.Set(state.name, t.rotation, t.position, state.time);
 
                 PlayerCloakLife.CanShowLostCloak = false;

@@ -19,8 +19,7 @@ public class Cmp_CoinMagnit : ComponentBase
 			return;
 			
 		Vector3 playerPos = transform.position;
-		RaycastHit[] raycastHits = Physics.SphereCastAll(playerPos, m_radius, Vector3.forward, 1f, m_layerMask);
-        foreach (var hit in raycastHits)
+        foreach (var hit in Physics.SphereCastAll(playerPos, m_radius, Vector3.forward, 1f, m_layerMask))
         {
 			Vector3 toPlayer = playerPos - hit.transform.position;
 			float distance = toPlayer.magnitude;

@@ -72,8 +72,7 @@ public class HelmetCollision : ComponentBase {
     /// limiting.
     /// </summary>
     private void OnCollisionStay(Collision collision) {
-        GameObject otherObject = collision.gameObject;
-        if (otherObject.CompareTag("Ground")) {
+        if (collision.gameObject.CompareTag("Ground")) {
             this.helmet.OnStayGround();
         }
     }

@@ -66,10 +66,9 @@ public class HelmetPiggyBank : HelmetBase, IMainThread
     {
         if (!toAdd)
             return;
-        int controlCoinCount = GameInfo.GetInstance().GetCoin();
         // Truncates toward zero: 57 coins at 10% gives 5, and fewer than 10 coins give 0, so no
         // text is shown.
-        int bonusCoins = (int)(controlCoinCount * this.percent / 100f);
+        int bonusCoins = (int)(GameInfo.GetInstance().GetCoin() * this.percent / 100f);
         GameInfo.GetInstance().AddCoin(bonusCoins);
         if (bonusCoins > 0)
         {
