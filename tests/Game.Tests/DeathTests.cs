@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>F2-F5 and H5: after a death, the save-me offer, the revival, the result screen and the record.</summary>
+/// <summary>After a death, the save-me offer, the revival, the result screen and the record.</summary>
 public class DeathTests
 {
 	/// <summary>Starts a run with the coins given as saved state and plays it, not jumping, till the offer is up.</summary>
@@ -14,7 +14,7 @@ public class DeathTests
 	}
 
 	[Fact]
-	public void F2_TheOfferIsRefusedWhenShortPaidWithEnoughAndSkipEndsTheRun()
+	public void TheOfferIsRefusedWhenShortPaidWithEnoughAndSkipEndsTheRun()
 	{
 		ToOffer(50);
 		int price = PlayerRevival.Instance.GetResurrectCost();
@@ -48,7 +48,7 @@ public class DeathTests
 	}
 
 	[Fact]
-	public void F3_H5_TheRevivalStrikesTheSheepAndPutsTheRunnerBackIntoTheRun()
+	public void TheRevivalStrikesTheSheepAndPutsTheRunnerBackIntoTheRun()
 	{
 		ToOffer(1000);
 		SacrificeDevilSheepAnim sheep = SacrificeDevilSheepAnim.GetInstance();
@@ -80,7 +80,7 @@ public class DeathTests
 	}
 
 	[Fact]
-	public void F4_ReplayStartsANewRunOnAClearedLevelAndQuitGoesToTheMenu()
+	public void ReplayStartsANewRunOnAClearedLevelAndQuitGoesToTheMenu()
 	{
 		Play.IntoRun(4);
 		Assert.True(DeathScenes.RunToOffer(8f, 60f));
@@ -108,7 +108,7 @@ public class DeathTests
 	}
 
 	[Fact]
-	public void F5_TheRecordIsSavedAndShownAndAShorterRunLeavesIt()
+	public void TheRecordIsSavedAndShownAndAShorterRunLeavesIt()
 	{
 		Play.IntoRun(3);
 		Assert.True(DeathScenes.RunToOffer(8f, 60f));
@@ -131,7 +131,7 @@ public class DeathTests
 	}
 
 	[Fact]
-	public void F5_TheLowestFriendsScoreAboveADistanceIsFoundAndNoneAboveTheTopScore()
+	public void TheLowestFriendsScoreAboveADistanceIsFoundAndNoneAboveTheTopScore()
 	{
 		Play.IntoRun(1);
 		HighscoreInfo[] scores = System.Array.ConvertAll(new[] { 300, 200, 100 }, s => new HighscoreInfo { Score = s });

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>G2-G6: the missions in the run, their HUD and popup, buying one, the achievements.</summary>
+/// <summary>The missions in the run, their HUD and popup, buying one, the achievements.</summary>
 public class MissionTests
 {
 	/// <summary>Starts the program with a mission saved in the first slot, and plays into the run.</summary>
@@ -15,7 +15,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G2_ACompletedMissionPaysItsAwardAndShowsItsPopup()
+	public void ACompletedMissionPaysItsAwardAndShowsItsPopup()
 	{
 		Objective runners = null;
 		Assert.True(Play.Meet(() => Play.Until(() => runners.Comleated, 60f), seed => runners = IntoRunWith("1_1", seed)));
@@ -33,7 +33,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G3_DyingBetween300And400MetresMovesTheDistanceMission()
+	public void DyingBetween300And400MetresMovesTheDistanceMission()
 	{
 		Objective distance = null;
 		// Runs into what comes till the cape is lost, has its distance moved on to 300 m and runs on into what
@@ -50,7 +50,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G3_CatchingAndBeatingHermesMovesTheHermesMissions()
+	public void CatchingAndBeatingHermesMovesTheHermesMissions()
 	{
 		Play.Boot(4);
 		PlayerPrefsWrapper.SetString("Slot_0", "j_2");
@@ -67,7 +67,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G4_BuyingAMissionChargesItsRansomAndRefusesWhenShort_G5_ItsSlotShowsTheMark()
+	public void BuyingAMissionChargesItsRansomAndRefusesWhenShortAndItsSlotShowsTheMark()
 	{
 		string prefs = System.IO.Path.GetTempFileName();
 		try
@@ -100,7 +100,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G5_TheHudShowsTheThreeSlotsTillTheRunEnds()
+	public void TheHudShowsTheThreeSlotsTillTheRunEnds()
 	{
 		IntoRunWith("1_1", 2);
 		ObjectiveSlotUI[] slots = (ObjectiveSlotUI[])Engine.Get(ObjectivesUI.Instance, "objectivesSlot");
@@ -118,7 +118,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G6_AchievementsAtRunEndAreKeptAcrossStartsAndHandedToThePortal()
+	public void AchievementsAtRunEndAreKeptAcrossStartsAndHandedToThePortal()
 	{
 		string prefs = System.IO.Path.GetTempFileName();
 		try
@@ -150,7 +150,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void G6_ProgressReaches100OnceAndIsNeverLowered()
+	public void ProgressReaches100OnceAndIsNeverLowered()
 	{
 		Play.Boot(1);
 		for (int i = 1; i < 30; i++) Assert.False(AchievementsListener.AddProgress(AchNames.MEGA_COMBO, 100.0 / 30.0));
