@@ -110,15 +110,15 @@ public class AnaliticsListener : IMainThread
         dict.Add("max_bounce_chain_length", GameInfo.GetInstance().ComboMax);
 
         // A zero count reports a mean of 0 instead of dividing by zero.
-        float comboAverange = GameInfo.GetInstance().ComboCount == 0 ? 0 : (float)GameInfo.GetInstance().ComboSum / (float)GameInfo.GetInstance().ComboCount;
+        float comboAverange = GameInfo.GetInstance().ComboCount == 0 ? 0 : (float)GameInfo.GetInstance().ComboSum / GameInfo.GetInstance().ComboCount;
         dict.Add("mean_bounce_chain_length", comboAverange);
 
         dict.Add("max_bounce_player", GameInfo.GetInstance().ComboMaxPlayer);
-        comboAverange = GameInfo.GetInstance().ComboCountPlayer == 0 ? 0 : (float)GameInfo.GetInstance().ComboSumPlayer / (float)GameInfo.GetInstance().ComboCountPlayer;
+        comboAverange = GameInfo.GetInstance().ComboCountPlayer == 0 ? 0 : (float)GameInfo.GetInstance().ComboSumPlayer / GameInfo.GetInstance().ComboCountPlayer;
         dict.Add("mean_bounce_player", comboAverange);
 
         dict.Add("max_bounce_sheep", GameInfo.GetInstance().ComboMaxSheep);
-        comboAverange = GameInfo.GetInstance().ComboCountSheep == 0 ? 0 : (float)GameInfo.GetInstance().ComboSumSheep / (float)GameInfo.GetInstance().ComboCountSheep;
+        comboAverange = GameInfo.GetInstance().ComboCountSheep == 0 ? 0 : (float)GameInfo.GetInstance().ComboSumSheep / GameInfo.GetInstance().ComboCountSheep;
         dict.Add("mean_bounce_sheep", comboAverange);
 
         dict.Add("number_of_jumps", GameInfo.GetInstance().JumpCount);

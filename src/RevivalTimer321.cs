@@ -50,7 +50,7 @@ public class RevivalTimer321 : MonoBehaviour
 			if(RSManager.curState != ResultScreenState.Hide) return;
 			
 			if(InGamePauseMenu.GetInstance() != null) {
-				((exSprite)InGamePauseMenu.GetInstance().transform.GetComponent<exSprite>()).enabled = false;
+				InGamePauseMenu.GetInstance().transform.GetComponent<exSprite>().enabled = false;
 			}
 
 
