@@ -89,8 +89,7 @@ public class AnaliticsListener : IMainThread
 
         // Wall-clock time since LevelStart; whatever TimeCounter did not count as elapsed is
         // reported as pause. Example: 100 s wall-clock and 80 s elapsed give 20000 ms paused.
-        var deltaTime = DateTime.Now - startTime;
-        var timeFormAnal = deltaTime.TotalSeconds;
+        var timeFormAnal = (DateTime.Now - startTime).TotalSeconds;
         dict.Add("milliseconds_running", TimeCounter.Instance.ElapsedTime * 1000d);
         var pauseTime = (timeFormAnal - TimeCounter.Instance.ElapsedTime) * 1000d;
         dict.Add("milliseconds_paused", pauseTime);

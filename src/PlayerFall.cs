@@ -35,8 +35,7 @@ public class PlayerFall : PlayObject
     public float GetHeightUnderGround()
     {
         // Returns the world y only; the ground is subtracted by the caller.
-        float result = transform.position.y;
-        return result;
+        return transform.position.y;
     }
 
 

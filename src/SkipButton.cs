@@ -104,9 +104,7 @@ public class SkipButton : BoxButton
     public override void Click() {
 
         // Skipping the offer ends the run at once, then closes the save-me menu.
-        RevivalTimer321 rt = RevivalTimer321.Instance;
-
-        rt.KillPlayer();
+        RevivalTimer321.Instance.KillPlayer();
 
         SaveMeMenu.GetInstance().HideMenu(true);
     }
