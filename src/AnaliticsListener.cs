@@ -56,7 +56,7 @@ public class AnaliticsListener : IMainThread
     /// </summary>
     public void RunEnd(RunEndType type)
     {
-        int kongCoin = GameInfo.GetInstance().GetCoin();
+        int runCoin = GameInfo.GetInstance().GetCoin();
         int missionCoin = 0;
 
         foreach (Objective obj in ObjectiveController.Instance.Slots)
@@ -89,9 +89,9 @@ public class AnaliticsListener : IMainThread
 
         // Wall-clock time since LevelStart; whatever TimeCounter did not count as elapsed is
         // reported as pause. Example: 100 s wall-clock and 80 s elapsed give 20000 ms paused.
-        var timeFormAnal = (DateTime.Now - startTime).TotalSeconds;
+        var wallClockSeconds = (DateTime.Now - startTime).TotalSeconds;
         dict.Add("milliseconds_running", TimeCounter.Instance.ElapsedTime * 1000d);
-        var pauseTime = (timeFormAnal - TimeCounter.Instance.ElapsedTime) * 1000d;
+        var pauseTime = (wallClockSeconds - TimeCounter.Instance.ElapsedTime) * 1000d;
         dict.Add("milliseconds_paused", pauseTime);
 
         dict.Add("distance_on_sheep", (int)GameInfo.GetInstance().SheepMeters);
@@ -99,7 +99,7 @@ public class AnaliticsListener : IMainThread
 
         dict.Add("finish_type", type.ToString());
 
-        dict.Add("coins_total", (missionCoin + kongCoin));
+        dict.Add("coins_total", (missionCoin + runCoin));
         dict.Add("coins_missions", missionCoin);
         dict.Add("coins_combo", GameInfo.GetInstance().ComboCoinCount);
 
