@@ -88,19 +88,19 @@ public class HighscoreManager : MonoBehaviour, IMainThread
 	
 	/// <summary>
 	/// Expects scores sorted from highest to lowest. Returns the index of the lowest score still
-	/// above number, or -1 if none is. For example, scores 300, 200, 100 with number 150 give 1. It
+	/// above meters, or -1 if none is. For example, scores 300, 200, 100 with meters 150 give 1. It
 	/// then steps back past scores already in showedMeters.
 	/// </summary>
-	public int IndexBinarySearch(HighscoreInfo[] array, float number)
+	public int IndexBinarySearch(HighscoreInfo[] sortedScores, float meters)
 	{
-		long start = 0, end = array.Length - 1;
+		long start = 0, end = sortedScores.Length - 1;
 		int middle;
 		int result = -1;
 		
-		// With a single element, the result is 0 if that element is above number, else -1.
+		// With a single element, the result is 0 if that element is above meters, else -1.
 		if(end == 0)
 		{
-			if(array[0].Score > number)
+			if(sortedScores[0].Score > meters)
 			{
 				result = 0;
 			}
@@ -109,14 +109,14 @@ public class HighscoreManager : MonoBehaviour, IMainThread
 				result = -1;
 			}
 		}
-		else if(array[start].Score < number)
+		else if(sortedScores[start].Score < meters)
 		{
-			// Even the top score is below number, so nothing ranks above it.
+			// Even the top score is below meters, so nothing ranks above it.
 			result = -1;
 		}
-		else if(array[end].Score > number)
+		else if(sortedScores[end].Score > meters)
 		{
-			// Even the last score is above number, so the last index is the answer.
+			// Even the last score is above meters, so the last index is the answer.
 			result = (int)end;
 		}
 		else
@@ -126,9 +126,9 @@ public class HighscoreManager : MonoBehaviour, IMainThread
 				try
 				{
 					middle = (int)(start + (end - start)/2);
-					if(array[middle].Score > number)
+					if(sortedScores[middle].Score > meters)
 					{
-						if(middle == array.Length - 1 || array[middle+1].Score <= number)
+						if(middle == sortedScores.Length - 1 || sortedScores[middle+1].Score <= meters)
 						{
 							result = middle;
 							break;
@@ -145,7 +145,7 @@ public class HighscoreManager : MonoBehaviour, IMainThread
 							result = -1;
 							break;
 						}
-						else if(array[middle-1].Score > number)
+						else if(sortedScores[middle-1].Score > meters)
 						{
 							result = middle - 1;
 							break;
@@ -163,11 +163,11 @@ public class HighscoreManager : MonoBehaviour, IMainThread
 			}
 		}
 		
-		if (result >= 0 && result < array.Length) {
+		if (result >= 0 && result < sortedScores.Length) {
 			// Walks toward index 0, skipping scores already shown. Ending at -1 means every higher
 			// score was shown.
 			for (; result >= 0; --result) {
-				if (!showedMeters.Contains (array [result].Score))
+				if (!showedMeters.Contains (sortedScores [result].Score))
 					break;
 			}
 		}
