@@ -74,11 +74,11 @@ public class ObjectiveController : MonoBehaviour, IMainThread {
 		}
 		// select objectives without turning off in now busy slots
 		string[] busyGroups = new string[MAX_ACTIVE - 1];
-		int b = 0;
+		int busyCount = 0;
 		for (int i = 0; i < MAX_ACTIVE; i++) {
 			if (i != slotId) {
-				busyGroups[b] = (m_slots[i] == null) ? string.Empty : m_slots[i].GroupID;
-				b++;
+				busyGroups[busyCount] = (m_slots[i] == null) ? string.Empty : m_slots[i].GroupID;
+				busyCount++;
 			}
 		}
 
@@ -118,9 +118,9 @@ public class ObjectiveController : MonoBehaviour, IMainThread {
 		int count = avaible.Count;
 		Objective selectObjective;
 		if (count > 0) {
-			// Random.Range with ints excludes the upper bound, so id is in 0..count-1.
-			int id = Random.Range(0, count);
-			selectObjective = avaible[id];
+			// Random.Range with ints excludes the upper bound, so index is in 0..count-1.
+			int index = Random.Range(0, count);
+			selectObjective = avaible[index];
 			// Progress is reset only when the pick comes from a filtered list. The fallback below
 			// keeps whatever progress the objective had.
 			selectObjective.Progress = 0;
@@ -210,7 +210,7 @@ public class ObjectiveController : MonoBehaviour, IMainThread {
 		// progress, that is 30 and 300 completions.
 		AchievementsListener.AddProgress(AchNames.MEGA_COMBO, 100.0 / 30.0);
 		AchievementsListener.AddProgress(AchNames.ULTRA_COMBO, 100.0 / 300.0);
-		foreach (IObjectiveEvent m in m_listeners) m.ObjectiveCompleated(obj);
+		foreach (IObjectiveEvent listener in m_listeners) listener.ObjectiveCompleated(obj);
 	}
 	public bool BuyObjectiveSlot(int slotId) {
 		if (slotId < 0 || slotId >= m_slots.Length) return false;
@@ -442,8 +442,8 @@ public class ObjectiveController : MonoBehaviour, IMainThread {
 		m_objectives.Add(new Objective("t_3", "NoGround", string.Empty, "Fly %n%m", 0, 3000, new string[] { "t_2" }, awardHit[2], ransomHit[2], true, false, false, 3, IconType.OffGround));
 		m_objectives.Add(new Objective("t_4", "NoGround", string.Empty, "Fly %n%m", 0, 5000, new string[] { "t_3" }, awardHit[3], ransomHit[3], true, true, false, 4, IconType.OffGround));
 	}
-	public void AddListener(IObjectiveEvent me) {
-		m_listeners.Add(me);
+	public void AddListener(IObjectiveEvent listener) {
+		m_listeners.Add(listener);
 	}
 	/// <summary>
 	/// Every catalogue objective is saved, active or not, as one JSON array under OBJECTIVES_KEY.
