@@ -27,7 +27,7 @@ public class Cmp_PlayerFallCameraSticker : Cmp_CameraStickerBase
     Vector3 m_endPosition;
     Transform m_cameraTransform;
 
-    Vector3 pos;
+    Vector3 m_startOffset;
 
     bool isStickToFallBody;
 
@@ -48,7 +48,7 @@ public class Cmp_PlayerFallCameraSticker : Cmp_CameraStickerBase
         m_endPosition = new Vector3(m_startPosition.x + MIN_CAMERA_DISPLACMENT_X + PlayerVelocityInfo.Instance.VelocityCoef * 26f,
                                             CAMERA_LOW_LEVEL_Y,
                                             m_startPosition.z);
-        pos = playObject.transform.position - m_cameraTransform.position;
+        m_startOffset = playObject.transform.position - m_cameraTransform.position;
 
         IsStickToBody = false;
     }
@@ -73,7 +73,7 @@ public class Cmp_PlayerFallCameraSticker : Cmp_CameraStickerBase
             {
                 // When the camera is behind, it follows the body with the start offset scaled by
                 // deltaTime.
-                position.x = fallPosition.x - pos.x * Time.deltaTime;
+                position.x = fallPosition.x - m_startOffset.x * Time.deltaTime;
             }
 
             ZoomFactor = 1f;

@@ -48,9 +48,9 @@ public class PlayerRevival : MonoBehaviour
 	{
 		float standardPrice = 190f + Mathf.Pow(resurrectCount, PowerCount) * SpeedCount;
 		// Distance is capped at MaxDistance, so cost stops growing with distance past it.
-		float currentValue = Mathf.Min(GameInfo.GetInstance().GetRun(), MaxDistance);
+		float distance = Mathf.Min(GameInfo.GetInstance().GetRun(), MaxDistance);
 		
-		standardPrice += Mathf.Pow(currentValue / SpeedRange, PowerDistance);
+		standardPrice += Mathf.Pow(distance / SpeedRange, PowerDistance);
 		// Always rounds up to the next full hundred; an exact multiple of 100 also goes up one
 		// step.
 		standardPrice = ((int)(standardPrice / 100f) + 1) * 100f;

@@ -243,16 +243,16 @@ public class RSTooltip : MonoBehaviour, IInterpolationListener
 
         // inters must be filled by Awake before this runs, as every entry is called without a null
         // check.
-        foreach (Interpolator inth in inters)
+        foreach (Interpolator inter in inters)
         {
-            inth.Stop();
+            inter.Stop();
         }
 
         if (coinsResult != null)
         {
-            foreach (RSCoinResult i in coinsResult)
+            foreach (RSCoinResult coinResult in coinsResult)
             {
-                i.Hide(true);
+                coinResult.Hide(true);
             }
         }
     }
@@ -329,9 +329,9 @@ public class RSTooltip : MonoBehaviour, IInterpolationListener
             // The coins move once per showing; canCoinsMoved is set back in Show.
             if (coinsResult != null && canCoinsMoved)
             {
-                foreach (RSCoinResult i in coinsResult)
+                foreach (RSCoinResult coinResult in coinsResult)
                 {
-                    i.MoveToTarget();
+                    coinResult.MoveToTarget();
                 }
                 canCoinsMoved = false;
             }

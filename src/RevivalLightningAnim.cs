@@ -64,7 +64,7 @@ public class RevivalLightningAnim : PlayObject
 	private float lightTick;
 	private int flashCount;
 
-	private Vector3 bonusPos;
+	private Vector3 boltStart;
 	private Vector3 playerPos;
 	private Vector3 hitPos;
 	private Vector3 diff;
@@ -84,8 +84,8 @@ public class RevivalLightningAnim : PlayObject
 		
 		if (lightTick < 0.3f)
 		{
-			bonusPos = start;
-			bonusPos.z = 0f;
+			boltStart = start;
+			boltStart.z = 0f;
 			playerPos = finish;
 			playerPos.x += Random.Range(-0.5f, 0.5f);
 			
@@ -95,11 +95,11 @@ public class RevivalLightningAnim : PlayObject
 				flashCount --;
 			}
 			
-			diff = hitPos - bonusPos;
+			diff = hitPos - boltStart;
 			
 			
 			// The sprite is centred 70% along the bolt rather than halfway.
-			middle = bonusPos + diff * 0.7f;
+			middle = boltStart + diff * 0.7f;
 			
 			// Adding 180 degrees turns the sprite to point from the hit point back toward the
 			// start.
