@@ -88,8 +88,8 @@ public static class DeathScenes
 		SceneKit.Add<InGameToolTipHead>(head, "title", SceneKit.Font("title", head.transform));
 		GameObject plate = SceneKit.Node("plate", t);
 		SceneKit.Add<Interpolator>(plate, "Speed", 2f);
-		inGameScroll[] scrolls = new inGameScroll[3];
-		for (int i = 0; i < 3; i++)
+		inGameScroll[] scrolls = new inGameScroll[ObjectiveController.MAX_ACTIVE];
+		for (int i = 0; i < scrolls.Length; i++)
 		{
 			GameObject scroll = GameScenes.Part(plate, "scroll" + i).gameObject;
 			SceneKit.Add<Interpolator>(scroll, "Speed", 2f);

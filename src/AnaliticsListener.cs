@@ -141,7 +141,7 @@ public class AnaliticsListener : IMainThread
         dict.Add("statue_collisions", GameInfo.GetInstance().StatueCollision);
 
         // Assumes exactly three mission slots; fewer throw before anything is sent.
-        for (int iter = 0; iter < 3; iter++)
+        for (int iter = 0; iter < ObjectiveController.MAX_ACTIVE; iter++)
         {
             dict.Add("active_mission_" + (iter + 1) + "_id", ObjectiveController.Instance.Slots[iter].ID);
             dict.Add("mission_" + (iter + 1) + "_completed", ObjectiveController.Instance.Slots[iter].Comleated);

@@ -38,7 +38,7 @@ public class ObjectiveSlotUI : MonoBehaviour
     {
         // Three slots are assumed; any exception while reading the objective is swallowed so a
         // missing objective never stops the frame.
-        if (slot < 0 || slot >= 3 || !showed)
+        if (slot < 0 || slot >= ObjectiveController.MAX_ACTIVE || !showed)
         {
             return;
         }
