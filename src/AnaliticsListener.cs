@@ -56,7 +56,7 @@ public class AnaliticsListener : IMainThread
     /// </summary>
     public void RunEnd(RunEndType type)
     {
-        int kongCoin = GameInfo.GetInstance().GetCoin();
+        int runCoin = GameInfo.GetInstance().GetCoin();
         int missionCoin = 0;
 
         foreach (Objective obj in ObjectiveController.Instance.Slots)
@@ -89,10 +89,9 @@ public class AnaliticsListener : IMainThread
 
         // Wall-clock time since LevelStart; whatever TimeCounter did not count as elapsed is
         // reported as pause. Example: 100 s wall-clock and 80 s elapsed give 20000 ms paused.
-        var deltaTime = DateTime.Now - startTime;
-        var timeFormAnal = deltaTime.TotalSeconds;
+        var wallClockSeconds = (DateTime.Now - startTime).TotalSeconds;
         dict.Add("milliseconds_running", TimeCounter.Instance.ElapsedTime * 1000d);
-        var pauseTime = (timeFormAnal - TimeCounter.Instance.ElapsedTime) * 1000d;
+        var pauseTime = (wallClockSeconds - TimeCounter.Instance.ElapsedTime) * 1000d;
         dict.Add("milliseconds_paused", pauseTime);
 
         dict.Add("distance_on_sheep", (int)GameInfo.GetInstance().SheepMeters);
@@ -100,7 +99,7 @@ public class AnaliticsListener : IMainThread
 
         dict.Add("finish_type", type.ToString());
 
-        dict.Add("coins_total", (missionCoin + kongCoin));
+        dict.Add("coins_total", (missionCoin + runCoin));
         dict.Add("coins_missions", missionCoin);
         dict.Add("coins_combo", GameInfo.GetInstance().ComboCoinCount);
 
@@ -110,15 +109,15 @@ public class AnaliticsListener : IMainThread
         dict.Add("max_bounce_chain_length", GameInfo.GetInstance().ComboMax);
 
         // A zero count reports a mean of 0 instead of dividing by zero.
-        float comboAverange = GameInfo.GetInstance().ComboCount == 0 ? 0 : (float)GameInfo.GetInstance().ComboSum / (float)GameInfo.GetInstance().ComboCount;
+        float comboAverange = GameInfo.GetInstance().ComboCount == 0 ? 0 : (float)GameInfo.GetInstance().ComboSum / GameInfo.GetInstance().ComboCount;
         dict.Add("mean_bounce_chain_length", comboAverange);
 
         dict.Add("max_bounce_player", GameInfo.GetInstance().ComboMaxPlayer);
-        comboAverange = GameInfo.GetInstance().ComboCountPlayer == 0 ? 0 : (float)GameInfo.GetInstance().ComboSumPlayer / (float)GameInfo.GetInstance().ComboCountPlayer;
+        comboAverange = GameInfo.GetInstance().ComboCountPlayer == 0 ? 0 : (float)GameInfo.GetInstance().ComboSumPlayer / GameInfo.GetInstance().ComboCountPlayer;
         dict.Add("mean_bounce_player", comboAverange);
 
         dict.Add("max_bounce_sheep", GameInfo.GetInstance().ComboMaxSheep);
-        comboAverange = GameInfo.GetInstance().ComboCountSheep == 0 ? 0 : (float)GameInfo.GetInstance().ComboSumSheep / (float)GameInfo.GetInstance().ComboCountSheep;
+        comboAverange = GameInfo.GetInstance().ComboCountSheep == 0 ? 0 : (float)GameInfo.GetInstance().ComboSumSheep / GameInfo.GetInstance().ComboCountSheep;
         dict.Add("mean_bounce_sheep", comboAverange);
 
         dict.Add("number_of_jumps", GameInfo.GetInstance().JumpCount);
@@ -142,7 +141,7 @@ public class AnaliticsListener : IMainThread
         dict.Add("statue_collisions", GameInfo.GetInstance().StatueCollision);
 
         // Assumes exactly three mission slots; fewer throw before anything is sent.
-        for (int iter = 0; iter < 3; iter++)
+        for (int iter = 0; iter < ObjectiveController.MAX_ACTIVE; iter++)
         {
             dict.Add("active_mission_" + (iter + 1) + "_id", ObjectiveController.Instance.Slots[iter].ID);
             dict.Add("mission_" + (iter + 1) + "_completed", ObjectiveController.Instance.Slots[iter].Comleated);
