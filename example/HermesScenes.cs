@@ -142,7 +142,7 @@ public static class HermesScenes
 			"tap", GameScenes.Model("tap", root, 0, Once("Tap"), "Loop"), "winLose", GameScenes.Model("winLose", root, 0, Once("Win"), Once("Lose")));
 		AnimationCurve line = AnimationCurve.Linear(0f, 0f, 1f, 1f), hold = AnimationCurve.Linear(0f, 1f, 1f, 1f);
 		SceneKit.Add<Cmp_BattleBonus>(root, "chanceNONE", 1f, "chanceBonus", 2f, "chancePowerUp", 2f, "chanceHelmet", 1f, "chanceCloak", 1f,
-			"winBonusTextPrefab", Engine.Prefab(() => SceneKit.Font("winBonus", null).gameObject), "powerUps", Array.ConvertAll(MenuScenes.PowerUps, t => Engine.Prefab(() => PowerUpIcon(t)).GetComponent<FM2_Icon>()),
+			"winBonusTextPrefab", Engine.Prefab(() => SceneKit.Font("winBonus", null).gameObject), "powerUps", Array.ConvertAll(MenuScenes.PowerUps, powerUp => Engine.Prefab(() => PowerUpIcon(powerUp)).GetComponent<FM2_Icon>()),
 			"crvShowUp", line, "crvCycle", hold);
 		SceneKit.Add<Cmp_BattleBackground>(root, "lightning", SceneKit.Add<ParticleSystem>(SceneKit.Node("lightning", t)));
 		SceneKit.Add<Cmp_BattleLifeBar>(root, "perseyTeeth", Teeth(t, "persey", -3f), "germesTeeth", Teeth(t, "germes", 3f));

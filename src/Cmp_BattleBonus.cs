@@ -447,12 +447,12 @@ public class Cmp_BattleBonus : ComponentBase, IInterpolationListener, IMainThrea
             chanceArray[i] = chanceArray[i - 1] + temp;
         }
 
-        float random = (float)this.random.NextDouble();
+        float draw = (float)this.random.NextDouble();
         int retIndex = 0;
 
         for(int count = chanceArray.Length, i = 1 ; i < count; ++i)
         {
-            if(random >= chanceArray[i-1]/allSum && random <= chanceArray[i]/allSum)
+            if(draw >= chanceArray[i-1]/allSum && draw <= chanceArray[i]/allSum)
             {                
                 retIndex = i;
                 break;

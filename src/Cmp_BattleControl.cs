@@ -102,24 +102,24 @@ public class Cmp_BattleControl : ComponentBase
 	{
 		
 		FM2_Hermes hermes = FM2_PowerUpBase.GetPowerUp<FM2_Hermes>();
-		float tt = 0;
+		float upgradeProgress = 0;
 		if (hermes != null)
 		{
 			float index = hermes.CurrentUpgradeIndex;
 			float max = hermes.UpgradesCount - 1;
 			if (max > 0)
 			{
-				tt = index / max;
+				upgradeProgress = index / max;
 			}
 		}
 		
-		// With the upgrade ratio tt at 0, the bounds are half of min and half of max; at full
+		// With the upgrade progress at 0, the bounds are half of min and half of max; at full
 		// upgrade, 0.75 times min and 1.5 times max. Both are added to the player's run speed.
-		flySpeed = playerSpeed + Mathf.Lerp(flySpeedMin * (0.5f + 0.25f * tt), flySpeedMax * (0.5f + 1.0f * tt), t);
+		flySpeed = playerSpeed + Mathf.Lerp(flySpeedMin * (0.5f + 0.25f * upgradeProgress), flySpeedMax * (0.5f + 1.0f * upgradeProgress), t);
 		// metersCounter must be present here, because it is read without a null check.
 		if (metersCounter.MeterMult > 0)
 		{
-			GameInfo.GetInstance().AddRun(12 + 20 * tt);
+			GameInfo.GetInstance().AddRun(12 + 20 * upgradeProgress);
 		}
 	}
 	

@@ -121,7 +121,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 	[SerializeField] private float germesHitPowerAddition;
 	[SerializeField] private int finalHitSeqWin;
 	[SerializeField] private int finalHitSeqLose;
-	private Queue<int> battleNums = new Queue<int>();
+	private Queue<int> coinAwards = new Queue<int>();
 	private int perseyHealthCur;
 	private int germesHealthCur;
 	private List<IBattleGermesListener> listenerList;
@@ -269,7 +269,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 
 		perseyDeffence = PropertiesResolverHermes.ValuePerseyDeffenceHelmet;
 
-		battleNums.Clear ();
+		coinAwards.Clear ();
 
 		// Reset leaves the index at -1 on first init, so this increment makes the first battle use
 		// level 0.
@@ -677,44 +677,44 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 			// sinFactor is 1 at full health and 0 at one third of it, and goes negative below
 			// that. For example, with germesHealth = 90: at 90 it is 1, at 30 it is 0, and at 15
 			// it is -0.25. Mathf.Lerp clamps, so cointsFactor stays between 1 and cointFactor.
-			float shootAnimIndex = germesHealth * 0.333f;
-			float sinFactor = (((float)germesHealthCur) - shootAnimIndex) / (((float)germesHealth) - shootAnimIndex);
+			float oneThirdHealth = germesHealth * 0.333f;
+			float sinFactor = (((float)germesHealthCur) - oneThirdHealth) / (((float)germesHealth) - oneThirdHealth);
 			
 			float cointsFactor = Mathf.Lerp (1, cointFactor, sinFactor);
 
-			float tmpDop = 0;
+			float upgradeProgress = 0;
 
-			FM2_Hermes tmpFM2 = FM2_PowerUpBase.GetPowerUp<FM2_Hermes> ();
+			FM2_Hermes hermesPowerUp = FM2_PowerUpBase.GetPowerUp<FM2_Hermes> ();
 			
-			if (tmpFM2 != null) {
-				float curUpgrInd = tmpFM2.CurrentUpgradeIndex;
-				float upgrCount = tmpFM2.UpgradesCount - 1;
+			if (hermesPowerUp != null) {
+				float curUpgrInd = hermesPowerUp.CurrentUpgradeIndex;
+				float upgrCount = hermesPowerUp.UpgradesCount - 1;
 				if (upgrCount > 0) {
-					tmpDop = curUpgrInd / upgrCount;
+					upgradeProgress = curUpgrInd / upgrCount;
 				}
 			}
 			
 			// With maxCointPerTap = 10, cointsFactor = 1 and tapTime equal to maxTapInterval, the
-			// result is 10. With tapTime near 0 the result is 1. Upgrade progress tmpDop runs from
+			// result is 10. With tapTime near 0 the result is 1. Upgrade progress runs from
 			// 0 to 1 and multiplies the result by up to 3.
-			int nums = Mathf.FloorToInt (Mathf.Lerp (maxCointPerTap * cointsFactor, 1, 1 - tapTime / maxTapInterval) * (1 + 2 * tmpDop));
+			int coins = Mathf.FloorToInt (Mathf.Lerp (maxCointPerTap * cointsFactor, 1, 1 - tapTime / maxTapInterval) * (1 + 2 * upgradeProgress));
 			
-			battleNums.Enqueue (nums);
+			coinAwards.Enqueue (coins);
 
 			SendEvent (BattleEvent.AttakStart, sinFactor);
 		} else
 			return;
 		
-		int cointsAward = battleNums.Dequeue ();
-		int tmpHermesHealth = perseyHitPower + perseyHitPower * PropertiesResolverHermes.ValuePerseyPowerHelmet;
+		int cointsAward = coinAwards.Dequeue ();
+		int boostedHitPower = perseyHitPower + perseyHitPower * PropertiesResolverHermes.ValuePerseyPowerHelmet;
 
 		cointCount += cointsAward;
 		
 		// The boosted power is written back into perseyHitPower, so once it applies it stays for
 		// the rest of the battle. Initialize restores the base value.
 		perseyHitPower = (PropertiesResolverHermes.ValuePerseyPowerHelmet > 0 && 
-			(germesHealthCur <= tmpHermesHealth)) ? 
-			tmpHermesHealth : perseyHitPower;
+			(germesHealthCur <= boostedHitPower)) ? 
+			boostedHitPower : perseyHitPower;
 
 		germesHealthCur -= perseyHitPower;
 		
@@ -744,8 +744,8 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 	{
 		// This uses the same one-third curve as Hit. Full health gives maxTapInterval and one
 		// third of health gives minTapInterval, so taps must get faster as Germes weakens.
-		float animMiddleHealth = germesHealth * 0.333f;
-		float sinFactor = (((float)germesHealthCur) - animMiddleHealth) / (((float)germesHealth) - animMiddleHealth);
+		float oneThirdHealth = germesHealth * 0.333f;
+		float sinFactor = (((float)germesHealthCur) - oneThirdHealth) / (((float)germesHealth) - oneThirdHealth);
 		tapInterval = Mathf.Lerp (minTapInterval, maxTapInterval, sinFactor);
 		// Setting tapTime to tapInterval makes the next region start from a fresh count, because
 		// RecalculateActiveRegion sets tapTime to 0 again.

@@ -10,8 +10,8 @@ public class Cmp_GermesControl : ComponentBase
 	/// Layer applied while the collider is on, so only the catchable phases use this physics layer;
 	/// outside them the object goes back to the default layer.
 	/// </summary>
-	private const string LAYERTAG = "_other/Germes";
-	private const string DEFAULTTAG = "Default";
+	private const string GERMES_LAYER = "_other/Germes";
+	private const string DEFAULT_LAYER = "Default";
 	private Collider collider;
 	
 	private Cmp_GermesVisual m_germes_visual;
@@ -428,7 +428,7 @@ public class Cmp_GermesControl : ComponentBase
 	//--------------------------------------------------------------
 	private void ColliderOff()
 	{
-		playObject.gameObject.layer = LayerMask.NameToLayer(DEFAULTTAG);
+		playObject.gameObject.layer = LayerMask.NameToLayer(DEFAULT_LAYER);
 		collider.enabled          = false;
 		sheepHitImpulse           = Vector3.zero;
 		sheepHitRotateImpulse     = 0f;
@@ -438,7 +438,7 @@ public class Cmp_GermesControl : ComponentBase
 	//--------------------------------------------------------------
 	private void ColliderOn()
 	{
-		playObject.gameObject.layer = LayerMask.NameToLayer(LAYERTAG);
+		playObject.gameObject.layer = LayerMask.NameToLayer(GERMES_LAYER);
 		collider.enabled          = true;
 	}
 
@@ -476,8 +476,8 @@ public class Cmp_GermesControl : ComponentBase
 	//--------------------------------------------------------------
 	private Vector3 GetCameraBorderWorldCoord()
 	{
-		float halfWidthCamera    = mainCamera.orthographicSize;
-		Vector3 cameraBorderPosition = new Vector3( mainCameraTransform.position.x + halfWidthCamera * mainCamera.aspect, halfWidthCamera );
+		float halfHeightCamera    = mainCamera.orthographicSize;
+		Vector3 cameraBorderPosition = new Vector3( mainCameraTransform.position.x + halfHeightCamera * mainCamera.aspect, halfHeightCamera );
 		cameraBorderPosition.x          += 1.25f; // вот эту хреновину пришлось вернуть, а то Германос начал пропадать далеко от игрока. там где индикатор гермеса
 		return cameraBorderPosition;
 	}
@@ -683,9 +683,9 @@ public class Cmp_GermesControl : ComponentBase
 	}
 	
 	//--------------------------------------------------------------
-	public void SetShowUpDistance( float interval )
+	public void SetShowUpDistance( float distance )
 	{
-		currentShowUpDistance = interval;
+		currentShowUpDistance = distance;
 	}
 
     public static void SetShowUpMultiplier(float multiplier)

@@ -22,9 +22,9 @@ public class Cmp_GermesControlSet : ComponentBase
 	{	
 		if ( LevelController.IsMission )
 		{
-			int levelPackIndex, forPackIndex;
-			levelPackIndex    = forPackIndex = -1;		
-			LevelController.GetLevelPackLevel( out levelPackIndex, out forPackIndex );
+			int levelPackIndex, levelInPack;
+			levelPackIndex    = levelInPack = -1;		
+			LevelController.GetLevelPackLevel( out levelPackIndex, out levelInPack );
 
 			// Only positive pack indices are used; -1, meaning not set, is skipped.
 			if ( levelPackIndex > 0 )
@@ -32,11 +32,11 @@ public class Cmp_GermesControlSet : ComponentBase
 				Constants.LevelPack   levelPackIndex_ = (Constants.LevelPack)levelPackIndex;
 				// Rebuilt only when the level in the pack changes; levels past the array reuse the
 				// last entry.
-				if ( levelPackIndex_ == Constants.LevelPack.HERMES && forPackIndex != currentLevel )
+				if ( levelPackIndex_ == Constants.LevelPack.HERMES && levelInPack != currentLevel )
 				{
-					int					indexGermesArray = Mathf.Min ( germesLevel.Length - 1, forPackIndex );
+					int					indexGermesArray = Mathf.Min ( germesLevel.Length - 1, levelInPack );
 					InstantiateControl( germesLevel[ indexGermesArray ] );
-					currentLevel         = forPackIndex;
+					currentLevel         = levelInPack;
 				}
 			}
 			
