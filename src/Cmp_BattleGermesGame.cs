@@ -71,7 +71,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
     /// <summary>
     /// This uses integer division, so the average is rounded down.
     /// </summary>
-    public static int StatAverageSheeps { get { return StatTotalBattleCount > 0 ? ((int)statTotalSheeps / StatTotalBattleCount) : 0; } }
+    public static int StatAverageSheeps { get { return StatTotalBattleCount > 0 ? (statTotalSheeps / StatTotalBattleCount) : 0; } }
     public static int StatTotalWinCount { get { return statTotalWinCount; } }
     public static int StatTotalTaps { get { return statTotalTaps; } }
     public static int StatTotalSuccessTaps { get { return statTotalSuccessTaps; } }
@@ -678,7 +678,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 			// that. For example, with germesHealth = 90: at 90 it is 1, at 30 it is 0, and at 15
 			// it is -0.25. Mathf.Lerp clamps, so cointsFactor stays between 1 and cointFactor.
 			float oneThirdHealth = germesHealth * 0.333f;
-			float sinFactor = (((float)germesHealthCur) - oneThirdHealth) / (((float)germesHealth) - oneThirdHealth);
+			float sinFactor = (germesHealthCur - oneThirdHealth) / (germesHealth - oneThirdHealth);
 			
 			float cointsFactor = Mathf.Lerp (1, cointFactor, sinFactor);
 
@@ -745,7 +745,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 		// This uses the same one-third curve as Hit. Full health gives maxTapInterval and one
 		// third of health gives minTapInterval, so taps must get faster as Germes weakens.
 		float oneThirdHealth = germesHealth * 0.333f;
-		float sinFactor = (((float)germesHealthCur) - oneThirdHealth) / (((float)germesHealth) - oneThirdHealth);
+		float sinFactor = (germesHealthCur - oneThirdHealth) / (germesHealth - oneThirdHealth);
 		tapInterval = Mathf.Lerp (minTapInterval, maxTapInterval, sinFactor);
 		// Setting tapTime to tapInterval makes the next region start from a fresh count, because
 		// RecalculateActiveRegion sets tapTime to 0 again.
@@ -927,19 +927,19 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 		
 		// Both intervals shrink as battleCount grows and never go below globalMinTapInterval. With
 		// maxTapInterval_init = 2, tapDivider = 1 and battleCount = 2, the maximum becomes 1.
-		maxTapInterval = maxTapInterval_init / (tapDivider * (float)battleCount);
-		minTapInterval = minTapInterval_init / (tapDivider * (float)battleCount);
+		maxTapInterval = maxTapInterval_init / (tapDivider * battleCount);
+		minTapInterval = minTapInterval_init / (tapDivider * battleCount);
 		
 		maxTapInterval = Mathf.Max(globalMinTapInterval, maxTapInterval);
 		minTapInterval = Mathf.Max(globalMinTapInterval, minTapInterval);
 		
-		germesHitPower += Mathf.RoundToInt( germesHitPowerAddition * (float)battleCount );
+		germesHitPower += Mathf.RoundToInt( germesHitPowerAddition * battleCount );
 
 	}
 	
 	private void BurstCoints(int count) {
 		// The progress value is count / 100, so 50 coins add 0.5.
-		AchievementsListener.AddProgress (AchNames.YOU_ARE_BOSS, (double)(count * 100) / 10000.0);
+		AchievementsListener.AddProgress (AchNames.YOU_ARE_BOSS, count * 100 / 10000.0);
 		GameInfo.GetInstance().AddCoin(count);
 		m_battle_visual.BurstCoints(count);
 		

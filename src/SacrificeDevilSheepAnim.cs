@@ -85,7 +85,7 @@ public class SacrificeDevilSheepAnim : PlayObject, IAnimEventListener
 			// Assumes the model has at least one named object; the first is cloned as the arrow so
 			// the sheep's own copy stays with the model.
 			Transform arrowPrefab = devilSheepAnim.GetNamedObjects () [0];
-			GameObject arrow = (GameObject) Instantiate ( ( (Component) arrowPrefab ).gameObject );
+			GameObject arrow = (GameObject) Instantiate ( arrowPrefab.gameObject );
 			this.arrowTransform = arrow.transform;
 			this.arrowTransform.localScale = new Vector3 ( 1, 1, 1);
 			
@@ -262,7 +262,7 @@ public class SacrificeDevilSheepAnim : PlayObject, IAnimEventListener
 			);		
 			
 
-			if ( (bool)Cmp_PlayerFallAnimationPlayer.Instance )
+			if ( Cmp_PlayerFallAnimationPlayer.Instance )
 		    {
 			    Cmp_PlayerFallAnimationPlayer.Instance.PlayHitArrow();	
 		    }
