@@ -76,8 +76,7 @@ public class Cmp_BattleBonus : ComponentBase, IInterpolationListener, IMainThrea
             
             // The seed is only the current millisecond (0..999), so there are at most 1000
             // distinct reward sequences.
-            int random = System.DateTime.Now.Millisecond;
-            this.random = new System.Random(random);
+            this.random = new System.Random(System.DateTime.Now.Millisecond);
 
             winBonusText = (GameObject)Instantiate(winBonusTextPrefab);
             winBonusText.transform.parent = bmpText.transform;
@@ -156,8 +155,7 @@ public class Cmp_BattleBonus : ComponentBase, IInterpolationListener, IMainThrea
 				if (possibleHelms.Length < 1)
 						chanceArray[4] = 0f;	        
 
-				int i = CalculateBonusIndex();
-                index = i;
+				index = CalculateBonusIndex();
 				
 				--count;
 
@@ -443,8 +441,7 @@ public class Cmp_BattleBonus : ComponentBase, IInterpolationListener, IMainThrea
 
         for (int count = chanceArray.Length, i = 1; i < count; ++i)
         {
-            float temp = chanceArray[i];
-            chanceArray[i] = chanceArray[i - 1] + temp;
+            chanceArray[i] = chanceArray[i - 1] + chanceArray[i];
         }
 
         float draw = (float)this.random.NextDouble();

@@ -53,8 +53,7 @@ public class Cmp_BattleCloack : MonoBehaviour
 		{
 			angle = 360.0f + angle;
 		}
-		Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward); 		
-		selfTransform.rotation = rotation; 
+		selfTransform.rotation = Quaternion.AngleAxis(angle, Vector3.forward); 
 		Debug.DrawLine( new Vector3(anchorPos.x +  xOffset, y), new Vector3(anchorPos.x + xOffset * 2, y));
 		
 		// Skipped while paused, so neither the spring nor the damping acts on zero-time frames.

@@ -396,9 +396,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 			// after the last one was tapped.
 			if (regionChangeTime > regionMaxChangeInterval && activeRegion < 0)
 			{
-				int rIndex = RecalculateActiveRegion();
-				
-				devilSheep = BuildSheep(rIndex);
+				devilSheep = BuildSheep(RecalculateActiveRegion());
 				
 				SendEvent(BattleEvent.RegionRecalculated, devilSheep.transform.localPosition);
 			}
@@ -555,10 +553,8 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 		Camera cm = Camera.mainCamera;
 		Transform cmT = cm.transform;
 		
-		float cmWidth = cm.GetScreenWidth();
-		float cmHeight = cm.GetScreenHeight();
-		cmW = cmWidth;
-		cmH = cmHeight;
+		cmW = cm.GetScreenWidth();
+		cmH = cm.GetScreenHeight();
 		sheepPoses = new Vector3[ranges.Length];
 		
         float planeDist = 5f;
@@ -621,8 +617,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
                 LevelController.GetLevelPackLevel(out levelPack, out level);
 
                 if (levelPack > 0) {
-                    var lp = (Constants.LevelPack)levelPack;
-                    if (lp == Constants.LevelPack.HERMES) {
+                    if ((Constants.LevelPack)levelPack == Constants.LevelPack.HERMES) {
                         switch(gameResoultState) {
                             case BattleEvent.Win:
                                 LevelController.Instance.MissionGenerator.FinishMission();
@@ -859,9 +854,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 		
 		for (int i = 0, il = devilSheepIntro.Length; i < il; i++)
 		{
-			DevilSheep targSheep = BuildSheep(i);
-			
-			devilSheepIntro[i] = targSheep;
+			devilSheepIntro[i] = BuildSheep(i);
 		}
 		
 		statSheeps++;

@@ -421,8 +421,7 @@ public class Cmp_GermesControl : ComponentBase
 				break;
 		}
 		
-		Quaternion finalRotation = Quaternion.AngleAxis( angle, Vector3.forward );
-		rootTransform.rotation = finalRotation;
+		rootTransform.rotation = Quaternion.AngleAxis( angle, Vector3.forward );
 	}
 
 	//--------------------------------------------------------------

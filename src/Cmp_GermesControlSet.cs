@@ -29,10 +29,9 @@ public class Cmp_GermesControlSet : ComponentBase
 			// Only positive pack indices are used; -1, meaning not set, is skipped.
 			if ( levelPackIndex > 0 )
 			{
-				Constants.LevelPack   levelPackIndex_ = (Constants.LevelPack)levelPackIndex;
 				// Rebuilt only when the level in the pack changes; levels past the array reuse the
 				// last entry.
-				if ( levelPackIndex_ == Constants.LevelPack.HERMES && levelInPack != currentLevel )
+				if ( (Constants.LevelPack)levelPackIndex == Constants.LevelPack.HERMES && levelInPack != currentLevel )
 				{
 					int					indexGermesArray = Mathf.Min ( germesLevel.Length - 1, levelInPack );
 					InstantiateControl( germesLevel[ indexGermesArray ] );
