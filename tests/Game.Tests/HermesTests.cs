@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>H1-H4: Hermes in the survival run, played the way the example plays it.</summary>
+/// <summary>Hermes in the survival run, played the way the example plays it.</summary>
 public class HermesTests
 {
 	/// <summary>Records Hermes' states as his control tells them.</summary>
@@ -49,7 +49,7 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void H1_HermesTeasesThenIsCaughtAndTheBattleStarts()
+	public void HermesTeasesThenIsCaughtAndTheBattleStarts()
 	{
 		Play.IntoRun(2);
 		Heard heard = new Heard();
@@ -76,7 +76,7 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void H1_TheShowUpMultiplierScalesTheIntervalAheadAndNotTheRunBehind()
+	public void TheShowUpMultiplierScalesTheIntervalAheadAndNotTheRunBehind()
 	{
 		Cmp_GermesControl.SetShowUpMultiplier(2f);
 		try
@@ -93,7 +93,7 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void D4_AWornBattleHelmetTakesHermesFirstBlow()
+	public void AWornBattleHelmetTakesHermesFirstBlow()
 	{
 		Play.Boot(4);
 		OutfitManager.EarnOutfit((OutfitItem)Resources.Load("_outfit/HelmetPerseyDeffence", typeof(OutfitItem)), OutfitItemAchieveType.WIN_BATTLE);
@@ -110,7 +110,7 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void H2_NotTappingLosesTheBattle()
+	public void NotTappingLosesTheBattle()
 	{
 		Heard heard = new Heard();
 		Cmp_BattleGermesGame battle = IntoBattle(heard);
@@ -126,7 +126,7 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void H2_ASheepTappedWhileHermesIsImmortalLeavesHimWhole()
+	public void ASheepTappedWhileHermesIsImmortalLeavesHimWhole()
 	{
 		Cmp_BattleGermesGame battle = IntoBattle();
 		Engine.Set(battle, "ImmortalGermes", true);
@@ -139,7 +139,7 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void H2_TappingEachSheepWinsTheBattle_H3_WhichPaysCoinsAndItsTrophy()
+	public void TappingEachSheepWinsTheBattleWhichPaysCoinsAndItsTrophy()
 	{
 		Heard heard = new Heard();
 		Cmp_BattleGermesGame battle = IntoBattle(heard);
@@ -165,7 +165,7 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void H3_ATrophyPowerUpIsGivenWhenTheLabelIsPickedUp()
+	public void ATrophyPowerUpIsGivenWhenTheLabelIsPickedUp()
 	{
 		Play.IntoRun(4);
 		// With every helmet won already, the first won battle gives a power-up.
@@ -184,7 +184,7 @@ public class HermesTests
 	}
 
 	[Fact]
-	public void H4_TextBackgroundAndCameraFollowTheBattle()
+	public void TextBackgroundAndCameraFollowTheBattle()
 	{
 		Cmp_BattleGermesGame battle = IntoBattle();
 		Cmp_BattleAnimText text = battle.GetComponent<Cmp_BattleAnimText>();
