@@ -71,7 +71,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
     /// <summary>
     /// This uses integer division, so the average is rounded down.
     /// </summary>
-    public static int StatAverageSheeps { get { return StatTotalBattleCount > 0 ? ((int)statTotalSheeps / StatTotalBattleCount) : 0; } }
+    public static int StatAverageSheeps { get { return StatTotalBattleCount > 0 ? (statTotalSheeps / StatTotalBattleCount) : 0; } }
     public static int StatTotalWinCount { get { return statTotalWinCount; } }
     public static int StatTotalTaps { get { return statTotalTaps; } }
     public static int StatTotalSuccessTaps { get { return statTotalSuccessTaps; } }
@@ -121,7 +121,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 	[SerializeField] private float germesHitPowerAddition;
 	[SerializeField] private int finalHitSeqWin;
 	[SerializeField] private int finalHitSeqLose;
-	private Queue<int> battleNums = new Queue<int>();
+	private Queue<int> coinAwards = new Queue<int>();
 	private int perseyHealthCur;
 	private int germesHealthCur;
 	private List<IBattleGermesListener> listenerList;
@@ -269,7 +269,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 
 		perseyDeffence = PropertiesResolverHermes.ValuePerseyDeffenceHelmet;
 
-		battleNums.Clear ();
+		coinAwards.Clear ();
 
 		// Reset leaves the index at -1 on first init, so this increment makes the first battle use
 		// level 0.
@@ -396,9 +396,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 			// after the last one was tapped.
 			if (regionChangeTime > regionMaxChangeInterval && activeRegion < 0)
 			{
-				int rIndex = RecalculateActiveRegion();
-				
-				devilSheep = BuildSheep(rIndex);
+				devilSheep = BuildSheep(RecalculateActiveRegion());
 				
 				SendEvent(BattleEvent.RegionRecalculated, devilSheep.transform.localPosition);
 			}
@@ -555,10 +553,8 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 		Camera cm = Camera.mainCamera;
 		Transform cmT = cm.transform;
 		
-		float cmWidth = cm.GetScreenWidth();
-		float cmHeight = cm.GetScreenHeight();
-		cmW = cmWidth;
-		cmH = cmHeight;
+		cmW = cm.GetScreenWidth();
+		cmH = cm.GetScreenHeight();
 		sheepPoses = new Vector3[ranges.Length];
 		
         float planeDist = 5f;
@@ -621,8 +617,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
                 LevelController.GetLevelPackLevel(out levelPack, out level);
 
                 if (levelPack > 0) {
-                    var lp = (Constants.LevelPack)levelPack;
-                    if (lp == Constants.LevelPack.HERMES) {
+                    if ((Constants.LevelPack)levelPack == Constants.LevelPack.HERMES) {
                         switch(gameResoultState) {
                             case BattleEvent.Win:
                                 LevelController.Instance.MissionGenerator.FinishMission();
@@ -677,44 +672,44 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 			// sinFactor is 1 at full health and 0 at one third of it, and goes negative below
 			// that. For example, with germesHealth = 90: at 90 it is 1, at 30 it is 0, and at 15
 			// it is -0.25. Mathf.Lerp clamps, so cointsFactor stays between 1 and cointFactor.
-			float shootAnimIndex = germesHealth * 0.333f;
-			float sinFactor = (((float)germesHealthCur) - shootAnimIndex) / (((float)germesHealth) - shootAnimIndex);
+			float oneThirdHealth = germesHealth * 0.333f;
+			float sinFactor = (germesHealthCur - oneThirdHealth) / (germesHealth - oneThirdHealth);
 			
 			float cointsFactor = Mathf.Lerp (1, cointFactor, sinFactor);
 
-			float tmpDop = 0;
+			float upgradeProgress = 0;
 
-			FM2_Hermes tmpFM2 = FM2_PowerUpBase.GetPowerUp<FM2_Hermes> ();
+			FM2_Hermes hermesPowerUp = FM2_PowerUpBase.GetPowerUp<FM2_Hermes> ();
 			
-			if (tmpFM2 != null) {
-				float curUpgrInd = tmpFM2.CurrentUpgradeIndex;
-				float upgrCount = tmpFM2.UpgradesCount - 1;
+			if (hermesPowerUp != null) {
+				float curUpgrInd = hermesPowerUp.CurrentUpgradeIndex;
+				float upgrCount = hermesPowerUp.UpgradesCount - 1;
 				if (upgrCount > 0) {
-					tmpDop = curUpgrInd / upgrCount;
+					upgradeProgress = curUpgrInd / upgrCount;
 				}
 			}
 			
 			// With maxCointPerTap = 10, cointsFactor = 1 and tapTime equal to maxTapInterval, the
-			// result is 10. With tapTime near 0 the result is 1. Upgrade progress tmpDop runs from
+			// result is 10. With tapTime near 0 the result is 1. Upgrade progress runs from
 			// 0 to 1 and multiplies the result by up to 3.
-			int nums = Mathf.FloorToInt (Mathf.Lerp (maxCointPerTap * cointsFactor, 1, 1 - tapTime / maxTapInterval) * (1 + 2 * tmpDop));
+			int coins = Mathf.FloorToInt (Mathf.Lerp (maxCointPerTap * cointsFactor, 1, 1 - tapTime / maxTapInterval) * (1 + 2 * upgradeProgress));
 			
-			battleNums.Enqueue (nums);
+			coinAwards.Enqueue (coins);
 
 			SendEvent (BattleEvent.AttakStart, sinFactor);
 		} else
 			return;
 		
-		int cointsAward = battleNums.Dequeue ();
-		int tmpHermesHealth = perseyHitPower + perseyHitPower * PropertiesResolverHermes.ValuePerseyPowerHelmet;
+		int cointsAward = coinAwards.Dequeue ();
+		int boostedHitPower = perseyHitPower + perseyHitPower * PropertiesResolverHermes.ValuePerseyPowerHelmet;
 
 		cointCount += cointsAward;
 		
 		// The boosted power is written back into perseyHitPower, so once it applies it stays for
 		// the rest of the battle. Initialize restores the base value.
 		perseyHitPower = (PropertiesResolverHermes.ValuePerseyPowerHelmet > 0 && 
-			(germesHealthCur <= tmpHermesHealth)) ? 
-			tmpHermesHealth : perseyHitPower;
+			(germesHealthCur <= boostedHitPower)) ? 
+			boostedHitPower : perseyHitPower;
 
 		germesHealthCur -= perseyHitPower;
 		
@@ -744,8 +739,8 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 	{
 		// This uses the same one-third curve as Hit. Full health gives maxTapInterval and one
 		// third of health gives minTapInterval, so taps must get faster as Germes weakens.
-		float animMiddleHealth = germesHealth * 0.333f;
-		float sinFactor = (((float)germesHealthCur) - animMiddleHealth) / (((float)germesHealth) - animMiddleHealth);
+		float oneThirdHealth = germesHealth * 0.333f;
+		float sinFactor = (germesHealthCur - oneThirdHealth) / (germesHealth - oneThirdHealth);
 		tapInterval = Mathf.Lerp (minTapInterval, maxTapInterval, sinFactor);
 		// Setting tapTime to tapInterval makes the next region start from a fresh count, because
 		// RecalculateActiveRegion sets tapTime to 0 again.
@@ -859,9 +854,7 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 		
 		for (int i = 0, il = devilSheepIntro.Length; i < il; i++)
 		{
-			DevilSheep targSheep = BuildSheep(i);
-			
-			devilSheepIntro[i] = targSheep;
+			devilSheepIntro[i] = BuildSheep(i);
 		}
 		
 		statSheeps++;
@@ -927,19 +920,19 @@ public class Cmp_BattleGermesGame : ComponentBase, IAnimEventListener, IMainThre
 		
 		// Both intervals shrink as battleCount grows and never go below globalMinTapInterval. With
 		// maxTapInterval_init = 2, tapDivider = 1 and battleCount = 2, the maximum becomes 1.
-		maxTapInterval = maxTapInterval_init / (tapDivider * (float)battleCount);
-		minTapInterval = minTapInterval_init / (tapDivider * (float)battleCount);
+		maxTapInterval = maxTapInterval_init / (tapDivider * battleCount);
+		minTapInterval = minTapInterval_init / (tapDivider * battleCount);
 		
 		maxTapInterval = Mathf.Max(globalMinTapInterval, maxTapInterval);
 		minTapInterval = Mathf.Max(globalMinTapInterval, minTapInterval);
 		
-		germesHitPower += Mathf.RoundToInt( germesHitPowerAddition * (float)battleCount );
+		germesHitPower += Mathf.RoundToInt( germesHitPowerAddition * battleCount );
 
 	}
 	
 	private void BurstCoints(int count) {
 		// The progress value is count / 100, so 50 coins add 0.5.
-		AchievementsListener.AddProgress (AchNames.YOU_ARE_BOSS, (double)(count * 100) / 10000.0);
+		AchievementsListener.AddProgress (AchNames.YOU_ARE_BOSS, count * 100 / 10000.0);
 		GameInfo.GetInstance().AddCoin(count);
 		m_battle_visual.BurstCoints(count);
 		
