@@ -2,13 +2,13 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>I1-I5: the scenery of the run; B12 (the helmet's sleep part), L5 and the pause save, through the start.</summary>
+/// <summary>The scenery of the run, the helmet's sleep part, the developers' physics scene and the pause save, through the start.</summary>
 public class SceneryTests
 {
 	static float X(string name) { return GameObject.Find(name).transform.position.x; }
 
 	[Fact]
-	public void I2_StadiumLayersFollowTheCameraAtTheirShareAndRecycleTheirPieces()
+	public void StadiumLayersFollowTheCameraAtTheirShareAndRecycleTheirPieces()
 	{
 		Play.IntoRun(4);
 		Transform cam = Camera.mainCamera.transform;
@@ -27,7 +27,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void I2_RoadPiecesThatGoOnAheadTakeThePitThatSetPitStored()
+	public void RoadPiecesThatGoOnAheadTakeThePitThatSetPitStored()
 	{
 		Play.IntoRun(4);
 		StadionBackRoad.Instance.SetPit(true);
@@ -41,7 +41,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void I1_ZeusComesPastFiveHundredMetresAndTheEveningPastThreeThousand()
+	public void ZeusComesPastFiveHundredMetresAndTheEveningPastThreeThousand()
 	{
 		Play.IntoRun(4);
 		Assert.False(Zeus.Instance.Showed);
@@ -62,7 +62,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void I3_EverySeatHoldsAShownSpectatorSceneInFrontOfTheBackground()
+	public void EverySeatHoldsAShownSpectatorSceneInFrontOfTheBackground()
 	{
 		Play.IntoRun(4);
 		GameObject[] seats = GameObject.FindGameObjectsWithTag("StadionSeating");
@@ -80,7 +80,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void I3_AFanOfSeveralLooksShowsEachOfThem()
+	public void AFanOfSeveralLooksShowsEachOfThem()
 	{
 		Play.IntoRun(4);
 		MultySpectator fan = Play.All<MultySpectator>()[0];
@@ -91,7 +91,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void I4_TheTooltipStripTrailsTheCameraAndDropsATooltipLeftBehind()
+	public void TheTooltipStripTrailsTheCameraAndDropsATooltipLeftBehind()
 	{
 		Play.IntoRun(4);
 		Camera cam = Camera.mainCamera;
@@ -111,7 +111,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void I5_LusterManagerAsksForTheStadiumTexturesAndPutsThemOnItsMaterial()
+	public void LusterManagerAsksForTheStadiumTexturesAndPutsThemOnItsMaterial()
 	{
 		Play.IntoRun(4);
 		Material mat = (Material)Engine.Get(LusterManager.Insatnce, "matToChange");
@@ -124,7 +124,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void B12_TheHelmetIsWokenByItsPool()
+	public void TheHelmetIsWokenByItsPool()
 	{
 		Play.IntoRun(4);
 		Assert.True(Play.Until(() => Object.FindObjectOfType(typeof(Helmet)) != null, 15f, false));
@@ -133,7 +133,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void L5_TheMovingBodyHitsTheJoinedBodiesAndTheirContactsArePrinted()
+	public void TheMovingBodyHitsTheJoinedBodiesAndTheirContactsArePrinted()
 	{
 		MenuButtonTests.Boot();
 		Application.LoadLevel(SceneryScenes.DEV_PHYSICS);
