@@ -65,16 +65,16 @@ public class StadionSeatingPlace : MonoBehaviour, IBackgroundLayer
 	public void SetColumnVisible(bool visible)
 	{
 		foreach(Transform t in flag)
-			((exSprite)t.GetComponent<exSprite>()).enabled = (!QualityEnabler.EnableSeatingDecoration)? false: visible;	
+			t.GetComponent<exSprite>().enabled = (!QualityEnabler.EnableSeatingDecoration)? false: visible;	
 		
 		foreach(Transform t in column)
-			((exSprite)t.GetComponent<exSprite>()).enabled = (!QualityEnabler.EnableSeatingDecoration)? false: visible;	
+			t.GetComponent<exSprite>().enabled = (!QualityEnabler.EnableSeatingDecoration)? false: visible;	
 	}
 	
 	public void SetArchVisible(bool visible)
 	{
 		foreach(Transform t in arch)
-			((exSprite)t.GetComponent<exSprite>()).enabled = visible;	
+			t.GetComponent<exSprite>().enabled = visible;	
 	}
 	
 	/// <summary>
