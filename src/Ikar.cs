@@ -116,8 +116,7 @@ public class Ikar : MonoBehaviour
 			fireTime += Time.deltaTime;
 			// The flag fades twice as fast as the flame: gone after 0.5 s, while the flame lasts 1
 			// s.
-			Color c = new Color(1f, 1f, 1f, Mathf.Max(0f, 1 - fireTime*2 / FIRE_TIME));
-			flag.color = c;
+			flag.color = new Color(1f, 1f, 1f, Mathf.Max(0f, 1 - fireTime*2 / FIRE_TIME));
 			flagBurn.color = new Color(1f, 1f, 1f, Mathf.Max(0f, 1 - fireTime / FIRE_TIME));
 
 			// Jitter of up to 0.1 units right and up while burning.

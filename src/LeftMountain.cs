@@ -38,8 +38,7 @@ public class LeftMountain : MonoBehaviour
 		needScale = true;
 
 		// Starts the fire at zero width; Update grows the width with Zeus's light interpolation.
-		Vector3 v = new Vector3(0f, NORMAL_SCALE);
-		fire.scale = v;
+		fire.scale = new Vector3(0f, NORMAL_SCALE);
 	}
 
 	public void Hide()
@@ -71,8 +70,7 @@ public class LeftMountain : MonoBehaviour
 			}
 			else
 			{
-				Vector3 v = new Vector3(Mathf.Lerp(0, NORMAL_SCALE, Zeus.Instance.LightInterpol), NORMAL_SCALE);
-				fire.scale = v;
+				fire.scale = new Vector3(Mathf.Lerp(0, NORMAL_SCALE, Zeus.Instance.LightInterpol), NORMAL_SCALE);
 
 				// Stops only when LightInterpol is exactly 1; otherwise it keeps rescaling every
 				// frame.

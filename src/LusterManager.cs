@@ -457,8 +457,7 @@ public class LusterManager : MonoBehaviour, IMainThread, IBattleGermesListener, 
 		if(!needRestoreBuildings){
 			return;
 		}
-		float cur = GameInfo.GetInstance().GetRun();
-		if(cur - buildingQuakeMeters >=  RESTORE_BUILDING_METERS){
+		if(GameInfo.GetInstance().GetRun() - buildingQuakeMeters >=  RESTORE_BUILDING_METERS){
 			BuildingManagers.Instance.UpdateLayer(StadionBackground.Dx, StadionBackground.Px);
 			needRestoreBuildings = false;
 		}

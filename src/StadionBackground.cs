@@ -206,8 +206,7 @@ public class StadionBackground : MonoBehaviour
 			PerseyStart.germesStartPosition.x += dX;
 			GameObject.Find("germesStartModel").transform.Translate(dX, 0, 0);
 			
-			Ground g = Ground.GetInstance();
-			g.InitPos();
+			Ground.GetInstance().InitPos();
 			
 			isRestart = false;
 		}
