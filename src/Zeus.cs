@@ -135,7 +135,7 @@ public class Zeus : MonoBehaviour, IInterpolationListener
 		isMoving = false;
 		Showed = false;
 		AphineShowed = false;
-		selfTransform.localPosition = normalPos + new Vector3(0, 3, 0);
+		selfTransform.localPosition = normalPos + new Vector3(0, HIDE_Y, 0);
 		
 		foreach (exSprite sprite in GetComponentsInChildren<exSprite>())
 			sprite.enabled = false;
