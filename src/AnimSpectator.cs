@@ -20,7 +20,7 @@ public class AnimSpectator : Spectator
 	public override void Refresh()
 	{
 		exSpriteAnimClip[] clips     = exAnim.animations.ToArray();
-		float            frameCount = clips.Length;
+		float            clipCount = clips.Length;
 
 		double w = random.NextDouble();
 		float t = (float)random.NextDouble();
@@ -40,7 +40,7 @@ public class AnimSpectator : Spectator
 		}
 		else
 		{
-			i = (int)(w * frameCount);
+			i = (int)(w * clipCount);
 		}
 
 		float start = t * animRandom;

@@ -119,16 +119,16 @@ public class BuildingScene : MonoBehaviour
 			
 			// Shaking stays on while any child Building still reports IsQuaking; once all have
 			// stopped it turns off.
-			bool quake = true;
+			bool allStill = true;
 			
 			for (int i = 0; i < childs.Length; i++)
 		  		if(childs[i].IsQuaking)
 				{
-					quake = false;
+					allStill = false;
 					break;
 				}
 				
-			isQuaking = !quake;
+			isQuaking = !allStill;
 		}
 	}
 	

@@ -11,13 +11,13 @@ private Vector3 pos;
 private float time = 0;
 private bool horizontal = false;
 	
-static int random = 0;
+static int startPhase = 0;
 	
 void Start ()
 {
 	// The static counter alternates the starting phase between instances.
-	random = (random + 1) % 2;
-	Ix      = random;
+	startPhase = (startPhase + 1) % 2;
+	Ix      = startPhase;
 	time    = UnityEngine.Random.Range(0.0f, 1.0f);
 	horizontal = UnityEngine.Random.Range(0, 2) == 0;
 }

@@ -478,18 +478,18 @@ public class StadionSeatingPlace : MonoBehaviour, IBackgroundLayer
 		// Returns an index, not a coordinate, so callers can read both the position and the
 		// extents of that piece.
 		float v = seating[0].position.x + rightSeating[0];
-		int pos = 0;
+		int index = 0;
 		
 		for (int i = 1; i < seating.Length; i++) 
 		{
 			if(seating[i].position.x + rightSeating[i] > v)
 			{
 				v = seating[i].position.x + rightSeating[i];
-				pos = i;
+				index = i;
 			}
 		}
 		
-		return pos;
+		return index;
 	}
 	
 	/// <summary>
@@ -498,18 +498,18 @@ public class StadionSeatingPlace : MonoBehaviour, IBackgroundLayer
 	private int FindLeftSeating()
 	{
 		float v = seating[0].position.x - leftSeating[0];
-		int pos = 0;
+		int index = 0;
 		
 		for (int i = 1; i < seating.Length; i++) 
 		{
 			if(seating[i].position.x - leftSeating[i] < v)
 			{
 				v = seating[i].position.x - leftSeating[i];
-				pos = i;
+				index = i;
 			}
 		}
 		
-		return pos;
+		return index;
 	}
 	
 	/// <summary>

@@ -35,17 +35,17 @@ public class StadionSky : MonoBehaviour, IBackgroundLayer {
 		// of this value.
 		w = 1.8f * Camera.mainCamera.orthographicSize;
 		
-		GameObject[] obj = GameObject.FindGameObjectsWithTag("StadionCloud");
-		cloud = new Transform[obj.Length];
-		speedCloud = new float[obj.Length];
+		GameObject[] objCloud = GameObject.FindGameObjectsWithTag("StadionCloud");
+		cloud = new Transform[objCloud.Length];
+		speedCloud = new float[objCloud.Length];
 		// The first tagged object supplies the base height and depth for every cloud; at least one
 		// "StadionCloud" object must exist.
-		defaultCloudY = obj[0].transform.position.y;
-		defaultCloudZ = obj[0].transform.position.z;
+		defaultCloudY = objCloud[0].transform.position.y;
+		defaultCloudZ = objCloud[0].transform.position.z;
 		
 		float dist = 0;
-		for (int i = 0; i < obj.Length; i++) {
-			cloud[i] = obj[i].transform;
+		for (int i = 0; i < objCloud.Length; i++) {
+			cloud[i] = objCloud[i].transform;
 			pos = cloud[i].position;
 			
 			float r = Random.value;
@@ -74,11 +74,11 @@ public class StadionSky : MonoBehaviour, IBackgroundLayer {
 		// relict cloud
 		
 		relictCloudSprite = relictCloud.GetComponent<exSprite>();
-		exAtlas atlas2 = cloud[0].GetComponent<exSprite>().atlas;
+		exAtlas atlas = cloud[0].GetComponent<exSprite>().atlas;
 		n = txRelictCloud.Length;
 		txIndexRelictCloud = new int[n];
 		for (int i = 0; i < n; i++) {
-			txIndexRelictCloud[i] = atlas2.GetIndexByName(txRelictCloud[i].name);
+			txIndexRelictCloud[i] = atlas.GetIndexByName(txRelictCloud[i].name);
 		}
 		
 		ixQueue = new int[n];

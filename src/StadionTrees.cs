@@ -27,10 +27,10 @@ public class StadionTrees : MonoBehaviour, IBackgroundLayer {
 		// !!!!! ВАЖНО !!!!! если будешь добавлять деревья то обязательно их расставляй по порядку номерами с двумя знаками
 		// tree_01, tree_02, ..., tree_09, tree_10, ...
 		
-		GameObject[] obj = GameObject.FindGameObjectsWithTag("StadionTree");
-		tree = new Transform[obj.Length];
-		for (int i = 0; i < obj.Length; i++) {
-			tree[i] = obj[i].transform;
+		GameObject[] objTree = GameObject.FindGameObjectsWithTag("StadionTree");
+		tree = new Transform[objTree.Length];
+		for (int i = 0; i < objTree.Length; i++) {
+			tree[i] = objTree[i].transform;
 		}
 		
 		exAtlas atlas = tree[0].GetComponent<exSprite>().atlas;
@@ -44,24 +44,24 @@ public class StadionTrees : MonoBehaviour, IBackgroundLayer {
 		// первые два разряда должны быть одинаковыми
 		N = tree.Length;
 		lengthTree = new float[N];
-		Transform next = null;
+		Transform previous = null;
 		for (int i = 0; i < N; i++) {
-			Transform prev;
+			Transform current;
 			// first
 			if (i < 10) {
 				// Names must be tree_00, tree_01, ... with no gaps up to count-1; a missing name
 				// makes Find return null and the .transform access throws.
-				prev = GameObject.Find("tree_0" + i).transform;
+				current = GameObject.Find("tree_0" + i).transform;
 			} else {
-				prev = GameObject.Find("tree_" + i).transform;
+				current = GameObject.Find("tree_" + i).transform;
 			}
-			tree[i] = prev;
+			tree[i] = current;
 			if (i > 0) {
 				// Gap from tree i-1 to tree i; it is negative if the scene places later-numbered
 				// trees to the right.
-				lengthTree[i] = next.position.x - prev.position.x;
+				lengthTree[i] = previous.position.x - current.position.x;
 			}
-			next = prev;
+			previous = current;
 		}
 		// Index 0 has no predecessor, so it borrows the last gap.
 		lengthTree[0] = lengthTree[N - 1];

@@ -115,7 +115,7 @@ public class Zeus : MonoBehaviour, IInterpolationListener
 	private bool showLightingBattleGermes = true;
 	private float lightDelay;
 	private int switchCount = 10;
-	private int time;
+	private int frames;
 	
 	public void ShowLightingBattleGermes(bool show)
 	{
@@ -158,8 +158,8 @@ public class Zeus : MonoBehaviour, IInterpolationListener
 		{
 			// Counts frames, not seconds: lights swap every 5th frame, 10 swaps make a burst, then
 			// a 2 s pause follows.
-			time ++;
-			if (time % 5 == 0 && lightDelay < 0)
+			frames ++;
+			if (frames % 5 == 0 && lightDelay < 0)
 			{
 				switchCount --;
 				
