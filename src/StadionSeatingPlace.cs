@@ -65,16 +65,16 @@ public class StadionSeatingPlace : MonoBehaviour, IBackgroundLayer
 	public void SetColumnVisible(bool visible)
 	{
 		foreach(Transform t in flag)
-			((exSprite)t.GetComponent<exSprite>()).enabled = (!QualityEnabler.EnableSeatingDecoration)? false: visible;	
+			t.GetComponent<exSprite>().enabled = (!QualityEnabler.EnableSeatingDecoration)? false: visible;	
 		
 		foreach(Transform t in column)
-			((exSprite)t.GetComponent<exSprite>()).enabled = (!QualityEnabler.EnableSeatingDecoration)? false: visible;	
+			t.GetComponent<exSprite>().enabled = (!QualityEnabler.EnableSeatingDecoration)? false: visible;	
 	}
 	
 	public void SetArchVisible(bool visible)
 	{
 		foreach(Transform t in arch)
-			((exSprite)t.GetComponent<exSprite>()).enabled = visible;	
+			t.GetComponent<exSprite>().enabled = visible;	
 	}
 	
 	/// <summary>
@@ -478,18 +478,18 @@ public class StadionSeatingPlace : MonoBehaviour, IBackgroundLayer
 		// Returns an index, not a coordinate, so callers can read both the position and the
 		// extents of that piece.
 		float v = seating[0].position.x + rightSeating[0];
-		int pos = 0;
+		int index = 0;
 		
 		for (int i = 1; i < seating.Length; i++) 
 		{
 			if(seating[i].position.x + rightSeating[i] > v)
 			{
 				v = seating[i].position.x + rightSeating[i];
-				pos = i;
+				index = i;
 			}
 		}
 		
-		return pos;
+		return index;
 	}
 	
 	/// <summary>
@@ -498,18 +498,18 @@ public class StadionSeatingPlace : MonoBehaviour, IBackgroundLayer
 	private int FindLeftSeating()
 	{
 		float v = seating[0].position.x - leftSeating[0];
-		int pos = 0;
+		int index = 0;
 		
 		for (int i = 1; i < seating.Length; i++) 
 		{
 			if(seating[i].position.x - leftSeating[i] < v)
 			{
 				v = seating[i].position.x - leftSeating[i];
-				pos = i;
+				index = i;
 			}
 		}
 		
-		return pos;
+		return index;
 	}
 	
 	/// <summary>
