@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>A4-A13: the main menu's buttons and panels, pressed as a player would.</summary>
+/// <summary>The main menu's buttons and panels, pressed as a player would.</summary>
 public class MenuButtonTests
 {
 	/// <summary>Starts the program and lets the main menu come up.</summary>

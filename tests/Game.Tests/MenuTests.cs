@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>A1-A3: the program's start, the record banner and the Play button, as the example runs them.</summary>
+/// <summary>The program's start, the record banner and the Play button, as the example runs them.</summary>
 public class MenuTests
 {
 	static void Boot()
