@@ -11,8 +11,8 @@ public abstract class GameButton : MonoBehaviour
     protected bool InRect(Vector2 position)
     {
         position = Camera.mainCamera.ScreenToWorldPoint(position);
-        Vector2 pos = (Vector2)transform.position;
-        Vector2 size = (Vector2)((collider as BoxCollider).size);
+        Vector2 pos = transform.position;
+        Vector2 size = (collider as BoxCollider).size;
         // A hit also needs the button at z exactly 0, so buttons moved off that plane ignore
         // input.
         return (position.x >= pos.x - size.x * 0.5f) && (position.x <= pos.x + size.x * 0.5f) &&
