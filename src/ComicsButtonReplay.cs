@@ -145,19 +145,19 @@ public class ComicsButtonReplay : BoxButton {
 			} 
 		}
 
-		Vector3 vTmp = transform.position;
-		vTmp.z += Z_OFFSET_INDEX_BUT;
+		Vector3 foldedPosition = transform.position;
+		foldedPosition.z += Z_OFFSET_INDEX_BUT;
 		for(int i = 0, l = comicsButtonIndexArray.Length; i < l; i++) {
 			ComicsButtonIndex indButton = comicsButtonIndexArray[i];
 			Transform indTransform = indButton.transform;
 			// Each index button starts slightly deeper than the last (0.05 per step) so they do
 			// not fight for the same depth.
-			indTransform.localPosition = new Vector3(vTmp.x, vTmp.y, 0.1f + 0.05f * i + vTmp.z);
+			indTransform.localPosition = new Vector3(foldedPosition.x, foldedPosition.y, 0.1f + 0.05f * i + foldedPosition.z);
 			indButton.SetIndex(i);
 			// Button i ends DISTANCE * (l - i) away from the start, so the first goes farthest;
 			// with four comics, button 0 moves -6.4 and button 3 moves -1.6.
-			indButton.SetLerpTo(new Vector3(DISTANCE * (l - i), 0f, Z_OFFSET_INDEX_BUT * (i + 1)) + vTmp);
-			indButton.SetLerpFrom(vTmp);
+			indButton.SetLerpTo(new Vector3(DISTANCE * (l - i), 0f, Z_OFFSET_INDEX_BUT * (i + 1)) + foldedPosition);
+			indButton.SetLerpFrom(foldedPosition);
 		}
 	}
 

@@ -24,7 +24,7 @@ public class Info : MonoBehaviour, IInterpolationListener {
     public bool WasTouch { set { wasTouch = value; } }
 
 	private Vector3 topPos, botPos;
-	private Vector3 previousMousePositionosition;
+	private Vector3 previousMousePosition;
 	private Transform selfTransform;
 	private InfoButton[] links;
 	private float velocity;
@@ -106,11 +106,11 @@ public class Info : MonoBehaviour, IInterpolationListener {
 			velocity = 0;
 
 		if(Input.GetMouseButtonDown(0))
-			previousMousePositionosition = Input.mousePosition;
+			previousMousePosition = Input.mousePosition;
 		
 		if(Input.GetMouseButton(0)) {
-			velocity = (Input.mousePosition - previousMousePositionosition).y;
-			previousMousePositionosition = Input.mousePosition;
+			velocity = (Input.mousePosition - previousMousePosition).y;
+			previousMousePosition = Input.mousePosition;
 		}
 
 		// frame independance

@@ -24,11 +24,11 @@ public class MainMenuConfigButton : BoxButton, IMainMenuButton {
 	}
 	
 	private void Awake() {
-		Camera cu = Camera.allCameras[0];
-        // Despite the name, this is the half-width of the view in world units; the gear and its
-        // buttons sit 5.70 units in from the right edge.
-        float camY = cu.orthographicSize * cu.aspect;
-        float x = camY - 5.70f;
+		Camera camera = Camera.allCameras[0];
+        // The half-width of the view in world units; the gear and its buttons sit 5.70 units in
+        // from the right edge.
+        float halfWidth = camera.orthographicSize * camera.aspect;
+        float x = halfWidth - 5.70f;
         Vector3 p = transform.localPosition;
         p.x = x;
 		transform.localPosition = p;

@@ -88,10 +88,10 @@ public class MainMenuShowMoreButton : BoxButton, IMainMenuButton
 	private void Awake()
 	{
 		Camera camera = Camera.allCameras[0];
-		float screenWidth = camera.orthographicSize * camera.aspect;
+		float halfWidth = camera.orthographicSize * camera.aspect;
 		// Place the button and every tray item 2.5 units in from the right edge of the
 		// orthographic camera's view.
-		float x = screenWidth - 2.5f;
+		float x = halfWidth - 2.5f;
 
 		Vector3 startPosition = transform.localPosition;
 		startPosition.x = x;

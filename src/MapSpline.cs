@@ -97,9 +97,9 @@ public class MapSpline : MonoBehaviour
         
         var n = points.Length;
 
-        double[] L = new double[n];
-        double[] a = new double[n];
-        double[] b = new double[n];
+        double[] lengths = new double[n];
+        double[] xs = new double[n];
+        double[] ys = new double[n];
 
         double dx = 0;
         double dy = 0;
@@ -108,24 +108,24 @@ public class MapSpline : MonoBehaviour
         for (var i = 0; i < n; i++)
         {
             var point = points[i];
-            a[i] = point.x;
-            b[i] = point.y;
+            xs[i] = point.x;
+            ys[i] = point.y;
 
             if (i > 0)
             {
-                dx = a[i] - a[i - 1];
-                dy = b[i] - b[i - 1];
+                dx = xs[i] - xs[i - 1];
+                dy = ys[i] - ys[i - 1];
             }
-            // L holds the running chord length; for points (0,0), (3,4), (3,10) it is 0, 5, 11,
+            // lengths holds the running chord length; for points (0,0), (3,4), (3,10) it is 0, 5, 11,
             // and splineLength is 11.
-            L[i] = splineLength += Mathf.Sqrt((float)(dx * dx + dy * dy));
+            lengths[i] = splineLength += Mathf.Sqrt((float)(dx * dx + dy * dy));
         }
 
         // A failed build is logged rather than thrown, so one bad path does not stop the menu.
         try
         {
-            splineX.BuildSpline(L, a, n);
-            splineY.BuildSpline(L, b, n);
+            splineX.BuildSpline(lengths, xs, n);
+            splineY.BuildSpline(lengths, ys, n);
         }
         catch (System.Exception e)
         {

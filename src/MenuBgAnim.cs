@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class MenuBgAnim : MonoBehaviour, IAnimEventListener
 	{
-		private const string ANIM_NAME_HITLONG_NAME 	= "start";
+		private const string ANIM_NAME_START 			= "start";
 		private const string ANIM_EVENT_SHOWED			= "showed";
 		
 		[SerializeField]
@@ -50,7 +50,7 @@ public class MenuBgAnim : MonoBehaviour, IAnimEventListener
 			Instance 				= this;
 			// Kept at zero scale until InitMenu, so nothing shows before positions are set.
 			transform.localScale	= Vector3.zero;
-			animClips[2].AddEvent(ANIM_EVENT_SHOWED, ANIM_NAME_HITLONG_NAME, this);
+			animClips[2].AddEvent(ANIM_EVENT_SHOWED, ANIM_NAME_START, this);
 			explosion				= animClips[0];
 			// buttonModel is set here and is needed by the AddObjectToParent call below.
 			InitButton();
@@ -339,7 +339,7 @@ public class MenuBgAnim : MonoBehaviour, IAnimEventListener
 		
 		public void SetAnimState(MenuBackAnimState menuState)
 		{
-			string animName = ANIM_NAME_HITLONG_NAME;
+			string animName = ANIM_NAME_START;
 
 			switch (menuState)
 			{
@@ -390,10 +390,10 @@ public class MenuBgAnim : MonoBehaviour, IAnimEventListener
 			// On screens narrower than 1.4:1, explosion parts 1 to 5 are hidden.
 			if (Camera.allCameras[0].aspect < 1.4f)
 			{
-				Transform[] animSchemes = explosion.GetNamedObjects();
+				Transform[] explosionParts = explosion.GetNamedObjects();
 				for (int i = 1; i < 6; i++)
 				{
-					animSchemes[i].gameObject.SetActiveRecursively(false);
+					explosionParts[i].gameObject.SetActiveRecursively(false);
 				}	
 			}
 			

@@ -31,13 +31,13 @@ using UnityEngine;
 
 		elapsedTime = 0f;
 
-		Vector2 sca = sp.scale;
+		Vector2 spriteScale = sp.scale;
 
 		// scale keeps the start size in x,y and the end size in z,w; both are multiplied by the
 		// sprite's current scale.
 		for(int i = 0; i < 2; i++){
-			scale[i] *= sca[i];
-			scale[i+2] *= sca[i];
+			scale[i] *= spriteScale[i];
+			scale[i+2] *= spriteScale[i];
 		}
 
 		for(int i = 0; i < 4; i++)

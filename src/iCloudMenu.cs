@@ -86,8 +86,8 @@ public class iCloudMenu : MonoBehaviour
 	/// </summary>
 	public void Show() {
 		CurrentDialog = DialogType.None;
-		foreach (exPlane timer in GetComponentsInChildren<exPlane>()) {
-            timer.enabled = true;
+		foreach (exPlane plane in GetComponentsInChildren<exPlane>()) {
+            plane.enabled = true;
         }
 		enablerButton.Refresh();
 		enablerButton.Show();
@@ -103,8 +103,8 @@ public class iCloudMenu : MonoBehaviour
 		cancelButton.Hide();
 		pushButton.Hide();
 		// Child planes are disabled last, after the buttons have been hidden.
-		foreach (exPlane timer in GetComponentsInChildren<exPlane>()) {
-		    timer.enabled = false;
+		foreach (exPlane plane in GetComponentsInChildren<exPlane>()) {
+		    plane.enabled = false;
 		}
     }
 

@@ -110,9 +110,9 @@ public class iCloudQuestion : MonoBehaviour {
                 pipeCount++;
                 // Fields before the third pipe are not counted.
                 if (pipeCount > 2) {
-                    int num = 0;
-                    if (int.TryParse(upgradeString, out num)) {
-                        count += num;
+                    int upgradeLevel = 0;
+                    if (int.TryParse(upgradeString, out upgradeLevel)) {
+                        count += upgradeLevel;
                     }
                 }
                 

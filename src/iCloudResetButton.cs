@@ -9,7 +9,7 @@ public class iCloudResetButton : iCloudButton {
 
     public static void SecondQuestionResult(string button) {
         if (button == "Yes") {
-            bool x = Game_iCloudManager.GetInstance().IsActivated;
+            bool wasActivated = Game_iCloudManager.GetInstance().IsActivated;
             // The first-play date survives the wipe; if none was stored, the current time is saved
             // as the first-play date before deleting.
             string saveDate = PlayerPrefsWrapper.GetString("firstplaydate", string.Empty);
