@@ -124,9 +124,7 @@ public class MenuBgAnim : MonoBehaviour, IAnimEventListener
 				Mesh charMeshData = sharedMesh;
 				if (j < str.Length)
 				{
-					char charName = str[j];
-					
-					int number = int.Parse(charName.ToString());
+					int number = int.Parse(str[j].ToString());
 					recordText.SetNumber (number, false);
 				}
 				else
@@ -222,9 +220,7 @@ public class MenuBgAnim : MonoBehaviour, IAnimEventListener
 				// 1.5.
 				v.x -= offset * 0.5f;
 
-				Vector3 v1 = mirrorTransfom.MultiplyPoint(v);
-
-				verts[i] = boneTransform.MultiplyPoint(v1);
+				verts[i] = boneTransform.MultiplyPoint(mirrorTransfom.MultiplyPoint(v));
 
 				weights[i] = bw;
 			}
