@@ -47,8 +47,8 @@ public class MainMenuConfigButton : BoxButton, IMainMenuButton {
 		transform.GetChild(0).GetComponent<exSprite>().scale = s * 1.2f;
 		transform.GetChild(0).GetComponent<exSprite>().ForceUpdateMesh(transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh);
         // Hit area is taken from the plate, not from the gear sprite.
-        width = plate.width * scale * 1.2f * 1.25f;
-        height = plate.height * scale * 1.2f * 1.25f;
+        width = plate.width * scale * 1.2f * MainMenuBackground.MAIN_MENU_BUTTON_SCALER;
+        height = plate.height * scale * 1.2f * MainMenuBackground.MAIN_MENU_BUTTON_SCALER;
         offset_x = width / -2.0f;
         offset_y = height / -2.0f;
 	}

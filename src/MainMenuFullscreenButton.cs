@@ -38,12 +38,12 @@ public class MainMenuFullscreenButton : BoxButton, IMainMenuButton {
 		scale *= 0.9f;
 		Vector2 s = new Vector2(scale, scale);
 		GetComponent<exSprite>().scale = s;
-		transform.GetChild(0).GetComponent<exSprite>().scale = s * 1.25f;
+		transform.GetChild(0).GetComponent<exSprite>().scale = s * MainMenuBackground.MAIN_MENU_BUTTON_SCALER;
 		foreach (exSprite a in transform.GetComponentsInChildren<exSprite>()) {
 			a.ForceUpdateMesh(a.transform.GetComponent<MeshFilter>().sharedMesh);
 		}
-		width = transform.GetChild(0).GetComponent<exSprite>().width * scale * 1.25f;
-        height = transform.GetChild(0).GetComponent<exSprite>().height * scale * 1.25f;
+		width = transform.GetChild(0).GetComponent<exSprite>().width * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER;
+        height = transform.GetChild(0).GetComponent<exSprite>().height * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER;
         offset_x = width/-2;
         offset_y = height/-2;
 	}

@@ -36,7 +36,7 @@ public class MainMenuIcloudButton : BoxButton, IMainMenuButton
 		Vector2 scaleVector = new Vector2(scale, scale);
 
 		GetComponent<exSprite>().scale = scaleVector;
-		plate.scale = scaleVector * 1.25f;
+		plate.scale = scaleVector * MainMenuBackground.MAIN_MENU_BUTTON_SCALER;
 		alarm.scale = scaleVector * 0.75f;
 
 		foreach (exSprite sprite in transform.GetComponentsInChildren<exSprite>())
@@ -46,8 +46,8 @@ public class MainMenuIcloudButton : BoxButton, IMainMenuButton
 
 		// The touch box follows the first child's size, centred by a negative half offset; with
 		// scale 1 and a 100-wide child this gives width 112.5 and offset_x -56.25.
-		offset_x = (width = transform.GetChild(0).GetComponent<exSprite>().width * scale * 1.25f) / -2f;
-		offset_y = (height = transform.GetChild(0).GetComponent<exSprite>().height * scale * 1.25f) / -2f;
+		offset_x = (width = transform.GetChild(0).GetComponent<exSprite>().width * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER) / -2f;
+		offset_y = (height = transform.GetChild(0).GetComponent<exSprite>().height * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER) / -2f;
 	}
 
 	public void SetBadgeValue(float f)

@@ -27,15 +27,15 @@ public class MainMenuInfoButton : BoxButton, IMainMenuButton
 		Vector2 scaleVector = new Vector2(scale, scale);
 	
 		GetComponent<exSprite>().scale = scaleVector;
-		transform.GetChild(0).GetComponent<exSprite>().scale = scaleVector * 1.25f;
+		transform.GetChild(0).GetComponent<exSprite>().scale = scaleVector * MainMenuBackground.MAIN_MENU_BUTTON_SCALER;
 
 		foreach (exSprite sprite in transform.GetComponentsInChildren<exSprite>())
 		{
 			sprite.ForceUpdateMesh(sprite.transform.GetComponent<MeshFilter>().sharedMesh);
 		}
 
-		offset_x = (width = transform.GetChild(0).GetComponent<exSprite>().width * scale * 1.25f) / -2f;
-		offset_y = (height = transform.GetChild(0).GetComponent<exSprite>().height * scale * 1.25f) / -2f;
+		offset_x = (width = transform.GetChild(0).GetComponent<exSprite>().width * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER) / -2f;
+		offset_y = (height = transform.GetChild(0).GetComponent<exSprite>().height * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER) / -2f;
 	}
 
 	public void SetBadgeValue(float f)

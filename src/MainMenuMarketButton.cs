@@ -46,15 +46,15 @@ public class MainMenuMarketButton : BoxButton, MarketVisualModel.MarketPlaceBadg
 		Vector2 scaleVector = new Vector2(scale, scale);
 		
 		GetComponent<exSprite>().scale = scaleVector;
-		child0.scale = scaleVector * 1.25f;
+		child0.scale = scaleVector * MainMenuBackground.MAIN_MENU_BUTTON_SCALER;
 
 		foreach (exSprite sprite in transform.GetComponentsInChildren<exSprite>())
 		{
 			sprite.ForceUpdateMesh(sprite.transform.GetComponent<MeshFilter>().sharedMesh);
 		}
 
-		offset_x = (width = child0.width * scale * 1.25f) / -2f;
-		offset_y = (height = child0.height * scale * 1.25f) / -2f;
+		offset_x = (width = child0.width * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER) / -2f;
+		offset_y = (height = child0.height * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER) / -2f;
 	}
 	
 	public void SetBadgeValue(float f)

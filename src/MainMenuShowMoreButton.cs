@@ -48,8 +48,8 @@ public class MainMenuShowMoreButton : BoxButton, IMainMenuButton
 		transform.GetChild(0).GetComponent<exSprite>().scale = scaleVector * 1.2f;
 		transform.GetChild(0).GetComponent<exSprite>().ForceUpdateMesh(transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh);
 
-		offset_x = (width = plate.width * scale * 1.25f) / -2f;
-		offset_y = (height = plate.height * scale * 1.25f) / -2f;
+		offset_x = (width = plate.width * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER) / -2f;
+		offset_y = (height = plate.height * scale * MainMenuBackground.MAIN_MENU_BUTTON_SCALER) / -2f;
 	}
 
 	public void SetBadgeValue(float f)
