@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>L1-L4: the developers' scenes: the scene chooser, the progress buttons, the log and FPS label, the iCloud test menu.</summary>
+/// <summary>The developers' scenes: the scene chooser, the progress buttons, the log and FPS label, the iCloud test menu.</summary>
 public class DevToolsTests
 {
 	/// <summary>Starts the program, then opens a developers' scene as a dev build would.</summary>

@@ -2,7 +2,7 @@ using GameStore;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A10, J1-J4: the market opened from the menu, the store overlay, the portal purchase, the costume preview.</summary>
+/// <summary>The market opened from the menu, the store overlay, the portal purchase, the costume preview.</summary>
 public class MarketTests
 {
 	static T Find<T>() where T : Object

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>K2, K3: the player id and the push server, the portal page's answers.</summary>
+/// <summary>The player id and the push server, the portal page's answers.</summary>
 public class ServiceTests
 {
 	[Fact]
@@ -48,7 +48,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void K2_AnIdFromThePushServerIsKeptAndReusedByTheNextStart()
+	public void AnIdFromThePushServerIsKeptAndReusedByTheNextStart()
 	{
 		string prefs = System.IO.Path.GetTempFileName();
 		try
@@ -77,7 +77,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void K2_WithThePushServerDownTheGameMakesItsOwnId()
+	public void WithThePushServerDownTheGameMakesItsOwnId()
 	{
 		MenuScreenManager.ReceiveNewPlayerId = true;
 		Engine.Echo = false;
