@@ -30,51 +30,51 @@ public sealed class AppStoreItem : MonoBehaviour
 
 	public static string cropPrice(string price)
 	{
-		string text = string.Empty;
-		string text2 = string.Empty;
-		bool flag = false;
-		bool flag2 = false;
+		string cropped = string.Empty;
+		string fractionPart = string.Empty;
+		bool digitSeen = false;
+		bool inFraction = false;
 		for (int i = 0; i < price.Length; i++)
 		{
 			if ((price[i] >= '0' && price[i] <= '9') || price[i] == '.' || price[i] == ',')
 			{
-				int num = (int)price[i];
-				if (!flag && num <= 57 && num >= 48)
+				int code = (int)price[i];
+				if (!digitSeen && code <= 57 && code >= 48)
 				{
-					flag = true;
+					digitSeen = true;
 				}
-				if (!flag2)
+				if (!inFraction)
 				{
-					if (!flag)
+					if (!digitSeen)
 					{
 						continue;
 					}
-					flag2 = (num == 44 || num == 46);
-					if ((num > 57 || num < 48) && !flag2)
+					inFraction = (code == 44 || code == 46);
+					if ((code > 57 || code < 48) && !inFraction)
 					{
 						break;
 					}
-					if (flag2)
+					if (inFraction)
 					{
 						continue;
 					}
-					text += price[i];
+					cropped += price[i];
 				}
 				else
 				{
-					if (num > 57 || num < 48)
+					if (code > 57 || code < 48)
 					{
 						break;
 					}
-					text2 += price[i];
+					fractionPart += price[i];
 				}
 			}
 		}
-		if (text2.Length > 0 && text2 != "00" && text2 != "0")
+		if (fractionPart.Length > 0 && fractionPart != "00" && fractionPart != "0")
 		{
-			text = text + "." + text2;
+			cropped = cropped + "." + fractionPart;
 		}
-		return text;
+		return cropped;
 	}
 
 	public string ID

@@ -256,13 +256,13 @@ public class Kongregate : MonoBehaviour
 			start++;
 		}
 		start++;
-		string text = string.Empty;
+		string id = string.Empty;
 		while (json[start] != '"')
 		{
-			text += json[start];
+			id += json[start];
 			start++;
 		}
-		return text;
+		return id;
 	}
 
 	private int ReadPrice(string json, int start)
@@ -272,13 +272,13 @@ public class Kongregate : MonoBehaviour
 			start++;
 		}
 		start++;
-		string text = string.Empty;
+		string digits = string.Empty;
 		while (json[start] != ',')
 		{
-			text += json[start];
+			digits += json[start];
 			start++;
 		}
-		return int.Parse(text);
+		return int.Parse(digits);
 	}
 
 	public static int GetPriceOfItem(string id)
@@ -294,14 +294,14 @@ public class Kongregate : MonoBehaviour
 	{
 		prices = new Dictionary<string, int>();
 		int start = 0;
-		int num;
-		while ((num = json.IndexOf("\"identifier\"", start)) > -1)
+		int index;
+		while ((index = json.IndexOf("\"identifier\"", start)) > -1)
 		{
-			start = num + 12;
+			start = index + 12;
 			string id = ReadID(json, start);
-			num = json.IndexOf("\"price\"", start);
-			int value = ReadPrice(json, num);
-			start = num + 7;
+			index = json.IndexOf("\"price\"", start);
+			int value = ReadPrice(json, index);
+			start = index + 7;
 			prices.Add("com.elsarex.sh." + id, value);
 		}
 	}
@@ -332,18 +332,18 @@ public class Kongregate : MonoBehaviour
 	{
 		Log("API Loaded");
 		jsAPILoaded = true;
-		string[] array = userInfo.Split('|');
-		int result = int.Parse(array[0]);
-		string text = array[1];
-		_gameAuthToken = array[2];
-		if (result == 0)
+		string[] fields = userInfo.Split('|');
+		int userId = int.Parse(fields[0]);
+		string userName = fields[1];
+		_gameAuthToken = fields[2];
+		if (userId == 0)
 		{
 			SetIsGuest(true);
 		}
 		else
 		{
-			SetUserId(array[0]);
-			SetUsername(text);
+			SetUserId(fields[0]);
+			SetUsername(userName);
 			SetIsGuest(false);
 		}
 		SubmitStat("initialized", 1);

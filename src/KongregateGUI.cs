@@ -53,11 +53,11 @@ public class KongregateGUI : MonoBehaviour
 		}
 		GUILayout.EndVertical();
 		GUILayout.Space(100f);
-		GUIStyle gUIStyle = new GUIStyle();
-		gUIStyle.normal.textColor = Color.yellow;
-		gUIStyle.alignment = TextAnchor.UpperRight;
+		GUIStyle logStyle = new GUIStyle();
+		logStyle.normal.textColor = Color.yellow;
+		logStyle.alignment = TextAnchor.UpperRight;
 		scroll = GUILayout.BeginScrollView(new Vector2(0f, 100500f)).y;
-		GUILayout.Label(Kongregate.LogText, gUIStyle);
+		GUILayout.Label(Kongregate.LogText, logStyle);
 		GUILayout.EndScrollView();
 		GUILayout.EndHorizontal();
 	}

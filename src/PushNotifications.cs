@@ -69,15 +69,15 @@ public class PushNotifications : MonoBehaviour, WebRequest.IWebRequestListener {
 	public static string GetUniqueID()
 	{
 		// получаем число секунд с 1 января 1970   
-		DateTime dt = new DateTime (1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);   
+		DateTime epoch = new DateTime (1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);   
 		// Seconds since an epoch eight hours past midnight UTC; the int cast also seeds the random
 		// part.
-		double daysNow = (DateTime.UtcNow - dt).TotalSeconds;
-		System.Random random = new System.Random((int)daysNow);
+		double secondsNow = (DateTime.UtcNow - epoch).TotalSeconds;
+		System.Random random = new System.Random((int)secondsNow);
 		
 		// Id parts: device id, seconds as hex, whole seconds of game time times 1000 as hex, and a
 		// random value below 100000 as hex.
-		string playerIdStr = SystemInfo.deviceUniqueIdentifier+"-"+string.Format("{0:X}",(int)daysNow)+"-"+string.Format("{0:X}",((int)(Time.time)*1000))+"-"+ string.Format("{0:X}",random.Next(100000));
+		string playerIdStr = SystemInfo.deviceUniqueIdentifier+"-"+string.Format("{0:X}",(int)secondsNow)+"-"+string.Format("{0:X}",((int)(Time.time)*1000))+"-"+ string.Format("{0:X}",random.Next(100000));
 
 		// Each generated id is also reported as a newly created user.
 		NewUserId();
@@ -140,9 +140,9 @@ public class PushNotifications : MonoBehaviour, WebRequest.IWebRequestListener {
 	}
 	
 	static void NewUserId() {
-		Dictionary<string, object> kn = new Dictionary<string, object>();
-		kn.Add("is_reset", false);
-		Keen.Send("user_created", kn);
+		Dictionary<string, object> param = new Dictionary<string, object>();
+		param.Add("is_reset", false);
+		Keen.Send("user_created", param);
 	}
 	
 	void OnApplicationPause(bool pause) {

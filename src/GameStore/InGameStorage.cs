@@ -84,8 +84,8 @@ public class InGameStorage{
 		Object[] resources = Resources.LoadAll(floderPath, typeof(TextAsset));
 		
 		foreach(TextAsset textAsset in resources){
-			StuffGroup newStuff = StuffGroup.LoadFromJSON(textAsset.text);
-			stuffGroup.Add(newStuff.GetID(), newStuff);
+			StuffGroup newGroup = StuffGroup.LoadFromJSON(textAsset.text);
+			stuffGroup.Add(newGroup.GetID(), newGroup);
 		}
 	}
 
@@ -198,14 +198,14 @@ public class Slot{
 		
 	private void Save()
 	{
-		string v = stuff != null ? stuff.GetID () : null;
+		string stuffID = stuff != null ? stuff.GetID () : null;
 		string key = id + "_stuffID";
 			
 		// An empty slot deletes its key so it loads back as empty.
-		if (v == null) {
+		if (stuffID == null) {
 			PlayerPrefsWrapper.DeleteKey (key);
 		} else {
-			PlayerPrefsWrapper.SetString (key, v);
+			PlayerPrefsWrapper.SetString (key, stuffID);
 		}
 	}
 		
