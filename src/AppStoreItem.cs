@@ -38,7 +38,7 @@ public sealed class AppStoreItem : MonoBehaviour
 		{
 			if ((price[i] >= '0' && price[i] <= '9') || price[i] == '.' || price[i] == ',')
 			{
-				int code = (int)price[i];
+				int code = price[i];
 				if (!digitSeen && code <= 57 && code >= 48)
 				{
 					digitSeen = true;

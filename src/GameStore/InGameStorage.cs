@@ -322,7 +322,7 @@ public class Stuff{
 				
 			// A saved count overrides the count from the asset.
 			if (PlayerPrefsWrapper.HasKey(prefKey)) {
-				count = PlayerPrefsWrapper.GetInt(prefKey, (int)0);
+				count = PlayerPrefsWrapper.GetInt(prefKey, 0);
 			} else {
 				count = (int)j.GetField(COUNT).n;
 			}
