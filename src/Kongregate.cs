@@ -47,22 +47,19 @@ public class Kongregate : MonoBehaviour
 	private void Log(string message)
 	{
 		Debug.Log("[Kongregate] : " + message);
-		string text = logText;
-		logText = text + "[Log] : " + message + '\n';
+		logText += "[Log] : " + message + '\n';
 	}
 
 	private void LogWarning(string message)
 	{
 		Debug.LogWarning("[Kongregate] : " + message);
-		string text = logText;
-		logText = text + "[Warning] : " + message + '\n';
+		logText += "[Warning] : " + message + '\n';
 	}
 
 	private void LogError(string message)
 	{
 		Debug.LogError("[Kongregate] : " + message);
-		string text = logText;
-		logText = text + "[Error] : " + message + '\n';
+		logText += "[Error] : " + message + '\n';
 	}
 
 	public static bool isConnected

@@ -217,8 +217,7 @@ public class Slot{
 		
 	public void SetStuff(string stuffID)
 	{
-		Stuff stuff = InGameStorage.GetInstance().GetStuffByID(stuffID);
-		SetStuff(stuff);
+		SetStuff(InGameStorage.GetInstance().GetStuffByID(stuffID));
 	}
 }
 
@@ -432,8 +431,7 @@ public class StuffGroup{
 			// asset array.
 			for (int i=0; i<stuffIDArray.list.Count; i++) {
 				string stuffID = stuffIDArray[i].str;
-				Stuff stuffItem = InGameStorage.GetInstance().GetStuffByID(stuffID);
-				stuff.Add(stuffItem);
+				stuff.Add(InGameStorage.GetInstance().GetStuffByID(stuffID));
 			}
 			return new StuffGroup(id, name, stuff);
 		}
