@@ -84,8 +84,8 @@ public class InGameStorage{
 		Object[] resources = Resources.LoadAll(floderPath, typeof(TextAsset));
 		
 		foreach(TextAsset textAsset in resources){
-			StuffGroup newStuff = StuffGroup.LoadFromJSON(textAsset.text);
-			stuffGroup.Add(newStuff.GetID(), newStuff);
+			StuffGroup newGroup = StuffGroup.LoadFromJSON(textAsset.text);
+			stuffGroup.Add(newGroup.GetID(), newGroup);
 		}
 	}
 
@@ -198,14 +198,14 @@ public class Slot{
 		
 	private void Save()
 	{
-		string v = stuff != null ? stuff.GetID () : null;
+		string stuffID = stuff != null ? stuff.GetID () : null;
 		string key = id + "_stuffID";
 			
 		// An empty slot deletes its key so it loads back as empty.
-		if (v == null) {
+		if (stuffID == null) {
 			PlayerPrefsWrapper.DeleteKey (key);
 		} else {
-			PlayerPrefsWrapper.SetString (key, v);
+			PlayerPrefsWrapper.SetString (key, stuffID);
 		}
 	}
 		
@@ -217,8 +217,7 @@ public class Slot{
 		
 	public void SetStuff(string stuffID)
 	{
-		Stuff stuff = InGameStorage.GetInstance().GetStuffByID(stuffID);
-		SetStuff(stuff);
+		SetStuff(InGameStorage.GetInstance().GetStuffByID(stuffID));
 	}
 }
 
@@ -322,7 +321,7 @@ public class Stuff{
 				
 			// A saved count overrides the count from the asset.
 			if (PlayerPrefsWrapper.HasKey(prefKey)) {
-				count = PlayerPrefsWrapper.GetInt(prefKey, (int)0);
+				count = PlayerPrefsWrapper.GetInt(prefKey, 0);
 			} else {
 				count = (int)j.GetField(COUNT).n;
 			}
@@ -432,8 +431,7 @@ public class StuffGroup{
 			// asset array.
 			for (int i=0; i<stuffIDArray.list.Count; i++) {
 				string stuffID = stuffIDArray[i].str;
-				Stuff stuffItem = InGameStorage.GetInstance().GetStuffByID(stuffID);
-				stuff.Add(stuffItem);
+				stuff.Add(InGameStorage.GetInstance().GetStuffByID(stuffID));
 			}
 			return new StuffGroup(id, name, stuff);
 		}
