@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The record statue. LevelGenerator places the standing one where the run reaches the saved survival
 /// record, and drops a falling one (a prefab of its own, with a body that falls) on the player who
-/// died beyond the record. When the falling one lands on the ground, the game-over menu follows after
-/// menuDelay seconds.
+/// died beyond the record. When the falling one lands, on the ground or on what lies there, the
+/// game-over menu follows after menuDelay seconds.
 /// </summary>
 public class Statue : PlayObject
 {
@@ -37,7 +37,7 @@ public class Statue : PlayObject
 
 	private void OnCollisionEnter(Collision collision)
 	{
-		if (landed || !collision.gameObject.CompareTag("Ground"))
+		if (landed)
 		{
 			return;
 		}

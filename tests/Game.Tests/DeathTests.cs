@@ -108,6 +108,22 @@ public class DeathTests
 	}
 
 	[Fact]
+	public void TheFallingStatueRestingOnAFelledRoperStillEndsTheRun()
+	{
+		Play.IntoRun(4);
+		Assert.True(DeathScenes.RunToOffer(0f, 30f));
+		DeathScenes.TapSkip();
+		// A first run's death drops the statue; a felled roper lies under it, and it comes to rest on the roper.
+		Assert.True(Host.RunUntil(() => Play.All<Statue>().Count > 0, 3f));
+		Statue statue = Play.All<Statue>()[0];
+		Roper roper = (Roper)PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/Roper", Vector3.zero, Quaternion.identity);
+		roper.Die();
+		roper.transform.position = new Vector3(statue.transform.position.x, 2.76f, 0f);
+		Assert.True(Host.RunUntil(() => RSManager.curState == ResultScreenState.ShowMissions, 8f));
+		Assert.True(statue.transform.position.y > roper.collider.bounds.max.y);
+	}
+
+	[Fact]
 	public void TheRecordIsSavedAndShownAndAShorterRunLeavesIt()
 	{
 		Play.IntoRun(3);
