@@ -14,8 +14,10 @@ public static class HermesScenes
 	public static void Register()
 	{
 		GameScenes.AddToPool("_minigame/Germes", Germes);
-		// The project's layers: the bull rider flies over Hermes (neither's contacts know the other).
+		// The project's layers: the bull rider flies over Hermes and a kicked sheep bag falls past him
+		// (neither's contacts know the other).
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("_other/Germes"), LayerMask.NameToLayer("_persey/PlayerBullRider"));
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("_other/Germes"), LayerMask.NameToLayer("_obstacles/Sheep"));
 		GameScenes.AddToPool("_minigame/BattleGermes", Battle);
 		GameScenes.AddToPool("_minigame/DevilSheep", DevilSheep);
 		GameScenes.AddToPool("_minigame/DevilSheepBoom", () =>

@@ -76,6 +76,21 @@ public class HermesTests
 	}
 
 	[Fact]
+	public void ASheepBagKickedOnOverHermesFallsPastHim()
+	{
+		Play.IntoRun(2);
+		Assert.True(Play.Until(() => Cmp_GermesControl.State == GermesState.CatchFly, 30f));
+		Collider germes = Play.All<Germes>()[0].collider;
+		// A bag just over him, kicked on as a sheep rider's bounce kicks it: at the run's speed, and down.
+		Vector3 over = new Vector3(germes.bounds.center.x, germes.bounds.max.y + 0.6f, 0f);
+		SheepBag bag = (SheepBag)PlayObjectStorage.GetInstance().CreatePlayObjectByName("_other/SheepBag", over, Quaternion.identity, null, true);
+		bag.rigidbody.velocity = new Vector3(PlayerVelocityInfo.Instance.GetVelocity(), -7f, 0f);
+		Engine.Run(15);
+		Assert.Equal(GermesState.CatchFly, Cmp_GermesControl.State);
+		Assert.True(bag.collider.bounds.max.y < germes.bounds.max.y);
+	}
+
+	[Fact]
 	public void TheShowUpMultiplierScalesTheIntervalAheadAndNotTheRunBehind()
 	{
 		Cmp_GermesControl.SetShowUpMultiplier(2f);
